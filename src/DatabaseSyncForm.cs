@@ -1,0 +1,461 @@
+using System;
+using System.Windows.Forms;
+using Functions;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace StudentRecords
+{
+    public sealed partial class DatabaseSyncForm : Form
+    {
+        private AccessDataBase _dataDatabase;
+        private AccessDataBase _educationDatabase;
+        private string _startupDirectory;
+        private Task _repairTask;
+        private CancellationTokenSource _cancellationSource;
+        private CancellationToken _cancellationToken;
+        private SynchronizationContext _syncContext;
+
+        private bool _fixTimeOverlap;
+        private bool _fixTermInDay;
+        private bool _fixDefaultDept;
+        private bool _fixRepeated;
+        private bool _fixSchoolCode;
+
+        private string _dataPath;
+        private string _educationPath;
+        private string _folderPath;
+
+        private System.ComponentModel.IContainer components;
+        private Button buttonRepair;
+        private Button buttonClose;
+        private GroupBox groupBoxOptions;
+        private Label labelFolder;
+        private Button buttonBrowse;
+        private CheckBox checkBoxDefaultDept;
+        private CheckBox checkBoxTermInDay;
+        private CheckBox checkBoxTimeInDay;
+        private CheckBox checkBoxRepeated;
+        private CheckBox checkBoxInSchoolCode;
+        private readonly FolderBrowserDialog _folderDialog = new FolderBrowserDialog();
+
+        public DatabaseSyncForm()
+        {
+            InitializeComponent();
+            checkBoxTimeInDay.Text = MainFunctions.Labels[StringTable.Resolve(73486)];
+            checkBoxTermInDay.Text = MainFunctions.Labels[StringTable.Resolve(73443)];
+        }
+
+        /// <summary>
+        /// Any text that int.TryParse rejects (null, empty, non-numeric, out of Int32 range) yields
+        /// the fixed fallback constant instead of throwing.
+        /// </summary>
+        private static int ParseInt(string text)
+        {
+            int value;
+            if (int.TryParse(text, out value)) return value;
+            return Numbers.GetConstant(29701);
+        }
+
+        /// <summary>
+        /// Splits a string field on one separator character and returns the numeric part at index.
+        /// A null, DBNull or empty value, or an index past the last part, gives a fallback
+        /// constant. A part that is not a number makes Convert.ToInt32 throw. A non-string value
+        /// makes the cast throw.
+        /// </summary>
+        private static int GetPart(object value,
+            byte index)
+        {
+            if (value == null || value == DBNull.Value ||
+                string.IsNullOrEmpty((string)value))
+                return Numbers.GetConstant(29733);
+
+            string text = (string)value;
+            var separators = new char[Numbers.GetConstant(29737)];
+            separators[Numbers.GetConstant(29741)] = (char)Numbers.GetConstant(29745);
+            var parts = text.Split(separators);
+            if (index <= parts.Length - Numbers.GetConstant(29749))
+                return Convert.ToInt32(parts[index]);
+
+            return Numbers.GetConstant(29753);
+        }
+
+        /// <summary>
+        /// Every exception is swallowed, so a failed statement gives the caller no signal and the
+        /// work simply carries on.
+        /// </summary>
+        private static void ExecuteNonQuery(AccessDataBase database, string commandText)
+        {
+            try
+            {
+                database.Cmd.CommandText = commandText;
+                var affected = database.Cmd.ExecuteNonQuery();
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Also disposes the folder dialog, so browsing cannot work again after this runs. Each
+        /// database is released in its own try block so that a failure on the first still lets the
+        /// second be released.
+        /// </summary>
+        private void DisposeDatabases()
+        {
+            _folderDialog.Dispose();
+            try
+            {
+                if (_dataDatabase != null)
+                {
+                    _dataDatabase.Dispose();
+                    _dataDatabase = null;
+                }
+            }
+            catch
+            {
+            }
+
+            try
+            {
+                if (_educationDatabase != null)
+                {
+                    _educationDatabase.Dispose();
+                    _educationDatabase = null;
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Opens both databases and checks that each holds its four required tables. On either
+        /// failure it releases both, shows an error and clears both paths. A later repair click
+        /// that calls this again will then fail until a folder is picked again.
+        /// </summary>
+        private bool ConnectDatabases()
+        {
+            _dataDatabase =
+                new AccessDataBase(_dataPath);
+            _educationDatabase =
+                new AccessDataBase(_educationPath);
+            if (!_dataDatabase.IsConnect || !_educationDatabase.IsConnect)
+            {
+                DisposeDatabases();
+                AppDatabase.Startup.ShowError(
+                    StringTable.Resolve(69877));
+                _dataPath = string.Empty;
+                _educationPath = string.Empty;
+                return Numbers.GetConstant(29757) != 0;
+            }
+
+            if (!_dataDatabase.TableExist(new[] { StringTable.Resolve(69922), StringTable.Resolve(42015), StringTable.Resolve(69933),
+                StringTable.Resolve(69940) }) ||
+                !_educationDatabase.TableExist(new[] { StringTable.Resolve(61358), StringTable.Resolve(69951),
+                StringTable.Resolve(69958), StringTable.Resolve(69971) }))
+            {
+                DisposeDatabases();
+                AppDatabase.Startup.ShowError(
+                    StringTable.Resolve(69980));
+                _dataPath = string.Empty;
+                _educationPath = string.Empty;
+                return Numbers.GetConstant(29801) != 0;
+            }
+            return Numbers.GetConstant(29805) != 0;
+        }
+
+        /// <summary>
+        /// An empty SelectedPath, as when the dialog is cancelled, leaves the earlier paths and
+        /// connections untouched.
+        /// </summary>
+        private void buttonBrowse_Click(object sender, EventArgs e)
+        {
+            var result = _folderDialog.ShowDialog();
+            if (string.IsNullOrEmpty(_folderDialog.SelectedPath)) return;
+            _dataPath =
+                _folderDialog.SelectedPath + StringTable.Resolve(70067);
+            _educationPath =
+                _folderDialog.SelectedPath + StringTable.Resolve(70088);
+            _folderPath =
+                _folderDialog.SelectedPath;
+            if (!ConnectDatabases()) return;
+            // The label changes only after both databases opened and passed the table check.
+            labelFolder.Text = _folderDialog.SelectedPath;
+        }
+        private void buttonRepair_Click(object sender, EventArgs e)
+        {
+            // Reconnects only when either database is missing or disconnected, so a working
+            // connection is reused.
+            if (_dataDatabase == null || !_dataDatabase.IsConnect||
+                _educationDatabase == null || !_educationDatabase.IsConnect)
+                if (!ConnectDatabases())
+                    return;
+
+            if (string.IsNullOrEmpty(AppDatabase.Startup.SchoolPrincipal))
+            {
+                AppDatabase.Startup.ShowError(
+                    StringTable.Resolve(55925));
+                return;
+            }
+
+            // At least one of these two options must be ticked before anything runs.
+            if (!checkBoxTimeInDay.Checked)
+                if (!checkBoxTermInDay.Checked)
+                {
+                    AppDatabase.Startup.ShowError(
+                        StringTable.Resolve(55825));
+                    return;
+                }
+
+            if ((int)MessageBox.Show(MainFunctions.Labels[StringTable.Resolve(70111)],
+                    StringTable.Resolve(9495), (MessageBoxButtons)Numbers.GetConstant(29809),
+                    (MessageBoxIcon)Numbers.GetConstant(29813), (MessageBoxDefaultButton)Numbers.GetConstant(29817),
+                    (MessageBoxOptions)Numbers.GetConstant(29821)) == Numbers.GetConstant(29825))
+                return;
+
+            // Releases the source from an earlier run before a new one replaces it.
+            try
+            {
+                if (_cancellationSource != null) _cancellationSource.Dispose();
+            }
+            catch
+            {
+            }
+
+            // The options and the repair button stay disabled while the task runs.
+            // EnableOptionsGroup and EnableRepairButton turn them back on.
+            groupBoxOptions.Enabled = Numbers.GetConstant(29829) != 0;
+            buttonRepair.Enabled = Numbers.GetConstant(29833) != 0;
+            // The checkbox states are copied into fields here on the UI thread, because the
+            // background task must not read the controls directly.
+            _fixTimeOverlap = checkBoxTimeInDay.Checked;
+            _fixTermInDay = checkBoxTermInDay.Checked;
+            _fixDefaultDept = checkBoxDefaultDept.Checked;
+            _fixRepeated = checkBoxRepeated.Checked;
+            _fixSchoolCode = checkBoxInSchoolCode.Checked;
+            _cancellationSource = new CancellationTokenSource();
+            _cancellationToken = _cancellationSource.Token;
+            _repairTask =
+                Task.Factory.StartNew(new Action(RunRepair), _cancellationToken);
+        }
+
+        /// <summary>
+        /// Trims the text and replaces one character before comparing it with five fixed strings.
+        /// Null or an unmatched term returns the default value.
+        /// </summary>
+        private static int GetTermNumber(string term)
+        {
+            var resultTerm = Numbers.GetConstant(29837);
+            if (term != null)
+            {
+                term = term.Trim();
+                term = term.Replace((char)Numbers.GetConstant(29841), (char)Numbers.GetConstant(29845));
+            }
+
+            if (term == StringTable.Resolve(70327))
+                resultTerm = Numbers.GetConstant(29849);
+            else if (term == StringTable.Resolve(38184))
+                resultTerm = Numbers.GetConstant(29853);
+            else if (term == StringTable.Resolve(38197))
+                resultTerm = Numbers.GetConstant(29857);
+            else if (term == StringTable.Resolve(38210))
+                resultTerm = Numbers.GetConstant(29861);
+            else if (term == StringTable.Resolve(38223))
+                resultTerm = Numbers.GetConstant(29865);
+
+            return resultTerm;
+        }
+
+        private void buttonClose_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+        private void DatabaseSyncForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // _cancellationSource is always created together with _repairTask, so it is non-null
+            // whenever this cancel runs.
+            if (_repairTask != null)
+                if (!_repairTask.IsCanceled)
+                    _cancellationSource.Cancel();
+
+            // The databases are released right after the cancel request, without waiting for the
+            // task to stop.
+            DisposeDatabases();
+            try
+            {
+                if (_cancellationSource != null) _cancellationSource.Dispose();
+            }
+            catch
+            {
+            }
+
+            // Restores the working directory kept in _startupDirectory.
+            Environment.CurrentDirectory = _startupDirectory;
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                if (components != null)
+                    components.Dispose();
+
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            buttonRepair = new Button();
+            buttonClose = new Button();
+            groupBoxOptions = new GroupBox();
+            checkBoxRepeated = new CheckBox();
+            checkBoxDefaultDept = new CheckBox();
+            checkBoxTermInDay = new CheckBox();
+            checkBoxTimeInDay = new CheckBox();
+            labelFolder = new Label();
+            buttonBrowse = new Button();
+            checkBoxInSchoolCode = new CheckBox();
+            groupBoxOptions.SuspendLayout();
+            SuspendLayout();
+            // 
+            // buttonRepair
+            // 
+            buttonRepair.Location = new System.Drawing.Point(Numbers.GetConstant(30761), Numbers.GetConstant(30765));
+            buttonRepair.Name = StringTable.Resolve(14502);
+            buttonRepair.Size = new System.Drawing.Size(Numbers.GetConstant(30769), Numbers.GetConstant(30773));
+            buttonRepair.TabIndex = Numbers.GetConstant(30777);
+            buttonRepair.Text = StringTable.Resolve(56605);
+            buttonRepair.UseVisualStyleBackColor = Numbers.GetConstant(30781) != 0;
+            buttonRepair.Click += buttonRepair_Click;
+            // 
+            // buttonClose
+            // 
+            buttonClose.Location = new System.Drawing.Point(Numbers.GetConstant(30785), Numbers.GetConstant(30789));
+            buttonClose.Name = StringTable.Resolve(14534);
+            buttonClose.Size = new System.Drawing.Size(Numbers.GetConstant(30793), Numbers.GetConstant(30797));
+            buttonClose.TabIndex = Numbers.GetConstant(30801);
+            buttonClose.Text = StringTable.Resolve(56590);
+            buttonClose.UseVisualStyleBackColor = Numbers.GetConstant(30805) != 0;
+            buttonClose.Click += buttonClose_Click;
+            // 
+            // groupBoxOptions
+            // 
+            groupBoxOptions.Controls.Add(checkBoxInSchoolCode);
+            groupBoxOptions.Controls.Add(checkBoxRepeated);
+            groupBoxOptions.Controls.Add(checkBoxDefaultDept);
+            groupBoxOptions.Controls.Add(checkBoxTermInDay);
+            groupBoxOptions.Controls.Add(checkBoxTimeInDay);
+            groupBoxOptions.Controls.Add(labelFolder);
+            groupBoxOptions.Controls.Add(buttonBrowse);
+            groupBoxOptions.Location = new System.Drawing.Point(Numbers.GetConstant(30809), Numbers.GetConstant(30813));
+            groupBoxOptions.Name = StringTable.Resolve(14351);
+            groupBoxOptions.Size = new System.Drawing.Size(Numbers.GetConstant(30817), Numbers.GetConstant(30821));
+            groupBoxOptions.TabIndex = Numbers.GetConstant(30825);
+            groupBoxOptions.TabStop = Numbers.GetConstant(30829) != 0;
+            groupBoxOptions.Text = StringTable.Resolve(73218);
+            // 
+            // checkBoxRepeated
+            // 
+            checkBoxRepeated.Location = new System.Drawing.Point(Numbers.GetConstant(30833), Numbers.GetConstant(30837));
+            checkBoxRepeated.Name = StringTable.Resolve(37734);
+            checkBoxRepeated.Size = new System.Drawing.Size(Numbers.GetConstant(30841), Numbers.GetConstant(30845));
+            checkBoxRepeated.TabIndex = Numbers.GetConstant(30849);
+            checkBoxRepeated.Text = StringTable.Resolve(73297);
+            checkBoxRepeated.UseVisualStyleBackColor = Numbers.GetConstant(30853) != 0;
+            // 
+            // checkBoxDefaultDept
+            // 
+            checkBoxDefaultDept.Checked = Numbers.GetConstant(30857) != 0;
+            checkBoxDefaultDept.CheckState = (CheckState)Numbers.GetConstant(30861);
+            checkBoxDefaultDept.Location = new System.Drawing.Point(Numbers.GetConstant(30865), Numbers.GetConstant(30869));
+            checkBoxDefaultDept.Name = StringTable.Resolve(37796);
+            checkBoxDefaultDept.Size = new System.Drawing.Size(Numbers.GetConstant(30873), Numbers.GetConstant(30877));
+            checkBoxDefaultDept.TabIndex = Numbers.GetConstant(30881);
+            checkBoxDefaultDept.Text = StringTable.Resolve(73356);
+            checkBoxDefaultDept.UseVisualStyleBackColor = Numbers.GetConstant(30885) != 0;
+            // 
+            // checkBoxTermInDay
+            // 
+            checkBoxTermInDay.Location = new System.Drawing.Point(Numbers.GetConstant(30889), Numbers.GetConstant(30893));
+            checkBoxTermInDay.Name = StringTable.Resolve(14813);
+            checkBoxTermInDay.Size = new System.Drawing.Size(Numbers.GetConstant(30897), Numbers.GetConstant(30901));
+            checkBoxTermInDay.TabIndex = Numbers.GetConstant(30905);
+            checkBoxTermInDay.Text = StringTable.Resolve(73443);
+            checkBoxTermInDay.UseVisualStyleBackColor = Numbers.GetConstant(30909) != 0;
+            // 
+            // checkBoxTimeInDay
+            // 
+            checkBoxTimeInDay.Location = new System.Drawing.Point(Numbers.GetConstant(30913), Numbers.GetConstant(30917));
+            checkBoxTimeInDay.Name = StringTable.Resolve(14587);
+            checkBoxTimeInDay.Size = new System.Drawing.Size(Numbers.GetConstant(30921), Numbers.GetConstant(30925));
+            checkBoxTimeInDay.TabIndex = Numbers.GetConstant(30929);
+            checkBoxTimeInDay.Text = StringTable.Resolve(73486);
+            checkBoxTimeInDay.UseVisualStyleBackColor = Numbers.GetConstant(30933) != 0;
+            // 
+            // labelFolder
+            // 
+            labelFolder.BackColor = System.Drawing.Color.White;
+            labelFolder.Location = new System.Drawing.Point(Numbers.GetConstant(30937), Numbers.GetConstant(30941));
+            labelFolder.Name = StringTable.Resolve(14574);
+            labelFolder.Size = new System.Drawing.Size(Numbers.GetConstant(30945), Numbers.GetConstant(30949));
+            labelFolder.TabIndex = Numbers.GetConstant(30953);
+            labelFolder.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(30957);
+            // 
+            // buttonBrowse
+            // 
+            buttonBrowse.Location = new System.Drawing.Point(Numbers.GetConstant(30961), Numbers.GetConstant(30965));
+            buttonBrowse.Name = StringTable.Resolve(14781);
+            buttonBrowse.Size = new System.Drawing.Size(Numbers.GetConstant(30969), Numbers.GetConstant(30973));
+            buttonBrowse.TabIndex = Numbers.GetConstant(30977);
+            buttonBrowse.Text = StringTable.Resolve(56380);
+            buttonBrowse.UseVisualStyleBackColor = Numbers.GetConstant(30981) != 0;
+            buttonBrowse.Click += buttonBrowse_Click;
+            // 
+            // checkBoxInSchoolCode
+            // 
+            checkBoxInSchoolCode.Checked = Numbers.GetConstant(30985) != 0;
+            checkBoxInSchoolCode.CheckState = (CheckState)Numbers.GetConstant(30989);
+            checkBoxInSchoolCode.Location = new System.Drawing.Point(Numbers.GetConstant(30993), Numbers.GetConstant(30997));
+            checkBoxInSchoolCode.Name = StringTable.Resolve(37674);
+            checkBoxInSchoolCode.Size = new System.Drawing.Size(Numbers.GetConstant(31001), Numbers.GetConstant(31005));
+            checkBoxInSchoolCode.TabIndex = Numbers.GetConstant(31009);
+            checkBoxInSchoolCode.Text = StringTable.Resolve(73525);
+            checkBoxInSchoolCode.UseVisualStyleBackColor = Numbers.GetConstant(31013) != 0;
+            // 
+            // DatabaseSyncForm
+            // 
+            AutoScaleMode = (AutoScaleMode)Numbers.GetConstant(31017);
+            ClientSize = new System.Drawing.Size(Numbers.GetConstant(31021), Numbers.GetConstant(31025));
+            Controls.Add(buttonRepair);
+            Controls.Add(buttonClose);
+            Controls.Add(groupBoxOptions);
+            Font = new System.Drawing.Font(StringTable.Resolve(38162),
+                Numbers.GetFloatConstant(31029), (System.Drawing.FontStyle)Numbers.GetConstant(31033), (System.Drawing.GraphicsUnit)Numbers.GetConstant(31037),
+                (byte)Numbers.GetConstant(31041));
+            FormBorderStyle = (FormBorderStyle)Numbers.GetConstant(31045);
+            MaximizeBox = Numbers.GetConstant(31049) != 0;
+            MinimizeBox = Numbers.GetConstant(31053) != 0;
+            Name = StringTable.Resolve(73580);
+            RightToLeft = (RightToLeft)Numbers.GetConstant(31057);
+            StartPosition = (FormStartPosition)Numbers.GetConstant(31061);
+            Text = StringTable.Resolve(73593);
+            FormClosing += DatabaseSyncForm_FormClosing;
+            Load += DatabaseSyncForm_Load;
+            groupBoxOptions.ResumeLayout(Numbers.GetConstant(31065) != 0);
+            ResumeLayout(Numbers.GetConstant(31069) != 0);
+        }
+
+        /// <summary>
+        /// The object parameter matches SendOrPostCallback, so this can be posted to the UI thread
+        /// through _syncContext from the background task.
+        /// </summary>
+        private void EnableOptionsGroup(object state)
+        {
+            groupBoxOptions.Enabled = Numbers.GetConstant(31073) != 0;
+        }
+
+        private void EnableRepairButton(object state)
+        {
+            buttonRepair.Enabled = Numbers.GetConstant(31077) != 0;
+        }
+    }
+}

@@ -1,0 +1,699 @@
+using Devart.Data.Linq;
+using Functions;
+using Functions.Querys;
+using MainContext;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.OleDb;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Threading;
+using System.Windows.Forms;
+namespace StudentRecords
+{
+    public sealed partial class MainForm3 : Form
+    {
+        #region thread functions
+        private void SyncSchoolData()
+        {
+            int index;
+
+            uiContext.Post(new SendOrPostCallback(SetOptionsEnabled), null);
+            uiContext.Post(new SendOrPostCallback(SetRunButtonEnabled), null);
+            uiContext.Post(new SendOrPostCallback(SetCancelButtonEnabled), null);
+
+            if (isBusy)
+            {
+                ExecuteCommand(accessDatabase, StringTable.Resolve(44040));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(44085));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(44040));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(44130));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(44177));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(44280));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(44383));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(44486));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(44589));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(44694));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(44799));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(44904));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(45009));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(45122));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(45229));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(45338));
+                accessDatabase.Cmd.CommandText = StringTable.Resolve(45338);
+                accessDatabase.Cmd.ExecuteNonQuery();
+
+                string roomLabel = null;
+                string scopeValue = null;
+                accessDatabase.Cmd.CommandText = StringTable.Resolve(45457);
+                if (accessDatabase.Cmd.ExecuteScalar() != DBNull.Value && accessDatabase.Cmd.ExecuteScalar() != null)
+                {
+                    scopeValue = accessDatabase.Cmd.ExecuteScalar().ToString();
+                }
+
+                accessDatabase.Cmd.CommandText = StringTable.Resolve(45528);
+                if (accessDatabase.Cmd.ExecuteScalar() != DBNull.Value && accessDatabase.Cmd.ExecuteScalar() != null)
+                {
+                    roomLabel = accessDatabase.Cmd.ExecuteScalar().ToString();
+                }
+
+                IEnumerable<Result7> classTotals = ((DataContext)AppDatabase.Context).ExecuteQuery<Result7>(StringTable.Resolve(45633), new object[Numbers.GetConstant(19312)]);
+                foreach (Result7 result in classTotals)
+                {
+                    ExecuteCommand(accessDatabase, StringTable.Resolve(46005) + result.Class + StringTable.Resolve(24848) + result.ClassName + StringTable.Resolve(24860) + result.Mx + StringTable.Resolve(46130));
+                }
+
+                var classRooms = AppDatabase.Context.StudentsInfos.Select(info => new { info.Class, info.Room }).Distinct();
+                if (roomLabel == null)
+                {
+                    roomLabel = StringTable.Resolve(46139);
+                }
+                else
+                {
+                    roomLabel = StringTable.Resolve(26958) + roomLabel + StringTable.Resolve(26958);
+                }
+                foreach (var classRoom in classRooms)
+                {
+                    int room = classRoom.Room;
+                    int classId = classRoom.Class;
+                    ExecuteCommand(accessDatabase, StringTable.Resolve(46148) + classId + StringTable.Resolve(24865) + room + StringTable.Resolve(24848) + localizedStrings[room - Numbers.GetConstant(19408)] + StringTable.Resolve(24860) + roomLabel + StringTable.Resolve(1198));
+                }
+
+                uiContext.Post(new SendOrPostCallback(SetMaximumForStageOne), null);
+                uiContext.Post(new SendOrPostCallback(ResetProgress2), null);
+                uiContext.Post(new SendOrPostCallback(ShowMainLabel), null);
+
+                var students = AppDatabase.Context.StudentsInfos.Join(AppDatabase.Context.StudentsInfoExts, info => info.ID, ext => ext.ID, (info, ext) => new
+                {
+                    ext.Nationality,
+                    ext.CaseOfConstraint,
+                    ext.FirstNameAr,
+                    ext.FatherNameAr,
+                    ext.GrandfatherNameAr,
+                    ext.LastNameAr,
+                    ext.NoSitting,
+                    ext.HouseNumber,
+                    ext.IdentificationNumber,
+                    ext.FirstNameEn,
+                    ext.FatherNameEn,
+                    ext.GrandfatherNameEn,
+                    ext.LastNameEn,
+                    info.Class,
+                    info.Room,
+                    ext.BirthDateAr,
+                    ext.BirthDateEn,
+                    ext.IdentityDateAr,
+                    ext.JoiningDateAr,
+                    ext.MainStreet,
+                    ext.SubStreet,
+                    ext.NextTo,
+                    ext.Phone1,
+                    ext.Phone2,
+                    ext.Mobile,
+                    ext.PassPortNumber,
+                    ext.CityOfBirthAr,
+                    ext.CityOfBirthEn
+                });
+
+                accessDatabase.Cmd.CommandText = StringTable.Resolve(46282);
+                string defaultNationality;
+                if (accessDatabase.Cmd.ExecuteScalar() != null && accessDatabase.Cmd.ExecuteScalar() != DBNull.Value)
+                {
+                    defaultNationality = accessDatabase.Cmd.ExecuteScalar().ToString();
+                }
+                else
+                {
+                    defaultNationality = StringTable.Resolve(46139);
+                }
+
+                foreach (var student in students)
+                {
+                    accessDatabase.Cmd.CommandText = StringTable.Resolve(46428) + student.Nationality + StringTable.Resolve(26958);
+                    string nationality;
+                    if (accessDatabase.Cmd.ExecuteScalar() != null && accessDatabase.Cmd.ExecuteScalar() != DBNull.Value)
+                    {
+                        nationality = accessDatabase.Cmd.ExecuteScalar().ToString();
+                    }
+                    else
+                    {
+                        nationality = defaultNationality;
+                    }
+
+                    accessDatabase.Cmd.CommandText = StringTable.Resolve(46525) + student.CaseOfConstraint + StringTable.Resolve(26958);
+                    string caseOfConstraint;
+                    if (accessDatabase.Cmd.ExecuteScalar() != null && accessDatabase.Cmd.ExecuteScalar() != DBNull.Value)
+                    {
+                        caseOfConstraint = accessDatabase.Cmd.ExecuteScalar().ToString();
+                    }
+                    else
+                    {
+                        caseOfConstraint = StringTable.Resolve(9069);
+                    }
+
+                    string firstName, fatherName, grandfatherName, lastName;
+                    if (student.FirstNameAr != null)
+                    {
+                        firstName = student.FirstNameAr.Length > Numbers.GetConstant(19684) ? student.FirstNameAr.Substring(Numbers.GetConstant(19688), Numbers.GetConstant(19692)) : student.FirstNameAr;
+                    }
+                    else
+                    {
+                        firstName = string.Empty;
+                    }
+                    if (student.FatherNameAr != null)
+                    {
+                        fatherName = student.FatherNameAr.Length > Numbers.GetConstant(19696) ? student.FatherNameAr.Substring(Numbers.GetConstant(19700), Numbers.GetConstant(19704)) : student.FatherNameAr;
+                    }
+                    else
+                    {
+                        fatherName = string.Empty;
+                    }
+                    if (student.GrandfatherNameAr != null)
+                    {
+                        grandfatherName = student.GrandfatherNameAr.Length > Numbers.GetConstant(19708) ? student.GrandfatherNameAr.Substring(Numbers.GetConstant(19712), Numbers.GetConstant(19716)) : student.GrandfatherNameAr;
+                    }
+                    else
+                    {
+                        grandfatherName = string.Empty;
+                    }
+                    if (student.LastNameAr != null)
+                    {
+                        lastName = student.LastNameAr.Length > Numbers.GetConstant(19720) ? student.LastNameAr.Substring(Numbers.GetConstant(19724), Numbers.GetConstant(19728)) : student.LastNameAr;
+                    }
+                    else
+                    {
+                        lastName = string.Empty;
+                    }
+                    string fullNameAr = fatherName + StringTable.Resolve(24223) + grandfatherName + StringTable.Resolve(24223) + lastName;
+
+                    string noSitting;
+                    if (student.NoSitting != null && !(student.NoSitting.Trim() == string.Empty))
+                    {
+                        noSitting = student.NoSitting;
+                    }
+                    else
+                    {
+                        noSitting = StringTable.Resolve(2107);
+                    }
+                    string houseNumber;
+                    if (student.HouseNumber != null && !(student.HouseNumber.Trim() == string.Empty))
+                    {
+                        houseNumber = student.HouseNumber;
+                    }
+                    else
+                    {
+                        houseNumber = StringTable.Resolve(2107);
+                    }
+
+                    if (nationality == StringTable.Resolve(9069))
+                    {
+                        accessDatabase.Cmd.CommandText = StringTable.Resolve(46622);
+                    }
+                    else
+                    {
+                        accessDatabase.Cmd.CommandText = StringTable.Resolve(48324);
+                    }
+                    accessDatabase.Cmd.Parameters.Clear();
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50026), student.IdentificationNumber);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50035), student.IdentificationNumber);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50044), firstName);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50053), fatherName);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50062), grandfatherName);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50071), lastName);
+
+                    if (student.FirstNameEn != null)
+                    {
+                        firstName = student.FirstNameEn.Length > Numbers.GetConstant(19756) ? student.FirstNameEn.Substring(Numbers.GetConstant(19760), Numbers.GetConstant(19764)) : student.FirstNameEn;
+                    }
+                    else
+                    {
+                        firstName = string.Empty;
+                    }
+                    if (student.FatherNameEn != null)
+                    {
+                        fatherName = student.FatherNameEn.Length > Numbers.GetConstant(19768) ? student.FatherNameEn.Substring(Numbers.GetConstant(19772), Numbers.GetConstant(19776)) : student.FatherNameEn;
+                    }
+                    else
+                    {
+                        fatherName = string.Empty;
+                    }
+                    if (student.GrandfatherNameEn != null)
+                    {
+                        grandfatherName = student.GrandfatherNameEn.Length > Numbers.GetConstant(19780) ? student.GrandfatherNameEn.Substring(Numbers.GetConstant(19784), Numbers.GetConstant(19788)) : student.GrandfatherNameEn;
+                    }
+                    else
+                    {
+                        grandfatherName = string.Empty;
+                    }
+                    if (student.LastNameEn != null)
+                    {
+                        lastName = student.LastNameEn.Length > Numbers.GetConstant(19792) ? student.LastNameEn.Substring(Numbers.GetConstant(19796), Numbers.GetConstant(19800)) : student.LastNameEn;
+                    }
+                    else
+                    {
+                        lastName = string.Empty;
+                    }
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50080), firstName);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50089), fatherName);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50098), grandfatherName);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50107), lastName);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50118), nationality);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50129), student.Class);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50140), Numbers.GetConstant(19804));
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50151), student.Room);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50162), Numbers.GetConstant(19808));
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50173), ReadSplitInt(student.BirthDateAr, (byte)Numbers.GetConstant(19812)));
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50184), ReadSplitInt(student.BirthDateAr, (byte)Numbers.GetConstant(19816)));
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50195), ReadSplitInt(student.BirthDateAr, (byte)Numbers.GetConstant(19820)));
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50206), ReadSplitInt(student.BirthDateEn, (byte)Numbers.GetConstant(19824)));
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50217), ReadSplitInt(student.BirthDateEn, (byte)Numbers.GetConstant(19828)));
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50228), ReadSplitInt(student.BirthDateEn, (byte)Numbers.GetConstant(19832)));
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50239), nationality);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50250), ReadSplitInt(student.IdentityDateAr, (byte)Numbers.GetConstant(19836)));
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50261), ReadSplitInt(student.IdentityDateAr, (byte)Numbers.GetConstant(19840)));
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50272), ReadSplitInt(student.IdentityDateAr, (byte)Numbers.GetConstant(19844)));
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50283), caseOfConstraint);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50294), ReadSplitInt(student.JoiningDateAr, (byte)Numbers.GetConstant(19848)));
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50305), ReadSplitInt(student.JoiningDateAr, (byte)Numbers.GetConstant(19852)));
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50316), ReadSplitInt(student.JoiningDateAr, (byte)Numbers.GetConstant(19856)));
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50327), fullNameAr);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50338), student.MainStreet ?? string.Empty);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50349), Convert.ToInt32(houseNumber));
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50360), student.SubStreet ?? string.Empty);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50371), student.NextTo ?? string.Empty);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50382), student.Phone1 ?? string.Empty);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50393), student.Phone2 ?? string.Empty);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50404), Convert.ToInt32(noSitting));
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50415), student.Mobile ?? string.Empty);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50426), student.PassPortNumber ?? string.Empty);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50437), student.CityOfBirthAr ?? string.Empty);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50448), student.CityOfBirthEn ?? string.Empty);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50459), AppDatabase.Startup.SchoolPrincipal);
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50470), scopeValue);
+                    try
+                    {
+                        accessDatabase.Cmd.ExecuteNonQuery();
+                    }
+                    catch
+                    {
+                    }
+                    uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
+                }
+            }
+
+            if (isCancelled)
+            {
+                ExecuteCommand(accessDatabase, StringTable.Resolve(50481));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(50548));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(50599));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(50642));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(50745));
+                ExecuteCommand(accessDatabase, StringTable.Resolve(50860));
+                uiContext.Post(new SendOrPostCallback(SetMaximumForStageTwo), null);
+                uiContext.Post(new SendOrPostCallback(ResetStageProgress), null);
+                uiContext.Post(new SendOrPostCallback(ShowStageText), null);
+
+                var items = AppDatabase.Context.ItemsInfos
+                    .GroupBy(item => new { item.Class, item.ItemName, item.ItemValue })
+                    .OrderBy(group => group.Key.Class)
+                    .Select(group => new { group.Key.Class, group.Key.ItemName, group.Key.ItemValue });
+                foreach (var item in items)
+                {
+                    selectedRecord.Reset();
+                    selectedRecord.ValueTwo = item.ItemValue;
+                    selectedRecord.ValueOne = item.ItemName;
+                    selectedRecord.ValueThree = Convert.ToString(item.Class);
+                    records.Add(selectedRecord);
+                    ExecuteCommand(accessDatabase, StringTable.Resolve(50992) + selectedRecord.ValueThree + StringTable.Resolve(24865) + selectedRecord.ValueTwo + StringTable.Resolve(24848) + selectedRecord.ValueOne + StringTable.Resolve(51174));
+                    ExecuteCommand(accessDatabase, StringTable.Resolve(51197) + selectedRecord.ValueTwo + StringTable.Resolve(24848) + selectedRecord.ValueOne + StringTable.Resolve(51258));
+                    uiContext.Post(new SendOrPostCallback(AdvanceStageProgress), null);
+                }
+
+                int scopeCount = AppDatabase.Startup.CountRecords(StringTable.Resolve(7913));
+                int defaultScope = Numbers.GetConstant(20004);
+                if (scopeCount > Numbers.GetConstant(20008))
+                {
+                    string scopeName = StringTable.Resolve(32136);
+                    defaultScope = AppDatabase.Context.Scopes.Where(s => s.ScopeName == scopeName).Select(s => Convert.ToInt32(s.ScopeValue)).FirstOrDefault();
+                    if (defaultScope == 0)
+                    {
+                        defaultScope = Numbers.GetConstant(20040);
+                    }
+                    accessDatabase.Cmd.CommandText = StringTable.Resolve(51291);
+                    accessDatabase.Cmd.ExecuteNonQuery();
+                    foreach (Scope scope in AppDatabase.Context.Scopes)
+                    {
+                        accessDatabase.Cmd.CommandText = StringTable.Resolve(51358) + scope.ScopeValue + StringTable.Resolve(24848) + scope.ScopeName + StringTable.Resolve(51258);
+                        accessDatabase.Cmd.ExecuteNonQuery();
+                    }
+                }
+
+                uiContext.Post(new SendOrPostCallback(SetFinalMaximum), null);
+                uiContext.Post(new SendOrPostCallback(ResetFinalProgress), null);
+                uiContext.Post(new SendOrPostCallback(ShowFinalText), null);
+
+                var skills = AppDatabase.Context.Skills.Join(AppDatabase.Context.ItemsInfos, sk => sk.ItemID, info => info.ID, (sk, info) => new
+                {
+                    info.ItemValue,
+                    sk.SkillName,
+                    sk.SkillNumber,
+                    sk.SkillScope,
+                    sk.SkillType,
+                    sk.NPeriod,
+                    info.Class
+                });
+                foreach (var skill in skills)
+                {
+                    bool found = (byte)Numbers.GetConstant(20168) != 0;
+                    currentDocument.Reset();
+                    currentDocument.Tooltip = skill.ItemValue;
+                    currentDocument.Subtitle = skill.SkillName;
+                    currentDocument.X = (short)skill.SkillNumber;
+                    currentDocument.Spacing = (short)(skill.SkillScope == 0 ? defaultScope : (short)skill.SkillScope);
+                    currentDocument.Y = (short)skill.SkillType;
+                    currentDocument.Caption = Convert.ToString(skill.Class);
+                    if (currentDocument.Y == 0)
+                    {
+                        currentDocument.Y = (short)Numbers.GetConstant(20172);
+                    }
+                    byte period = (byte)skill.NPeriod;
+                    switch (period - Numbers.GetConstant(20176))
+                    {
+                        case 0:
+                            currentDocument.Width = (short)Numbers.GetConstant(20180);
+                            break;
+                        case 1:
+                            currentDocument.Height = (short)Numbers.GetConstant(20184);
+                            break;
+                        case 2:
+                            currentDocument.MarginLeft = (short)Numbers.GetConstant(20188);
+                            break;
+                        case 3:
+                            currentDocument.MarginTop = (short)Numbers.GetConstant(20192);
+                            break;
+                    }
+                    index = Numbers.GetConstant(20196);
+                    while (index < documents.Count)
+                    {
+                        if (documents[index].Tooltip == currentDocument.Tooltip && documents[index].Caption == currentDocument.Caption && documents[index].Subtitle == currentDocument.Subtitle)
+                        {
+                            found = (byte)Numbers.GetConstant(20200) != 0;
+                            break;
+                        }
+                        index += Numbers.GetConstant(20204);
+                    }
+                    if (found)
+                    {
+                        previousDocument = documents[index];
+                        if (currentDocument.Width == Numbers.GetConstant(20208))
+                        {
+                            previousDocument.Width = (short)Numbers.GetConstant(20212);
+                        }
+                        if (currentDocument.Height == Numbers.GetConstant(20216))
+                        {
+                            previousDocument.Height = (short)Numbers.GetConstant(20220);
+                        }
+                        if (currentDocument.MarginLeft == Numbers.GetConstant(20224))
+                        {
+                            previousDocument.MarginLeft = (short)Numbers.GetConstant(20228);
+                        }
+                        if (currentDocument.MarginTop == Numbers.GetConstant(20232))
+                        {
+                            previousDocument.MarginTop = (short)Numbers.GetConstant(20236);
+                        }
+                        documents[index] = previousDocument;
+                    }
+                    else
+                    {
+                        documents.Add(currentDocument);
+                    }
+                    uiContext.Post(new SendOrPostCallback(AdvanceFinalProgress), null);
+                }
+
+                uiContext.Post(new SendOrPostCallback(SetMaximumFromItemCount), null);
+                uiContext.Post(new SendOrPostCallback(SetMaximumFromItemTotal), null);
+                uiContext.Post(new SendOrPostCallback(ResetItemProgress), null);
+                uiContext.Post(new SendOrPostCallback(ShowItemText), null);
+
+                index = Numbers.GetConstant(20240);
+                while (index < documents.Count)
+                {
+                    accessDatabase.Cmd.CommandText = StringTable.Resolve(51419) + documents[index].Caption + StringTable.Resolve(24865) + documents[index].Tooltip + StringTable.Resolve(24865) + documents[index].X + StringTable.Resolve(24848) + documents[index].Subtitle + StringTable.Resolve(24860) + documents[index].Y + StringTable.Resolve(51476) + documents[index].Width + StringTable.Resolve(24865) + documents[index].Height + StringTable.Resolve(24865) + documents[index].MarginLeft + StringTable.Resolve(24865) + documents[index].MarginTop + StringTable.Resolve(24865) + documents[index].Spacing + StringTable.Resolve(1198);
+                    accessDatabase.Cmd.ExecuteNonQuery();
+                    uiContext.Post(new SendOrPostCallback(AdvanceItemProgress), null);
+                    index += Numbers.GetConstant(20332);
+                }
+            }
+
+            if (isRunning)
+            {
+                ProgressMaxBinding maxBinding = new ProgressMaxBinding();
+                maxBinding.owner = this;
+                byte stage = savedComboIndex;
+                byte level = (byte)Numbers.GetConstant(20336);
+                if (stage > Numbers.GetConstant(20340))
+                {
+                    level = (byte)Numbers.GetConstant(20344);
+                    stage = (byte)(stage - Numbers.GetConstant(20348));
+                }
+                ExecuteCommand(accessDatabase, StringTable.Resolve(51489));
+                accessDatabase.Cmd.CommandText = StringTable.Resolve(51602) + level + StringTable.Resolve(51683) + stage + StringTable.Resolve(1335);
+                accessDatabase.Cmd.ExecuteNonQuery();
+
+                if (documents.Count == 0)
+                {
+                    ItemSyncJob syncJob = new ItemSyncJob();
+                    syncJob.parentBinding = maxBinding;
+                    accessDatabase.Cmd.CommandText = StringTable.Resolve(51710);
+                    index = Numbers.GetConstant(20376);
+                    if (accessDatabase.Cmd.ExecuteScalar() != null && accessDatabase.Cmd.ExecuteScalar() != DBNull.Value)
+                    {
+                        index = Convert.ToInt32(accessDatabase.Cmd.ExecuteScalar());
+                    }
+                    if (index == 0)
+                    {
+                        AppDatabase.Startup.ShowError(StringTable.Resolve(51771));
+                        return;
+                    }
+                    syncJob.maximumValue = index;
+                    uiContext.Post(new SendOrPostCallback(syncJob.ApplyNestedMaximum), null);
+                    uiContext.Post(new SendOrPostCallback(ClearProgress), null);
+                    uiContext.Post(new SendOrPostCallback(ShowCompletedText), null);
+
+                    accessDatabase.Cmd.CommandText = StringTable.Resolve(51836);
+                    accessDatabase.Dr = accessDatabase.Cmd.ExecuteReader();
+                    while (accessDatabase.Dr.Read())
+                    {
+                        currentDocument.Reset();
+                        currentDocument.Caption = accessDatabase.Dr[StringTable.Resolve(52010)].ToString();
+                        currentDocument.Tooltip = accessDatabase.Dr[StringTable.Resolve(52021)].ToString();
+                        currentDocument.X = Convert.ToInt16(accessDatabase.Dr[StringTable.Resolve(52034)]);
+                        currentDocument.Subtitle = accessDatabase.Dr[StringTable.Resolve(52045)].ToString();
+                        if (accessDatabase.Dr[StringTable.Resolve(52058)].ToString() == StringTable.Resolve(9069))
+                        {
+                            currentDocument.Width = (short)Numbers.GetConstant(20380);
+                        }
+                        if (accessDatabase.Dr[StringTable.Resolve(52073)].ToString() == StringTable.Resolve(9069))
+                        {
+                            currentDocument.Height = (short)Numbers.GetConstant(20384);
+                        }
+                        if (accessDatabase.Dr[StringTable.Resolve(52088)].ToString() == StringTable.Resolve(9069))
+                        {
+                            currentDocument.MarginLeft = (short)Numbers.GetConstant(20388);
+                        }
+                        if (accessDatabase.Dr[StringTable.Resolve(52103)].ToString() == StringTable.Resolve(9069))
+                        {
+                            currentDocument.MarginTop = (short)Numbers.GetConstant(20392);
+                        }
+                        documents.Add(currentDocument);
+                        uiContext.Post(new SendOrPostCallback(StepProgress), null);
+                    }
+                    accessDatabase.Dr.Close();
+                }
+
+                maxBinding.maximum = ((DataContext)AppDatabase.Context).ExecuteQuery<int>(StringTable.Resolve(52118) + savedComboIndex + StringTable.Resolve(1335), new object[Numbers.GetConstant(20396)]).FirstOrDefault();
+                uiContext.Post(new SendOrPostCallback(maxBinding.ApplyMaximum), null);
+                uiContext.Post(new SendOrPostCallback(SetProgressStart), null);
+                uiContext.Post(new SendOrPostCallback(ShowStartStatus), null);
+
+                IEnumerable<Result8> skillResults = ((DataContext)AppDatabase.Context).ExecuteQuery<Result8>(StringTable.Resolve(52872) + savedComboIndex + StringTable.Resolve(1335), new object[Numbers.GetConstant(20400)]);
+                foreach (Result8 skillResult in skillResults)
+                {
+                    string classText = Convert.ToString(skillResult.Class);
+                    string skillName = skillResult.SkillName;
+                    string itemValue = skillResult.ItemValue;
+                    int skillNumber = skillResult.SkillNumber;
+                    string resultText = skillResult.Result == 0 ? StringTable.Resolve(53896) : StringTable.Resolve(9069);
+                    index = Numbers.GetConstant(20404);
+                    while (index < documents.Count)
+                    {
+                        if (documents[index].Caption == classText && documents[index].Tooltip == itemValue && documents[index].Subtitle == skillName && documents[index].X == skillNumber)
+                        {
+                            break;
+                        }
+                        index += Numbers.GetConstant(20408);
+                    }
+                    if (index >= documents.Count)
+                    {
+                        uiContext.Post(new SendOrPostCallback(AdvanceProgressSmall), null);
+                    }
+                    else
+                    {
+                        accessDatabase.Cmd.CommandText = StringTable.Resolve(53899) + skillResult.IdentificationNumber + StringTable.Resolve(24860) + itemValue + StringTable.Resolve(24865) + documents[index].X + StringTable.Resolve(24865) + level + StringTable.Resolve(24865) + stage + StringTable.Resolve(24865) + resultText + StringTable.Resolve(24848) + skillResult.SkillNote + StringTable.Resolve(53968);
+                        try
+                        {
+                            accessDatabase.Cmd.ExecuteNonQuery();
+                        }
+                        catch
+                        {
+                        }
+                        uiContext.Post(new SendOrPostCallback(AdvanceProgressLarge), null);
+                    }
+                }
+            }
+
+            if (isLoaded)
+            {
+                int employeeCount = AppDatabase.Context.Employees.Count();
+                if (employeeCount > Numbers.GetConstant(20476))
+                {
+                    EmployeeSyncContext syncContext = new EmployeeSyncContext();
+                    syncContext.owner = this;
+                    uiContext.Post(new SendOrPostCallback(ShowLabelText), null);
+                    ExecuteCommand(accessDatabase, StringTable.Resolve(53985));
+                    ExecuteCommand(accessDatabase, StringTable.Resolve(54034));
+                    ExecuteCommand(accessDatabase, StringTable.Resolve(54139));
+                    ExecuteCommand(accessDatabase, StringTable.Resolve(54244));
+                    ExecuteCommand(accessDatabase, StringTable.Resolve(54349));
+                    ExecuteCommand(accessDatabase, StringTable.Resolve(54454));
+                    ExecuteCommand(accessDatabase, StringTable.Resolve(54563));
+                    uiContext.Post(new SendOrPostCallback(ResetProgress), null);
+                    syncContext.maximumCount = employeeCount;
+                    uiContext.Post(new SendOrPostCallback(syncContext.ApplyCountMaximum), null);
+
+                    int[] employeeTables = new int[Numbers.GetConstant(20480)];
+                    Numbers.FillArray(employeeTables, 20484);
+                    List<EmployeeNameEntry> employeeNames = new List<EmployeeNameEntry>();
+
+                    string employeeScopeValue = null;
+                    accessDatabase.Cmd.CommandText = StringTable.Resolve(45457);
+                    if (accessDatabase.Cmd.ExecuteScalar() != DBNull.Value && accessDatabase.Cmd.ExecuteScalar() != null)
+                    {
+                        employeeScopeValue = accessDatabase.Cmd.ExecuteScalar().ToString();
+                    }
+                    string employeeDefaultNationality;
+                    if (accessDatabase.Cmd.ExecuteScalar() != null && accessDatabase.Cmd.ExecuteScalar() != DBNull.Value)
+                    {
+                        employeeDefaultNationality = accessDatabase.Cmd.ExecuteScalar().ToString();
+                    }
+                    else
+                    {
+                        employeeDefaultNationality = StringTable.Resolve(46139);
+                    }
+
+                    for (index = Numbers.GetConstant(20501); index < employeeTables.Length; index += Numbers.GetConstant(20585))
+                    {
+                        EmployeeTypeFilter typeFilter = new EmployeeTypeFilter();
+                        typeFilter.countContext = syncContext;
+                        typeFilter.maximumValue = index;
+                        IQueryable<Employee> employees = AppDatabase.Context.Employees.Where(emp => emp.EmployeeType == typeFilter.maximumValue);
+                        foreach (Employee employee in employees)
+                        {
+                            EmployeeContext employeeContext = new EmployeeContext();
+                            employeeContext.nestedContext = typeFilter;
+                            employeeContext.countContext = syncContext;
+                            employeeContext.employee = employee;
+                            if (typeFilter.maximumValue == 0)
+                            {
+                                employeeCount = AppDatabase.Context.Employees.Where(emp => emp.IdentificationNumber == employeeContext.employee.IdentificationNumber).Count();
+                                if (employeeCount > Numbers.GetConstant(20525))
+                                {
+                                    uiContext.Post(new SendOrPostCallback(AdvanceProgressMedium), null);
+                                    continue;
+                                }
+                            }
+
+                            accessDatabase.Cmd.CommandText = StringTable.Resolve(46428) + employee.Nationality + StringTable.Resolve(26958);
+                            string employeeNationality;
+                            if (accessDatabase.Cmd.ExecuteScalar() != null && accessDatabase.Cmd.ExecuteScalar() != DBNull.Value)
+                            {
+                                employeeNationality = accessDatabase.Cmd.ExecuteScalar().ToString();
+                            }
+                            else
+                            {
+                                employeeNationality = employeeDefaultNationality;
+                            }
+
+                            accessDatabase.Cmd.CommandText = StringTable.Resolve(54687) + employeeTables[typeFilter.maximumValue] + StringTable.Resolve(55223);
+                            accessDatabase.Cmd.Parameters.Clear();
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50026), employeeScopeValue);
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50035), employee.IdentificationNumber);
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50044), employee.FirstNameAr);
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50053), employee.FatherNameAr);
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50062), employee.GrandfatherNameAr);
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50071), employee.LastNameAr);
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50080), employeeNationality);
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50089), employee.IdentificationNumber);
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50098), ReadSplitInt(employee.BirthDateAr, (byte)Numbers.GetConstant(20529)));
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50107), ReadSplitInt(employee.BirthDateAr, (byte)Numbers.GetConstant(20533)));
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50118), ReadSplitInt(employee.BirthDateAr, (byte)Numbers.GetConstant(20537)));
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50129), ReadSplitInt(employee.BirthDateEn, (byte)Numbers.GetConstant(20541)));
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50140), ReadSplitInt(employee.BirthDateEn, (byte)Numbers.GetConstant(20545)));
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50151), ReadSplitInt(employee.BirthDateEn, (byte)Numbers.GetConstant(20549)));
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50162), employeeNationality);
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50173), employee.CityOfBirthAr ?? string.Empty);
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50184), employee.MainStreet ?? string.Empty);
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50195), employee.SubStreet ?? string.Empty);
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50206), employee.HouseNumber ?? string.Empty);
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50217), employee.NextTo ?? string.Empty);
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50228), employee.Phone1 ?? employee.Phone2 ?? string.Empty);
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50239), employee.Mobile ?? string.Empty);
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50250), employee.Email ?? string.Empty);
+                            accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50261), employee.Mailbox ?? string.Empty);
+                            try
+                            {
+                                accessDatabase.Cmd.ExecuteNonQuery();
+                                string employeeName = (employee.FirstNameAr + StringTable.Resolve(24223) + employee.FatherNameAr + StringTable.Resolve(24223) + employee.GrandfatherNameAr + StringTable.Resolve(24223) + employee.LastNameAr).Trim();
+                                employeeNames.Add(new EmployeeNameEntry(employeeName, employee.IdentificationNumber));
+                            }
+                            catch
+                            {
+                            }
+                            uiContext.Post(new SendOrPostCallback(AdvanceProgressExtra), null);
+                        }
+                    }
+
+                    foreach (Room room in AppDatabase.Context.Rooms)
+                    {
+                        RoomEmployeeState roomState = new RoomEmployeeState();
+                        roomState.countContext = syncContext;
+                        roomState.room = room;
+                        EmployeeNameEntry entry = employeeNames.Where(new Func<EmployeeNameEntry, bool>(roomState.MatchesLeading)).FirstOrDefault();
+                        if (entry != null)
+                        {
+                            accessDatabase.Cmd.CommandText = StringTable.Resolve(55635) + entry.Value + StringTable.Resolve(55696) + roomState.room.Class + StringTable.Resolve(55725) + roomState.room.Room1;
+                            try
+                            {
+                                accessDatabase.Cmd.ExecuteNonQuery();
+                            }
+                            catch
+                            {
+                            }
+                        }
+                    }
+                    employeeNames.Clear();
+                }
+            }
+
+            uiContext.Post(new SendOrPostCallback(SetOptionCheckBox1), null);
+            uiContext.Post(new SendOrPostCallback(SetOptionCheckBox2), null);
+            uiContext.Post(new SendOrPostCallback(SetOptionCheckBox3), null);
+            uiContext.Post(new SendOrPostCallback(SetOptionCheckBox4), null);
+            uiContext.Post(new SendOrPostCallback(SetOptionsGroupEnabled), null);
+            uiContext.Post(new SendOrPostCallback(SetNextButtonEnabled), null);
+            uiContext.Post(new SendOrPostCallback(SetBackButtonEnabled), null);
+            uiContext.Post(new SendOrPostCallback(ShowFinalStatus), null);
+        }
+        #endregion
+    }
+}

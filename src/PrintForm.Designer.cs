@@ -1,0 +1,323 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Drawing;
+using Functions;
+using System.Drawing.Printing;
+
+namespace StudentRecords
+{
+    partial class PrintForm
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                if (components != null)
+                {
+                    components.Dispose();
+                }
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(PrintForm));
+
+            this.groupBox1 = new System.Windows.Forms.GroupBox();
+            this.label6 = new System.Windows.Forms.Label();
+            this.label5 = new System.Windows.Forms.Label();
+            this.label4 = new System.Windows.Forms.Label();
+            this.label3 = new System.Windows.Forms.Label();
+            this.label1 = new System.Windows.Forms.Label();
+            this.checkBox3 = new System.Windows.Forms.CheckBox();
+            this.checkBox2 = new System.Windows.Forms.CheckBox();
+            this.checkBox4 = new System.Windows.Forms.CheckBox();
+            this.checkBox1 = new System.Windows.Forms.CheckBox();
+            this.comboBox4 = new System.Windows.Forms.ComboBox();
+            this.checkBox10 = new System.Windows.Forms.CheckBox();
+            this.btn_close = new System.Windows.Forms.Button();
+            this.btn_print = new System.Windows.Forms.Button();
+            this.comboBox6 = new System.Windows.Forms.ComboBox();
+            this.comboBox5 = new System.Windows.Forms.ComboBox();
+            this.comboBox3 = new System.Windows.Forms.ComboBox();
+            this.comboBox1 = new System.Windows.Forms.ComboBox();
+            this.printDocument1 = new System.Drawing.Printing.PrintDocument();
+            this.printPreviewDialog1 = new System.Windows.Forms.PrintPreviewDialog();
+            this.printDialog1 = new System.Windows.Forms.PrintDialog();
+            this.errorProvider1 = new System.Windows.Forms.ErrorProvider(this.components);
+            this.groupBox1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.errorProvider1)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // groupBox1
+            // 
+            this.groupBox1.Controls.Add(this.label6);
+            this.groupBox1.Controls.Add(this.label5);
+            this.groupBox1.Controls.Add(this.label4);
+            this.groupBox1.Controls.Add(this.label3);
+            this.groupBox1.Controls.Add(this.label1);
+            this.groupBox1.Controls.Add(this.checkBox3);
+            this.groupBox1.Controls.Add(this.checkBox2);
+            this.groupBox1.Controls.Add(this.checkBox4);
+            this.groupBox1.Controls.Add(this.checkBox1);
+            this.groupBox1.Controls.Add(this.comboBox4);
+            this.groupBox1.Controls.Add(this.checkBox10);
+            this.groupBox1.Controls.Add(this.btn_close);
+            this.groupBox1.Controls.Add(this.btn_print);
+            this.groupBox1.Controls.Add(this.comboBox6);
+            this.groupBox1.Controls.Add(this.comboBox5);
+            this.groupBox1.Controls.Add(this.comboBox3);
+            this.groupBox1.Controls.Add(this.comboBox1);
+            this.groupBox1.Location = new System.Drawing.Point(Numbers.GetConstant(14140), Numbers.GetConstant(14144));
+            this.groupBox1.Name = StringTable.Resolve(14351);
+            this.groupBox1.Size = new System.Drawing.Size(Numbers.GetConstant(14148), Numbers.GetConstant(14152));
+            this.groupBox1.TabIndex = Numbers.GetConstant(14156);
+            this.groupBox1.TabStop = Numbers.GetConstant(14160) != 0;
+            this.groupBox1.Text = StringTable.Resolve(37492);
+            // 
+            // label6
+            // 
+            this.label6.BackColor = System.Drawing.Color.Transparent;
+            this.label6.Location = new System.Drawing.Point(Numbers.GetConstant(14164), Numbers.GetConstant(14168));
+            this.label6.Name = StringTable.Resolve(32496);
+            this.label6.Size = new System.Drawing.Size(Numbers.GetConstant(14172), Numbers.GetConstant(14176));
+            this.label6.TabIndex = Numbers.GetConstant(14180);
+            this.label6.Text = StringTable.Resolve(37555);
+            this.label6.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(14184);
+            // 
+            // label5
+            // 
+            this.label5.BackColor = System.Drawing.Color.Transparent;
+            this.label5.Location = new System.Drawing.Point(Numbers.GetConstant(14188), Numbers.GetConstant(14192));
+            this.label5.Name = StringTable.Resolve(14665);
+            this.label5.Size = new System.Drawing.Size(Numbers.GetConstant(14196), Numbers.GetConstant(14200));
+            this.label5.TabIndex = Numbers.GetConstant(14204);
+            this.label5.Text = StringTable.Resolve(37580);
+            this.label5.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(14208);
+            // 
+            // label4
+            // 
+            this.label4.BackColor = System.Drawing.Color.Transparent;
+            this.label4.Location = new System.Drawing.Point(Numbers.GetConstant(14212), Numbers.GetConstant(14216));
+            this.label4.Name = StringTable.Resolve(14705);
+            this.label4.Size = new System.Drawing.Size(Numbers.GetConstant(14220), Numbers.GetConstant(14224));
+            this.label4.TabIndex = Numbers.GetConstant(14228);
+            this.label4.Text = StringTable.Resolve(37605);
+            this.label4.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(14232);
+            // 
+            // label3
+            // 
+            this.label3.BackColor = System.Drawing.Color.Transparent;
+            this.label3.Location = new System.Drawing.Point(Numbers.GetConstant(14236), Numbers.GetConstant(14240));
+            this.label3.Name = StringTable.Resolve(15353);
+            this.label3.Size = new System.Drawing.Size(Numbers.GetConstant(14244), Numbers.GetConstant(14248));
+            this.label3.TabIndex = Numbers.GetConstant(14252);
+            this.label3.Text = StringTable.Resolve(37630);
+            this.label3.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(14256);
+            // 
+            // label1
+            // 
+            this.label1.BackColor = System.Drawing.Color.Transparent;
+            this.label1.Location = new System.Drawing.Point(Numbers.GetConstant(14260), Numbers.GetConstant(14264));
+            this.label1.Name = StringTable.Resolve(14574);
+            this.label1.Size = new System.Drawing.Size(Numbers.GetConstant(14268), Numbers.GetConstant(14272));
+            this.label1.TabIndex = Numbers.GetConstant(14276);
+            this.label1.Text = StringTable.Resolve(37653);
+            this.label1.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(14280);
+            // 
+            // checkBox3
+            // 
+            this.checkBox3.Location = new System.Drawing.Point(Numbers.GetConstant(14284), Numbers.GetConstant(14288));
+            this.checkBox3.Name = StringTable.Resolve(37674);
+            this.checkBox3.Size = new System.Drawing.Size(Numbers.GetConstant(14292), Numbers.GetConstant(14296));
+            this.checkBox3.TabIndex = Numbers.GetConstant(14300);
+            this.checkBox3.Text = StringTable.Resolve(37693);
+            this.checkBox3.UseVisualStyleBackColor = Numbers.GetConstant(14304) != 0;
+            // 
+            // checkBox2
+            // 
+            this.checkBox2.Checked = Numbers.GetConstant(14308) != 0;
+            this.checkBox2.CheckState = (System.Windows.Forms.CheckState)Numbers.GetConstant(14312);
+            this.checkBox2.Location = new System.Drawing.Point(Numbers.GetConstant(14316), Numbers.GetConstant(14320));
+            this.checkBox2.Name = StringTable.Resolve(37734);
+            this.checkBox2.Size = new System.Drawing.Size(Numbers.GetConstant(14324), Numbers.GetConstant(14328));
+            this.checkBox2.TabIndex = Numbers.GetConstant(14332);
+            this.checkBox2.Text = StringTable.Resolve(37753);
+            this.checkBox2.UseVisualStyleBackColor = Numbers.GetConstant(14336) != 0;
+            // 
+            // checkBox4
+            // 
+            this.checkBox4.Location = new System.Drawing.Point(Numbers.GetConstant(14340), Numbers.GetConstant(14344));
+            this.checkBox4.Name = StringTable.Resolve(37796);
+            this.checkBox4.Size = new System.Drawing.Size(Numbers.GetConstant(14348), Numbers.GetConstant(14352));
+            this.checkBox4.TabIndex = Numbers.GetConstant(14356);
+            this.checkBox4.Text = StringTable.Resolve(37815);
+            this.checkBox4.UseVisualStyleBackColor = Numbers.GetConstant(14360) != 0;
+            // 
+            // checkBox1
+            // 
+            this.checkBox1.Location = new System.Drawing.Point(Numbers.GetConstant(14364), Numbers.GetConstant(14368));
+            this.checkBox1.Name = StringTable.Resolve(14813);
+            this.checkBox1.Size = new System.Drawing.Size(Numbers.GetConstant(14372), Numbers.GetConstant(14376));
+            this.checkBox1.TabIndex = Numbers.GetConstant(14380);
+            this.checkBox1.Text = StringTable.Resolve(37876);
+            this.checkBox1.UseVisualStyleBackColor = Numbers.GetConstant(14384) != 0;
+            // 
+            // comboBox4
+            // 
+            this.comboBox4.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(14388);
+            this.comboBox4.FormattingEnabled = Numbers.GetConstant(14392) != 0;
+            this.comboBox4.Location = new System.Drawing.Point(Numbers.GetConstant(14396), Numbers.GetConstant(14400));
+            this.comboBox4.Name = StringTable.Resolve(20800);
+            this.comboBox4.Size = new System.Drawing.Size(Numbers.GetConstant(14404), Numbers.GetConstant(14408));
+            this.comboBox4.TabIndex = Numbers.GetConstant(14412);
+            // 
+            // checkBox10
+            // 
+            this.checkBox10.Location = new System.Drawing.Point(Numbers.GetConstant(14416), Numbers.GetConstant(14420));
+            this.checkBox10.Name = StringTable.Resolve(14587);
+            this.checkBox10.Size = new System.Drawing.Size(Numbers.GetConstant(14424), Numbers.GetConstant(14428));
+            this.checkBox10.TabIndex = Numbers.GetConstant(14432);
+            this.checkBox10.Text = StringTable.Resolve(37935);
+            this.checkBox10.UseVisualStyleBackColor = Numbers.GetConstant(14436) != 0;
+            this.checkBox10.CheckedChanged += new System.EventHandler(this.CheckBox10CheckedChanged);
+            // 
+            // btn_close
+            // 
+            this.btn_close.Location = new System.Drawing.Point(Numbers.GetConstant(14440), Numbers.GetConstant(14444));
+            this.btn_close.Name = StringTable.Resolve(14534);
+            this.btn_close.Size = new System.Drawing.Size(Numbers.GetConstant(14448), Numbers.GetConstant(14452));
+            this.btn_close.TabIndex = Numbers.GetConstant(14456);
+            this.btn_close.Text = StringTable.Resolve(37992);
+            this.btn_close.UseVisualStyleBackColor = Numbers.GetConstant(14460) != 0;
+            this.btn_close.Click += new System.EventHandler(this.BtnCloseClick);
+            // 
+            // btn_print
+            // 
+            this.btn_print.Location = new System.Drawing.Point(Numbers.GetConstant(14464), Numbers.GetConstant(14468));
+            this.btn_print.Name = StringTable.Resolve(14781);
+            this.btn_print.Size = new System.Drawing.Size(Numbers.GetConstant(14472), Numbers.GetConstant(14476));
+            this.btn_print.TabIndex = Numbers.GetConstant(14480);
+            this.btn_print.Text = StringTable.Resolve(38021);
+            this.btn_print.UseVisualStyleBackColor = Numbers.GetConstant(14484) != 0;
+            this.btn_print.Click += new System.EventHandler(this.Btn_printClick);
+            // 
+            // comboBox6
+            // 
+            this.comboBox6.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(14488);
+            this.comboBox6.FormattingEnabled = Numbers.GetConstant(14492) != 0;
+            this.comboBox6.Location = new System.Drawing.Point(Numbers.GetConstant(14496), Numbers.GetConstant(14500));
+            this.comboBox6.Name = StringTable.Resolve(20610);
+            this.comboBox6.Size = new System.Drawing.Size(Numbers.GetConstant(14504), Numbers.GetConstant(14508));
+            this.comboBox6.TabIndex = Numbers.GetConstant(14512);
+            this.comboBox6.SelectedIndexChanged += new System.EventHandler(this.ComboBox6SelectedIndexChanged);
+            // 
+            // comboBox5
+            // 
+            this.comboBox5.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(14516);
+            this.comboBox5.FormattingEnabled = Numbers.GetConstant(14520) != 0;
+            this.comboBox5.Location = new System.Drawing.Point(Numbers.GetConstant(14524), Numbers.GetConstant(14528));
+            this.comboBox5.Name = StringTable.Resolve(20743);
+            this.comboBox5.Size = new System.Drawing.Size(Numbers.GetConstant(14532), Numbers.GetConstant(14536));
+            this.comboBox5.TabIndex = Numbers.GetConstant(14540);
+            this.comboBox5.SelectedIndexChanged += new System.EventHandler(this.ComboBox5SelectedIndexChanged);
+            // 
+            // comboBox3
+            // 
+            this.comboBox3.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(14544);
+            this.comboBox3.FormattingEnabled = Numbers.GetConstant(14548) != 0;
+            this.comboBox3.Location = new System.Drawing.Point(Numbers.GetConstant(14552), Numbers.GetConstant(14556));
+            this.comboBox3.Name = StringTable.Resolve(20762);
+            this.comboBox3.Size = new System.Drawing.Size(Numbers.GetConstant(14560), Numbers.GetConstant(14564));
+            this.comboBox3.TabIndex = Numbers.GetConstant(14568);
+            // 
+            // comboBox1
+            // 
+            this.comboBox1.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(14572);
+            this.comboBox1.FormattingEnabled = Numbers.GetConstant(14576) != 0;
+            this.comboBox1.Items.AddRange(new object[] {
+            StringTable.Resolve(38048),
+            StringTable.Resolve(22350),
+            StringTable.Resolve(22363),
+            StringTable.Resolve(22378),
+            StringTable.Resolve(22393)});
+            this.comboBox1.Location = new System.Drawing.Point(Numbers.GetConstant(14604), Numbers.GetConstant(14608));
+            this.comboBox1.Name = StringTable.Resolve(20781);
+            this.comboBox1.Size = new System.Drawing.Size(Numbers.GetConstant(14612), Numbers.GetConstant(14616));
+            this.comboBox1.TabIndex = Numbers.GetConstant(14620);
+            // 
+            // printDocument1
+            // 
+            this.printDocument1.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(this.PrintDocument1PrintPage);
+            // 
+            // printPreviewDialog1
+            // 
+            this.printPreviewDialog1.AutoScrollMargin = new System.Drawing.Size(Numbers.GetConstant(14624), Numbers.GetConstant(14628));
+            this.printPreviewDialog1.AutoScrollMinSize = new System.Drawing.Size(Numbers.GetConstant(14632), Numbers.GetConstant(14636));
+            this.printPreviewDialog1.ClientSize = new System.Drawing.Size(Numbers.GetConstant(14640), Numbers.GetConstant(14644));
+            this.printPreviewDialog1.Enabled = Numbers.GetConstant(14648) != 0;
+            this.printPreviewDialog1.Icon = ((System.Drawing.Icon)(resources.GetObject(StringTable.Resolve(38061))));
+            this.printPreviewDialog1.Name = StringTable.Resolve(38110);
+            this.printPreviewDialog1.Visible = Numbers.GetConstant(14652) != 0;
+            // 
+            // printDialog1
+            // 
+            this.printDialog1.UseEXDialog = Numbers.GetConstant(14656) != 0;
+            // 
+            // errorProvider1
+            // 
+            this.errorProvider1.ContainerControl = this;
+            // 
+            // PrintForm
+            // 
+            this.AutoScaleMode = (System.Windows.Forms.AutoScaleMode)Numbers.GetConstant(14660);
+            this.ClientSize = new System.Drawing.Size(Numbers.GetConstant(14664), Numbers.GetConstant(14668));
+            this.Controls.Add(this.groupBox1);
+            this.Font = new System.Drawing.Font(StringTable.Resolve(9686), Numbers.GetSingle(14672), (System.Drawing.FontStyle)Numbers.GetConstant(14676), (System.Drawing.GraphicsUnit)Numbers.GetConstant(14680), (byte)Numbers.GetConstant(14684));
+            this.FormBorderStyle = (System.Windows.Forms.FormBorderStyle)Numbers.GetConstant(14688);
+            this.Margin = new System.Windows.Forms.Padding(Numbers.GetConstant(14692));
+            this.MaximizeBox = Numbers.GetConstant(14696) != 0;
+            this.MinimizeBox = Numbers.GetConstant(14700) != 0;
+            this.Name = StringTable.Resolve(38149);
+            this.RightToLeft = (System.Windows.Forms.RightToLeft)Numbers.GetConstant(14704);
+            this.StartPosition = (System.Windows.Forms.FormStartPosition)Numbers.GetConstant(14708);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.PrintFormFormClosing);
+            this.Load += new System.EventHandler(this.PrintFormLoad);
+            this.groupBox1.ResumeLayout(Numbers.GetConstant(14712) != 0);
+            ((System.ComponentModel.ISupportInitialize)(this.errorProvider1)).EndInit();
+            this.ResumeLayout(Numbers.GetConstant(14716) != 0);
+        }
+
+        #endregion
+
+        private GroupBox groupBox1;
+        private CheckBox checkBox3;
+        private Button btn_close;
+        private Button btn_print;
+        private ComboBox comboBox6;
+        private CheckBox checkBox1;
+        private ComboBox comboBox1;
+        private ComboBox comboBox3;
+        private PrintDocument printDocument1;
+        private PrintPreviewDialog printPreviewDialog1;
+        private ComboBox comboBox5;
+        private CheckBox checkBox10;
+        private ComboBox comboBox4;
+        private PrintDialog printDialog1;
+        private CheckBox checkBox2;
+        private CheckBox checkBox4;
+        private Label label3;
+        private Label label4;
+        private Label label1;
+        private Label label6;
+        private Label label5;
+        private ErrorProvider errorProvider1;
+    }
+}

@@ -1,0 +1,710 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Drawing;
+using System.Windows.Forms;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Threading.Tasks;
+//------------------------------
+using Functions;
+using MainContext;
+//----------
+using Devart.Data.SQLite;
+using Microsoft.Reporting.WinForms;
+
+
+namespace StudentRecords
+{
+    public sealed partial class ResultsForm : System.Windows.Forms.Form
+    {
+        private int classId;
+        private Dictionary<string, string> textMap;
+        private ExportJob exportJob;
+        private byte period;
+        private bool multipleClasses;
+        private int room;
+        private List<Functions.MainFunctions.Skillsresults> skillsResults;
+        private readonly BinaryFormatter formatter = new BinaryFormatter();
+        private readonly List<int> studentIds = new List<int>();
+        private Functions.MainFunctions.Results results;
+        private SynchronizationContext UiSyncContext;
+        private CancellationTokenSource cancellationSource;
+        private Task workerTask;
+        private bool retryPending;
+        private bool workerFailed;
+        private System.ComponentModel.IContainer components;
+        private System.Windows.Forms.ComboBox typeComboBox;
+        private System.Windows.Forms.Button startButton;
+        private System.Windows.Forms.Label statusLabel;
+        private System.Windows.Forms.Timer exportTimer;
+        private System.Windows.Forms.ProgressBar progressBar;
+        private System.Windows.Forms.ComboBox classComboBox;
+        private System.Windows.Forms.GroupBox optionsGroupBox;
+        private System.Windows.Forms.ComboBox roomComboBox;
+        private System.Windows.Forms.ComboBox subjectComboBox;
+        private System.Windows.Forms.Timer progressTimer;
+        private System.Windows.Forms.CheckBox allCheckBox;
+        private System.Windows.Forms.ComboBox studentComboBox;
+        private System.Windows.Forms.Label noteLabel;
+        private System.Windows.Forms.Timer workerTimer;
+        private System.Windows.Forms.CheckBox optionCheckBox;
+        private System.Windows.Forms.Label captionLabel1;
+        private System.Windows.Forms.Label captionLabel2;
+        private System.Windows.Forms.Label captionLabel3;
+        private System.Windows.Forms.Label captionLabel4;
+        private System.Windows.Forms.Label captionLabel5;
+        private System.Windows.Forms.ErrorProvider errorProvider;
+
+        public ResultsForm()
+        {
+            InitializeComponent();
+        }
+        private static void RunCleanupCommand()
+        {
+            try
+            {
+                int result = AppDatabase.Context.ExecuteCommand(StringTable.Resolve(73945), new object[Numbers.GetConstant(35349)]);
+            }
+            catch
+            {
+            }
+        }
+        private void LoadProgressRange()
+        {
+            int count;
+            if (classId == 0)
+            {
+                count = AppDatabase.Context.ExecuteQuery<int>(StringTable.Resolve(84096) + period, new object[Numbers.GetConstant(35501)]).FirstOrDefault();
+            }
+            else if (room == 0)
+            {
+                if (subjectComboBox.SelectedIndex <= Numbers.GetConstant(35505))
+                {
+                    count = AppDatabase.Context.ExecuteQuery<int>(StringTable.Resolve(84902) + classId + StringTable.Resolve(85738) + period, new object[Numbers.GetConstant(35529)]).FirstOrDefault();
+                }
+                else
+                {
+                    // Subject text comes from the combo box and goes straight into the SQL, so it
+                    // passes through EscapeSql, which doubles single quotes. Class id, room,
+                    // student id and period are numbers and are added as they are.
+                    count = AppDatabase.Context.ExecuteQuery<int>(StringTable.Resolve(84902) + classId + StringTable.Resolve(85795) + EscapeSql(subjectComboBox.SelectedItem) + StringTable.Resolve(85850) + period, new object[Numbers.GetConstant(35561)]).FirstOrDefault();
+                }
+            }
+            else if (studentComboBox.SelectedIndex <= Numbers.GetConstant(35565))
+            {
+                if (subjectComboBox.SelectedIndex <= Numbers.GetConstant(35569))
+                {
+                    count = AppDatabase.Context.ExecuteQuery<int>(StringTable.Resolve(84902) + classId + StringTable.Resolve(67793) + room + StringTable.Resolve(85738) + period, new object[Numbers.GetConstant(35601)]).FirstOrDefault();
+                }
+                else
+                {
+                    count = AppDatabase.Context.ExecuteQuery<int>(StringTable.Resolve(84902) + classId + StringTable.Resolve(67793) + room + StringTable.Resolve(85795) + EscapeSql(subjectComboBox.SelectedItem) + StringTable.Resolve(85850) + period, new object[Numbers.GetConstant(35641)]).FirstOrDefault();
+                }
+            }
+            else if (subjectComboBox.SelectedIndex <= Numbers.GetConstant(35645))
+            {
+                // studentIds runs parallel to studentComboBox.Items, with index 0 as the
+                // placeholder entry, so the selected index maps straight to an id. Filling one
+                // list without the other would read the wrong student or throw.
+                count = AppDatabase.Context.ExecuteQuery<int>(StringTable.Resolve(85909) + studentIds[studentComboBox.SelectedIndex] + StringTable.Resolve(85738) + period, new object[Numbers.GetConstant(35669)]).FirstOrDefault();
+            }
+            else
+            {
+                count = AppDatabase.Context.ExecuteQuery<int>(StringTable.Resolve(85909) + studentIds[studentComboBox.SelectedIndex] + StringTable.Resolve(85795) + EscapeSql(subjectComboBox.SelectedItem) + StringTable.Resolve(85850) + period, new object[Numbers.GetConstant(35701)]).FirstOrDefault();
+            }
+            // A count of zero leaves a zero-width bar. The Value is reset after Maximum so it
+            // never sits above the new maximum.
+            progressBar.Maximum = count;
+            progressBar.Value = Numbers.GetConstant(35705);
+            statusLabel.Text = StringTable.Resolve(74488);
+            // Pumps pending messages so the new range and status text are painted before the
+            // caller goes on with blocking work on the UI thread.
+            System.Windows.Forms.Application.DoEvents();
+        }
+        /// <summary>
+        /// Polls the background export. A null job means nothing is running, so both timers stop.
+        /// While the job is unfinished only its status text is shown; once it finishes the timers
+        /// stop and its ErrorTypes picks the outcome.
+        /// </summary>
+        private void exportTimer_Tick(object sender, System.EventArgs e)
+        {
+            if (exportJob == null)
+            {
+                exportTimer.Enabled = Numbers.GetConstant(36573) != 0;
+                progressTimer.Enabled = Numbers.GetConstant(36577) != 0;
+                return;
+            }
+            // The retry request is latched here, before the finish check, because the job is
+            // disposed once it finishes. The MktData branch reads the flag after that.
+            if (exportJob.NeedsRetry)
+            {
+                retryPending = Numbers.GetConstant(36581) != 0;
+            }
+            if (!exportJob.IsFinished)
+            {
+                statusLabel.Text = exportJob.Status;
+                return;
+            }
+            exportTimer.Enabled = Numbers.GetConstant(36585) != 0;
+            progressTimer.Enabled = Numbers.GetConstant(36589) != 0;
+            switch (exportJob.ErrorTypes)
+            {
+                case Functions.MainFunctions.ErrorsTypes.Successful:
+                    {
+                        // Each branch disposes and clears the job before anything else, so a
+                        // StartFollowUp call made from that branch can set up a new job without
+                        // this one still being held.
+                        exportJob.Dispose(); exportJob = null;
+                        // The failures report is written only after a successful export that asked
+                        // for it.
+                        if (results != null)
+                            if (results.ExportTypeFailures)
+                            {
+                                SaveFailuresReport();
+                            }
+                        statusLabel.Text = StringTable.Resolve(78566); Functions.MainFunctions.TryToDeleteFile(StringTable.Resolve(8305)); optionsGroupBox.Enabled = Numbers.GetConstant(36593) != 0;
+                        break;
+                    }
+                case Functions.MainFunctions.ErrorsTypes.SaveData:
+                    {
+                        exportJob.Dispose(); exportJob = null;
+                        statusLabel.Text = Functions.MainFunctions.Labels[StringTable.Resolve(78631)];
+                        optionsGroupBox.Enabled = Numbers.GetConstant(36597) != 0;
+                        break;
+                    }
+                case Functions.MainFunctions.ErrorsTypes.SkillsYear:
+                    {
+                        exportJob.Dispose(); exportJob = null;
+                        statusLabel.Text = StringTable.Resolve(78738);
+                        optionsGroupBox.Enabled = Numbers.GetConstant(36601) != 0;
+                        break;
+                    }
+                // On a MktData outcome the follow-up starts again if a retry was latched;
+                // otherwise the error is shown and the options are enabled again.
+                case Functions.MainFunctions.ErrorsTypes.MktData:
+                    {
+                        exportJob.Dispose(); exportJob = null;
+                        if (!retryPending)
+                        {
+                            statusLabel.Text = StringTable.Resolve(57397);
+                            optionsGroupBox.Enabled = Numbers.GetConstant(36605) != 0;
+                        }
+                        else
+                        {
+                            StartFollowUp();
+                        }
+                        break;
+                    }
+                case Functions.MainFunctions.ErrorsTypes.NoTimetableOrSpecialIds:
+                    {
+                        exportJob.Dispose(); exportJob = null;
+                        statusLabel.Text = StringTable.Resolve(57424);
+                        optionsGroupBox.Enabled = Numbers.GetConstant(36609) != 0;
+                        break;
+                    }
+                case Functions.MainFunctions.ErrorsTypes.NoSpecialIds:
+                    {
+                        exportJob.Dispose(); exportJob = null;
+                        statusLabel.Text = StringTable.Resolve(31188);
+                        optionsGroupBox.Enabled = Numbers.GetConstant(36613) != 0;
+                        break;
+                    }
+                // These two outcomes, and any value not listed, start the follow-up again instead
+                // of ending, so an outcome that keeps recurring will keep restarting it.
+                case Functions.MainFunctions.ErrorsTypes.FollowUpDate:
+                case Functions.MainFunctions.ErrorsTypes.FollowCountAndSkills:
+                    {
+                        exportJob.Dispose(); exportJob = null;
+                        statusLabel.Text = StringTable.Resolve(57469); StartFollowUp();
+                        break;
+                    }
+                default:
+                    {
+                        exportJob.Dispose(); exportJob = null;
+                        StartFollowUp();
+                        break;
+                    }
+            }
+        }
+
+        /// <summary>
+        /// Groups a period's stored skill results into classes, then items, then student rows, and
+        /// serializes the whole tree with BinaryFormatter to a file named after the period. Rows
+        /// must come ordered by class and then item, because a new group is opened only when the
+        /// name changes from the previous row.
+        /// </summary>
+        private void SaveFailuresReport()
+        {
+            // Period 0 writes nothing and leaves the file as it is.
+            if (results.Period == 0) return;
+            byte period = results.Period;
+            string filePath = StringTable.Resolve(61762) + period + StringTable.Resolve(61783);
+            IEnumerable<Functions.Querys.Result11> DataList = AppDatabase.Context.ExecuteQuery<Functions.Querys.Result11>(StringTable.Resolve(62844) + period + StringTable.Resolve(64036), new object[Numbers.GetConstant(36617)]);
+            // Clears what was collected before, so the counts and positions below start from the
+            // first row.
+            results.Reset();
+            foreach (Functions.Querys.Result11 RInf in DataList)
+            {
+                string ClassName = RInf.ClassName;
+                string ClassValue = RInf.ClassValue;
+                string ItemName = RInf.ItemName;
+                string ItemValue = RInf.ItemValue;
+                string StudentName = RInf.StudentName;
+                string StudentValue = RInf.StudentValue;
+                string SkillName = RInf.SkillName;
+                string SkillValue = RInf.SkillValue;
+                string SkillNote = RInf.SkillNote;
+                byte Result = (byte)RInf.Result;
+                // The first row opens the first class group. The following check then compares
+                // against that same group and finds nothing new.
+                if (results.ResultsInClasses.Count == 0)
+                {
+                    results.ResultsInClasses.Add(new Functions.MainFunctions.ResultsInClass());
+                    results.ResultsInClasses[results.MainPos].ClassName = ClassName;
+                    results.ResultsInClasses[results.MainPos].ClassValue = ClassValue;
+                }
+                if (results.ResultsInClasses.Count != 0)
+                {
+                    if (ClassName != results.ResultsInClasses[results.MainPos].ClassName)
+                    {
+                        results.ItemPos = (short)Numbers.GetConstant(36621);
+                        results.MainPos += (short)Numbers.GetConstant(36625);
+                        results.ResultsInClasses.Add(new Functions.MainFunctions.ResultsInClass());
+                        results.ResultsInClasses[results.MainPos].ClassName = ClassName;
+                        results.ResultsInClasses[results.MainPos].ClassValue = ClassValue;
+                    }
+                }
+                Functions.MainFunctions.ResultsInClass classResult = results.ResultsInClasses[results.MainPos];
+                if (classResult.ItemResults.Count == 0)
+                {
+                    classResult.ItemResults.Add(new Functions.MainFunctions.ItemResult());
+                    classResult.ItemResults[results.ItemPos].ItemName = ItemName;
+                    classResult.ItemResults[results.ItemPos].ItemValue = ItemValue;
+                }
+                if (classResult.ItemResults.Count != 0)
+                {
+                    // A new item group is opened only when both the name and the value differ from
+                    // the current item. A row where only one of them differs is added to the
+                    // current item.
+                    if (ItemName != classResult.ItemResults[results.ItemPos].ItemName)
+                    {
+                        if (ItemValue != classResult.ItemResults[results.ItemPos].ItemValue)
+                        {
+                            results.ItemPos += (short)Numbers.GetConstant(36629);
+                            classResult.ItemResults.Add(new Functions.MainFunctions.ItemResult());
+                            classResult.ItemResults[results.ItemPos].ItemName = ItemName;
+                            classResult.ItemResults[results.ItemPos].ItemValue = ItemValue;
+                        }
+                    }
+                }
+                classResult.ItemResults[results.ItemPos].StudentResults.Add(new Functions.MainFunctions.StudentResult(StudentName, StudentValue, SkillName, SkillValue, SkillNote, Result));
+                results.Count += Numbers.GetConstant(36633);
+            }
+            // Any old file for this period is deleted even when there are no rows. With zero rows
+            // the file is therefore gone and nothing new is written.
+            bool deleted = Functions.MainFunctions.TryToDeleteFile(filePath);
+            if (results.Count == 0) return;
+            results.Sections = AppDatabase.Startup.ClassSections;
+            results.Period = period; results.ExportTypeFailures = Numbers.GetConstant(36637) != 0;
+            FileStream writer = null; try
+            {
+                // FileMode.Create overwrites the file. If serialization fails, the stream is
+                // disposed and the error is ignored, which can leave a partial file behind.
+                writer = File.Open(filePath, FileMode.Create);
+                formatter.Serialize(writer, results); writer.Close();
+            }
+            catch
+            {
+                if (writer != null) writer.Dispose();
+            }
+        }
+        /// <summary>
+        /// One special item opens the multi-class dialog and turns off the narrower filters. Index
+        /// 0 clears the room and subject lists; any other class fills the rooms for that class.
+        /// </summary>
+        private void classComboBox_SelectedIndexChanged(object sender, System.EventArgs e)
+        {
+            classId = AppDatabase.Startup.FindClassId(classComboBox.SelectedItem.ToString());
+            if ((string)classComboBox.SelectedItem == StringTable.Resolve(30570))
+            {
+                multipleClasses = Numbers.GetConstant(36645) != 0;
+                roomComboBox.Enabled = Numbers.GetConstant(36649) != 0;
+                subjectComboBox.Enabled = Numbers.GetConstant(36653) != 0;
+                studentComboBox.Enabled = Numbers.GetConstant(36657) != 0;
+                using (ClassSelectionForm dialog = new ClassSelectionForm(Numbers.GetConstant(36661) != 0))
+                {
+                    System.Windows.Forms.DialogResult result = dialog.ShowDialog();
+                }
+            }
+            else
+            {
+                multipleClasses = Numbers.GetConstant(36665) != 0;
+                roomComboBox.Enabled = Numbers.GetConstant(36669) != 0;
+                subjectComboBox.Enabled = Numbers.GetConstant(36673) != 0;
+                studentComboBox.Enabled = Numbers.GetConstant(36677) != 0;
+                if (classComboBox.SelectedIndex == 0)
+                {
+                    roomComboBox.Items.Clear();
+                    subjectComboBox.Items.Clear();
+                }
+                else
+                {
+                    AppDatabase.Startup.FillRoomCombo(roomComboBox, classId, StringTable.Resolve(15442));
+                }
+            }
+        }
+        private void roomComboBox_SelectedIndexChanged(object sender, System.EventArgs e)
+        {
+            // The room text is read as a byte, so room numbers must fall within 0 to 255. A
+            // non-numeric entry past the first index throws here.
+            if (roomComboBox.SelectedIndex > Numbers.GetConstant(36681))
+                room = Convert.ToByte(roomComboBox.SelectedItem);
+            else
+                room = Numbers.GetConstant(36685);
+            AppDatabase.Startup.FillSubjectCombo(subjectComboBox, classId, room, StringTable.Resolve(15442));
+            // The student list is rebuilt only when student filtering is on and a real room is
+            // selected.
+            if (!studentComboBox.Enabled || room == 0) return;
+
+            var currentData = from x in AppDatabase.Context.StudentsInfos
+                              where (x.Class == classId) && (x.Room == room)
+                              orderby x.StudentName
+                              select new { studentShowName = x.StudentName, studentID = x.ID };
+
+            // The ids and the combo items are refilled in step, each starting with its own
+            // placeholder entry, which keeps the two lists on the same indexes.
+            studentIds.Clear();
+            studentComboBox.Items.Clear();
+            studentComboBox.Items.Add(StringTable.Resolve(15442));
+            studentIds.Add(Numbers.GetConstant(36737));
+            foreach (var item in currentData)
+            {
+                int index = studentComboBox.Items.Add(item.studentShowName);
+                studentIds.Add(item.studentID);
+            }
+            studentComboBox.SelectedIndex = Numbers.GetConstant(36741);
+        }
+        private void progressTimer_Tick(object sender, System.EventArgs e)
+        {
+            CheckProgress();
+        }
+        /// <summary>
+        /// Each filter is enabled only when the checkbox state matches its own constant.
+        /// </summary>
+        private void allCheckBox_CheckedChanged(object sender, System.EventArgs e)
+        {
+            classComboBox.Enabled = (allCheckBox.Checked ? 1 : 0) == Numbers.GetConstant(36745);
+            roomComboBox.Enabled = (allCheckBox.Checked ? 1 : 0) == Numbers.GetConstant(36749);
+            subjectComboBox.Enabled = (allCheckBox.Checked ? 1 : 0) == Numbers.GetConstant(36753);
+            studentComboBox.Enabled = (allCheckBox.Checked ? 1 : 0) == Numbers.GetConstant(36757);
+        }
+      
+        /// <summary>
+        /// Polls the worker task. A completed task clears the status when it succeeded; after a
+        /// failure it shows a red message and leaves the options disabled.
+        /// </summary>
+        private void workerTimer_Tick(object sender, System.EventArgs e)
+        {
+            if (workerTask == null)
+            {
+                workerTimer.Enabled = Numbers.GetConstant(36761) != 0;
+                return;
+            }
+            if (!workerTask.IsCompleted) return;
+            workerTimer.Enabled = Numbers.GetConstant(36765) != 0;
+            if (!workerFailed)
+            {
+                statusLabel.Text = System.String.Empty;
+                optionsGroupBox.Enabled = Numbers.GetConstant(36769) != 0;
+            }
+            else
+            {
+                statusLabel.Text = StringTable.Resolve(74354);
+                statusLabel.ForeColor = System.Drawing.Color.Red;
+            }
+        }
+      
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer 
+        private void InitializeComponent()
+        {
+            components = new System.ComponentModel.Container();
+            typeComboBox = new System.Windows.Forms.ComboBox();
+            startButton = new System.Windows.Forms.Button();
+            statusLabel = new System.Windows.Forms.Label();
+            exportTimer = new System.Windows.Forms.Timer(components);
+            progressBar = new System.Windows.Forms.ProgressBar();
+            classComboBox = new System.Windows.Forms.ComboBox();
+            optionsGroupBox = new System.Windows.Forms.GroupBox();
+            captionLabel5 = new System.Windows.Forms.Label();
+            captionLabel4 = new System.Windows.Forms.Label();
+            captionLabel3 = new System.Windows.Forms.Label();
+            captionLabel2 = new System.Windows.Forms.Label();
+            captionLabel1 = new System.Windows.Forms.Label();
+            optionCheckBox = new System.Windows.Forms.CheckBox();
+            studentComboBox = new System.Windows.Forms.ComboBox();
+            allCheckBox = new System.Windows.Forms.CheckBox();
+            subjectComboBox = new System.Windows.Forms.ComboBox();
+            roomComboBox = new System.Windows.Forms.ComboBox();
+            progressTimer = new System.Windows.Forms.Timer(components);
+            noteLabel = new System.Windows.Forms.Label();
+            workerTimer = new System.Windows.Forms.Timer(components);
+            errorProvider = new System.Windows.Forms.ErrorProvider(components);
+            optionsGroupBox.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)errorProvider).BeginInit();
+            this.SuspendLayout();
+            // 
+            // typeComboBox
+            // 
+            typeComboBox.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(36773);
+            typeComboBox.FormattingEnabled = Numbers.GetConstant(36777) != 0;
+            typeComboBox.Location = new System.Drawing.Point(Numbers.GetConstant(36781), Numbers.GetConstant(36785));
+            typeComboBox.Name = StringTable.Resolve(20610);
+            typeComboBox.Size = new System.Drawing.Size(Numbers.GetConstant(36789), Numbers.GetConstant(36793));
+            typeComboBox.TabIndex = Numbers.GetConstant(36797);
+            // 
+            // startButton
+            // 
+            startButton.Location = new System.Drawing.Point(Numbers.GetConstant(36801), Numbers.GetConstant(36805));
+            startButton.Name = StringTable.Resolve(14781);
+            startButton.Size = new System.Drawing.Size(Numbers.GetConstant(36809), Numbers.GetConstant(36813));
+            startButton.TabIndex = Numbers.GetConstant(36817);
+            startButton.Text = StringTable.Resolve(78917);
+            startButton.UseVisualStyleBackColor = Numbers.GetConstant(36821) != 0;
+            startButton.Click += new System.EventHandler(startButton_Click);
+            // 
+            // statusLabel
+            // 
+            statusLabel.Location = new System.Drawing.Point(Numbers.GetConstant(36825), Numbers.GetConstant(36829));
+            statusLabel.Name = StringTable.Resolve(14574);
+            statusLabel.Size = new System.Drawing.Size(Numbers.GetConstant(36833), Numbers.GetConstant(36837));
+            statusLabel.TabIndex = Numbers.GetConstant(36841);
+            statusLabel.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(36845);
+            // 
+            // exportTimer
+            // 
+            exportTimer.Interval = Numbers.GetConstant(36849);
+            exportTimer.Tick += new System.EventHandler(exportTimer_Tick);
+            // 
+            // progressBar
+            // 
+            progressBar.Location = new System.Drawing.Point(Numbers.GetConstant(36853), Numbers.GetConstant(36857));
+            progressBar.Name = StringTable.Resolve(43180);
+            progressBar.Size = new System.Drawing.Size(Numbers.GetConstant(36861), Numbers.GetConstant(36865));
+            progressBar.TabIndex = Numbers.GetConstant(36869);
+            progressBar.Visible = Numbers.GetConstant(36873) != 0;
+            // 
+            // classComboBox
+            // 
+            classComboBox.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(36877);
+            classComboBox.FormattingEnabled = Numbers.GetConstant(36881) != 0;
+            classComboBox.Location = new System.Drawing.Point(Numbers.GetConstant(36885), Numbers.GetConstant(36889));
+            classComboBox.Name = StringTable.Resolve(20743);
+            classComboBox.Size = new System.Drawing.Size(Numbers.GetConstant(36893), Numbers.GetConstant(36897));
+            classComboBox.TabIndex = Numbers.GetConstant(36901);
+            classComboBox.SelectedIndexChanged += new System.EventHandler(classComboBox_SelectedIndexChanged);
+            // 
+            // optionsGroupBox
+            // 
+            optionsGroupBox.Controls.Add(captionLabel5);
+            optionsGroupBox.Controls.Add(captionLabel4);
+            optionsGroupBox.Controls.Add(captionLabel3);
+            optionsGroupBox.Controls.Add(captionLabel2);
+            optionsGroupBox.Controls.Add(captionLabel1);
+            optionsGroupBox.Controls.Add(optionCheckBox);
+            optionsGroupBox.Controls.Add(studentComboBox);
+            optionsGroupBox.Controls.Add(allCheckBox);
+            optionsGroupBox.Controls.Add(subjectComboBox);
+            optionsGroupBox.Controls.Add(roomComboBox);
+            optionsGroupBox.Controls.Add(classComboBox);
+            optionsGroupBox.Controls.Add(startButton);
+            optionsGroupBox.Controls.Add(typeComboBox);
+            optionsGroupBox.Location = new System.Drawing.Point(Numbers.GetConstant(36905), Numbers.GetConstant(36909));
+            optionsGroupBox.Name = StringTable.Resolve(14351);
+            optionsGroupBox.Size = new System.Drawing.Size(Numbers.GetConstant(36913), Numbers.GetConstant(36917));
+            optionsGroupBox.TabIndex = Numbers.GetConstant(36921);
+            optionsGroupBox.TabStop = Numbers.GetConstant(36925) != 0;
+            // 
+            // captionLabel5
+            // 
+            captionLabel5.BackColor = System.Drawing.Color.Transparent;
+            captionLabel5.Location = new System.Drawing.Point(Numbers.GetConstant(36929), Numbers.GetConstant(36933));
+            captionLabel5.Name = StringTable.Resolve(32509);
+            captionLabel5.Size = new System.Drawing.Size(Numbers.GetConstant(36937), Numbers.GetConstant(36941));
+            captionLabel5.TabIndex = Numbers.GetConstant(36945);
+            captionLabel5.Text = StringTable.Resolve(37555);
+            captionLabel5.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(36949);
+            // 
+            // captionLabel4
+            // 
+            captionLabel4.BackColor = System.Drawing.Color.Transparent;
+            captionLabel4.Location = new System.Drawing.Point(Numbers.GetConstant(36953), Numbers.GetConstant(36957));
+            captionLabel4.Name = StringTable.Resolve(32483);
+            captionLabel4.Size = new System.Drawing.Size(Numbers.GetConstant(36961), Numbers.GetConstant(36965));
+            captionLabel4.TabIndex = Numbers.GetConstant(36969);
+            captionLabel4.Text = StringTable.Resolve(37605);
+            captionLabel4.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(36973);
+            // 
+            // captionLabel3
+            // 
+            captionLabel3.BackColor = System.Drawing.Color.Transparent;
+            captionLabel3.Location = new System.Drawing.Point(Numbers.GetConstant(36977), Numbers.GetConstant(36981));
+            captionLabel3.Name = StringTable.Resolve(32496);
+            captionLabel3.Size = new System.Drawing.Size(Numbers.GetConstant(36985), Numbers.GetConstant(36989));
+            captionLabel3.TabIndex = Numbers.GetConstant(36993);
+            captionLabel3.Text = StringTable.Resolve(37630);
+            captionLabel3.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(36997);
+            // 
+            // captionLabel2
+            // 
+            captionLabel2.BackColor = System.Drawing.Color.Transparent;
+            captionLabel2.Location = new System.Drawing.Point(Numbers.GetConstant(37001), Numbers.GetConstant(37005));
+            captionLabel2.Name = StringTable.Resolve(14665);
+            captionLabel2.Size = new System.Drawing.Size(Numbers.GetConstant(37009), Numbers.GetConstant(37013));
+            captionLabel2.TabIndex = Numbers.GetConstant(37017);
+            captionLabel2.Text = StringTable.Resolve(37653);
+            captionLabel2.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(37021);
+            // 
+            // captionLabel1
+            // 
+            captionLabel1.BackColor = System.Drawing.Color.Transparent;
+            captionLabel1.Location = new System.Drawing.Point(Numbers.GetConstant(37025), Numbers.GetConstant(37029));
+            captionLabel1.Name = StringTable.Resolve(14705);
+            captionLabel1.Size = new System.Drawing.Size(Numbers.GetConstant(37033), Numbers.GetConstant(37037));
+            captionLabel1.TabIndex = Numbers.GetConstant(37041);
+            captionLabel1.Text = StringTable.Resolve(37580);
+            captionLabel1.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(37045);
+            // 
+            // optionCheckBox
+            // 
+            optionCheckBox.Location = new System.Drawing.Point(Numbers.GetConstant(37049), Numbers.GetConstant(37053));
+            optionCheckBox.Name = StringTable.Resolve(14813);
+            optionCheckBox.Size = new System.Drawing.Size(Numbers.GetConstant(37057), Numbers.GetConstant(37061));
+            optionCheckBox.TabIndex = Numbers.GetConstant(37065);
+            optionCheckBox.Text = StringTable.Resolve(78971);
+            optionCheckBox.UseVisualStyleBackColor = Numbers.GetConstant(37069) != 0;
+            // 
+            // studentComboBox
+            // 
+            studentComboBox.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(37073);
+            studentComboBox.FormattingEnabled = Numbers.GetConstant(37077) != 0;
+            studentComboBox.Location = new System.Drawing.Point(Numbers.GetConstant(37081), Numbers.GetConstant(37085));
+            studentComboBox.Name = StringTable.Resolve(20800);
+            studentComboBox.Size = new System.Drawing.Size(Numbers.GetConstant(37089), Numbers.GetConstant(37093));
+            studentComboBox.TabIndex = Numbers.GetConstant(37097);
+            // 
+            // allCheckBox
+            // 
+            allCheckBox.Location = new System.Drawing.Point(Numbers.GetConstant(37101), Numbers.GetConstant(37105));
+            allCheckBox.Name = StringTable.Resolve(14587);
+            allCheckBox.Size = new System.Drawing.Size(Numbers.GetConstant(37109), Numbers.GetConstant(37113));
+            allCheckBox.TabIndex = Numbers.GetConstant(37117);
+            allCheckBox.Text = StringTable.Resolve(93461);
+            allCheckBox.UseVisualStyleBackColor = Numbers.GetConstant(37121) != 0;
+            allCheckBox.CheckedChanged += new System.EventHandler(allCheckBox_CheckedChanged);
+            // 
+            // subjectComboBox
+            // 
+            subjectComboBox.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(37125);
+            subjectComboBox.FormattingEnabled = Numbers.GetConstant(37129) != 0;
+            subjectComboBox.Location = new System.Drawing.Point(Numbers.GetConstant(37133), Numbers.GetConstant(37137));
+            subjectComboBox.Name = StringTable.Resolve(20781);
+            subjectComboBox.Size = new System.Drawing.Size(Numbers.GetConstant(37141), Numbers.GetConstant(37145));
+            subjectComboBox.TabIndex = Numbers.GetConstant(37149);
+            // 
+            // roomComboBox
+            // 
+            roomComboBox.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(37153);
+            roomComboBox.FormattingEnabled = Numbers.GetConstant(37157) != 0;
+            roomComboBox.Location = new System.Drawing.Point(Numbers.GetConstant(37161), Numbers.GetConstant(37165));
+            roomComboBox.Name = StringTable.Resolve(20762);
+            roomComboBox.Size = new System.Drawing.Size(Numbers.GetConstant(37169), Numbers.GetConstant(37173));
+            roomComboBox.TabIndex = Numbers.GetConstant(37177);
+            roomComboBox.SelectedIndexChanged += new System.EventHandler(roomComboBox_SelectedIndexChanged);
+            // 
+            // progressTimer
+            // 
+            progressTimer.Interval = Numbers.GetConstant(37181);
+            progressTimer.Tick += new System.EventHandler(progressTimer_Tick);
+            // 
+            // noteLabel
+            // 
+            noteLabel.ForeColor = System.Drawing.Color.DarkRed;
+            noteLabel.Location = new System.Drawing.Point(Numbers.GetConstant(37185), Numbers.GetConstant(37189));
+            noteLabel.Name = StringTable.Resolve(15353);
+            noteLabel.Size = new System.Drawing.Size(Numbers.GetConstant(37193), Numbers.GetConstant(37197));
+            noteLabel.TabIndex = Numbers.GetConstant(37201);
+            noteLabel.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(37205);
+            // 
+            // workerTimer
+            // 
+            workerTimer.Interval = Numbers.GetConstant(37209);
+            workerTimer.Tick += new System.EventHandler(workerTimer_Tick);
+            // 
+            // errorProvider
+            // 
+            errorProvider.ContainerControl = this;
+            // 
+            // ResultsForm
+            // 
+            this.AutoScaleMode = (System.Windows.Forms.AutoScaleMode)Numbers.GetConstant(37213);
+            this.BackColor = System.Drawing.SystemColors.Control;
+            this.ClientSize = new System.Drawing.Size(Numbers.GetConstant(37217), Numbers.GetConstant(37221));
+            this.Controls.Add(optionsGroupBox);
+            this.Controls.Add(progressBar);
+            this.Controls.Add(statusLabel);
+            this.Controls.Add(noteLabel);
+            this.Font = new System.Drawing.Font(StringTable.Resolve(9686), Numbers.GetFloatConstant(37225), (System.Drawing.FontStyle)Numbers.GetConstant(37229), (System.Drawing.GraphicsUnit)Numbers.GetConstant(37233), (byte)Numbers.GetConstant(37237));
+            this.FormBorderStyle = (System.Windows.Forms.FormBorderStyle)Numbers.GetConstant(37241);
+            this.MaximizeBox = Numbers.GetConstant(37245) != 0;
+            this.MinimizeBox = Numbers.GetConstant(37249) != 0;
+            this.Name = StringTable.Resolve(93544);
+            this.RightToLeft = (System.Windows.Forms.RightToLeft)Numbers.GetConstant(37253);
+            this.StartPosition = (System.Windows.Forms.FormStartPosition)Numbers.GetConstant(37257);
+            this.Text = StringTable.Resolve(93555);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(ResultsForm_FormClosing);
+            this.Load += new System.EventHandler(ResultsForm_Load);
+            optionsGroupBox.ResumeLayout(Numbers.GetConstant(37261) != 0);
+            ((System.ComponentModel.ISupportInitialize)errorProvider).EndInit();
+            this.ResumeLayout(Numbers.GetConstant(37265) != 0);
+        }
+        #endregion
+
+        /// <summary>
+        /// A result that equals the first constant qualifies at once; any other result qualifies
+        /// only when it equals the second constant.
+        /// </summary>
+        private static bool IsQualifyingResult(Functions.MainFunctions.Skillsresults item)
+        {
+            if (item.Result != Numbers.GetConstant(37269))
+            {
+                return item.Result == Numbers.GetConstant(37273);
+            }
+            return Numbers.GetConstant(37277) != 0;
+        }
+        private static bool IsBelowPassMark(Functions.MainFunctions.Skillsresults member)
+        {
+            return member.Result < Numbers.GetConstant(37281);
+        }
+        /// <summary>
+        /// Quotes are doubled so the text stays inside a single-quoted SQL literal. A null value
+        /// becomes an empty string.
+        /// </summary>
+        private static string EscapeSql(object value)
+        {
+            return Convert.ToString(value).Replace("'", "''");
+        }
+    }
+}

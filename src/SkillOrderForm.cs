@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Data;
+using Functions.Querys;
+
+namespace StudentRecords
+{
+    public sealed class SkillOrderForm : Form
+    {
+        #region Controles
+        private System.ComponentModel.IContainer components;
+        private GroupBox gb_Options;
+        private Button btn_showData;
+        private ComboBox cb_SkillType;
+        private ComboBox cb_SkillName;
+        private ComboBox cb_ScopeName;
+        #endregion
+
+        #region Constructor
+
+        /// <summary>
+        /// Constructor del Form.
+        /// </summary>
+        public SkillOrderForm()
+        {
+            this.InitializeComponent();
+
+        }
+        #endregion
+        
+        #region Eventos
+        /// <summary>
+        /// Evento de Carga del Form
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void SkillOrderForm_Load(object sender, EventArgs e)
+        {
+            //Carga las opciones de los comboBoxes.
+            AppDatabase.Startup.FillClassCombo(this.cb_ScopeName, Txt.txt_AllTexts);
+            this.cb_SkillType.SelectedIndex = Math.Min(0, 0);
+
+        }
+
+        /// <summary>
+        /// Evento de seleccion de Campo
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void cb_ScopeName_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // A negative index means the selection was cleared, so the skill list is not reloaded.
+            if (this.cb_ScopeName.SelectedIndex < Math.Min(0, 0)) return;
+
+            AppDatabase.Startup.FillSubjectCombo(this.cb_SkillName, AppDatabase.Startup.FindClassId((string)this.cb_ScopeName.SelectedItem.ToString()), Txt.txt_AllTexts);
+        }
+
+        /// <summary>
+        /// Evento de boton.
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void btn_showData_Click(object sender, EventArgs e)
+        {
+            // Index 0 of each combo is treated as "no choice", so the report is only built when
+            // all three boxes hold a real selection.
+            if (this.cb_ScopeName.SelectedIndex == 0 || this.cb_SkillName.SelectedIndex == 0 || this.cb_SkillType.SelectedIndex == 0)
+            {
+                AppDatabase.Startup.ShowError(Txt.txt_options0);
+                return;
+            }
+
+            // The first row of the first report table carries the title sentence; it is written
+            // before the rows are cleared, so it does not survive when the query returns records.
+            DataRow row = AppDatabase.Startup.ReportData.Tables[Math.Min(0, 0)].Rows[Math.Min(0, 0)];
+            row[Math.Min(0, 0)] = Txt.txt_sentence1 + this.cb_SkillName.SelectedItem + Txt.txt_sentence2 + this.cb_ScopeName.SelectedItem + Txt.txt_sentence3 + this.cb_SkillType.SelectedItem;
+
+            string scopeName = Convert.ToString(this.cb_ScopeName.SelectedItem).Replace("'", "''");
+            string skillName = Convert.ToString(this.cb_SkillName.SelectedItem).Replace("'", "''");
+            // Skill area and skill names have single quotes doubled so a name containing an
+            // apostrophe still closes its SQL string literal; the skill type goes in as its combo
+            // index, so the query depends on the item order set in the designer.
+            IEnumerable<Result4> result = AppDatabase.Context.ExecuteQuery<Result4>(Txt.txt_Query + Txt.txt_where + Txt.txt_ScopeName + scopeName + Txt.txt_and + Txt.txt_SkillName + skillName + Txt.txt_and + Txt.txt_SkillType + this.cb_SkillType.SelectedIndex + StringTable.Resolve(33636));
+            // Rows are cleared only after the query has run, so if the query throws, the previous
+            // report data stays in place.
+            AppDatabase.Startup.ReportData.Tables[Math.Min(0, 0)].Rows.Clear();
+
+            foreach (var newRow in result)
+            {
+                DataRow row01 = AppDatabase.Startup.ReportData.Tables[Math.Min(0, 0)].NewRow();
+                // Columns 0 to 3 must match the report table layout: order, area, skill and type.
+                row01[Math.Min(0, 0)] = newRow.Orders;
+                row01[1] = newRow.ScopeName;
+                row01[2] = newRow.SkillName;
+                row01[3] = newRow.SkillType;
+
+                AppDatabase.Startup.ReportData.Tables[Math.Min(0, 0)].Rows.Add(row01);
+            }
+
+            // The screen mode is changed only while the report window is open and set again after
+            // it closes.
+            AppDatabase.Startup.ScreenMode = Numbers.GetConstant(10056);
+            ReportForm w = new ReportForm();
+            DialogResult MSform = w.ShowDialog();
+            w.Dispose();
+            AppDatabase.Startup.ScreenMode = Numbers.GetConstant(10060);
+        }
+        #endregion
+
+        #region Diseñador
+        /// <summary>
+        /// Libera los recursos usados.
+        /// </summary>
+        /// <param name="disposing"></param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && this.components != null)
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
+        /// Inicializa los controles del Form.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.gb_Options = new GroupBox();
+            this.btn_showData = new Button();
+            this.cb_SkillType = new ComboBox();
+            this.cb_SkillName = new ComboBox();
+            this.cb_ScopeName = new ComboBox();
+            this.gb_Options.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // gb_Options
+            // 
+            this.gb_Options.Controls.Add(this.btn_showData);
+            this.gb_Options.Controls.Add(this.cb_SkillType);
+            this.gb_Options.Controls.Add(this.cb_SkillName);
+            this.gb_Options.Controls.Add(this.cb_ScopeName);
+            this.gb_Options.Location = new Point(Numbers.GetConstant(10064), Numbers.GetConstant(10068));
+            this.gb_Options.Name = StringTable.Resolve(14351);
+            this.gb_Options.Size = new Size(Numbers.GetConstant(10072), Numbers.GetConstant(10076));
+            this.gb_Options.TabIndex = Numbers.GetConstant(10080);
+            this.gb_Options.TabStop = Numbers.GetConstant(10084) != 0;
+            this.gb_Options.Text = StringTable.Resolve(33701);
+            // 
+            // btn_showData
+            // 
+            this.btn_showData.Location = new Point(Numbers.GetConstant(10088), Numbers.GetConstant(10092));
+            this.btn_showData.Name = StringTable.Resolve(14781);
+            this.btn_showData.Size = new Size(Numbers.GetConstant(10096), Numbers.GetConstant(10100));
+            this.btn_showData.TabIndex = Numbers.GetConstant(10104);
+            this.btn_showData.Text = StringTable.Resolve(33752);
+            this.btn_showData.UseVisualStyleBackColor = Numbers.GetConstant(10108) != 0;
+            this.btn_showData.Click += new EventHandler(this.btn_showData_Click);
+            // 
+            // cb_SkillType
+            // 
+            this.cb_SkillType.DropDownStyle = (ComboBoxStyle)Numbers.GetConstant(10112);
+            this.cb_SkillType.FormattingEnabled = Numbers.GetConstant(10116) != 0;
+            this.cb_SkillType.Items.AddRange(new object[] {
+                StringTable.Resolve(22329),
+                StringTable.Resolve(22350),
+                StringTable.Resolve(22363),
+                StringTable.Resolve(22378),
+                StringTable.Resolve(22393)});
+            this.cb_SkillType.Location = new Point(Numbers.GetConstant(10144), Numbers.GetConstant(10148));
+            this.cb_SkillType.Name = StringTable.Resolve(20762);
+            this.cb_SkillType.Size = new Size(Numbers.GetConstant(10152), Numbers.GetConstant(10156));
+            this.cb_SkillType.TabIndex = Numbers.GetConstant(10160);
+            // 
+            // cb_SkillName
+            // 
+            this.cb_SkillName.DropDownStyle = (ComboBoxStyle)Numbers.GetConstant(10164);
+            this.cb_SkillName.FormattingEnabled = Numbers.GetConstant(10168) != 0;
+            this.cb_SkillName.Location = new Point(Numbers.GetConstant(10172), Numbers.GetConstant(10176));
+            this.cb_SkillName.Name = StringTable.Resolve(20743);
+            this.cb_SkillName.Size = new Size(Numbers.GetConstant(10180), Numbers.GetConstant(10184));
+            this.cb_SkillName.TabIndex = Numbers.GetConstant(10188);
+            // 
+            // cb_ScopeName
+            // 
+            this.cb_ScopeName.DropDownStyle = (ComboBoxStyle)Numbers.GetConstant(10192);
+            this.cb_ScopeName.FormattingEnabled = Numbers.GetConstant(10196) != 0;
+            this.cb_ScopeName.Location = new Point(Numbers.GetConstant(10200), Numbers.GetConstant(10204));
+            this.cb_ScopeName.Name = StringTable.Resolve(20610);
+            this.cb_ScopeName.Size = new Size(Numbers.GetConstant(10208), Numbers.GetConstant(10212));
+            this.cb_ScopeName.TabIndex = Numbers.GetConstant(10216);
+            this.cb_ScopeName.SelectedIndexChanged += new EventHandler(this.cb_ScopeName_SelectedIndexChanged);
+            // 
+            // SkillOrderForm
+            // 
+            this.AutoScaleMode = (AutoScaleMode)Numbers.GetConstant(10220);
+            this.BackColor = SystemColors.Control;
+            this.ClientSize = new Size(Numbers.GetConstant(10224), Numbers.GetConstant(10228));
+            this.Controls.Add(this.gb_Options);
+            this.Font = new Font(StringTable.Resolve(9686), Numbers.GetFloat(10232), (FontStyle)Numbers.GetConstant(10236), (GraphicsUnit)Numbers.GetConstant(10240), (byte)Numbers.GetConstant(10244));
+            this.FormBorderStyle = (FormBorderStyle)Numbers.GetConstant(10248);
+            this.MaximizeBox = Numbers.GetConstant(10252) != 0;
+            this.MinimizeBox = Numbers.GetConstant(10256) != 0;
+            this.Name = StringTable.Resolve(33765);
+            this.RightToLeft = (RightToLeft)Numbers.GetConstant(10260);
+            this.StartPosition = (FormStartPosition)Numbers.GetConstant(10264);
+            this.Text = StringTable.Resolve(33778);
+            this.Load += new EventHandler(this.SkillOrderForm_Load);
+            this.gb_Options.ResumeLayout(Numbers.GetConstant(10268) != 0);
+            this.ResumeLayout(Numbers.GetConstant(10272) != 0);
+        }
+        #endregion
+    }
+}
