@@ -41,6 +41,9 @@ namespace StudentRecords
             public static byte[] KeyMaterial;
             public static byte[] SignatureBytes;
 
+            public static string MoveUpToolTip = "نقل المادة إلى الأعلى";
+            public static string MoveDownToolTip = "نقل المادة إلى الأسفل";
+
             public static Functions.SqliteDataBase Database;
             public static Functions.Query Query;
 
@@ -346,6 +349,17 @@ namespace StudentRecords
                         break;
                 }
 
+            }
+
+            /// <summary>Stores whether the start-up login is asked for again (LoginState 0) or remembered (1).</summary>
+            public static void SaveCredentials(bool remember)
+            {
+                Query.Cmd.Parameters.Clear();
+                Query.Cmd.CommandText = "update Preferences set LoginState = :LoginState";
+                Query.Cmd.Parameters.AddWithValue("LoginState", remember ? 1 : 0);
+                Query.Cmd.ExecuteNonQuery();
+                Query.Cmd.Parameters.Clear();
+                AppDatabase.ConnectionConfig.Authenticated = remember;
             }
 
             static void LoadLoginDetails()
@@ -712,6 +726,22 @@ namespace StudentRecords
                     comboBox.Items.Add(subject.ItemName);
                 }
                 comboBox.SelectedIndex = Numbers.GetConstant(800);
+            }
+
+            public static void FillSubjectCombo(ComboBox comboBox, int classId, int room, string title)
+            {
+                var subjects = (from item in AppDatabase.Context.ItemsInfos
+                                join studentsInfo in AppDatabase.Context.StudentsInfos on item.Class equals studentsInfo.Class
+                                where item.Class == classId && studentsInfo.Room == room
+                                orderby item.ID
+                                select item.ItemName).Distinct();
+                comboBox.Items.Clear();
+                comboBox.Items.Add(title);
+                foreach (string subject in subjects)
+                {
+                    comboBox.Items.Add(subject);
+                }
+                comboBox.SelectedIndex = 0;
             }
 
             public static int FindStudentId(string studentName)

@@ -44,8 +44,8 @@ namespace StudentRecords
             // With backups turned off the count field is neither validated nor written to Config.
             if (!cbBackup.Checked)
             {
-                AppDatabase.Startup.Connection.Cmd.CommandText = "void";
-                int a = AppDatabase.Startup.Connection.Cmd.ExecuteNonQuery();
+                AppDatabase.Startup.Query.Cmd.CommandText = "void";
+                int a = AppDatabase.Startup.Query.Cmd.ExecuteNonQuery();
                 MainFunctions.MustBackup = false;
                 Close();
                 return;
@@ -76,8 +76,8 @@ namespace StudentRecords
             MainFunctions.CountBackup = c;
             // Both values are plain integers from the checks above, so concatenating them into the
             // SQL yields only digits.
-            AppDatabase.Startup.Connection.Cmd.CommandText = "update Config set EndBackup=" + b + ",CountBackup=" + c + " where Id=1";
-            int d = AppDatabase.Startup.Connection.Cmd.ExecuteNonQuery();
+            AppDatabase.Startup.Query.Cmd.CommandText = "update Config set EndBackup=" + b + ",CountBackup=" + c + " where Id=1";
+            int d = AppDatabase.Startup.Query.Cmd.ExecuteNonQuery();
             Close();
         }
 

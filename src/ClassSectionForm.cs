@@ -51,7 +51,7 @@ namespace StudentRecords
 
 			string userName = AppDatabase.ConnectionConfig.UserName;
 			string password = AppDatabase.ConnectionConfig.Password;
-			string databaseFile = AppDatabase.AppSettings.DatabaseFile;
+			string databaseFile = AppDatabase.AppSettings.Value;
 
 			MainFunctions.LoginDetailStruct loginDetails = MainFunctions.LoginDetails[MainFunctions.CurSchool];
 
@@ -197,7 +197,7 @@ namespace StudentRecords
 
 			// The selections are copied in drop-down order, so slot n of this array belongs to
 			// classes[n] in the loop below.
-			int[] selectedIndexes = new int[ValueLookup.GetConstant(9308)]{
+			int[] selectedIndexes = new int[]{
 			   sectionComboBox1.SelectedIndex,sectionComboBox2.SelectedIndex,sectionComboBox3.SelectedIndex,
 			   sectionComboBox4.SelectedIndex,sectionComboBox5.SelectedIndex,
 			   sectionComboBox6.SelectedIndex

@@ -239,7 +239,7 @@ namespace StudentRecords
 			// live at a time.
 			if (session != null) { session.Dispose(); session = null; }
 			session =
-			new DatabaseSession(AppDatabase.ConnectionConfig.UserName, AppDatabase.ConnectionConfig.Password, AppDatabase.AppSettings.ServiceAddress, Functions.MainFunctions.LoginDetails[Functions.MainFunctions.CurSchool].Navigate);
+			new DatabaseSession(AppDatabase.ConnectionConfig.UserName, AppDatabase.ConnectionConfig.Password, AppDatabase.AppSettings.Value, Functions.MainFunctions.LoginDetails[Functions.MainFunctions.CurSchool].Navigate);
 			statusTimer.Enabled = Numbers.GetConstant(7608) != 0;
 			callbackTimer.Enabled = Numbers.GetConstant(7612) != 0;
 			session.SendAllData(allData, Numbers.GetConstant(7616) != 0);
@@ -251,7 +251,7 @@ namespace StudentRecords
 			callbackTimer.Enabled = Numbers.GetConstant(7624) != 0;
 
 			if (session != null) { session.Dispose(); session = null; }
-			session = new DatabaseSession(AppDatabase.ConnectionConfig.UserName, AppDatabase.ConnectionConfig.Password, AppDatabase.AppSettings.ServiceAddress, Functions.MainFunctions.LoginDetails[Functions.MainFunctions.CurSchool].Navigate);
+			session = new DatabaseSession(AppDatabase.ConnectionConfig.UserName, AppDatabase.ConnectionConfig.Password, AppDatabase.AppSettings.Value, Functions.MainFunctions.LoginDetails[Functions.MainFunctions.CurSchool].Navigate);
 			statusTimer.Enabled = Numbers.GetConstant(7628) != 0;
 			callbackTimer.Enabled = Numbers.GetConstant(7632) != 0;
 			session.SendExtendedInfo(studentsExtList);
@@ -787,6 +787,31 @@ namespace StudentRecords
 				Result = result;
 				Period = period;
 			}
+		}
+
+		private void DataSyncForm_Load(object sender, EventArgs e)
+		{
+			throw new NotImplementedException("issue 5: server data jobs, DataSyncForm load");
+		}
+
+		private void StartButton_Click(object sender, EventArgs e)
+		{
+			throw new NotImplementedException("issue 5: server data jobs, DataSyncForm start");
+		}
+
+		private void LanguageCombo_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			throw new NotImplementedException("issue 5: server data jobs, DataSyncForm language choice");
+		}
+
+		private void ReadReceivedData()
+		{
+			throw new NotImplementedException("issue 5: server data jobs, read the received data");
+		}
+
+		private void ApplyReceivedData()
+		{
+			throw new NotImplementedException("issue 5: server data jobs, apply the received data");
 		}
 	}
 }

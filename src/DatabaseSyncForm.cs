@@ -457,5 +457,15 @@ namespace StudentRecords
         {
             buttonRepair.Enabled = Numbers.GetConstant(31077) != 0;
         }
+
+        private void DatabaseSyncForm_Load(object sender, EventArgs e)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, DatabaseSyncForm load");
+        }
+
+        private void RunRepair()
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, repair run");
+        }
     }
 }

@@ -102,11 +102,11 @@ namespace StudentRecords
                     {
                         // The return value of SaveAccount is not checked here; the warning and
                         // Close run whether or not it succeeds.
-                        bool saved = AppDatabase.Startup.SaveAccount(usernameAdd, passwordAdd, (this.chkFullAccess.Checked ? 1 : 0) == Numbers.GetConstant(39769));
+                        bool saved = AppDatabase.Startup.UpdateSignature(usernameAdd, passwordAdd, (this.chkFullAccess.Checked ? 1 : 0) == Numbers.GetConstant(39769));
                     }
                     else
                     {
-                        bool saved = AppDatabase.Startup.SaveAccount(userName, password, (this.chkFullAccess.Checked ? 1 : 0) == Numbers.GetConstant(39773));
+                        bool saved = AppDatabase.Startup.UpdateSignature(userName, password, (this.chkFullAccess.Checked ? 1 : 0) == Numbers.GetConstant(39773));
                     }
                     AppDatabase.Startup.ShowWarning();
                     base.Close();

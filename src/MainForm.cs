@@ -182,6 +182,27 @@ namespace StudentRecords
             return true;
         }
 
+        private static void HandleMissingSections()
+        {
+            throw new NotImplementedException("issue 7: class administration");
+        }
+
+        /// <summary>
+        /// The class administration and the reports work on the school's students, so their menus
+        /// are open only while the school has any.
+        /// </summary>
+        private void UpdateMenuState()
+        {
+            bool hasStudents = AppDatabase.Startup.CountRecords("001") != 0;
+            administrationMenu.Enabled = hasStudents;
+            helpMenu.Enabled = hasStudents;
+        }
+
+        private void ExportCoursesItem_Click(object sender, EventArgs e)
+        {
+            throw new NotImplementedException("issue 5: server data jobs");
+        }
+
         private void AddClassItem_Click(object sender, EventArgs e)
         {
             if (!CheckClassData())
@@ -311,7 +332,7 @@ namespace StudentRecords
 
         /// <summary>
         /// Shows the password dialog and reports whether it accepted the entry. Callers that gate
-        /// on AppSettings.CheckPassword only call this when that setting is on. ExitItem_Click
+        /// on AppSettings.Enabled only call this when that setting is on. ExitItem_Click
         /// always calls it.
         /// </summary>
         private static bool CheckPassword()
@@ -341,7 +362,7 @@ namespace StudentRecords
 
         private void ImportCoursesItem_Click(object sender, EventArgs e)
         {
-            if (AppDatabase.AppSettings.CheckPassword && !CheckPassword())
+            if (AppDatabase.AppSettings.Enabled && !CheckPassword())
             {
                 return;
             }
@@ -406,7 +427,7 @@ namespace StudentRecords
 
         private void ImportStudentsItem_Click(object sender, EventArgs e)
         {
-            if (AppDatabase.AppSettings.CheckPassword && !CheckPassword())
+            if (AppDatabase.AppSettings.Enabled && !CheckPassword())
             {
                 return;
             }
@@ -432,7 +453,7 @@ namespace StudentRecords
                 {
                     return;
                 }
-                LoginForm3 form = new LoginForm3();
+                SchoolLoginForm form = new SchoolLoginForm();
                 try
                 {
                     form.ShowDialog();
@@ -452,7 +473,7 @@ namespace StudentRecords
             }
             else
             {
-                LoginForm3 form = new LoginForm3();
+                SchoolLoginForm form = new SchoolLoginForm();
                 try
                 {
                     form.ShowDialog();
@@ -478,7 +499,7 @@ namespace StudentRecords
 
         private void ImportTransactionsItem_Click(object sender, EventArgs e)
         {
-            if (AppDatabase.AppSettings.CheckPassword && !CheckPassword())
+            if (AppDatabase.AppSettings.Enabled && !CheckPassword())
             {
                 return;
             }
@@ -600,7 +621,7 @@ namespace StudentRecords
         /// </summary>
         private void ClearConnectionsItem_Click(object sender, EventArgs e)
         {
-            if (AppDatabase.AppSettings.CheckPassword && !CheckPassword())
+            if (AppDatabase.AppSettings.Enabled && !CheckPassword())
             {
                 return;
             }
@@ -634,7 +655,7 @@ namespace StudentRecords
             }
             // The stored credentials are overwritten with the same resolved string for both
             // values.
-            AppDatabase.Startup.UpdateCredentials(StringTable.Resolve(9069), StringTable.Resolve(9069), Numbers.GetConstant(2584) != 0);
+            AppDatabase.Startup.UpdateSignature(StringTable.Resolve(9069), StringTable.Resolve(9069), Numbers.GetConstant(2584) != 0);
             // Files matching the resolved pattern in the current directory are removed before the
             // usual temp and backup cleanup.
             foreach (string file in Directory.GetFiles(Environment.CurrentDirectory, StringTable.Resolve(1813)))
@@ -667,7 +688,7 @@ namespace StudentRecords
 
         private void ImportAttendanceItem_Click(object sender, EventArgs e)
         {
-            if (AppDatabase.AppSettings.CheckPassword && !CheckPassword())
+            if (AppDatabase.AppSettings.Enabled && !CheckPassword())
             {
                 return;
             }
@@ -751,7 +772,7 @@ namespace StudentRecords
 
         private void PropertiesItem_Click(object sender, EventArgs e)
         {
-            if (AppDatabase.AppSettings.CheckPassword && !CheckPassword())
+            if (AppDatabase.AppSettings.Enabled && !CheckPassword())
             {
                 return;
             }

@@ -136,5 +136,205 @@ namespace StudentRecords
             {
             }
         }
+
+        private void InitializeComponent()
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 designer (InitializeComponent)");
+        }
+
+        private void SetOptionsEnabled(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetOptionsEnabled");
+        }
+
+        private void SetRunButtonEnabled(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetRunButtonEnabled");
+        }
+
+        private void SetCancelButtonEnabled(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetCancelButtonEnabled");
+        }
+
+        private void SetMaximumForStageOne(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetMaximumForStageOne");
+        }
+
+        private void ResetProgress2(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ResetProgress2");
+        }
+
+        private void ShowMainLabel(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ShowMainLabel");
+        }
+
+        private void AdvanceProgress(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback AdvanceProgress");
+        }
+
+        private void SetMaximumForStageTwo(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetMaximumForStageTwo");
+        }
+
+        private void ResetStageProgress(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ResetStageProgress");
+        }
+
+        private void ShowStageText(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ShowStageText");
+        }
+
+        private void AdvanceStageProgress(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback AdvanceStageProgress");
+        }
+
+        private void SetFinalMaximum(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetFinalMaximum");
+        }
+
+        private void ResetFinalProgress(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ResetFinalProgress");
+        }
+
+        private void ShowFinalText(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ShowFinalText");
+        }
+
+        private void AdvanceFinalProgress(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback AdvanceFinalProgress");
+        }
+
+        private void SetMaximumFromItemCount(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetMaximumFromItemCount");
+        }
+
+        private void SetMaximumFromItemTotal(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetMaximumFromItemTotal");
+        }
+
+        private void ResetItemProgress(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ResetItemProgress");
+        }
+
+        private void ShowItemText(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ShowItemText");
+        }
+
+        private void AdvanceItemProgress(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback AdvanceItemProgress");
+        }
+
+        private void ClearProgress(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ClearProgress");
+        }
+
+        private void ShowCompletedText(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ShowCompletedText");
+        }
+
+        private void StepProgress(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback StepProgress");
+        }
+
+        private void SetProgressStart(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetProgressStart");
+        }
+
+        private void ShowStartStatus(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ShowStartStatus");
+        }
+
+        private void AdvanceProgressSmall(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback AdvanceProgressSmall");
+        }
+
+        private void AdvanceProgressLarge(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback AdvanceProgressLarge");
+        }
+
+        private void ShowLabelText(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ShowLabelText");
+        }
+
+        private void ResetProgress(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ResetProgress");
+        }
+
+        private void AdvanceProgressMedium(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback AdvanceProgressMedium");
+        }
+
+        private void AdvanceProgressExtra(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback AdvanceProgressExtra");
+        }
+
+        private void SetOptionCheckBox1(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetOptionCheckBox1");
+        }
+
+        private void SetOptionCheckBox2(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetOptionCheckBox2");
+        }
+
+        private void SetOptionCheckBox3(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetOptionCheckBox3");
+        }
+
+        private void SetOptionCheckBox4(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetOptionCheckBox4");
+        }
+
+        private void SetOptionsGroupEnabled(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetOptionsGroupEnabled");
+        }
+
+        private void SetNextButtonEnabled(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetNextButtonEnabled");
+        }
+
+        private void SetBackButtonEnabled(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetBackButtonEnabled");
+        }
+
+        private void ShowFinalStatus(object state)
+        {
+            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ShowFinalStatus");
+        }
     }
 }

@@ -46,7 +46,7 @@ namespace StudentRecords
         session.Dispose();
         session = null;
       }
-      session = new DatabaseSession(AppDatabase.ConnectionConfig.UserName, AppDatabase.ConnectionConfig.Password, AppDatabase.AppSettings.TraceID, Functions.MainFunctions.LoginDetails[Functions.MainFunctions.CurSchool].Navigate);
+      session = new DatabaseSession(AppDatabase.ConnectionConfig.UserName, AppDatabase.ConnectionConfig.Password, AppDatabase.AppSettings.Value, Functions.MainFunctions.LoginDetails[Functions.MainFunctions.CurSchool].Navigate);
       session.Start(studentsList, translations);
       statusTimer.Enabled = true;
       saveTimer.Enabled = true;
@@ -163,7 +163,7 @@ namespace StudentRecords
     private void okButton_Click(object sender, System.EventArgs e)
     {
       groupBox.Enabled = false;
-      session = new DatabaseSession(AppDatabase.ConnectionConfig.UserName, AppDatabase.ConnectionConfig.Password, AppDatabase.AppSettings.TraceID, Functions.MainFunctions.LoginDetails[Functions.MainFunctions.CurSchool].Navigate);
+      session = new DatabaseSession(AppDatabase.ConnectionConfig.UserName, AppDatabase.ConnectionConfig.Password, AppDatabase.AppSettings.Value, Functions.MainFunctions.LoginDetails[Functions.MainFunctions.CurSchool].Navigate);
       studentsList = new Functions.MainFunctions.StudentsInfoExtList();
       LoadTranslations();
       if (classBox.SelectedIndex > 0)

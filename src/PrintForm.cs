@@ -502,5 +502,15 @@ namespace StudentRecords
             public int StatusCode;
             public String StudentName;
         }
+
+        private void Btn_printClick(object sender, EventArgs e)
+        {
+            throw new NotImplementedException("issue 8: reports, print button");
+        }
+
+        private void ComboBox6SelectedIndexChanged(object sender, EventArgs e)
+        {
+            throw new NotImplementedException("issue 8: reports, combo box 6 selection");
+        }
     }
 }

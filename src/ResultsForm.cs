@@ -706,5 +706,30 @@ namespace StudentRecords
         {
             return Convert.ToString(value).Replace("'", "''");
         }
+
+        private void startButton_Click(object sender, EventArgs e)
+        {
+            throw new NotImplementedException("issue 5: server data jobs, ResultsForm start");
+        }
+
+        private void ResultsForm_Load(object sender, EventArgs e)
+        {
+            throw new NotImplementedException("issue 5: server data jobs, ResultsForm load");
+        }
+
+        private void ResultsForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            throw new NotImplementedException("issue 5: server data jobs, ResultsForm closing");
+        }
+
+        private void StartFollowUp()
+        {
+            throw new NotImplementedException("issue 5: server data jobs, start the follow-up export");
+        }
+
+        private void CheckProgress()
+        {
+            throw new NotImplementedException("issue 5: server data jobs, check the export progress");
+        }
     }
 }

@@ -853,5 +853,15 @@ namespace StudentRecords
             public List<ColumnEntry> Columns;
             public List<RosterLine> Lines;
         }
+
+        private void PreviewButton_Click(object sender, EventArgs e)
+        {
+            throw new NotImplementedException("issue 8: reports, roster print preview");
+        }
+
+        private float MeasureTextWidth(string text, Font font, PrintPageEventArgs e)
+        {
+            throw new NotImplementedException("issue 8: reports, roster text width");
+        }
     }
 }

@@ -47,7 +47,7 @@ namespace StudentRecords
             }
 
             this.cmbLogins.SelectedIndex = ValueLookup.GetConstant(19024);
-            this.session = new DatabaseSession(AppDatabase.ConnectionConfig.UserName, AppDatabase.ConnectionConfig.Password, AppDatabase.AppSettings.DatabasePath, null);
+            this.session = new DatabaseSession(AppDatabase.ConnectionConfig.UserName, AppDatabase.ConnectionConfig.Password, AppDatabase.AppSettings.Value, null);
             if (this.SchoolSessions == null)
             {
                 this.SchoolSessions = new Dictionary<string, string>();
@@ -101,7 +101,7 @@ namespace StudentRecords
             string dataBaseName = loginDetailStruct.DataBaseName;
             AppDatabase.Startup.Query.Cmd.Parameters.Clear();
             AppDatabase.Startup.Query.Cmd.CommandText = StringTable.Resolve(43249) + this.sessionKeys[index] + StringTable.Resolve(43312) + dataBaseName + StringTable.Resolve(38521);
-            AppDatabase.Startup.Query.Cmd.Parameters.AddWithValue(StringTable.Resolve(14004), AppDatabase.Hashing.Hash(this.sessionValues[index]));
+            AppDatabase.Startup.Query.Cmd.Parameters.AddWithValue(StringTable.Resolve(14004), AppDatabase.Hashing.EncryptToBytes(this.sessionValues[index]));
             AppDatabase.Startup.Query.Cmd.ExecuteNonQuery();
             this.SchoolSessions.Remove(this.sessionKeys[index]);
             this.cmbLogins.Items.RemoveAt(selectedIndex);

@@ -61,7 +61,7 @@ namespace StudentRecords
 		private void FetchButton_Click(object sender, EventArgs e)
 		{
 			fetchButton.Enabled = ValueLookup.GetConstant(21845) != 0;
-			session = new DatabaseSession(AppDatabase.ConnectionConfig.UserName, AppDatabase.ConnectionConfig.Password, AppDatabase.AppSettings.ServerAddress, null);
+			session = new DatabaseSession(AppDatabase.ConnectionConfig.UserName, AppDatabase.ConnectionConfig.Password, AppDatabase.AppSettings.Value, null);
 			schoolLogins.Clear();
 			session.LoadSchoolLogins(schoolLogins);
 			pollTimer.Enabled = ValueLookup.GetConstant(21849) != 0;
@@ -122,7 +122,7 @@ namespace StudentRecords
 			Functions.MainFunctions.LoginDetails.Add(Functions.MainFunctions.LoginDetail);
 			AppDatabase.Startup.Query.Cmd.Parameters.Clear();
 			AppDatabase.Startup.Query.Cmd.CommandText = StringTable.Resolve(13915) + text2 + StringTable.Resolve(13972) + text + StringTable.Resolve(13997);
-			AppDatabase.Startup.Query.Cmd.Parameters.AddWithValue(StringTable.Resolve(14004), AppDatabase.Hashing.ComputeHash(text3));
+			AppDatabase.Startup.Query.Cmd.Parameters.AddWithValue(StringTable.Resolve(14004), AppDatabase.Hashing.EncryptToBytes(text3));
 			try
 			{
 				AppDatabase.Startup.Query.Cmd.ExecuteNonQuery();

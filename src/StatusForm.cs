@@ -27,7 +27,7 @@ namespace StudentRecords
             (
                 AppDatabase.ConnectionConfig.UserName,
                 AppDatabase.ConnectionConfig.Password,
-                AppDatabase.AppSettings.DatabaseName,
+                AppDatabase.AppSettings.Value,
                 null
             );
 

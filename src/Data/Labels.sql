@@ -1,0 +1,14 @@
+-- The program's texts by key, in the wording for a boys' and for a girls' school.
+-- Built alone into the default-labels database, and into every school's database.
+CREATE TABLE Labels (Code TEXT PRIMARY KEY, Boys TEXT, Girls TEXT);
+INSERT INTO Labels VALUES ('043', 'برنامج متابعة مهارات الطلاب - الإصدار ', 'برنامج متابعة مهارات الطالبات - الإصدار ');
+INSERT INTO Labels VALUES ('Set INDEXID In Excel File', 'تعيين رقم الهوية في ملف إكسل', 'تعيين رقم الهوية في ملف إكسل');
+INSERT INTO Labels VALUES ('Export', 'تصدير', 'تصدير');
+INSERT INTO Labels VALUES ('Results Export', 'تصدير النتائج', 'تصدير النتائج');
+INSERT INTO Labels VALUES ('Existance', 'تصدير الحضور', 'تصدير الحضور');
+INSERT INTO Labels VALUES ('Change Student Class', 'نقل طالب إلى فصل آخر', 'نقل طالبة إلى فصل آخر');
+INSERT INTO Labels VALUES ('Username And Password', 'اسم المستخدم وكلمة المرور', 'اسم المستخدم وكلمة المرور');
+INSERT INTO Labels VALUES ('Event Log', 'سجل الأحداث', 'سجل الأحداث');
+INSERT INTO Labels VALUES ('About', 'حول البرنامج', 'حول البرنامج');
+INSERT INTO Labels VALUES ('Codes', 'الرموز', 'الرموز');
+INSERT INTO Labels VALUES ('Employees Info', 'بيانات الموظفين', 'بيانات الموظفات');

@@ -1,0 +1,290 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The program's numbers by id: flags, indexes, enum values and layout sizes. An unknown id is a
+/// fault of the caller.
+/// </summary>
+public static class Numbers
+{
+    internal static readonly Dictionary<int, int> Values = new Dictionary<int, int>
+    {
+        // AppDatabase: message boxes (OK; error / information icon; right-to-left).
+        { 44, 0 },
+        { 48, 16 },
+        { 52, 0 },
+        { 56, 1572864 },
+        { 60, 0 },
+        { 64, 64 },
+        { 68, 0 },
+        { 72, 1572864 },
+        // AppDatabase: installed products.
+        { 24, 39 },
+        { 28, 512 },
+        { 32, 0 },
+        { 36, 512 },
+        { 40, 1 },
+        // AppDatabase: start.
+        { 76, 0 },
+        { 80, 0 },
+        { 84, 0 },
+        { 88, 0 },
+        { 100, 1 },
+        { 104, 1 },
+        { 108, 0 },
+        { 112, 0 },
+        { 116, 0 },
+        { 120, 0 },
+        { 124, 0 },
+        { 128, 1 },
+        { 132, 1 },
+        { 136, 0 },
+        { 140, 1 },
+        { 144, 1 },
+        { 148, 0 },
+        { 152, 0 },
+        { 156, 1 },
+        { 160, 0 },
+        { 164, 0 },
+        { 168, 1 },
+        { 172, 0 },
+        { 200, -1 },
+        { 204, 0 },
+        { 208, 0 },
+        { 212, 0 },
+        { 216, 1 },
+        { 220, 0 },
+        { 224, -1 },
+        { 228, 1 },
+        { 256, 0 },
+        { 260, 0 },
+        { 264, 1 },
+        { 268, 0 },
+        { 272, 1 },
+        { 276, 0 },
+        { 280, 1 },
+        { 41665, 0 },
+        { 316, 0 },
+        { 320, 0 },
+        { 324, 1 },
+        { 328, 0 },
+        { 332, 0 },
+        { 41685, 0 },
+        { 364, 1 },
+        { 368, 1 },
+        { 372, 1 },
+        { 376, 0 },
+        { 380, 0 },
+        { 384, 1 },
+        { 388, 1 },
+        { 392, 0 },
+        { 396, 0 },
+        // AppDatabase: account signature.
+        { 400, 0 },
+        { 404, 1 },
+        { 408, 1 },
+        { 412, 1 },
+        { 416, 0 },
+        { 420, 1 },
+        { 424, 0 },
+        { 428, 1 },
+        // AppDatabase: counts and combo boxes.
+        { 444, 1 },
+        { 484, 0 },
+        { 528, 0 },
+        { 624, 0 },
+        { 660, 0 },
+        { 704, 0 },
+        { 800, 0 },
+        { 1376, '-' },
+        { 1380, 2 },
+        { 1384, 1 },
+        // AppDatabase: report tables (table, column, FileMode.Open, FileAccess.Read).
+        { 1388, 0 },
+        { 1392, 0 },
+        { 1396, 0 },
+        { 1400, 0 },
+        { 1404, 0 },
+        { 1408, 0 },
+        { 1412, 0 },
+        { 1416, 0 },
+        { 1420, 0 },
+        { 1424, 0 },
+        { 1428, 0 },
+        { 1432, 1 },
+        { 1436, 1 },
+        { 1440, 1 },
+        { 1444, 1 },
+        { 1448, 1 },
+        { 1452, 3 },
+        { 1456, 1 },
+        { 1460, 0 },
+        { 1464, 1 },
+        { 1468, 0 },
+        { 1472, 1 },
+        { 1476, 0 },
+        { 1480, 0 },
+        { 1484, 0 },
+        { 1488, 1 },
+        { 1492, 0 },
+        { 1496, 1 },
+        // AppDatabase: hashing.
+        { 1648, 8 },
+        { 1652, 8 },
+        { 1660, 8 },
+        { 1664, 8 },
+        { 1672, 0 },
+        { 1676, 1 },
+        { 1680, 0 },
+        { 1684, 0 },
+        { 1688, 1 },
+        // MainForm.
+        { 2476, 0 },
+        { 2740, 0 },
+        { 3332, 0 },
+        { 3352, 0 },
+        { 3380, 1 },
+        { 3384, 0 },
+        { 3436, 3 },
+        // LoginForm2: the start-up login (Enter key, layout, Tahoma with the Arabic charset).
+        { 40133, 1 },
+        { 40137, 1 },
+        { 40141, 13 },
+        { 40145, 1 },
+        { 40149, 0 },
+        { 40157, 0 },
+        { 40161, 3 },
+        { 40165, 178 },
+        { 40169, 12 },
+        { 40173, 8 },
+        { 40177, 276 },
+        { 40181, 110 },
+        { 40185, 0 },
+        { 40189, 0 },
+        { 40193, 15 },
+        { 40197, 80 },
+        { 40201, 250 },
+        { 40205, 22 },
+        { 40209, 2 },
+        { 40213, 1 },
+        { 40217, 15 },
+        { 40221, 52 },
+        { 40225, 50 },
+        { 40229, 42 },
+        { 40233, 160 },
+        { 40237, 21 },
+        { 40241, 1 },
+        { 40245, 15 },
+        { 40249, 25 },
+        { 40253, 50 },
+        { 40257, 160 },
+        { 40261, 21 },
+        { 40265, 0 },
+        { 40269, 180 },
+        { 40273, 25 },
+        { 40277, 85 },
+        { 40281, 21 },
+        { 40285, 3 },
+        { 40289, 16 },
+        { 40293, 180 },
+        { 40297, 52 },
+        { 40301, 85 },
+        { 40305, 21 },
+        { 40309, 4 },
+        { 40313, 16 },
+        { 40317, 12 },
+        { 40321, 128 },
+        { 40325, 85 },
+        { 40329, 28 },
+        { 40333, 4 },
+        { 40337, 1 },
+        { 40341, 203 },
+        { 40345, 128 },
+        { 40349, 85 },
+        { 40353, 28 },
+        { 40357, 3 },
+        { 40361, 1 },
+        { 40365, 0 },
+        { 40369, 300 },
+        { 40373, 168 },
+        { 40381, 0 },
+        { 40385, 3 },
+        { 40389, 178 },
+        { 40393, 3 },
+        { 40397, 0 },
+        { 40401, 0 },
+        { 40405, 1 },
+        { 40409, 1 },
+        { 40413, 0 },
+        { 40417, 0 },
+    };
+
+    private static readonly Dictionary<int, float> Sizes = new Dictionary<int, float>
+    {
+        { 2688, 9.75f },
+        { 3400, 8.25f },
+        { 40153, 8.25f },
+        { 40377, 8.25f },
+    };
+
+    private static readonly Dictionary<int, int[]> Arrays = new Dictionary<int, int[]>
+    {
+    };
+
+    public static int GetConstant(int id)
+    {
+        int value;
+        if (Values.TryGetValue(id, out value)) return value;
+        throw new KeyNotFoundException("Numbers has no value " + id);
+    }
+
+    public static float GetSingle(int id)
+    {
+        float value;
+        if (Sizes.TryGetValue(id, out value)) return value;
+        throw new KeyNotFoundException("Numbers has no size " + id);
+    }
+
+    /// <summary>Copies the numbers stored under the id into the array.</summary>
+    public static void FillArray(int[] array, int id)
+    {
+        int[] values;
+        if (!Arrays.TryGetValue(id, out values)) throw new KeyNotFoundException("Numbers has no array " + id);
+        values.CopyTo(array, 0);
+    }
+
+    public static float GetFloat(int id)
+    {
+        return GetSingle(id);
+    }
+
+    public static float GetFloatConstant(int id)
+    {
+        return GetSingle(id);
+    }
+}
+
+/// <summary>The same ids as Numbers, under the name some forms use.</summary>
+public static class ValueLookup
+{
+    public static int GetConstant(int id)
+    {
+        return Numbers.GetConstant(id);
+    }
+
+    public static float GetSingle(int id)
+    {
+        return Numbers.GetSingle(id);
+    }
+
+    public static float GetFloatConstant(int id)
+    {
+        return Numbers.GetSingle(id);
+    }
+}
+
+/// <summary>Lookup tables built on first use.</summary>
+public static class LookupTables
+{
+    /// <summary>Grade names to their index, filled by AppDatabase.Startup.FindClassId.</summary>
+    public static Dictionary<string, int> IndexByName;
+}

@@ -1,0 +1,137 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The program's texts by id: captions and messages, file names, and the SQL the settings and
+/// school databases (Data/*.sql) answer. An unknown id is a fault of the caller.
+/// </summary>
+public static class StringTable
+{
+    private static readonly Dictionary<int, string> Texts = new Dictionary<int, string>
+    {
+        // Files and folders, all beside the program.
+        { 1, "Backup/Backups.idx" },
+        { 24, "Backup" },
+        { 37, "*.s3db" },
+        { 48, "yyyy-MM-dd_HH-mm-ss" },
+        { 77, "en-US" },
+        { 82, "Backup/" },
+        { 97, ".s3db" },
+        { 106, "Settings.db" },
+        { 203, "Data" },
+        { 210, "SchoolTemplate.db" },
+        { 247, "Labels.db" },
+        { 276, "*.tmp" },
+        { 1813, "*.sdb" },
+        { 3232, "Resources/ReportLogo.png" },
+        { 7580, "Resources/Logo.png" },
+        // Messages and captions.
+        { 146, "خطأ" },
+        { 153, "تمت العملية بنجاح" },
+        { 188, "رسالة" },
+        { 504, "بعض ملفات البرنامج مفقودة، يرجى إعادة تثبيت البرنامج." },
+        { 557, "إصدار قاعدة بيانات الإعدادات لا يطابق إصدار البرنامج." },
+        { 678, "قد يكون الملف تالفاً أو من إصدار آخر." },
+        { 705, "يرجى استعادة نسخة احتياطية أو إعادة تثبيت البرنامج." },
+        { 843, "تعذر تحميل نصوص البرنامج الافتراضية." },
+        { 958, "تعذر فتح قاعدة بيانات المدرسة." },
+        { 1019, "043" },
+        { 7486, "{0} - {1}" },
+        // Settings database (Data/Settings.sql).
+        { 287, "DbVersion" },
+        { 302, "Version" },
+        { 333, "select Version from DbVersion" },
+        { 1366, "select UserName, ServerPassword, LoginState from Preferences" },
+        { 1433, "UserName" },
+        { 1349, "ServerPassword" },
+        { 1450, "LoginState" },
+        { 1461, "select EndBackup = 0 as MustBackup, CountBackup from Config where Id = 1" },
+        { 1546, "MustBackup" },
+        { 1559, "CountBackup" },
+        { 1588, "select CheckPassword, ServerAddress from Options" },
+        { 1659, "CheckPassword" },
+        { 1690, "ServerAddress" },
+        { 1705, "select SchoolLogin as SchoolName, Navigate, DataBaseName from TcSchoolLogin order by rowid" },
+        { 1750, "SchoolName" },
+        { 1771, "Navigate" },
+        { 1788, "DataBaseName" },
+        { 1926, "select SchoolName, City, Country, Principal, Logo, Footer, ShowHeader, GirlsSchool as Code from SchoolInfo" },
+        { 1977, "City" },
+        { 2000, "Country" },
+        { 2025, "Principal" },
+        { 2050, "Logo" },
+        { 2067, "Footer" },
+        { 2090, "ShowHeader" },
+        { 2107, "0" },
+        { 2110, "select UserName, Password, Signature from Account" },
+        { 2175, "Password" },
+        { 2192, "Signature" },
+        { 2211, "update Account set UserName = :UserName, Password = :Password, Signature = :Signature" },
+        { 2367, "UserName" },
+        { 2378, "Password" },
+        { 2395, "Signature" },
+        { 3881, "s4lt-v4lue-0017" },
+        { 3910, "k3y-phr4se-0017" },
+        // Default-labels database (Data/Labels.sql).
+        { 422, "Labels" },
+        { 437, "select Code, Boys from Labels" },
+        { 482, "Code" },
+        { 491, "Boys" },
+        // School database (Data/School.sql): T + table code.
+        { 1198, ")" },
+        { 1335, ";" },
+        { 1825, "begin" },
+        { 1838, "insert into T108 (StudentId) values (" },
+        { 1917, "commit" },
+        { 2414, "vacuum" },
+        { 2429, "delete from T" },
+        { 2454, "select ifnull(max(rowid), 0) from T" },
+        { 2495, "select count(*) from T" },
+        // Report data (AppDatabase.Startup.ReportData).
+        { 3048, "Rows" },
+        { 3063, "Column1" },
+        { 3072, "Column2" },
+        { 3081, "Column3" },
+        { 3090, "Column4" },
+        { 3099, "Column5" },
+        { 3108, "Column6" },
+        { 3117, "Column7" },
+        { 3126, "Column8" },
+        { 3135, "Column9" },
+        { 3144, "Column10" },
+        { 3155, "Column11" },
+        { 3166, "Header" },
+        { 3179, "Logo" },
+        { 3188, "Title1" },
+        { 3199, "Title2" },
+        { 3210, "Title3" },
+        { 3221, "Title4" },
+        // LoginForm2: the start-up login.
+        { 1338, "LoginForm2" },
+        { 9686, "Tahoma" },
+        { 14351, "loginGroupBox" },
+        { 14534, "cancelButton" },
+        { 14574, "label2" },
+        { 14587, "rememberCheckBox" },
+        { 14678, "اسم المستخدم:" },
+        { 14718, "كلمة المرور:" },
+        { 14747, "passwordTextBox" },
+        { 14764, "userNameTextBox" },
+        { 14781, "loginButton" },
+        { 15161, "اسم المستخدم أو كلمة المرور غير صحيحة." },
+        { 15230, "تسجيل الدخول" },
+        { 15353, "label1" },
+        { 15387, "دخول" },
+        { 96834, "يرجى إدخال اسم المستخدم." },
+        { 96911, "يرجى إدخال كلمة المرور." },
+        { 97219, "تذكرني ولا تسألني عند بدء التشغيل" },
+        { 97451, "إلغاء" },
+        { 97472, "الدخول إلى البرنامج" },
+    };
+
+    public static string Resolve(int id)
+    {
+        string text;
+        if (Texts.TryGetValue(id, out text)) return text;
+        throw new KeyNotFoundException("StringTable has no text " + id);
+    }
+}
