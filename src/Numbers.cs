@@ -216,6 +216,20 @@ public static class Numbers
         { 40409, 1 },
         { 40413, 0 },
         { 40417, 0 },
+        // Issue 3: number ids.
+        // (end of issue 3)
+        // Issue 4: number ids.
+        // (end of issue 4)
+        // Issue 5: number ids.
+        // (end of issue 5)
+        // Issue 6: number ids.
+        // (end of issue 6)
+        // Issue 7: number ids.
+        // (end of issue 7)
+        // Issue 8: number ids.
+        // (end of issue 8)
+        // Issue 9: number ids.
+        // (end of issue 9)
     };
 
     private static readonly Dictionary<int, float> Sizes = new Dictionary<int, float>
@@ -224,10 +238,26 @@ public static class Numbers
         { 3400, 8.25f },
         { 40153, 8.25f },
         { 40377, 8.25f },
+        // Issue 3: size ids.
+        // (end of issue 3)
+        // Issue 4: size ids.
+        // (end of issue 4)
+        // Issue 5: size ids.
+        // (end of issue 5)
+        // Issue 6: size ids.
+        // (end of issue 6)
+        // Issue 7: size ids.
+        // (end of issue 7)
+        // Issue 8: size ids.
+        // (end of issue 8)
+        // Issue 9: size ids.
+        // (end of issue 9)
     };
 
     private static readonly Dictionary<int, int[]> Arrays = new Dictionary<int, int[]>
     {
+        // Issue 6: array ids.
+        // (end of issue 6)
     };
 
     public static int GetConstant(int id)

@@ -126,6 +126,20 @@ public static class StringTable
         { 97219, "تذكرني ولا تسألني عند بدء التشغيل" },
         { 97451, "إلغاء" },
         { 97472, "الدخول إلى البرنامج" },
+        // Issue 3: text ids.
+        // (end of issue 3)
+        // Issue 4: text ids.
+        // (end of issue 4)
+        // Issue 5: text ids.
+        // (end of issue 5)
+        // Issue 6: text ids.
+        // (end of issue 6)
+        // Issue 7: text ids.
+        // (end of issue 7)
+        // Issue 8: text ids.
+        // (end of issue 8)
+        // Issue 9: text ids.
+        // (end of issue 9)
     };
 
     public static string Resolve(int id)

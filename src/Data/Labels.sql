@@ -12,3 +12,17 @@ INSERT INTO Labels VALUES ('Event Log', 'سجل الأحداث', 'سجل الأ�
 INSERT INTO Labels VALUES ('About', 'حول البرنامج', 'حول البرنامج');
 INSERT INTO Labels VALUES ('Codes', 'الرموز', 'الرموز');
 INSERT INTO Labels VALUES ('Employees Info', 'بيانات الموظفين', 'بيانات الموظفات');
+-- Issue 3.
+-- (end of issue 3)
+-- Issue 4.
+-- (end of issue 4)
+-- Issue 5.
+-- (end of issue 5)
+-- Issue 6.
+-- (end of issue 6)
+-- Issue 7.
+-- (end of issue 7)
+-- Issue 8.
+-- (end of issue 8)
+-- Issue 9.
+-- (end of issue 9)

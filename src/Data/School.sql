@@ -21,3 +21,17 @@ CREATE TABLE T096 (ID INTEGER PRIMARY KEY, IdentificationNumber TEXT, EmployeeTy
 CREATE TABLE T101 (ID INTEGER PRIMARY KEY, TeacherId TEXT, ClassName TEXT, ItemName TEXT, Room INTEGER);
 CREATE TABLE T108 (ID INTEGER PRIMARY KEY, StudentId INTEGER, Text TEXT);
 CREATE TABLE DBUpdateDetails (DateTime TEXT, Ex TEXT, Version TEXT);
+-- Issue 3.
+-- (end of issue 3)
+-- Issue 4.
+-- (end of issue 4)
+-- Issue 5.
+-- (end of issue 5)
+-- Issue 6.
+-- (end of issue 6)
+-- Issue 7.
+-- (end of issue 7)
+-- Issue 8.
+-- (end of issue 8)
+-- Issue 9.
+-- (end of issue 9)
