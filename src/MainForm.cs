@@ -182,9 +182,13 @@ namespace StudentRecords
             return true;
         }
 
+        /// <summary>
+        /// A school whose sections table is empty gets a section for each class and room its
+        /// students are in, so the class screens have sections to offer.
+        /// </summary>
         private static void HandleMissingSections()
         {
-            throw new NotImplementedException("issue 7: class administration");
+            AppDatabase.Context.ExecuteCommand("insert into T064 (Class, Room) select distinct Class, Room from T001 order by Class, Room");
         }
 
         /// <summary>

@@ -31,18 +31,18 @@ namespace StudentRecords
 
         private void ListBox()
         {
-            var files = System.IO.Directory.GetFiles(@"Data\Result Follow Up Student Skills", "*.cz").ToList();
+            var files = System.IO.Directory.GetFiles("Data/Result Follow Up Student Skills", "*.cz").ToList();
             files.RemoveAll(c => c.Contains("All"));
             listBox1.Items.Clear();
             foreach (var file in files)
             {
-                if (file.Contains(@"\ResultFollowUpStudentSkills_1.cz"))
+                if (file.Contains("ResultFollowUpStudentSkills_1.cz"))
                     listBox1.Items.Add(comboBox1.Items[1]);
-                if (file.Contains(@"\ResultFollowUpStudentSkills_2.cz"))
+                if (file.Contains("ResultFollowUpStudentSkills_2.cz"))
                     listBox1.Items.Add(comboBox1.Items[2]);
-                if (file.Contains(@"\ResultFollowUpStudentSkills_3.cz"))
+                if (file.Contains("ResultFollowUpStudentSkills_3.cz"))
                     listBox1.Items.Add(comboBox1.Items[3]);
-                if (file.Contains(@"\ResultFollowUpStudentSkills_4.cz"))
+                if (file.Contains("ResultFollowUpStudentSkills_4.cz"))
                     listBox1.Items.Add(comboBox1.Items[4]);
             }
         }
@@ -67,7 +67,7 @@ namespace StudentRecords
                 AppDatabase.Startup.ShowError(Warnings.NoResult);
                 return;
             }
-            var path = @"Data\Result Follow Up Student Skills\ResultFollowUpStudentSkills_" + period + ".cz";
+            var path = "Data/Result Follow Up Student Skills/ResultFollowUpStudentSkills_" + period + ".cz";
             if (File.Exists(path))
             {
                 if (MessageBox.Show(Warnings.ReplaceFileYesNo, AppDatabase.Startup.WindowTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2, MessageBoxOptions.RightAlign) == DialogResult.No) return;

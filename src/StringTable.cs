@@ -17,7 +17,7 @@ public static class StringTable
         { 82, "Backup/" },
         { 97, ".s3db" },
         { 106, "Settings.db" },
-        { 203, "Data" },
+        { 203, "Data/Result Follow Up Student Skills" },
         { 210, "SchoolTemplate.db" },
         { 247, "Labels.db" },
         { 276, "*.tmp" },
@@ -135,6 +135,34 @@ public static class StringTable
         // Issue 6: text ids.
         // (end of issue 6)
         // Issue 7: text ids.
+        // MainForm: the class screens need the school's students, classes, subjects and skills.
+        { 7687, "لا يمكن إدارة الفصول قبل استيراد الطلاب والصفوف والمواد والمهارات." },
+        // MainForm8: the results file of a period.
+        { 64402, "ملف نتائج متابعة المهارات" },
+        { 64389, "MainForm8" },
+        { 64331, "إنشاء الملف" },
+        { 64352, "الفترات التي لها ملف نتائج:" },
+        { 22329, "-- اختر --" },
+        { 20629, "الفترة الأولى" },
+        { 20656, "الفترة الثانية" },
+        { 20685, "الفترة الثالثة" },
+        { 20714, "الفترة الرابعة" },
+        { 20610, "comboBox1" },
+        { 43180, "progressBar1" },
+        { 14517, "listBox1" },
+        // LinkNoticeForm (AboutUs.cs), ItemListForm, ItemPickerForm.
+        { 42144, "سيفتح الرابط ويغلق البرنامج. هل تريد المتابعة؟" },
+        { 42265, "متابعة" },
+        { 42284, "إغلاق" },
+        { 42303, "noticeTextBox" },
+        { 42328, "LinkNoticeForm" },
+        { 42341, "تنبيه" },
+        { 38162, "Tahoma" },
+        { 73664, "الصف المختار" },
+        { 73715, "كل الصفوف" },
+        { 73764, "موافق" },
+        { 73781, "ItemPickerForm" },
+        { 73794, "اختيار الصفوف" },
         // (end of issue 7)
         // Issue 8: text ids.
         // (end of issue 8)
