@@ -357,7 +357,12 @@ namespace StudentRecords
                 Query.Cmd.Parameters.Clear();
                 Query.Cmd.CommandText = "update Preferences set LoginState = :LoginState";
                 Query.Cmd.Parameters.AddWithValue("LoginState", remember ? 1 : 0);
-                Query.Cmd.ExecuteNonQuery();
+                if (Query.Cmd.ExecuteNonQuery() == 0)
+                {
+                    // The factory reset (MainForm.ClearConnectionsItem_Click) leaves Preferences empty.
+                    Query.Cmd.CommandText = "insert into Preferences (LoginState) values (:LoginState)";
+                    Query.Cmd.ExecuteNonQuery();
+                }
                 Query.Cmd.Parameters.Clear();
                 AppDatabase.ConnectionConfig.Authenticated = remember;
             }

@@ -41,10 +41,10 @@ namespace StudentRecords
 
         private void btnCancel_Click(object sender, EventArgs e)
         {
-            // With backups turned off the count field is neither validated nor written to Config.
+            // With backups turned off the count field is neither validated nor written; only EndBackup=1 is stored.
             if (!cbBackup.Checked)
             {
-                AppDatabase.Startup.Query.Cmd.CommandText = "void";
+                AppDatabase.Startup.Query.Cmd.CommandText = "update Config set EndBackup=1 where Id=1";
                 int a = AppDatabase.Startup.Query.Cmd.ExecuteNonQuery();
                 MainFunctions.MustBackup = false;
                 Close();

@@ -13,6 +13,9 @@ INSERT INTO Labels VALUES ('About', 'حول البرنامج', 'حول البر�
 INSERT INTO Labels VALUES ('Codes', 'الرموز', 'الرموز');
 INSERT INTO Labels VALUES ('Employees Info', 'بيانات الموظفين', 'بيانات الموظفات');
 -- Issue 3.
+-- RecordEditorForm's gendered captions (keyed by their girls' wording, StringTable 79165 and 79132).
+INSERT INTO Labels VALUES ('مديرة المدرسة', 'مدير المدرسة', 'مديرة المدرسة');
+INSERT INTO Labels VALUES ('وكيلة المدرسة', 'وكيل المدرسة', 'وكيلة المدرسة');
 -- (end of issue 3)
 -- Issue 4.
 -- (end of issue 4)
