@@ -222,7 +222,6 @@ public static class StringTable
         { 20656, "الفترة الثانية" },
         { 20685, "الفترة الثالثة" },
         { 20714, "الفترة الرابعة" },
-        { 20610, "comboBox1" },
         { 43180, "progressBar1" },
         { 14517, "listBox1" },
         // LinkNoticeForm (AboutUs.cs), ItemListForm, ItemPickerForm.
