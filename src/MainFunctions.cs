@@ -168,6 +168,7 @@ namespace Functions
             public List<CSection> Sections = new List<CSection>();
         }
 
+        [Serializable]
         public class CSection
         {
             public string SectionName;
@@ -266,10 +267,71 @@ namespace Functions
             public List<StudentsInfoExt> StudentsInfoExts = new List<StudentsInfoExt>();
         }
 
+        /// <summary>
+        /// A school's data as the school system sends it (DatabaseSession.SendAllData): one Ditails
+        /// a class, added as each class arrives, and the school's scopes, staff and assignments.
+        /// </summary>
         [Serializable]
         public class AllData
         {
-            public List<object> Ditailses = new List<object>();
+            public List<Ditails> Ditailses = new List<Ditails>();
+            public List<CScope> Scopes = new List<CScope>();
+            public List<CEmployee> Employees = new List<CEmployee>();
+            public List<CTeaching> Teachings = new List<CTeaching>();
+        }
+
+        /// <summary>One class with its sections, students and subjects (with their skills).</summary>
+        [Serializable]
+        public class Ditails
+        {
+            public string ClassName;
+            public string ClassValue;
+            public List<CSection> Sections = new List<CSection>();
+            public List<CStudent> Students = new List<CStudent>();
+            public List<CItem> Items = new List<CItem>();
+        }
+
+        /// <summary>A student of a class; Room is the SectionValue of the student's section.</summary>
+        [Serializable]
+        public class CStudent
+        {
+            public string StudentName, StudentValue, IdentificationNumber, Room;
+        }
+
+        [Serializable]
+        public class CItem
+        {
+            public string ItemName, ItemValue;
+            public List<CSkill> Skills = new List<CSkill>();
+        }
+
+        [Serializable]
+        public class CSkill
+        {
+            public string SkillName, SkillValue, ScopeValue, SkillNote;
+            public int SkillNumber, SkillType, Period;
+        }
+
+        [Serializable]
+        public class CScope
+        {
+            public string ScopeName, ScopeValue;
+        }
+
+        [Serializable]
+        public class CEmployee
+        {
+            public string IdentificationNumber, Nationality, FirstNameAr, FatherNameAr, GrandfatherNameAr, LastNameAr;
+            public string BirthDateAr, BirthDateEn, CityOfBirthAr, MainStreet, SubStreet, HouseNumber, NextTo;
+            public string Phone1, Phone2, Mobile, Email, Mailbox;
+            public int EmployeeType;
+        }
+
+        /// <summary>A teacher's subject in a class and section (Room).</summary>
+        [Serializable]
+        public class CTeaching
+        {
+            public string TeacherId, ClassValue, ClassName, ItemValue, ItemName, Room;
         }
 
         [Serializable]

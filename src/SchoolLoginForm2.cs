@@ -126,6 +126,7 @@ namespace StudentRecords
 			try
 			{
 				AppDatabase.Startup.Query.Cmd.ExecuteNonQuery();
+				System.IO.File.Copy(StringTable.Resolve(210), text);
 				availableListBox.Items.RemoveAt(selectedIndex);
 				schoolLogins.Remove(text2);
 				AppDatabase.Startup.ShowWarning();

@@ -24,6 +24,8 @@ CREATE TABLE DBUpdateDetails (DateTime TEXT, Ex TEXT, Version TEXT);
 -- Issue 3.
 -- (end of issue 3)
 -- Issue 4.
+-- The school system's value of the section chosen for each class (ClassSectionForm).
+ALTER TABLE T004 ADD COLUMN SectionValue TEXT;
 -- (end of issue 4)
 -- Issue 5.
 -- (end of issue 5)
