@@ -97,7 +97,7 @@ namespace StudentRecords
             int index = this.cmbSchoolSessions.SelectedIndex;
             this.sessionKeys = this.SchoolSessions.Keys.ToList();
             this.sessionValues = this.SchoolSessions.Values.ToList();
-            Functions.MainFunctions.LoginDetailStruct loginDetailStruct = Functions.MainFunctions.LoginDetails[selectedIndex];
+            Functions.MainFunctions.LoginDetailStruct loginDetailStruct = Functions.MainFunctions.LoginDetails.Find(detail => detail.SchoolLogin == (string)this.cmbLogins.Items[selectedIndex]);
             string dataBaseName = loginDetailStruct.DataBaseName;
             AppDatabase.Startup.Query.Cmd.Parameters.Clear();
             AppDatabase.Startup.Query.Cmd.CommandText = StringTable.Resolve(43249) + this.sessionKeys[index] + StringTable.Resolve(43312) + dataBaseName + StringTable.Resolve(38521);

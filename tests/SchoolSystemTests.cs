@@ -221,7 +221,7 @@ namespace StudentRecords.Tests
                 SchoolSystem.Remember("principal", "Noor1446");
                 using (MainForm main = SchoolSystem.StartMainForm())
                 {
-                    string[] offered = null, added = null, messages = new string[2];
+                    string[] offered = null, added = null, messages = new string[3];
                     string[] left = null;
                     Dialogs.WhenShown<MainForm2>(hub =>
                     {
@@ -250,8 +250,15 @@ namespace StudentRecords.Tests
                         Dialogs.WhenShown<LoginManagerForm>(manager =>
                         {
                             ListBox users = Dialogs.Field<ListBox>(manager, "lstUsers");
-                            users.SelectedIndex = 1;
-                            Dialogs.WhenMessage(text => { messages[1] = text; left = users.Items.Cast<string>().ToArray(); manager.Close(); });
+                            // The school open now can't be deleted.
+                            users.SelectedIndex = 0;
+                            Dialogs.WhenMessage(text =>
+                            {
+                                messages[1] = text;
+                                users.SelectedIndex = 1;
+                                Dialogs.WhenMessage(done => { messages[2] = done; left = users.Items.Cast<string>().ToArray(); manager.Close(); });
+                                Dialogs.Field<Button>(manager, "cmdDelete").PerformClick();
+                            });
                             Dialogs.Field<Button>(manager, "cmdDelete").PerformClick();
                         });
                         type.SelectedIndex = 1;
@@ -263,7 +270,7 @@ namespace StudentRecords.Tests
 
                     Assert.Equal(new[] { "مدرسة الأمل الابتدائية" }, offered);
                     Assert.Equal(new[] { "مدرسة النور الابتدائية|School1.sdb;مدرسة الأمل الابتدائية|School2.sdb", "0" }, added);
-                    Assert.Equal(new[] { "تمت العملية بنجاح", "تمت العملية بنجاح" }, messages);
+                    Assert.Equal(new[] { "تمت العملية بنجاح", "لا يمكن حذف هذا المستخدم", "تمت العملية بنجاح" }, messages);
                     Assert.Equal(new[] { "مدرسة النور الابتدائية" }, left);
                 }
                 Assert.Equal("مدرسة النور الابتدائية", SchoolSystem.Query("Settings.db", "select group_concat(SchoolLogin) from TcSchoolLogin"));
@@ -272,25 +279,33 @@ namespace StudentRecords.Tests
         }
 
         /// <summary>
-        /// Import › Import Students: SchoolLoginForm binds the school's login to the school's
-        /// current session on the server (the old one is refused there), then the program restarts.
+        /// Import › Import Students: SchoolLoginForm binds each school login to a school's current
+        /// session on the server (the old one is refused there), then the program restarts.
         /// </summary>
         [Fact]
-        public void ASchoolIsReboundToItsCurrentSessionAndTheProgramRestarts()
+        public void SchoolsAreReboundToTheirCurrentSessionsAndTheProgramRestarts()
         {
             using (ProgramFolder folder = new ProgramFolder())
             using (SchoolSystem server = new SchoolSystem())
             {
                 SchoolSystem.AddSchool("مدرسة النور", "School1.sdb", "10234/1446-1");
+                SchoolSystem.AddSchool("مدرسة الأمل", "School2.sdb", "10235/1446-1");
+                Dialogs.WhenShown<SchoolSelectForm>(form => form.AcceptButton.PerformClick());
                 using (MainForm main = SchoolSystem.StartMainForm())
                 {
                     SchoolSystem.SignIn("principal", "Noor1446");
                     string[] sessions = null;
                     Dialogs.WhenShown<SchoolLoginForm>(form =>
                     {
+                        ComboBox logins = Dialogs.Field<ComboBox>(form, "cmbLogins");
                         ComboBox serverSchools = Dialogs.Field<ComboBox>(form, "cmbSchoolSessions");
                         sessions = serverSchools.Items.Cast<string>().ToArray();
-                        Dialogs.Field<Button>(form, "btnSave").PerformClick();
+                        for (int pass = 0; pass < 2; pass++)
+                        {
+                            logins.SelectedIndex = 0;
+                            serverSchools.SelectedIndex = 0;
+                            Dialogs.Field<Button>(form, "btnSave").PerformClick();
+                        }
                     }, form => Dialogs.Field<GroupBox>(form, "grpDeleteShramMadad").Enabled);
                     string restart = null;
                     Dialogs.WhenMessage(text => restart = text);
@@ -302,8 +317,9 @@ namespace StudentRecords.Tests
                     Assert.True(SchoolLoginForm.isEditable);
                     Assert.Equal("تم ربط المدرسة بحسابها في نظام الوزارة، وسيعاد تشغيل البرنامج الآن.", restart);
                 }
-                Assert.Equal("مدرسة النور الابتدائية", SchoolSystem.Query("Settings.db", "select SchoolLogin from TcSchoolLogin"));
-                Assert.Equal("10234/1446-2", AppDatabase.Hashing.DecryptBytes((byte[])ProgramFolder.Sql("Settings.db", "select Navigate from TcSchoolLogin")));
+                Assert.Equal("مدرسة النور الابتدائية|School1.sdb;مدرسة الأمل الابتدائية|School2.sdb",
+                    SchoolSystem.Query("Settings.db", "select group_concat(SchoolLogin || '|' || DataBaseName, ';') from (select * from TcSchoolLogin order by DataBaseName)"));
+                Assert.Equal("10235/1446-2", AppDatabase.Hashing.DecryptBytes((byte[])ProgramFolder.Sql("Settings.db", "select Navigate from TcSchoolLogin where DataBaseName = 'School2.sdb'")));
             }
         }
 

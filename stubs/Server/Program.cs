@@ -28,6 +28,7 @@ namespace SchoolSystem
 
     public class Data
     {
+        public string About;
         public List<Account> Accounts;
         public List<School> Schools;
     }
