@@ -18,7 +18,7 @@ namespace StudentRecords.Tests
     {
         /// <summary>Two classes; class 1 has sections 1 and 2, class 2 section 1; the sections table is left empty.</summary>
         private const string SchoolData =
-            "insert into T004 values (1, 'الصف الأول', 'C1', 'عام'), (2, 'الصف الثاني', 'C2', 'عام');" +
+            "insert into T004 (ClassID, ClassName, ClassValue, SectionName) values (1, 'الصف الأول', 'C1', 'عام'), (2, 'الصف الثاني', 'C2', 'عام');" +
             "insert into T001 values (1, 'أحمد محمد علي حسن', 'S1', 1, 1), (2, 'خالد عمر سعيد', 'S2', 1, 1)," +
             " (3, 'سالم فهد ناصر', 'S3', 1, 2), (4, 'ماجد يوسف صالح', 'S4', 2, 1);" +
             "insert into T008 (ID, ItemName, ItemValue, Class) values (1, 'الرياضيات', 'M1', 1), (2, 'العلوم', 'N1', 1)," +
@@ -64,7 +64,7 @@ namespace StudentRecords.Tests
         public void AddClassIsRefusedWithoutSkillsAndFillsTheSectionsFromTheStudents()
         {
             using (ProgramFolder folder = new ProgramFolder())
-            using (MainForm main = Start(folder, "insert into T004 values (1, 'الصف الأول', 'C1', 'عام'); insert into T001 values (1, 'أحمد', 'S1', 1, 1);"))
+            using (MainForm main = Start(folder, "insert into T004 (ClassID, ClassName, ClassValue, SectionName) values (1, 'الصف الأول', 'C1', 'عام'); insert into T001 values (1, 'أحمد', 'S1', 1, 1);"))
             {
                 string refused = null;
                 Dialogs.WhenMessage(text => refused = text);

@@ -1,7 +1,7 @@
 -- A school's database: the template the program copies for each new school login.
 -- Tables are named by the codes the program counts and empties them by ("001" is T001).
 CREATE TABLE T001 (ID INTEGER PRIMARY KEY, StudentName TEXT, StudentValue TEXT, Class INTEGER, Room INTEGER);
-CREATE TABLE T004 (ClassID INTEGER PRIMARY KEY, ClassName TEXT, ClassValue TEXT, SectionName TEXT);
+CREATE TABLE T004 (ClassID INTEGER PRIMARY KEY, ClassName TEXT, ClassValue TEXT, SectionName TEXT, SectionValue TEXT);
 CREATE TABLE T008 (ID INTEGER PRIMARY KEY, ItemName TEXT, ItemValue TEXT, Class INTEGER, Orders INTEGER DEFAULT 0);
 CREATE TABLE T010 (ID INTEGER PRIMARY KEY, ItemID INTEGER, SkillName TEXT, SkillValue TEXT, SkillNumber INTEGER,
   SkillScope INTEGER DEFAULT 0, SkillType INTEGER DEFAULT 0, NPeriod INTEGER DEFAULT 0, SkillNote TEXT);
