@@ -140,7 +140,7 @@ public static class StringTable
         { 1082, "Preferences" },
         { 9033, "TcSchoolLogin" },
         { 9054, "SchoolInfo" },
-        { 9069, "admin" },
+        { 9069, "1" },
         { 9072, "أعيد البرنامج إلى إعداداته الأولى، وسيعاد تشغيله الآن." },
         { 9608, "\"" },
         { 9643, "\"" },

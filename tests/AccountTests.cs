@@ -19,14 +19,15 @@ namespace StudentRecords.Tests
         }
 
         [Fact]
-        public void TheShippedAccountIsAdminWithoutFullAccess()
+        public void TheShippedAccountIsTheFactoryOneWithoutFullAccess()
         {
             using (ProgramFolder folder = new ProgramFolder())
             {
-                AppDatabase.Startup.TryOpenSqlite();
-                Assert.True(AppDatabase.Startup.VerifySignature());
-                Assert.Equal("admin", AppDatabase.Hashing.DecryptBytes(AppDatabase.Startup.ProtectedData));
-                Assert.Equal("admin", AppDatabase.Hashing.DecryptBytes(AppDatabase.Startup.KeyMaterial));
+                folder.AddSchool("مدرسة النور", "School1.sdb");
+                AppDatabase.Startup.Start();
+                Assert.True(AppDatabase.Startup.DatabaseReady);
+                Assert.Equal("1", AppDatabase.Hashing.DecryptBytes(AppDatabase.Startup.ProtectedData));
+                Assert.Equal("1", AppDatabase.Hashing.DecryptBytes(AppDatabase.Startup.KeyMaterial));
                 Assert.False(AppDatabase.Startup.SignatureValid);
             }
         }
@@ -38,8 +39,9 @@ namespace StudentRecords.Tests
             {
                 string forged = BitConverter.ToString(Convert.FromBase64String(AppDatabase.Hashing.Encrypt("True", "someoneelse"))).Replace("-", "");
                 ProgramFolder.Sql("Settings.db", "update Account set Signature = X'" + forged + "'");
-                AppDatabase.Startup.TryOpenSqlite();
-                Assert.True(AppDatabase.Startup.VerifySignature());
+                folder.AddSchool("مدرسة النور", "School1.sdb");
+                AppDatabase.Startup.Start();
+                Assert.True(AppDatabase.Startup.DatabaseReady);
                 Assert.False(AppDatabase.Startup.SignatureValid);
             }
         }
@@ -71,12 +73,12 @@ namespace StudentRecords.Tests
                 string refused = null;
                 Dialogs.WhenShown<LoginForm2>(login =>
                 {
-                    Dialogs.Field<TextBox>(login, "userNameTextBox").Text = "admin";
+                    Dialogs.Field<TextBox>(login, "userNameTextBox").Text = "1";
                     Dialogs.Field<TextBox>(login, "passwordTextBox").Text = "wrong";
                     Dialogs.WhenMessage(text =>
                     {
                         refused = text;
-                        Dialogs.Field<TextBox>(login, "passwordTextBox").Text = "admin";
+                        Dialogs.Field<TextBox>(login, "passwordTextBox").Text = "1";
                         Dialogs.Field<CheckBox>(login, "rememberCheckBox").Checked = true;
                         Dialogs.WhenShown<MainForm>(main => main.Close());
                         Dialogs.Field<Button>(login, "loginButton").PerformClick();

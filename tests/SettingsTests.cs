@@ -177,7 +177,7 @@ namespace StudentRecords.Tests
                 string refused = null, saved = null;
                 Dialogs.WhenShown<LoginForm4>(form =>
                 {
-                    Dialogs.Field<TextBox>(form, "txtUserName").Text = "admin";
+                    Dialogs.Field<TextBox>(form, "txtUserName").Text = "1";
                     Dialogs.Field<TextBox>(form, "txtPassword").Text = "wrong";
                     Dialogs.Field<CheckBox>(form, "chkFullAccess").Checked = true;
                     Dialogs.Field<TextBox>(form, "txtUserNameAdd").Text = "مدير";
@@ -185,7 +185,7 @@ namespace StudentRecords.Tests
                     Dialogs.WhenMessage(text =>
                     {
                         refused = text;
-                        Dialogs.Field<TextBox>(form, "txtPassword").Text = "admin";
+                        Dialogs.Field<TextBox>(form, "txtPassword").Text = "1";
                         Dialogs.WhenMessage(done => saved = done);
                         Dialogs.Field<Button>(form, "btnAccept").PerformClick();
                     });
@@ -214,7 +214,7 @@ namespace StudentRecords.Tests
                     int opened = 0;
                     string refused = null;
                     Dialogs.WhenShown<PageEditorForm>(form => { opened++; form.Close(); });
-                    SignIn("admin", "wrong", login => Dialogs.WhenMessage(text =>
+                    SignIn("1", "wrong", login => Dialogs.WhenMessage(text =>
                     {
                         refused = text;
                         Dialogs.Field<Button>(login, "cmdCancel").PerformClick();
@@ -223,7 +223,7 @@ namespace StudentRecords.Tests
                     Assert.Equal("مدیر یافت نشد", refused);
                     Assert.Equal(0, opened);
 
-                    SignIn("admin", "admin");
+                    SignIn("1", "1");
                     Click(main, "PropertiesItem_Click");
                     Assert.Equal(1, opened);
                 }
@@ -278,14 +278,14 @@ namespace StudentRecords.Tests
 
                 // Cancelled at the confirmation: nothing is touched.
                 string question = null;
-                SignIn("admin", "admin");
+                SignIn("1", "1");
                 Answer(DialogResult.Cancel, text => question = text);
                 Click(main, "ExitItem_Click");
                 Assert.StartsWith("سيتم حذف جميع بيانات المدرسة الحالية", question);
                 Assert.Equal(1, AppDatabase.Startup.CountRecords("001"));
 
                 string done = null;
-                SignIn("admin", "admin");
+                SignIn("1", "1");
                 Answer(DialogResult.OK, text => Dialogs.WhenMessage(message => done = message));
                 Click(main, "ExitItem_Click");
                 Assert.Equal(Done, done);
@@ -320,8 +320,8 @@ namespace StudentRecords.Tests
                 Assert.Empty(Directory.GetFiles("Backup"));
                 // The shipped administrator again, without full access.
                 Assert.True(AppDatabase.Startup.VerifySignature());
-                Assert.Equal("admin", AppDatabase.Hashing.DecryptBytes(AppDatabase.Startup.ProtectedData));
-                Assert.Equal("admin", AppDatabase.Hashing.DecryptBytes(AppDatabase.Startup.KeyMaterial));
+                Assert.Equal("1", AppDatabase.Hashing.DecryptBytes(AppDatabase.Startup.ProtectedData));
+                Assert.Equal("1", AppDatabase.Hashing.DecryptBytes(AppDatabase.Startup.KeyMaterial));
                 Assert.False(AppDatabase.Startup.SignatureValid);
                 // The start-up login can still be remembered in the emptied Preferences.
                 AppDatabase.Startup.SaveCredentials(true);

@@ -3,11 +3,11 @@
 CREATE TABLE DbVersion (Version TEXT);
 INSERT INTO DbVersion VALUES ('1.0.0.0');
 
--- The administrator (user admin, password admin, encrypted by AppDatabase.Hashing) with full
+-- The administrator (user 1, password 1, encrypted by AppDatabase.Hashing) with full
 -- access off: Signature is the encrypted "False". The user changes it under File > Upgrade.
 CREATE TABLE Account (UserName BLOB, Password BLOB, Signature BLOB);
-INSERT INTO Account VALUES (X'EC4536F38441AA48F2212E1F602C556E', X'EC4536F38441AA48F2212E1F602C556E',
-  X'D640957ACF205650E17A6284BA622B1C');
+INSERT INTO Account VALUES (X'DEAF7F3D02F246AE0E0ACFD623F1C672', X'DEAF7F3D02F246AE0E0ACFD623F1C672',
+  X'4AAB5209449EE22ED415617485DEED12');
 
 -- Server sign-in (encrypted, NULL until stored) and the start-up login: 0 asks for it, 1 remembered.
 CREATE TABLE Preferences (UserName BLOB, ServerPassword BLOB, LoginState INTEGER);
