@@ -73,10 +73,10 @@ namespace StudentRecords
                 return;
             }
 
-            // The first row of the first report table carries the title sentence; it is written
-            // before the rows are cleared, so it does not survive when the query returns records.
-            DataRow row = AppDatabase.Startup.ReportData.Tables[Math.Min(0, 0)].Rows[Math.Min(0, 0)];
-            row[Math.Min(0, 0)] = Txt.txt_sentence1 + this.cb_SkillName.SelectedItem + Txt.txt_sentence2 + this.cb_ScopeName.SelectedItem + Txt.txt_sentence3 + this.cb_SkillType.SelectedItem;
+            // The title sentence goes to the first title of the report's header row, which the
+            // clearing of the data rows below leaves in place.
+            DataRow row = AppDatabase.Startup.ReportData.Tables[1].Rows[Math.Min(0, 0)];
+            row[1] = Txt.txt_sentence1 + this.cb_SkillName.SelectedItem + Txt.txt_sentence2 + this.cb_ScopeName.SelectedItem + Txt.txt_sentence3 + this.cb_SkillType.SelectedItem;
 
             string scopeName = Convert.ToString(this.cb_ScopeName.SelectedItem).Replace("'", "''");
             string skillName = Convert.ToString(this.cb_SkillName.SelectedItem).Replace("'", "''");

@@ -23,6 +23,17 @@ INSERT INTO Labels VALUES ('Employees Info', 'بيانات الموظفين', '�
 -- Issue 7.
 -- (end of issue 7)
 -- Issue 8.
+-- Report captions and titles; the principal's caption is also issue 3's, hence OR IGNORE.
+INSERT OR IGNORE INTO Labels VALUES ('مديرة المدرسة', 'مدير المدرسة', 'مديرة المدرسة');
+INSERT INTO Labels VALUES ('اسم الطالبة', 'اسم الطالب', 'اسم الطالبة');
+INSERT INTO Labels VALUES ('رقم الهوية', 'رقم هوية الطالب', 'رقم هوية الطالبة');
+INSERT INTO Labels VALUES ('اسم الموظف', 'اسم الموظف', 'اسم الموظفة');
+INSERT INTO Labels VALUES ('بيانات التواصل لجميع الطلاب', 'بيانات التواصل لجميع الطلاب', 'بيانات التواصل لجميع الطالبات');
+INSERT INTO Labels VALUES ('بيانات التواصل لطلاب ', 'بيانات التواصل لطلاب ', 'بيانات التواصل لطالبات ');
+INSERT INTO Labels VALUES ('بيانات التواصل لطلاب الفصل ', 'بيانات التواصل لطلاب الفصل ', 'بيانات التواصل لطالبات الفصل ');
+INSERT INTO Labels VALUES ('كشف بأسماء جميع الطلاب', 'كشف بأسماء جميع الطلاب', 'كشف بأسماء جميع الطالبات');
+INSERT INTO Labels VALUES ('كشف بأسماء طلاب ', 'كشف بأسماء طلاب ', 'كشف بأسماء طالبات ');
+INSERT INTO Labels VALUES ('كشف بأسماء طلاب الفصل ', 'كشف بأسماء طلاب الفصل ', 'كشف بأسماء طالبات الفصل ');
 -- (end of issue 8)
 -- Issue 9.
 -- (end of issue 9)

@@ -1,0 +1,216 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Reporting.WinForms;
+using Xunit;
+
+namespace StudentRecords.Tests
+{
+    public class ReportTests
+    {
+        /// <summary>
+        /// A started program on a school with two classes, their students, details, subjects and
+        /// skills; the report layouts are copied beside it, and the report runtimes are found.
+        /// </summary>
+        private static MainForm StartWithSchool(ProgramFolder folder)
+        {
+            string built = AppDomain.CurrentDomain.BaseDirectory;
+            Directory.CreateDirectory("Reports");
+            foreach (string file in Directory.GetFiles(Path.Combine(built, "Reports")))
+                File.Copy(file, Path.Combine("Reports", Path.GetFileName(file)));
+            folder.AddSchool("مدرسة النور", "School1.sdb");
+            ProgramFolder.Sql("Settings.db", "insert into SchoolInfo values ('مدرسة النور', 'خالد العتيبي', 'سعد القحطاني', '1234', 'الرياض', 'تذييل التقارير', 1, 0)");
+            ProgramFolder.Sql("School1.sdb", @"
+                insert into T004 values (1, 'الصف الأول', '1', 'أ'), (2, 'الصف الثاني', '2', 'أ');
+                insert into T001 values (1, 'أحمد علي', '101', 1, 1), (2, 'بدر سالم', '102', 1, 1), (3, 'تركي فهد', '103', 1, 2), (4, 'ثامر زيد', '104', 2, 1);
+                insert into T081 (ID, IdentificationNumber, Phone1, Phone2, Mobile) values
+                  (1, '1000000001', '0111111111', '0112222222', '0501111111'), (2, '1000000002', '0113333333', null, '0502222222'), (3, '1000000003', null, null, '0503333333');
+                insert into T008 values (1, 'الرياضيات', 'M1', 1, 1), (2, 'العلوم', 'S1', 1, 2);
+                insert into T204 values (1, 'الأعداد', 'P1'), (2, 'الهندسة', 'P2');
+                insert into T010 (ID, ItemID, SkillName, SkillValue, SkillNumber, SkillScope, SkillType, NPeriod) values
+                  (1, 1, 'يجمع عددين', 'K1', 2, 1, 1, 1), (2, 1, 'يعد حتى مئة', 'K2', 1, 1, 1, 1), (3, 1, 'يميز المثلث', 'K3', 3, 2, 2, 1),
+                  (4, 1, 'يطرح عددين', 'K4', 1, 1, 1, 2), (5, 2, 'يصف النبات', 'K5', 1, 0, 1, 1);");
+            AppDatabase.Startup.Start();
+            AppDatabase.Startup.InitTask.Wait();
+            Assert.True(AppDatabase.Startup.ReportInstalled);
+            MainForm main = new MainForm();
+            main.Show();
+            return main;
+        }
+
+        private static void Click(MainForm main, string handler)
+        {
+            typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .Invoke(main, new object[] { main, EventArgs.Empty });
+        }
+
+        /// <summary>What the report viewer of an open ReportForm shows: its text lines, then its table's header and rows.</summary>
+        private static string[] Shown(ReportForm report)
+        {
+            ReportViewer viewer = report.Controls.OfType<ReportViewer>().Single();
+            DataGridView grid = viewer.Controls.OfType<DataGridView>().Single();
+            return viewer.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Label>().Select(label => label.Text)
+                .Concat(new[] { string.Join("|", grid.Columns.Cast<DataGridViewColumn>().Select(column => column.HeaderText)) })
+                .Concat(grid.Rows.Cast<DataGridViewRow>().Select(row => string.Join("|", row.Cells.Cast<DataGridViewCell>().Select(cell => Convert.ToString(cell.Value)))))
+                .ToArray();
+        }
+
+        [Fact]
+        public void SkillOrderShowsASubjectsSkillsOfAPeriodInOrder()
+        {
+            using (ProgramFolder folder = new ProgramFolder())
+            using (MainForm main = StartWithSchool(folder))
+            {
+                string[] shown = null;
+                string refused = null;
+                Dialogs.WhenShown<SkillOrderForm>(form =>
+                {
+                    ComboBox[] combos = form.Controls[0].Controls.OfType<ComboBox>().ToArray();
+                    ComboBox period = combos[0], subject = combos[1], grade = combos[2];
+                    Button show = form.Controls[0].Controls.OfType<Button>().Single();
+                    grade.SelectedItem = "الصف الأول";
+                    subject.SelectedItem = "الرياضيات";
+                    Dialogs.WhenMessage(text => refused = text);
+                    show.PerformClick();
+                    period.SelectedIndex = 1;
+                    Dialogs.WhenShown<ReportForm>(report => { shown = Shown(report); report.Close(); });
+                    show.PerformClick();
+                    form.Close();
+                });
+                Click(main, "AboutCodesItem_Click");
+                Assert.Equal("يرجى اختيار الصف والمادة والفترة.", refused);
+                Assert.Equal(new[]
+                {
+                    "وزارة التعليم\nالإدارة العامة للتعليم بمنطقة الرياض",
+                    "ترتيب مهارات مادة الرياضيات - الصف الأول - الفترة الأولى",
+                    "مدير المدرسة: خالد العتيبي",
+                    "الرقم|المجال|المهارة|نوع المهارة",
+                    "1|الأعداد|يعد حتى مئة|1",
+                    "2|الأعداد|يجمع عددين|1",
+                    "3|الهندسة|يميز المثلث|2"
+                }, shown.Where(line => !line.StartsWith("المدرسة:")).ToArray());
+                Assert.StartsWith("المدرسة: مدرسة النور\nتذييل التقارير\nالتاريخ: ", shown[1]);
+                Assert.Empty(AppDatabase.Startup.ReportData.Tables[0].Rows);
+                main.Close();
+            }
+        }
+
+        /// <summary>Picks a class, and a room when one is given, in StudentReportForm and presses its button.</summary>
+        private static void Print(StudentReportForm form, string grade, int room = 0, bool export = false)
+        {
+            GroupBox options = form.Controls.OfType<GroupBox>().Single();
+            ComboBox[] combos = options.Controls.OfType<ComboBox>().ToArray();
+            combos[1].SelectedItem = grade;
+            if (room != 0) combos[0].SelectedItem = room;
+            options.Controls.OfType<CheckBox>().Single().Checked = export;
+            form.Controls.OfType<Button>().Single().PerformClick();
+        }
+
+        [Fact]
+        public void StudentContactsOfAClass()
+        {
+            using (ProgramFolder folder = new ProgramFolder())
+            using (MainForm main = StartWithSchool(folder))
+            {
+                string[] shown = null;
+                bool exportShown = true;
+                Dialogs.WhenShown<StudentReportForm>(form =>
+                {
+                    exportShown = form.Controls.OfType<GroupBox>().Single().Controls.OfType<CheckBox>().Single().Visible;
+                    Dialogs.WhenShown<ReportForm>(report => { shown = Shown(report); report.Close(); });
+                    Print(form, "الصف الأول");
+                    form.Close();
+                });
+                Click(main, "AboutHelpItem_Click");
+                Assert.False(exportShown);
+                Assert.Equal(new[]
+                {
+                    "بيانات التواصل لطلاب الصف الأول",
+                    "مدير المدرسة: خالد العتيبي",
+                    "م|اسم الطالب|رقم هوية الطالب|الصف / الفصل|الهاتف 1|الهاتف 2|الجوال",
+                    "1|أحمد علي|1000000001|1/1|0111111111|0112222222|0501111111",
+                    "2|بدر سالم|1000000002|1/1|0113333333||0502222222",
+                    "3|تركي فهد|1000000003|1/2|||0503333333"
+                }, shown.Skip(2));
+                Assert.Equal(0, AppDatabase.Startup.ScreenMode);
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void StudentNamesShownOrWrittenToAWordFile()
+        {
+            using (ProgramFolder folder = new ProgramFolder())
+            using (MainForm main = StartWithSchool(folder))
+            {
+                string[] shown = null;
+                string file = Path.Combine(folder.Root, "names");
+                System.Collections.Generic.List<string> messages = new System.Collections.Generic.List<string>();
+                Action<string> answer = null;
+                answer = text => { messages.Add(text); if (text != "تمت العملية بنجاح") Dialogs.WhenMessage(answer); };
+                Dialogs.WhenShown<StudentReportForm>(form =>
+                {
+                    Dialogs.WhenShown<ReportForm>(report => { shown = Shown(report); report.Close(); });
+                    Print(form, "الكل");
+                    Dialogs.WhenShown<Form>(save =>
+                    {
+                        save.Controls.OfType<ComboBox>().First(combo => combo.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                        save.Controls.OfType<Button>().First(button => button.Text == "Save").PerformClick();
+                    }, save => save.GetType().Name == "DialogForm");
+                    Dialogs.WhenMessage(answer);
+                    Print(form, "الصف الأول", 1, true);
+                    form.Close();
+                });
+                Click(main, "ExamDescriptionItem_Click");
+                Assert.Equal(new[]
+                {
+                    "كشف بأسماء جميع الطلاب",
+                    "مدير المدرسة: خالد العتيبي",
+                    "م|اسم الطالب|الصف / الفصل",
+                    "1|أحمد علي|1/1", "2|بدر سالم|1/1", "3|تركي فهد|1/2", "4|ثامر زيد|2/1"
+                }, shown.Skip(2));
+                Assert.Equal("تمت العملية بنجاح", messages.Last());
+                using (DocumentFormat.OpenXml.Packaging.WordprocessingDocument document = DocumentFormat.OpenXml.Packaging.WordprocessingDocument.Open(file + ".docx", false))
+                {
+                    DocumentFormat.OpenXml.Wordprocessing.Body body = document.MainDocumentPart.Document.Body;
+                    Assert.Equal(new[] { "وزارة التعليمالإدارة العامة للتعليم بمنطقة الرياضالمدرسة: مدرسة النور", "كشف بأسماء طلاب الفصل 1/1" },
+                        body.Elements<DocumentFormat.OpenXml.Wordprocessing.Paragraph>().Select(paragraph => paragraph.InnerText));
+                    Assert.Equal(new[] { "التوقيع|الصف / الفصل|اسم الطالب|م", "|1/1|أحمد علي|1", "|1/1|بدر سالم|2" },
+                        body.Descendants<DocumentFormat.OpenXml.Wordprocessing.TableRow>().Select(row => string.Join("|", row.Elements<DocumentFormat.OpenXml.Wordprocessing.TableCell>().Select(cell => cell.InnerText))));
+                }
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void MobilesOfOneRoomNeedTheRoomAndTheStudentsDetails()
+        {
+            using (ProgramFolder folder = new ProgramFolder())
+            using (MainForm main = StartWithSchool(folder))
+            {
+                string[] shown = null;
+                string refused = null;
+                Dialogs.WhenShown<StudentReportForm>(form =>
+                {
+                    Dialogs.WhenMessage(text => refused = text);
+                    Print(form, "الصف الأول");
+                    Dialogs.WhenShown<ReportForm>(report => { shown = Shown(report); report.Close(); });
+                    Print(form, "الصف الأول", 1);
+                    form.Close();
+                });
+                Click(main, "StudentsInfoItem_Click");
+                Assert.Equal("يرجى اختيار الصف والفصل.", refused);
+                Assert.Equal(new[] { "أرقام جوالات طلاب الفصل 1/1", "مدير المدرسة: خالد العتيبي", "م|اسم الطالب|الجوال", "1|أحمد علي|0501111111", "2|بدر سالم|0502222222" }, shown.Skip(2));
+
+                ProgramFolder.Sql("School1.sdb", "delete from T081");
+                Dialogs.WhenMessage(text => refused = text);
+                Click(main, "StudentsInfoItem_Click");
+                Assert.Equal("لا توجد بيانات تفصيلية للطلاب، يرجى استيراد بيانات الطلاب أولاً.", refused);
+                main.Close();
+            }
+        }
+    }
+}
