@@ -503,14 +503,60 @@ namespace StudentRecords
             public String StudentName;
         }
 
+        /// <summary>
+        /// Reads the skill results of the chosen period (all periods at index 0), keeps those the
+        /// choices ask for (checkBox10 every student, checkBox3 only the skills not mastered) in the
+        /// order of the sheets, and shows them in the print preview, or prints them (checkBox4).
+        /// </summary>
         private void Btn_printClick(object sender, EventArgs e)
         {
-            throw new NotImplementedException("issue 8: reports, print button");
+            errorProvider1.Clear();
+            if (!checkBox10.Checked && comboBox6.SelectedIndex < 1)
+            {
+                errorProvider1.SetError(comboBox6, "يرجى اختيار الصف.");
+                return;
+            }
+            periodIndex = (byte)comboBox1.SelectedIndex;
+            allRecords.Clear();
+            allRecords.AddRange(from result in AppDatabase.Context.SkillsResults
+                                join skill in AppDatabase.Context.Skills on result.SkillID equals skill.ID
+                                join item in AppDatabase.Context.ItemsInfos on skill.ItemID equals item.ID
+                                join student in AppDatabase.Context.StudentsInfos on result.StudentID equals student.ID
+                                where periodIndex == 0 || result.Period == periodIndex
+                                orderby student.Class, student.Room, student.StudentName, item.Orders, result.Period, skill.SkillNumber
+                                select new StudentRecord { ClassId = student.Class, ClassName = item.ItemName, RoomNumber = student.Room, SuffixIndex = result.Period, DisplayText = skill.SkillName, StatusCode = result.Result, StudentName = student.StudentName });
+            bool status = checkBox3.Checked, subject = comboBox3.SelectedIndex > 0, room = comboBox5.SelectedIndex > 0, oneStudent = room && comboBox4.SelectedIndex > 0;
+            Func<StudentRecord, bool> filter;
+            if (checkBox10.Checked) filter = status ? HasMarkedStatus : new Func<StudentRecord, bool>(record => true);
+            else if (oneStudent) filter = subject ? (status ? IsSelectedStudentInSubjectWithStatus : new Func<StudentRecord, bool>(IsSelectedStudentInSubject)) : (status ? IsSelectedStudentWithStatus : new Func<StudentRecord, bool>(IsSelectedStudent));
+            else if (room) filter = subject ? (status ? IsInClassSubjectAndRoomWithStatus : new Func<StudentRecord, bool>(IsInClassSubjectAndRoom)) : (status ? IsInClassAndRoomWithStatus : new Func<StudentRecord, bool>(IsInClassAndRoom));
+            else filter = subject ? (status ? IsInClassAndSubjectWithStatus : new Func<StudentRecord, bool>(IsInClassAndSubject)) : (status ? IsInClassWithStatus : new Func<StudentRecord, bool>(IsInSelectedClass));
+            printRecords = allRecords.Where(filter).ToList();
+            reportTitle = "تقرير متابعة المهارات" + (checkBox10.Checked ? string.Empty : " - " + comboBox6.SelectedItem) + " - " + comboBox1.SelectedItem;
+            printPreviewDialog1.Document = printDocument1;
+            printDialog1.Document = printDocument1;
+            if (!checkBox4.Checked)
+            {
+                printPreviewDialog1.ShowDialog();
+            }
+            else if (printDialog1.ShowDialog() == DialogResult.OK)
+            {
+                PaperSize paperSize = printDocument1.PrinterSettings.PaperSizes.Cast<PaperSize>().FirstOrDefault(IsPaperKindMatch);
+                if (paperSize != null) printDocument1.DefaultPageSettings.PaperSize = paperSize;
+                printDocument1.Print();
+            }
         }
 
+        /// <summary>A class fills its rooms and subjects; the student list starts again from its first entry.</summary>
         private void ComboBox6SelectedIndexChanged(object sender, EventArgs e)
         {
-            throw new NotImplementedException("issue 8: reports, combo box 6 selection");
+            if (comboBox6.SelectedIndex < 1) return;
+            selectedClass = AppDatabase.Startup.FindClassId(comboBox6.SelectedItem.ToString());
+            AppDatabase.Startup.FillRoomCombo(comboBox5, selectedClass, StringTable.Resolve(15442));
+            AppDatabase.Startup.FillSubjectCombo(comboBox3, selectedClass, StringTable.Resolve(15442));
+            comboBox4.Items.Clear();
+            comboBox4.Items.Add(StringTable.Resolve(15442));
+            comboBox4.SelectedIndex = 0;
         }
     }
 }

@@ -32,7 +32,9 @@ namespace StudentRecords.Tests
                 insert into T204 values (1, 'الأعداد', 'P1'), (2, 'الهندسة', 'P2');
                 insert into T010 (ID, ItemID, SkillName, SkillValue, SkillNumber, SkillScope, SkillType, NPeriod) values
                   (1, 1, 'يجمع عددين', 'K1', 2, 1, 1, 1), (2, 1, 'يعد حتى مئة', 'K2', 1, 1, 1, 1), (3, 1, 'يميز المثلث', 'K3', 3, 2, 2, 1),
-                  (4, 1, 'يطرح عددين', 'K4', 1, 1, 1, 2), (5, 2, 'يصف النبات', 'K5', 1, 0, 1, 1);");
+                  (4, 1, 'يطرح عددين', 'K4', 1, 1, 1, 2), (5, 2, 'يصف النبات', 'K5', 1, 0, 1, 1);
+                insert into T070 (StudentID, SkillID, Result, Period) values
+                  (1, 1, 0, 1), (1, 2, 1, 1), (1, 3, 0, 1), (1, 4, 1, 2), (1, 5, 0, 1), (2, 1, 1, 1), (2, 2, 0, 1), (3, 1, 0, 1);");
             AppDatabase.Startup.Start();
             AppDatabase.Startup.InitTask.Wait();
             Assert.True(AppDatabase.Startup.ReportInstalled);
@@ -209,6 +211,92 @@ namespace StudentRecords.Tests
                 Dialogs.WhenMessage(text => refused = text);
                 Click(main, "StudentsInfoItem_Click");
                 Assert.Equal("لا توجد بيانات تفصيلية للطلاب، يرجى استيراد بيانات الطلاب أولاً.", refused);
+                main.Close();
+            }
+        }
+
+        /// <summary>
+        /// Runs a form's page handler as a print or its preview would, on page images of A4 with the
+        /// usual margins (there is no printer here), and after each page gives what read tells of it.
+        /// </summary>
+        private static System.Collections.Generic.List<T> PrintPages<T>(Form form, string handler, Func<bool, T> read)
+        {
+            MethodInfo method = form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
+            System.Collections.Generic.List<T> pages = new System.Collections.Generic.List<T>();
+            System.Drawing.Printing.PrintPageEventArgs page;
+            do
+            {
+                using (System.Drawing.Bitmap image = new System.Drawing.Bitmap(827, 1169))
+                using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(image))
+                {
+                    page = new System.Drawing.Printing.PrintPageEventArgs(graphics, new System.Drawing.Rectangle(100, 100, 627, 969), new System.Drawing.Rectangle(0, 0, 827, 1169), null);
+                    method.Invoke(form, new object[] { null, page });
+                    pages.Add(read(page.HasMorePages));
+                }
+            }
+            while (page.HasMorePages && pages.Count < 50);
+            return pages;
+        }
+
+        /// <summary>PrintForm's pages: the records each page printed (name, subject, skill, result).</summary>
+        private static System.Collections.Generic.List<string[]> PrintedPages(PrintForm form)
+        {
+            int first = 0;
+            return PrintPages(form, "PrintDocument1PrintPage", more =>
+            {
+                System.Collections.IList records = Dialogs.Field<System.Collections.IList>(form, "printRecords");
+                int next = more ? Dialogs.Field<int>(form, "recordIndex") : records.Count;
+                string[] page = records.Cast<object>().Skip(first).Take(next - first).Select(record => string.Join("|", new[] { "StudentName", "ClassName", "DisplayText", "StatusCode" }
+                    .Select(name => Convert.ToString(record.GetType().GetField(name).GetValue(record))))).ToArray();
+                first = next;
+                return page;
+            });
+        }
+
+        [Fact]
+        public void SkillSheetsOfAClassPeriodAndOfEveryStudentsSkillsNotMastered()
+        {
+            using (ProgramFolder folder = new ProgramFolder())
+            using (MainForm main = StartWithSchool(folder))
+            {
+                string refused = null;
+                System.Collections.Generic.List<System.Collections.Generic.List<string[]>> printed = new System.Collections.Generic.List<System.Collections.Generic.List<string[]>>();
+                Dialogs.WhenShown<PrintForm>(form =>
+                {
+                    Func<string, CheckBox> check = name => Dialogs.Field<CheckBox>(form, name);
+                    Func<string, ComboBox> combo = name => Dialogs.Field<ComboBox>(form, name);
+                    Button print = Dialogs.Field<Button>(form, "btn_print");
+                    // Printed without the preview, which needs a printer here: the print dialog is
+                    // cancelled, and the pages are those the preview would show.
+                    check("checkBox4").Checked = true;
+                    Action preview = () =>
+                    {
+                        Dialogs.WhenShown<Form>(dialog => dialog.CancelButton.PerformClick(), dialog => dialog.Text == "Print");
+                        print.PerformClick();
+                        printed.Add(PrintedPages(form));
+                    };
+                    print.PerformClick();
+                    refused = Dialogs.Field<ErrorProvider>(form, "errorProvider1").GetError(combo("comboBox6"));
+                    combo("comboBox6").SelectedItem = "الصف الأول";
+                    combo("comboBox5").SelectedItem = 1;
+                    combo("comboBox1").SelectedIndex = 1;
+                    check("checkBox1").Checked = true;
+                    preview();
+                    combo("comboBox1").SelectedIndex = 0;
+                    check("checkBox1").Checked = false;
+                    check("checkBox10").Checked = true;
+                    check("checkBox3").Checked = true;
+                    preview();
+                    form.Close();
+                });
+                Click(main, "EventLogItem_Click");
+                Assert.Equal("يرجى اختيار الصف.", refused);
+                Assert.Equal(new[]
+                {
+                    new[] { "أحمد علي|الرياضيات|يعد حتى مئة|1", "أحمد علي|الرياضيات|يجمع عددين|0", "أحمد علي|الرياضيات|يميز المثلث|0", "أحمد علي|العلوم|يصف النبات|0" },
+                    new[] { "بدر سالم|الرياضيات|يعد حتى مئة|0", "بدر سالم|الرياضيات|يجمع عددين|1" }
+                }, printed[0]);
+                Assert.Equal(new[] { new[] { "أحمد علي|الرياضيات|يعد حتى مئة|1", "أحمد علي|الرياضيات|يطرح عددين|1", "بدر سالم|الرياضيات|يجمع عددين|1" } }, printed[1]);
                 main.Close();
             }
         }
