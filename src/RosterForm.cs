@@ -854,14 +854,84 @@ namespace StudentRecords
             public List<RosterLine> Lines;
         }
 
+        /// <summary>
+        /// Makes a roster for each room of the chosen class (or the chosen room or student): the
+        /// room's students with their age, gender and note, and per subject the number of them with
+        /// a skill not mastered in the chosen period (all periods at index 0); chkOption keeps only
+        /// those students. Then shows the rosters in the print preview.
+        /// </summary>
         private void PreviewButton_Click(object sender, EventArgs e)
         {
-            throw new NotImplementedException("issue 8: reports, roster print preview");
+            errorProvider.Clear();
+            if (cmbClass.SelectedIndex < 1)
+            {
+                errorProvider.SetError(cmbClass, "يرجى اختيار الصف.");
+                return;
+            }
+            int period = cmbSort.SelectedIndex;
+            string className = cmbClass.SelectedItem.ToString();
+            _studentName = cmbStudent.SelectedIndex > 0 ? cmbStudent.SelectedItem.ToString() : null;
+            _sortText = cmbSort.SelectedItem.ToString();
+            _title = "كشف متابعة الطلاب - " + _sortText;
+            var notMastered = (from result in AppDatabase.Context.SkillsResults
+                               join skill in AppDatabase.Context.Skills on result.SkillID equals skill.ID
+                               join item in AppDatabase.Context.ItemsInfos on skill.ItemID equals item.ID
+                               where result.Result == 1 && (period == 0 || result.Period == period)
+                               select new { result.StudentID, item.ItemName }).ToList();
+            List<StudentsInfo> students = AppDatabase.Context.StudentsInfos
+                .Where(s => s.Class == _classId && (_roomId == 0 || s.Room == _roomId) && (_studentName == null || s.StudentName == _studentName))
+                .ToList().Where(s => !chkOption.Checked || notMastered.Any(n => n.StudentID == s.ID)).OrderBy(s => s.StudentName).ToList();
+            List<string> subjects = AppDatabase.Context.ItemsInfos.Where(i => i.Class == _classId).OrderBy(i => i.Orders).Select(i => i.ItemName).ToList();
+            List<int> rooms = students.Select(s => s.Room).Distinct().OrderBy(room => room).ToList();
+            _pages.Clear();
+            _totalCount = rooms.Count;
+            progressBar.Maximum = _totalCount;
+            for (_currentCount = 0; _currentCount < _totalCount; progressBar.Value = ++_currentCount)
+            {
+                int room = rooms[_currentCount];
+                List<StudentsInfo> roomStudents = students.Where(s => s.Room == room).ToList();
+                string teacher = string.Join("، ", (from teaching in AppDatabase.Context.Teachings
+                                                    join employee in AppDatabase.Context.Employees on teaching.TeacherId equals employee.IdentificationNumber
+                                                    where teaching.ClassName == className && teaching.Room == room
+                                                    select employee.FirstNameAr + " " + employee.LastNameAr).Distinct());
+                _pages.Add(new StudentPage
+                {
+                    ClassName = className,
+                    RoomName = room.ToString(CultureInfo.InvariantCulture),
+                    TeacherName = teacher,
+                    StudentCount = roomStudents.Count,
+                    SchoolYear = new UmAlQuraCalendar().GetYear(DateTime.Now).ToString(CultureInfo.InvariantCulture) + " هـ",
+                    PreparedBy = teacher,
+                    CheckedBy = AppDatabase.Startup.SchoolCountry,
+                    TeacherSignature = "....................",
+                    PrincipalSignature = "....................",
+                    Columns = subjects.Select(subject => new ColumnEntry { Name = subject, Count = roomStudents.Count(s => notMastered.Any(n => n.StudentID == s.ID && n.ItemName == subject)) }).ToList(),
+                    Lines = roomStudents.Select(s => new RosterLine
+                    {
+                        GradeIndex = period,
+                        Age = AgeOf(AppDatabase.Context.StudentsInfoExts.Where(x => x.ID == s.ID).Select(x => x.BirthDateEn).FirstOrDefault()),
+                        Name = s.StudentName,
+                        IsMale = !AppDatabase.Startup.ShowLabels,
+                        Note = AppDatabase.Context.Messages.Where(m => m.StudentId == s.ID).Select(m => m.Text).FirstOrDefault() ?? string.Empty
+                    }).ToList()
+                });
+            }
+            printPreviewDialog.Document = printDocument;
+            printPreviewDialog.ShowDialog();
+        }
+
+        /// <summary>Whole years since a birth date written as a date (yyyy-MM-dd), none when there is no such date.</summary>
+        private static int? AgeOf(string birthDate)
+        {
+            DateTime birth;
+            if (!DateTime.TryParse(birthDate, CultureInfo.InvariantCulture, DateTimeStyles.None, out birth)) return null;
+            int age = DateTime.Today.Year - birth.Year;
+            return birth.AddYears(age) > DateTime.Today ? age - 1 : age;
         }
 
         private float MeasureTextWidth(string text, Font font, PrintPageEventArgs e)
         {
-            throw new NotImplementedException("issue 8: reports, roster text width");
+            return e.Graphics.MeasureString(text, font).Width;
         }
     }
 }

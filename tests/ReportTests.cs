@@ -300,5 +300,68 @@ namespace StudentRecords.Tests
                 main.Close();
             }
         }
+
+        /// <summary>
+        /// Runs open, closing the print preview it shows, and the message Mono shows in it when
+        /// there is no printer (as here), until open returns.
+        /// </summary>
+        private static void ClosingPreview(Action open)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form.Visible).ToList())
+                {
+                    if (form is PrintPreviewDialog || form.GetType().Name == "MessageBoxForm" && Dialogs.Field<string>(form, "msgbox_text") == "No printers are installed.")
+                        form.Close();
+                }
+            };
+            timer.Start();
+            open();
+            timer.Dispose();
+        }
+
+        [Fact]
+        public void RostersOfAClassRoomByRoomForAPeriod()
+        {
+            using (ProgramFolder folder = new ProgramFolder())
+            using (MainForm main = StartWithSchool(folder))
+            {
+                ProgramFolder.Sql("School1.sdb", @"
+                    update T081 set BirthDateEn = '2015-03-01' where ID = 1;
+                    insert into T096 (IdentificationNumber, FirstNameAr, LastNameAr) values ('2000000001', 'سعيد', 'الغامدي');
+                    insert into T101 (TeacherId, ClassName, ItemName, Room) values ('2000000001', 'الصف الأول', 'الرياضيات', 1);");
+                string refused = null;
+                System.Collections.IList pages = null;
+                int printed = 0;
+                Dialogs.WhenShown<RosterForm>(form =>
+                {
+                    ProgramFolder.Sql("School1.sdb", "update T108 set Text = 'يحتاج إلى متابعة في الجمع' where StudentId = 1");
+                    Button preview = Dialogs.Field<Button>(form, "btnPreview");
+                    preview.PerformClick();
+                    refused = Dialogs.Field<ErrorProvider>(form, "errorProvider").GetError(Dialogs.Field<ComboBox>(form, "cmbClass"));
+                    Dialogs.Field<ComboBox>(form, "cmbClass").SelectedItem = "الصف الأول";
+                    Dialogs.Field<ComboBox>(form, "cmbSort").SelectedIndex = 1;
+                    ClosingPreview(preview.PerformClick);
+                    pages = Dialogs.Field<System.Collections.IList>(form, "_pages");
+                    printed = PrintPages(form, "PrintDocument_PrintPage", more => more).Count;
+                    form.Close();
+                });
+                Click(main, "SourceCodeItem_Click");
+                Assert.Equal("يرجى اختيار الصف.", refused);
+                // The form seeded a note row for each student.
+                Assert.Equal(4L, ProgramFolder.Sql("School1.sdb", "select count(*) from T108"));
+                Func<object, string, object> field = (owner, name) => owner.GetType().GetField(name).GetValue(owner);
+                Assert.Equal(new[] { "الصف الأول|1|سعيد الغامدي|2|الرياضيات 2، العلوم 0", "الصف الأول|2||1|الرياضيات 0، العلوم 0" }, pages.Cast<object>().Select(page =>
+                    string.Join("|", field(page, "ClassName"), field(page, "RoomName"), field(page, "TeacherName"), field(page, "StudentCount"),
+                        string.Join("، ", ((System.Collections.IEnumerable)field(page, "Columns")).Cast<object>().Select(column => field(column, "Name") + " " + field(column, "Count"))))));
+                int age = DateTime.Today.Year - 2015 - (DateTime.Today < new DateTime(DateTime.Today.Year, 3, 1) ? 1 : 0);
+                Assert.Equal(new[] { "أحمد علي|1|" + age + "|True|يحتاج إلى متابعة في الجمع", "بدر سالم|1||True|" }, ((System.Collections.IEnumerable)field(pages[0], "Lines")).Cast<object>().Select(line =>
+                    string.Join("|", field(line, "Name"), field(line, "GradeIndex"), field(line, "Age"), field(line, "IsMale"), field(line, "Note"))));
+                // Each room's roster: its summary page, then its students' page.
+                Assert.Equal(4, printed);
+                main.Close();
+            }
+        }
     }
 }
