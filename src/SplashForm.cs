@@ -19,7 +19,7 @@ namespace StudentRecords
             BackgroundImageLayout = ImageLayout.Stretch;
             // The path is relative to the current directory, so a missing file makes FromFile
             // throw when the form loads.
-            BackgroundImage = Image.FromFile(@"Resources\download (2).jpg");
+            BackgroundImage = Image.FromFile("Resources/download (2).jpg");
         }
 
         /// <summary>

@@ -118,15 +118,21 @@ namespace StudentRecords.Tests
             using (MainForm main = StartWithSchool(folder))
             {
                 string[] shown = null;
+                string refused = null;
                 bool exportShown = true;
                 Dialogs.WhenShown<StudentReportForm>(form =>
                 {
                     exportShown = form.Controls.OfType<GroupBox>().Single().Controls.OfType<CheckBox>().Single().Visible;
                     Dialogs.WhenShown<ReportForm>(report => { shown = Shown(report); report.Close(); });
                     Print(form, "الصف الأول");
+                    // Without its layout file the report is refused.
+                    File.Delete("Reports/Report3.rdlc");
+                    Dialogs.WhenMessage(text => refused = text);
+                    Print(form, "الصف الأول");
                     form.Close();
                 });
                 Click(main, "AboutHelpItem_Click");
+                Assert.Equal("ملف التقرير غير موجود، يرجى إعادة تثبيت البرنامج.", refused);
                 Assert.False(exportShown);
                 Assert.Equal(new[]
                 {
@@ -360,6 +366,20 @@ namespace StudentRecords.Tests
                     string.Join("|", field(line, "Name"), field(line, "GradeIndex"), field(line, "Age"), field(line, "IsMale"), field(line, "Note"))));
                 // Each room's roster: its summary page, then its students' page.
                 Assert.Equal(4, printed);
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void ServerMenuShowsTheSplashPicture()
+        {
+            using (ProgramFolder folder = new ProgramFolder())
+            using (MainForm main = StartWithSchool(folder))
+            {
+                System.Drawing.Size picture = System.Drawing.Size.Empty;
+                Dialogs.WhenShown<SplashForm>(form => { picture = form.BackgroundImage.Size; form.Close(); });
+                main.ServerMenu_Click(main, EventArgs.Empty);
+                Assert.Equal(new System.Drawing.Size(400, 300), picture);
                 main.Close();
             }
         }
