@@ -527,11 +527,23 @@ namespace StudentRecords
                                 select new StudentRecord { ClassId = student.Class, ClassName = item.ItemName, RoomNumber = student.Room, SuffixIndex = result.Period, DisplayText = skill.SkillName, StatusCode = result.Result, StudentName = student.StudentName });
             bool status = checkBox3.Checked, subject = comboBox3.SelectedIndex > 0, room = comboBox5.SelectedIndex > 0, oneStudent = room && comboBox4.SelectedIndex > 0;
             Func<StudentRecord, bool> filter;
-            if (checkBox10.Checked) filter = status ? HasMarkedStatus : new Func<StudentRecord, bool>(record => true);
-            else if (oneStudent) filter = subject ? (status ? IsSelectedStudentInSubjectWithStatus : new Func<StudentRecord, bool>(IsSelectedStudentInSubject)) : (status ? IsSelectedStudentWithStatus : new Func<StudentRecord, bool>(IsSelectedStudent));
-            else if (room) filter = subject ? (status ? IsInClassSubjectAndRoomWithStatus : new Func<StudentRecord, bool>(IsInClassSubjectAndRoom)) : (status ? IsInClassAndRoomWithStatus : new Func<StudentRecord, bool>(IsInClassAndRoom));
-            else filter = subject ? (status ? IsInClassAndSubjectWithStatus : new Func<StudentRecord, bool>(IsInClassAndSubject)) : (status ? IsInClassWithStatus : new Func<StudentRecord, bool>(IsInSelectedClass));
+            if (checkBox10.Checked)
+                filter = status ? HasMarkedStatus : new Func<StudentRecord, bool>(record => true);
+            else if (oneStudent)
+                filter = subject ? (status ? IsSelectedStudentInSubjectWithStatus : new Func<StudentRecord, bool>(IsSelectedStudentInSubject))
+                                 : (status ? IsSelectedStudentWithStatus : new Func<StudentRecord, bool>(IsSelectedStudent));
+            else if (room)
+                filter = subject ? (status ? IsInClassSubjectAndRoomWithStatus : new Func<StudentRecord, bool>(IsInClassSubjectAndRoom))
+                                 : (status ? IsInClassAndRoomWithStatus : new Func<StudentRecord, bool>(IsInClassAndRoom));
+            else
+                filter = subject ? (status ? IsInClassAndSubjectWithStatus : new Func<StudentRecord, bool>(IsInClassAndSubject))
+                                 : (status ? IsInClassWithStatus : new Func<StudentRecord, bool>(IsInSelectedClass));
             printRecords = allRecords.Where(filter).ToList();
+            if (printRecords.Count == 0)
+            {
+                errorProvider1.SetError(btn_print, "لا توجد نتائج مرصودة لهذه الاختيارات.");
+                return;
+            }
             reportTitle = "تقرير متابعة المهارات" + (checkBox10.Checked ? string.Empty : " - " + comboBox6.SelectedItem) + " - " + comboBox1.SelectedItem;
             printPreviewDialog1.Document = printDocument1;
             printDialog1.Document = printDocument1;

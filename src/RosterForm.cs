@@ -916,6 +916,11 @@ namespace StudentRecords
                     }).ToList()
                 });
             }
+            if (_pages.Count == 0)
+            {
+                errorProvider.SetError(btnPreview, "لا يوجد طلاب لهذه الاختيارات.");
+                return;
+            }
             printPreviewDialog.Document = printDocument;
             printPreviewDialog.ShowDialog();
         }

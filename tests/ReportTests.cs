@@ -283,6 +283,9 @@ namespace StudentRecords.Tests
                     };
                     print.PerformClick();
                     refused = Dialogs.Field<ErrorProvider>(form, "errorProvider1").GetError(combo("comboBox6"));
+                    combo("comboBox6").SelectedItem = "الصف الثاني";
+                    print.PerformClick();
+                    refused += " " + Dialogs.Field<ErrorProvider>(form, "errorProvider1").GetError(print);
                     combo("comboBox6").SelectedItem = "الصف الأول";
                     combo("comboBox5").SelectedItem = 1;
                     combo("comboBox1").SelectedIndex = 1;
@@ -296,7 +299,7 @@ namespace StudentRecords.Tests
                     form.Close();
                 });
                 Click(main, "EventLogItem_Click");
-                Assert.Equal("يرجى اختيار الصف.", refused);
+                Assert.Equal("يرجى اختيار الصف. لا توجد نتائج مرصودة لهذه الاختيارات.", refused);
                 Assert.Equal(new[]
                 {
                     new[] { "أحمد علي|الرياضيات|يعد حتى مئة|1", "أحمد علي|الرياضيات|يجمع عددين|0", "أحمد علي|الرياضيات|يميز المثلث|0", "أحمد علي|العلوم|يصف النبات|0" },
