@@ -481,6 +481,8 @@ public static class StringTable
         { 59874, "RosterForm" },
         // (end of issue 8)
         // Issue 9: text ids.
+        // MainForm: Help › Employees Info (employeesReportItem) with no employees.
+        { 9283, "لا توجد بيانات للموظفين، يرجى استيراد بيانات الموظفين أولاً." },
         // (end of issue 9)
     };
 

@@ -15,7 +15,7 @@ namespace StudentRecords.Tests
         /// A started program on a school with two classes, their students, details, subjects and
         /// skills; the report layouts are copied beside it, and the report runtimes are found.
         /// </summary>
-        private static MainForm StartWithSchool(ProgramFolder folder)
+        internal static MainForm StartWithSchool(ProgramFolder folder)
         {
             string built = AppDomain.CurrentDomain.BaseDirectory;
             Directory.CreateDirectory("Reports");
@@ -43,14 +43,14 @@ namespace StudentRecords.Tests
             return main;
         }
 
-        private static void Click(MainForm main, string handler)
+        internal static void Click(MainForm main, string handler)
         {
             typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
                 .Invoke(main, new object[] { main, EventArgs.Empty });
         }
 
         /// <summary>What the report viewer of an open ReportForm shows: its text lines, then its table's header and rows.</summary>
-        private static string[] Shown(ReportForm report)
+        internal static string[] Shown(ReportForm report)
         {
             ReportViewer viewer = report.Controls.OfType<ReportViewer>().Single();
             DataGridView grid = viewer.Controls.OfType<DataGridView>().Single();

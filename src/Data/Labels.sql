@@ -52,4 +52,11 @@ INSERT INTO Labels VALUES ('توقيع المعلم', 'توقيع المعلم',
 INSERT INTO Labels VALUES ('التوقيع', 'التوقيع', 'التوقيع');
 -- (end of issue 8)
 -- Issue 9.
+-- Help › Username And Password opens one student's skills report (SkillReportForm2): its caption says so.
+UPDATE Labels SET Boys = 'تقرير مهارات طالب', Girls = 'تقرير مهارات طالبة' WHERE Code = 'Username And Password';
+-- Titles of the Help menu's reports.
+INSERT INTO Labels VALUES ('البيانات الشخصية للطلاب', 'البيانات الشخصية للطلاب', 'البيانات الشخصية للطالبات');
+INSERT INTO Labels VALUES ('بطاقة بيانات الطالب', 'بطاقة بيانات الطالب', 'بطاقة بيانات الطالبة');
+INSERT INTO Labels VALUES ('جميع الموظفين', 'جميع الموظفين', 'جميع الموظفات');
+INSERT INTO Labels VALUES ('معلمو ', 'معلمو ', 'معلمات ');
 -- (end of issue 9)
