@@ -40,7 +40,7 @@ namespace StudentRecords
 			if (skillRecords != null) { return; }
 			skillRecords = new List<SkillRecord>();
 			int ignoredResult = Numbers.GetConstant(5996);
-			int MaxPeriod = AppDatabase.Context.SkillsResults.Where(x => x.Result != ignoredResult).Select(x => x.Period).Max();
+			int MaxPeriod = AppDatabase.Context.SkillsResults.Where(x => x.Result != ignoredResult).Select(x => x.Period).DefaultIfEmpty().Max();
 			// Kept for RestoreSkillResults, which passes it to its first command.
 			maxPeriod = MaxPeriod;
 			foreach (Functions.Querys.Result15 R in AppDatabase.Context.ExecuteQuery<Functions.Querys.Result15>(StringTable.Resolve(22691)))
@@ -101,7 +101,7 @@ namespace StudentRecords
 			if (!AppDatabase.Context.StudentsInfoExts.Any()) { return; }
 			// Takes the larger ID of both tables before adding the offset, so the value passed on
 			// is above every ID in either table.
-			int MaxStudentID = Math.Max(AppDatabase.Context.StudentsInfos.Select(x => x.ID).Max(), AppDatabase.Context.StudentsInfoExts.Select(x => x.ID).Max());
+			int MaxStudentID = Math.Max(AppDatabase.Context.StudentsInfos.Select(x => x.ID).DefaultIfEmpty().Max(), AppDatabase.Context.StudentsInfoExts.Select(x => x.ID).Max());
 			MaxStudentID += Numbers.GetConstant(6128);
 			AppDatabase.Context.ExecuteCommand(StringTable.Resolve(24148), MaxStudentID);
 
@@ -789,29 +789,130 @@ namespace StudentRecords
 			}
 		}
 
+		/// <summary>
+		/// A download that stopped before it was applied left its data in the option's file; it
+		/// is taken up again, so the next start fetches only what is still missing. Only the two
+		/// exchanges the school system offers can be chosen: all the school's data, or the
+		/// students' details.
+		/// </summary>
 		private void DataSyncForm_Load(object sender, EventArgs e)
 		{
-			throw new NotImplementedException("issue 5: server data jobs, DataSyncForm load");
+			if (File.Exists(StringTable.Resolve(8348)))
+			{
+				using (FileStream stream = File.OpenRead(StringTable.Resolve(8348)))
+					allData = (Functions.MainFunctions.AllData)formatter.Deserialize(stream);
+			}
+			if (File.Exists(StringTable.Resolve(8393)))
+			{
+				using (FileStream stream = File.OpenRead(StringTable.Resolve(8393)))
+					studentsExtList = (Functions.MainFunctions.StudentsInfoExtList)formatter.Deserialize(stream);
+			}
+			uploadFilesRadio.Enabled = currentClassesRadio.Enabled = fromStudentsFileRadio.Enabled = arrangeStudentsRadio.Enabled = scientificOrderRadio.Enabled = false;
+			languageCombo.Items.AddRange(new object[] { "العربية", "الإنجليزية" });
+			languageCombo.SelectedIndex = 0;
+			dataAnalysisRadio.Checked = true;
 		}
 
 		private void StartButton_Click(object sender, EventArgs e)
 		{
-			throw new NotImplementedException("issue 5: server data jobs, DataSyncForm start");
+			optionsGroupBox.Enabled = false;
+			startButton.Enabled = false;
+			if (dualSystemRadio.Checked)
+			{
+				if (studentsExtList == null) studentsExtList = new Functions.MainFunctions.StudentsInfoExtList();
+				completionCallback = SaveExtendedFile;
+				StartExtendedTransfer();
+			}
+			else
+			{
+				if (allData == null) allData = new Functions.MainFunctions.AllData();
+				completionCallback = SaveStudentsFile;
+				StartStudentsTransfer();
+			}
 		}
 
+		/// <summary>The failed students' names are typed in the language chosen.</summary>
 		private void LanguageCombo_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			throw new NotImplementedException("issue 5: server data jobs, DataSyncForm language choice");
+			Functions.MainFunctions.ChangeInputLanguage((Functions.Language)Math.Max(languageCombo.SelectedIndex, 0));
 		}
 
+		/// <summary>The last checkpoint: what came stays in its file until it has been applied.</summary>
 		private void ReadReceivedData()
 		{
-			throw new NotImplementedException("issue 5: server data jobs, read the received data");
+			if (completionCallback != null) completionCallback();
 		}
 
+		/// <summary>
+		/// The received data replaces the school's: with all data, the students, classes missing
+		/// here, subjects, skills, scopes, staff and teaching, the entered results kept by their
+		/// values and the students' details moved to their new rows; with the details, the
+		/// students' details, those that match no student here being listed as failures.
+		/// </summary>
 		private void ApplyReceivedData()
 		{
-			throw new NotImplementedException("issue 5: server data jobs, apply the received data");
+			if (dualSystemRadio.Checked)
+			{
+				AppDatabase.Startup.ExecuteSuffixCommand("081");
+				int id = 0;
+				foreach (Functions.MainFunctions.StudentsInfoExt student in studentsExtList.StudentsInfoExts)
+				{
+					AppDatabase.Context.ExecuteCommand("insert into T081 (ID, Nationality, PassPortNumber, IdentificationNumber, IdentityDateAr, FirstNameAr, FatherNameAr, " +
+						"GrandfatherNameAr, LastNameAr, FirstNameEn, FatherNameEn, GrandfatherNameEn, LastNameEn, BirthDateAr, BirthDateEn, CityOfBirthAr, CityOfBirthEn, " +
+						"MainStreet, SubStreet, HouseNumber, NextTo, Phone1, Phone2, Mobile, ClassName, Room, JoiningDateAr, CaseOfConstraint, NoSitting) values ({0}, {1}, {2}, {3}, " +
+						"{4}, {6}, {7}, {8}, {9}, {10}, {11}, {12}, {13}, {15}, {16}, {18}, {19}, {30}, {31}, {32}, {33}, {34}, {35}, {36}, {45}, {47}, {51}, {50}, {53})", BuildStudentRow(student, ++id));
+				}
+				MergeStudentExtensions();
+				failedItems = ItemListForm2.resultItems;
+				failedItems.Clear();
+				List<string> merged = AppDatabase.Context.StudentsInfoExts.Select(x => x.IdentificationNumber).ToList();
+				failedItems.AddRange(studentsExtList.StudentsInfoExts.Where(x => !merged.Contains(x.IdentificationNumber))
+					.Select(x => string.Join(" ", new[] { x.FirstNameAr, x.FatherNameAr, x.GrandfatherNameAr, x.LastNameAr })));
+				failuresLabel.Text = failedItems.Count == 0 ? string.Empty : Functions.MainFunctions.Labels[StringTable.Resolve(31365)] + failedItems.Count;
+				studentsExtList = null;
+				statusLabel.Text = "تم استيراد بيانات الطلاب الإضافية.";
+				return;
+			}
+			BackupSkillResults();
+			AppDatabase.Context.ExecuteCommand("begin");
+			foreach (string table in new[] { "001", "008", "010", "204", "064", "070", "101" }) AppDatabase.Startup.ExecuteSuffixCommand(table);
+			foreach (Functions.MainFunctions.CScope scope in allData.Scopes)
+				AppDatabase.Context.ExecuteCommand("insert into T204 (ScopeName, ScopeValue) values ({0}, {1})", scope.ScopeName, scope.ScopeValue);
+			foreach (Functions.MainFunctions.Ditails schoolClass in allData.Ditailses)
+			{
+				if (!AppDatabase.Context.ClassInfos.Any(x => x.ClassValue == schoolClass.ClassValue))
+					AppDatabase.Context.ExecuteCommand("insert into T004 (ClassID, ClassName, ClassValue, SectionName, SectionValue) values (nullif({0}, 0), {1}, {2}, {3}, {4})",
+						AppDatabase.Startup.FindClassId(schoolClass.ClassName), schoolClass.ClassName, schoolClass.ClassValue, schoolClass.Sections[0].SectionName, schoolClass.Sections[0].SectionValue);
+				int classId = AppDatabase.Context.ClassInfos.First(x => x.ClassValue == schoolClass.ClassValue).ClassID;
+				foreach (Functions.MainFunctions.CStudent student in schoolClass.Students)
+					AppDatabase.Context.ExecuteCommand("insert into T001 (StudentName, StudentValue, Class, Room) values ({0}, {1}, {2}, {3})", student.StudentName, student.StudentValue, classId, student.Room);
+				for (int order = 0; order < schoolClass.Items.Count; order++)
+				{
+					Functions.MainFunctions.CItem item = schoolClass.Items[order];
+					AppDatabase.Context.ExecuteCommand("insert into T008 (ItemName, ItemValue, Class, Orders) values ({0}, {1}, {2}, {3})", item.ItemName, item.ItemValue, classId, order + 1);
+					foreach (Functions.MainFunctions.CSkill skill in item.Skills)
+						AppDatabase.Context.ExecuteCommand("insert into T010 (ItemID, SkillName, SkillValue, SkillNumber, SkillScope, SkillType, NPeriod, SkillNote) " +
+							"values ((select max(ID) from T008), {0}, {1}, {2}, ifnull((select ID from T204 where ScopeValue = {3}), 0), {4}, {5}, {6})",
+							skill.SkillName, skill.SkillValue, skill.SkillNumber, skill.ScopeValue, skill.SkillType, skill.Period, skill.SkillNote);
+				}
+			}
+			if (allData.Employees.Count > 0)
+			{
+				AppDatabase.Startup.ExecuteSuffixCommand("096");
+				foreach (Functions.MainFunctions.CEmployee employee in allData.Employees)
+					AppDatabase.Context.ExecuteCommand("insert into T096 (IdentificationNumber, EmployeeType, Nationality, FirstNameAr, FatherNameAr, GrandfatherNameAr, LastNameAr, BirthDateAr, " +
+						"BirthDateEn, CityOfBirthAr, MainStreet, SubStreet, HouseNumber, NextTo, Phone1, Phone2, Mobile, Email, Mailbox) values ({0}, {1}, {2}, {3}, {4}, {5}, {6}, {7}, {8}, " +
+						"{9}, {10}, {11}, {12}, {13}, {14}, {15}, {16}, {17}, {18})", employee.IdentificationNumber, employee.EmployeeType, employee.Nationality, employee.FirstNameAr,
+						employee.FatherNameAr, employee.GrandfatherNameAr, employee.LastNameAr, employee.BirthDateAr, employee.BirthDateEn, employee.CityOfBirthAr, employee.MainStreet,
+						employee.SubStreet, employee.HouseNumber, employee.NextTo, employee.Phone1, employee.Phone2, employee.Mobile, employee.Email, employee.Mailbox);
+			}
+			foreach (Functions.MainFunctions.CTeaching teaching in allData.Teachings)
+				AppDatabase.Context.ExecuteCommand("insert into T101 (TeacherId, ClassName, ItemName, Room) values ({0}, {1}, {2}, {3})", teaching.TeacherId, teaching.ClassName, teaching.ItemName, teaching.Room);
+			AppDatabase.Context.ExecuteCommand("commit");
+			RestoreSkillResults();
+			MergeStudentExtensions();
+			allData = null;
+			statusLabel.Text = "تم استيراد بيانات المدرسة من نظام الوزارة.";
 		}
 	}
 }

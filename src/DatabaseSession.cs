@@ -158,6 +158,20 @@ namespace StudentRecords
             });
         }
 
+        /// <summary>Sends the school's subjects with their skills, a class (allData.Ditailses) at a time; the school system keeps them as the class's subjects.</summary>
+        public void SendCourses(MainFunctions.AllData allData)
+        {
+            Run(false, () =>
+            {
+                foreach (MainFunctions.Ditails schoolClass in allData.Ditailses)
+                {
+                    status = "تصدير مواد " + schoolClass.ClassName;
+                    request.Class = schoolClass;
+                    Call<int>("courses");
+                }
+            });
+        }
+
         /// <summary>Stops the running operation after its current call (ErrorTypes Cancel).</summary>
         public void Dispose()
         {
@@ -231,6 +245,12 @@ namespace StudentRecords
         private T Call<T>(string operation)
         {
             if (disposed) throw new OperationCanceledException();
+            return Post<T>(serverAddress, operation, request);
+        }
+
+        /// <summary>The call itself, also made by ExportJob.</summary>
+        internal static T Post<T>(string serverAddress, string operation, Request request)
+        {
             HttpWebRequest web = (HttpWebRequest)WebRequest.Create(new Uri(new Uri(serverAddress), operation));
             web.Method = "POST";
             web.ContentType = "application/json; charset=utf-8";
@@ -247,6 +267,9 @@ namespace StudentRecords
             public string UserName, Password, Navigate, ClassValue;
             public bool WithEmployees;
             public MainFunctions.StudentsInfoExt Student;
+            public MainFunctions.Ditails Class;
+            public List<MainFunctions.Skillsresults> Results;
+            public List<ExportJob.Attendance> Attendance;
         }
 
         public sealed class Link

@@ -11,7 +11,7 @@ namespace StudentRecords
 
     public sealed partial class MainForm : Form
     {
-        private MainForm4 transactionsForm;
+        private ResultsForm transactionsForm;
         private IContainer components;
         internal MenuStrip mainMenu;
         internal ToolStripMenuItem schoolMenu;
@@ -202,9 +202,70 @@ namespace StudentRecords
             helpMenu.Enabled = hasStudents;
         }
 
+        /// <summary>
+        /// The way back of Import Courses From Server: the school's subjects with their skills, a
+        /// class at a time, are sent to the school system, which keeps them as the class's
+        /// subjects. Behind the same password and sign-in as its neighbours.
+        /// </summary>
         private void ExportCoursesItem_Click(object sender, EventArgs e)
         {
-            throw new NotImplementedException("issue 5: server data jobs");
+            if (AppDatabase.AppSettings.Enabled && !CheckPassword())
+            {
+                return;
+            }
+            if (AppDatabase.Startup.CountRecords("008") == 0)
+            {
+                AppDatabase.Startup.ShowError("لا توجد مواد لتصديرها، استورد المواد من نظام الوزارة أولاً.");
+                return;
+            }
+            bool signedIn = !string.IsNullOrWhiteSpace(AppDatabase.ConnectionConfig.UserName);
+            if (!signedIn)
+            {
+                using (LoginForm loginForm = new LoginForm())
+                {
+                    loginForm.ShowDialog();
+                }
+                if (string.IsNullOrWhiteSpace(AppDatabase.ConnectionConfig.UserName))
+                {
+                    return;
+                }
+            }
+            Functions.MainFunctions.AllData courses = new Functions.MainFunctions.AllData();
+            foreach (MainContext.ClassInfo classInfo in AppDatabase.Context.ClassInfos.ToList())
+            {
+                Functions.MainFunctions.Ditails schoolClass = new Functions.MainFunctions.Ditails { ClassName = classInfo.ClassName, ClassValue = classInfo.ClassValue };
+                foreach (MainContext.ItemsInfo item in AppDatabase.Context.ItemsInfos.Where(item => item.Class == classInfo.ClassID).OrderBy(item => item.Orders).ToList())
+                {
+                    schoolClass.Items.Add(new Functions.MainFunctions.CItem
+                    {
+                        ItemName = item.ItemName,
+                        ItemValue = item.ItemValue,
+                        Skills = AppDatabase.Context.ExecuteQuery<Functions.MainFunctions.CSkill>("select K.SkillName, K.SkillValue, S.ScopeValue, K.SkillNote, K.SkillNumber, K.SkillType, K.NPeriod as Period from T010 K left join T204 S on S.ID = K.SkillScope where K.ItemID = {0} order by K.SkillNumber", item.ID).ToList(),
+                    });
+                }
+                courses.Ditailses.Add(schoolClass);
+            }
+            using (DatabaseSession session = new DatabaseSession(AppDatabase.ConnectionConfig.UserName, AppDatabase.ConnectionConfig.Password, AppDatabase.AppSettings.Value, Functions.MainFunctions.LoginDetails[Functions.MainFunctions.CurSchool].Navigate))
+            {
+                session.SendCourses(courses);
+                while (!session.IsCompleted)
+                {
+                    System.Threading.Thread.Sleep(100);
+                }
+                if (session.ErrorTypes == Functions.MainFunctions.ErrorsTypes.None)
+                {
+                    AppDatabase.Startup.ShowWarning();
+                }
+                else
+                {
+                    AppDatabase.Startup.ShowError("تعذر تصدير المواد إلى نظام الوزارة.");
+                }
+            }
+            if (!signedIn && !AppDatabase.ConnectionConfig.RememberCredentials)
+            {
+                AppDatabase.ConnectionConfig.UserName = null;
+                AppDatabase.ConnectionConfig.Password = null;
+            }
         }
 
         private void AddClassItem_Click(object sender, EventArgs e)
@@ -529,7 +590,7 @@ namespace StudentRecords
                 // none exists yet or the previous one has been closed and disposed.
                 if (transactionsForm == null || transactionsForm.IsDisposed)
                 {
-                    transactionsForm = new MainForm4();
+                    transactionsForm = new ResultsForm();
                 }
                 // Show is modeless and returns at once. So the credential clearing below runs
                 // right after the window appears, not after it closes.
@@ -545,7 +606,7 @@ namespace StudentRecords
             {
                 if (transactionsForm == null || transactionsForm.IsDisposed)
                 {
-                    transactionsForm = new MainForm4();
+                    transactionsForm = new ResultsForm();
                 }
                 transactionsForm.Show();
             }

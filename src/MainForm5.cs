@@ -54,11 +54,11 @@ namespace StudentRecords
     
     private void LoadTranslations()
     {
-      if (System.IO.File.Exists(@"Language\fol_stu.lng"))
+      if (System.IO.File.Exists(@"Language/fol_stu.lng"))
       {
         if (!translationsLoaded)
         {
-          using(BinaryReader reader = new BinaryReader(System.IO.File.Open(@"Language\fol_stu.lng", System.IO.FileMode.Open)))
+          using(BinaryReader reader = new BinaryReader(System.IO.File.Open(@"Language/fol_stu.lng", System.IO.FileMode.Open)))
           {
             while (reader.BaseStream.Position < reader.BaseStream.Length)
             {
@@ -82,14 +82,14 @@ namespace StudentRecords
       studentsCount = AppDatabase.Context.StudentsInfos.Select(student=>student).Count();
       if (studentsCount == 0)
       {
-        AppDatabase.Startup.ShowError("err_class_list");
+        AppDatabase.Startup.ShowError(Functions.MainFunctions.Labels["err_class_list"]);
         Close();
         return;
       }
-      AppDatabase.Startup.FillClassCombo(classBox, "sel_all");
+      AppDatabase.Startup.FillClassCombo(classBox, Functions.MainFunctions.Labels["sel_all"]);
       if (System.IO.File.Exists(@"lts.ste"))
       {
-        if (MessageBox.Show("fol_stu_rep", "sync_info", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2, MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading) == DialogResult.Yes)
+        if (MessageBox.Show(Functions.MainFunctions.Labels["fol_stu_rep"], Functions.MainFunctions.Labels["sync_info"], MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2, MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading) == DialogResult.Yes)
         {
           using (FileStream stream = System.IO.File.Open("lts.ste", System.IO.FileMode.Open))
           {
@@ -129,31 +129,31 @@ namespace StudentRecords
         case Functions.MainFunctions.ErrorsTypes.Success:
           session.Dispose();
           session = null;
-          messageLabel.Text = "folstu_errsus_text";
+          messageLabel.Text = Functions.MainFunctions.Labels["folstu_errsus_text"];
           bool deleted = Functions.MainFunctions.TryToDeleteFile("lts.ste");
           break;
         
         case Functions.MainFunctions.ErrorsTypes.Unsuccess:
           session.Dispose();
           session = null;
-          messageLabel.Text = "folstu_errun_text";
+          messageLabel.Text = Functions.MainFunctions.Labels["folstu_errun_text"];
           break;
         
         case Functions.MainFunctions.ErrorsTypes.Cancel:
           session.Dispose();
           session = null;
-          messageLabel.Text = "folstu_errcan_text";
+          messageLabel.Text = Functions.MainFunctions.Labels["folstu_errcan_text"];
           break;
         
         case Functions.MainFunctions.ErrorsTypes.Timeout:
           session.Dispose();
           session = null;
-          messageLabel.Text = "folstu_errtim_text";
+          messageLabel.Text = Functions.MainFunctions.Labels["folstu_errtim_text"];
           break;
         
         case Functions.MainFunctions.ErrorsTypes.CountError:
         case Functions.MainFunctions.ErrorsTypes.Error:
-          messageLabel.Text = "folstu_errerr_text";
+          messageLabel.Text = Functions.MainFunctions.Labels["folstu_errerr_text"];
           RestartSession();
           return;
       }
@@ -249,7 +249,7 @@ namespace StudentRecords
       okButton.Name = "okbtn";
       okButton.Size = new System.Drawing.Size(108, 28);
       okButton.TabIndex = 7;
-      okButton.Text = "?????";
+      okButton.Text = "تنفيذ";
       okButton.UseVisualStyleBackColor = true;
       okButton.Click += new System.EventHandler(okButton_Click);
       statusTimer.Interval = 200;
@@ -274,7 +274,7 @@ namespace StudentRecords
       translationsButton.Name = "cch";
       translationsButton.Size = new System.Drawing.Size(284, 28);
       translationsButton.TabIndex = 3;
-      translationsButton.Text = "??? ???? ?????";
+      translationsButton.Text = "قاموس ترجمة الأسماء";
       translationsButton.UseVisualStyleBackColor = true;
       translationsButton.Click += new System.EventHandler(translationsButton_Click);
       translateAllCheckBox.Location = new System.Drawing.Point(58, 59);
@@ -287,7 +287,7 @@ namespace StudentRecords
       classLabel.Name = "classlable";
       classLabel.Size = new System.Drawing.Size(50, 17);
       classLabel.TabIndex = 2;
-      classLabel.Text = "?????";
+      classLabel.Text = "الصف:";
       classLabel.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
       saveTimer.Interval = 2000;
       saveTimer.Tick += new System.EventHandler(saveTimer_Tick);

@@ -236,12 +236,14 @@ namespace Functions
             }
         }
 
+        /// <summary>A student's result in a skill of a period, as it is exported to the school system.</summary>
         [Serializable]
         public class Skillsresults
         {
             public string StudentValue;
             public string SkillValue;
             public int Result;
+            public int Period;
         }
 
         /// <summary>A student's details as the school system sends them.</summary>

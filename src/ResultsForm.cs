@@ -35,6 +35,8 @@ namespace StudentRecords
         private Task workerTask;
         private bool retryPending;
         private bool workerFailed;
+        private string userName;
+        private string password;
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.ComboBox typeComboBox;
         private System.Windows.Forms.Button startButton;
@@ -707,29 +709,103 @@ namespace StudentRecords
             return Convert.ToString(value).Replace("'", "''");
         }
 
+        /// <summary>
+        /// Checks the choices, gathers the entered results of the chosen period and classes into
+        /// the export file and starts their export; the failures report follows a successful one
+        /// when the option is ticked.
+        /// </summary>
         private void startButton_Click(object sender, EventArgs e)
         {
-            throw new NotImplementedException("issue 5: server data jobs, ResultsForm start");
+            errorProvider.Clear();
+            if (typeComboBox.SelectedIndex < 1)
+            {
+                errorProvider.SetError(typeComboBox, "اختر الفترة.");
+                return;
+            }
+            if (!allCheckBox.Checked && !multipleClasses && classComboBox.SelectedIndex < 1)
+            {
+                errorProvider.SetError(classComboBox, "اختر الصف أو صدّر كل الصفوف.");
+                return;
+            }
+            period = (byte)typeComboBox.SelectedIndex;
+            if (allCheckBox.Checked || multipleClasses) classId = 0;
+            optionsGroupBox.Enabled = false;
+            statusLabel.ForeColor = System.Drawing.SystemColors.ControlText;
+            LoadProgressRange();
+            int studentId = classId != 0 && room != 0 && studentComboBox.SelectedIndex > 0 ? studentIds[studentComboBox.SelectedIndex] : 0;
+            string subject = classId != 0 && subjectComboBox.SelectedIndex > 0 ? (string)subjectComboBox.SelectedItem : "";
+            string classes = multipleClasses && ClassSelectionForm.SelectedValues != null ? "," + string.Join(",", ClassSelectionForm.SelectedValues) + "," : "";
+            skillsResults = AppDatabase.Context.ExecuteQuery<Functions.MainFunctions.Skillsresults>(
+                "select S.StudentValue, K.SkillValue, R.Result, R.Period from T070 R join T001 S on S.ID = R.StudentID join T010 K on K.ID = R.SkillID " +
+                "join T008 I on I.ID = K.ItemID join T004 C on C.ClassID = S.Class where R.Period = {0} and ({1} = 0 or S.Class = {1}) and ({2} = 0 or S.Room = {2}) " +
+                "and ({3} = '' or I.ItemName = {3}) and ({4} = 0 or S.ID = {4}) and ({5} = '' or instr({5}, ',' || C.ClassValue || ',') > 0)",
+                (int)period, classId, allCheckBox.Checked || multipleClasses ? 0 : room, subject, studentId, classes).Where(IsQualifyingResult).ToList();
+            if (skillsResults.Count == 0)
+            {
+                statusLabel.Text = "لا توجد نتائج مرصودة لهذا الاختيار.";
+                optionsGroupBox.Enabled = true;
+                return;
+            }
+            noteLabel.Text = "منها " + skillsResults.Count(IsBelowPassMark) + " نتيجة غير متقنة.";
+            results = new Functions.MainFunctions.Results { Period = period, ExportTypeFailures = optionCheckBox.Checked };
+            using (FileStream stream = File.Create(StringTable.Resolve(8305)))
+            {
+                formatter.Serialize(stream, skillsResults);
+            }
+            StartFollowUp();
         }
 
+        /// <summary>
+        /// The window stays open while the export runs and the main window forgets the sign-in
+        /// right after showing it, so the sign-in is kept here.
+        /// </summary>
         private void ResultsForm_Load(object sender, EventArgs e)
         {
-            throw new NotImplementedException("issue 5: server data jobs, ResultsForm load");
+            userName = AppDatabase.ConnectionConfig.UserName;
+            password = AppDatabase.ConnectionConfig.Password;
+            typeComboBox.Items.AddRange(new object[] { "-- اختر --", "الفترة الأولى", "الفترة الثانية", "الفترة الثالثة", "الفترة الرابعة" });
+            typeComboBox.SelectedIndex = 0;
+            AppDatabase.Startup.FillClassCombo(classComboBox, "-- اختر --");
+            classComboBox.Items.Add(StringTable.Resolve(30570));
         }
 
         private void ResultsForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            throw new NotImplementedException("issue 5: server data jobs, ResultsForm closing");
+            exportTimer.Enabled = false;
+            progressTimer.Enabled = false;
+            if (exportJob != null)
+            {
+                exportJob.Dispose();
+                exportJob = null;
+            }
         }
 
+        /// <summary>Starts a new export job on what is left in the export file.</summary>
         private void StartFollowUp()
         {
-            throw new NotImplementedException("issue 5: server data jobs, start the follow-up export");
+            retryPending = false;
+            exportJob = new ExportJob(userName, password, AppDatabase.AppSettings.Value, Functions.MainFunctions.LoginDetails[Functions.MainFunctions.CurSchool].Navigate);
+            exportJob.RunInBackground();
+            progressBar.Visible = true;
+            exportTimer.Enabled = true;
+            progressTimer.Enabled = true;
         }
 
+        /// <summary>The results that have left the export file are done.</summary>
         private void CheckProgress()
         {
-            throw new NotImplementedException("issue 5: server data jobs, check the export progress");
+            try
+            {
+                using (FileStream stream = File.Open(StringTable.Resolve(8305), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                {
+                    int left = ((List<Functions.MainFunctions.Skillsresults>)formatter.Deserialize(stream)).Count;
+                    progressBar.Value = Math.Max(0, Math.Min(progressBar.Maximum, progressBar.Maximum - left));
+                }
+            }
+            catch
+            {
+                // The job is rewriting the file, or has finished with it.
+            }
         }
     }
 }

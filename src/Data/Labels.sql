@@ -20,6 +20,27 @@ INSERT INTO Labels VALUES ('وكيلة المدرسة', 'وكيل المدرسة
 -- Issue 4.
 -- (end of issue 4)
 -- Issue 5.
+-- MainForm: Results Export and Existance.
+INSERT INTO Labels VALUES ('074', 'سبق تصدير النتائج. هل تريد تصديرها مرة أخرى؟', 'سبق تصدير النتائج. هل تريد تصديرها مرة أخرى؟');
+INSERT INTO Labels VALUES ('076', 'صدّر النتائج أولاً: يصدَّر حضور الطلاب الذين صدّرت نتائجهم.', 'صدّر النتائج أولاً: يصدَّر حضور الطالبات اللاتي صدّرت نتائجهن.');
+-- DataSyncForm's gendered captions and ResultsForm's message (keyed by their girls' wording).
+INSERT INTO Labels VALUES ('طالبات الصفوف الحالية', 'طلاب الصفوف الحالية', 'طالبات الصفوف الحالية');
+INSERT INTO Labels VALUES ('بيانات الطالبات الإضافية', 'بيانات الطلاب الإضافية', 'بيانات الطالبات الإضافية');
+INSERT INTO Labels VALUES ('من ملف الطالبات', 'من ملف الطلاب', 'من ملف الطالبات');
+INSERT INTO Labels VALUES ('عدد الطالبات غير المطابقات: ', 'عدد الطلاب غير المطابقين: ', 'عدد الطالبات غير المطابقات: ');
+INSERT INTO Labels VALUES ('تعذر حفظ نتائج الطالبات في نظام الوزارة.', 'تعذر حفظ نتائج الطلاب في نظام الوزارة.', 'تعذر حفظ نتائج الطالبات في نظام الوزارة.');
+-- MainForm5: the students' names in English (Set INDEXID In Excel File).
+INSERT INTO Labels VALUES ('fol_stu_text', 'تعيين أسماء الطلاب بالإنجليزية', 'تعيين أسماء الطالبات بالإنجليزية');
+INSERT INTO Labels VALUES ('fol_stu_tran', 'ترجمة كل الأسماء', 'ترجمة كل الأسماء');
+INSERT INTO Labels VALUES ('err_class_list', 'لا يوجد طلاب في المدرسة، استورد البيانات من نظام الوزارة أولاً.', 'لا توجد طالبات في المدرسة، استورد البيانات من نظام الوزارة أولاً.');
+INSERT INTO Labels VALUES ('sel_all', 'كل الصفوف', 'كل الصفوف');
+INSERT INTO Labels VALUES ('fol_stu_rep', 'لم تكتمل العملية السابقة. هل تريد متابعتها؟', 'لم تكتمل العملية السابقة. هل تريد متابعتها؟');
+INSERT INTO Labels VALUES ('sync_info', 'متابعة', 'متابعة');
+INSERT INTO Labels VALUES ('folstu_errsus_text', 'تم تعيين أسماء الطلاب بالإنجليزية في نظام الوزارة.', 'تم تعيين أسماء الطالبات بالإنجليزية في نظام الوزارة.');
+INSERT INTO Labels VALUES ('folstu_errun_text', 'لم يكتمل التعيين: بعض الأسماء ليست في قاموس الأسماء، أو رفض نظام الوزارة الدخول.', 'لم يكتمل التعيين: بعض الأسماء ليست في قاموس الأسماء، أو رفض نظام الوزارة الدخول.');
+INSERT INTO Labels VALUES ('folstu_errcan_text', 'ألغيت العملية.', 'ألغيت العملية.');
+INSERT INTO Labels VALUES ('folstu_errtim_text', 'تعذر الاتصال بنظام الوزارة.', 'تعذر الاتصال بنظام الوزارة.');
+INSERT INTO Labels VALUES ('folstu_errerr_text', 'حدث خطأ، تعاد المحاولة...', 'حدث خطأ، تعاد المحاولة...');
 -- (end of issue 5)
 -- Issue 6.
 -- (end of issue 6)

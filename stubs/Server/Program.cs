@@ -16,6 +16,13 @@
 //   students  (ClassValue, all classes when empty) -> the students' extended information
 //   names     (Student: IdentificationNumber and the four English name parts) -> stores them in
 //                the data file and answers the stored student
+//   courses   (Class: ClassValue with its Items and their Skills) -> stores them as the class's
+//                subjects in the data file and answers how many
+//   results   (Results: [{StudentValue, SkillValue, Period, Result}]) -> stores them in the school's
+//                Results (one a student, skill and period) and answers how many; 409 when a
+//                skill is none of the school's
+//   attendance (Attendance: [{StudentValue, Absences}]) -> stores them in the school's Attendance
+//                (one a student) and answers how many
 namespace SchoolSystem
 {
     using System;
@@ -48,6 +55,22 @@ namespace SchoolSystem
         public List<Student> Students;
         public List<Employee> Employees;
         public List<Teaching> Teachings;
+        public List<ResultRow> Results;
+        public List<AttendanceRow> Attendance;
+    }
+
+    /// <summary>A student's result in a skill of a period, as the program exports it.</summary>
+    public class ResultRow
+    {
+        public string StudentValue, SkillValue;
+        public int Period, Result;
+    }
+
+    /// <summary>A student's days of absence, as the program exports them.</summary>
+    public class AttendanceRow
+    {
+        public string StudentValue;
+        public int Absences;
     }
 
     public class ClassData
@@ -130,6 +153,9 @@ namespace SchoolSystem
         public string UserName, Password, Navigate, ClassValue;
         public bool WithEmployees;
         public Student Student;
+        public ClassData Class;
+        public List<ResultRow> Results;
+        public List<AttendanceRow> Attendance;
     }
 
     public static class Program
@@ -240,6 +266,31 @@ namespace SchoolSystem
                     student.LastNameEn = request.Student.LastNameEn;
                     Save();
                     Answer(context, 200, student);
+                    break;
+                case "courses":
+                    ClassData sent = school.Classes.First(c => c.ClassValue == request.Class.ClassValue);
+                    request.Class.Items.ForEach(i => i.ClassValue = sent.ClassValue);
+                    school.Items = school.Items.Where(i => i.ClassValue != sent.ClassValue).Concat(request.Class.Items).ToList();
+                    Save();
+                    Answer(context, 200, request.Class.Items.Count);
+                    break;
+                case "results":
+                    HashSet<string> skills = new HashSet<string>(school.Items.SelectMany(i => i.Skills).Select(k => k.SkillValue));
+                    if (!request.Results.All(r => skills.Contains(r.SkillValue)))
+                    {
+                        Answer(context, 409, null);
+                        return;
+                    }
+                    school.Results = (school.Results ?? new List<ResultRow>()).Where(old => !request.Results.Any(r =>
+                        r.StudentValue == old.StudentValue && r.SkillValue == old.SkillValue && r.Period == old.Period)).Concat(request.Results).ToList();
+                    Save();
+                    Answer(context, 200, request.Results.Count);
+                    break;
+                case "attendance":
+                    school.Attendance = (school.Attendance ?? new List<AttendanceRow>()).Where(old =>
+                        !request.Attendance.Any(a => a.StudentValue == old.StudentValue)).Concat(request.Attendance).ToList();
+                    Save();
+                    Answer(context, 200, request.Attendance.Count);
                     break;
                 default:
                     Answer(context, 400, null);
