@@ -876,7 +876,7 @@ namespace StudentRecords
             var notMastered = (from result in AppDatabase.Context.SkillsResults
                                join skill in AppDatabase.Context.Skills on result.SkillID equals skill.ID
                                join item in AppDatabase.Context.ItemsInfos on skill.ItemID equals item.ID
-                               where result.Result == 1 && (period == 0 || result.Period == period)
+                               where result.Result == 0 && (period == 0 || result.Period == period)
                                select new { result.StudentID, item.ItemName }).ToList();
             List<StudentsInfo> students = AppDatabase.Context.StudentsInfos
                 .Where(s => s.Class == _classId && (_roomId == 0 || s.Room == _roomId) && (_studentName == null || s.StudentName == _studentName))

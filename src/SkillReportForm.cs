@@ -57,9 +57,9 @@ namespace StudentRecords
             DataTable rows = StudentListForm.ReportRows();
             foreach (MainContext.Skill skill in skills)
             {
-                // A result of 0 is a skill mastered, 1 one not mastered.
-                int mastered = results.Count(r => r.SkillID == skill.ID && r.Result == 0);
-                int notMastered = results.Count(r => r.SkillID == skill.ID && r.Result == 1);
+                // A result of 1 is a skill mastered, 0 one not mastered (2: not assessed yet).
+                int mastered = results.Count(r => r.SkillID == skill.ID && r.Result == 1);
+                int notMastered = results.Count(r => r.SkillID == skill.ID && r.Result == 0);
                 rows.Rows.Add(skill.SkillNumber, skill.SkillName, mastered, notMastered, mastered + notMastered == 0 ? "" : 100 * mastered / (mastered + notMastered) + "%");
             }
             StudentListForm.ShowReport(6, "تقرير إتقان مهارات مادة " + subject + " - " + classComboBox.SelectedItem + (room == 0 ? "" : " - الفصل " + room) + " - " + periodComboBox.SelectedItem);

@@ -50,12 +50,12 @@ namespace StudentRecords
             DataTable rows = StudentListForm.ReportRows();
             foreach (var result in results)
             {
-                // A result of 0 is a skill mastered, 1 one not mastered.
+                // A result of 1 is a skill mastered, 0 one not mastered, 2 one not assessed yet.
                 DataRow row = rows.NewRow();
                 row[7] = rows.Rows.Count + 1;
                 row[8] = result.ItemName;
                 row[9] = result.SkillName;
-                row[10] = result.Result == 0 ? "متقن" : "غير متقن";
+                row[10] = result.Result == 1 ? "متقن" : result.Result == 0 ? "غير متقن" : "لم يُقيَّم";
                 rows.Rows.Add(row);
             }
             // The sheet's lines are the first row's first seven columns.

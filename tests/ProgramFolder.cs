@@ -28,6 +28,10 @@ namespace StudentRecords.Tests
             foreach (string file in Directory.GetFiles(Path.Combine(Built, "Resources")))
                 File.Copy(file, Path.Combine(Root, "Resources", Path.GetFileName(file)));
             Environment.CurrentDirectory = Root;
+            // Mono's file dialogs open in the folder they last used, which an earlier test deleted.
+            Type config = typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig");
+            config.GetMethod("SetValue", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+                .Invoke(null, new object[] { "FileDialog", "LastFolder", Root });
             AppDatabase.Context = null;
             AppDatabase.Startup.ReportData = new System.Data.DataSet();
             AppDatabase.Startup.ClassSections.Clear();
