@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Functions;
 using System.Threading;
@@ -460,12 +461,99 @@ namespace StudentRecords
 
         private void DatabaseSyncForm_Load(object sender, EventArgs e)
         {
-            throw new NotImplementedException("issue 6: Ministry Access files, DatabaseSyncForm load");
+            _syncContext = SynchronizationContext.Current;
+            _startupDirectory = Environment.CurrentDirectory;
         }
 
+        /// <summary>
+        /// Runs one statement on an Access file with its values bound in order to its ? marks, and
+        /// gives the first column of the first row it returns (null when it returns none).
+        /// </summary>
+        private static object Run(AccessDataBase database, string commandText, params object[] values)
+        {
+            database.Cmd.CommandText = commandText;
+            database.Cmd.Parameters.Clear();
+            foreach (object value in values)
+                database.Cmd.Parameters.AddWithValue(null, value ?? DBNull.Value);
+            return database.Cmd.ExecuteScalar();
+        }
+
+        /// <summary>
+        /// Copies the students (into the data file's Students and the education file's Enrolments)
+        /// and the teachers (into Teachers and Teaching) as the options chose. Without the repeated
+        /// option the tables are emptied first; with it, people already in the file are kept and
+        /// skipped. The default-department option adds the grades and sections the education file
+        /// lacks; the school-code option writes the data file's school number into each person.
+        /// </summary>
         private void RunRepair()
         {
-            throw new NotImplementedException("issue 6: Ministry Access files, repair run");
+            Run(_dataDatabase, "UPDATE School SET PrincipalNo = ?", AppDatabase.Startup.SchoolPrincipal);
+            object schoolNo = _fixSchoolCode ? ParseInt(Convert.ToString(Run(_dataDatabase, "SELECT SchoolNo FROM School"))) : (object)null;
+            Func<string, object> nationality = name => Run(_dataDatabase, "SELECT ID FROM Nationalities WHERE Name = ?", name);
+            Func<string, string, bool> exists = (table, number) =>
+                Convert.ToInt32(Run(_dataDatabase, "SELECT COUNT(*) FROM " + table + " WHERE NationalNo = ?", number)) != 0;
+            Action<string, int> addSection = (className, section) =>
+            {
+                int grade = GetTermNumber(className);
+                if (Convert.ToInt32(Run(_educationDatabase, "SELECT COUNT(*) FROM Grades WHERE GradeNo = ?", grade)) == 0)
+                    Run(_educationDatabase, "INSERT INTO Grades (GradeNo, GradeName) VALUES (?, ?)", grade, className);
+                if (Convert.ToInt32(Run(_educationDatabase, "SELECT COUNT(*) FROM Sections WHERE GradeNo = ? AND SectionNo = ?", grade, section)) == 0)
+                    Run(_educationDatabase, "INSERT INTO Sections (GradeNo, SectionNo) VALUES (?, ?)", grade, section);
+            };
+
+            if (_fixTimeOverlap)
+            {
+                if (!_fixRepeated)
+                {
+                    ExecuteNonQuery(_dataDatabase, "DELETE FROM Students");
+                    ExecuteNonQuery(_educationDatabase, "DELETE FROM Enrolments");
+                }
+                var students = (from info in AppDatabase.Context.StudentsInfos
+                                join ext in AppDatabase.Context.StudentsInfoExts on info.ID equals ext.ID
+                                join classInfo in AppDatabase.Context.ClassInfos on info.Class equals classInfo.ClassID
+                                select new { ext, classInfo.ClassName, info.Room }).ToList();
+                foreach (var student in students)
+                {
+                    if (_cancellationToken.IsCancellationRequested) return;
+                    if (_fixRepeated && exists("Students", student.ext.IdentificationNumber)) continue;
+                    if (_fixDefaultDept) addSection(student.ClassName, student.Room);
+                    Run(_dataDatabase, "INSERT INTO Students (NationalNo, FirstName, FatherName, GrandfatherName, FamilyName, NationalityID, BirthDay, BirthMonth, BirthYear, Mobile, SchoolNo) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
+                        student.ext.IdentificationNumber, student.ext.FirstNameAr, student.ext.FatherNameAr, student.ext.GrandfatherNameAr, student.ext.LastNameAr, nationality(student.ext.Nationality),
+                        GetPart(student.ext.BirthDateEn, 0), GetPart(student.ext.BirthDateEn, 1), GetPart(student.ext.BirthDateEn, 2), student.ext.Mobile, schoolNo);
+                    Run(_educationDatabase, "INSERT INTO Enrolments (NationalNo, GradeNo, SectionNo) VALUES (?, ?, ?)",
+                        student.ext.IdentificationNumber, GetTermNumber(student.ClassName), student.Room);
+                }
+            }
+
+            if (_fixTermInDay)
+            {
+                if (!_fixRepeated)
+                {
+                    ExecuteNonQuery(_dataDatabase, "DELETE FROM Teachers");
+                    ExecuteNonQuery(_educationDatabase, "DELETE FROM Teaching");
+                }
+                // Type 0 is a teacher, as MainForm6 exports them.
+                var teachers = AppDatabase.Context.Employees.Where(employee => employee.EmployeeType == 0).ToList();
+                foreach (MainContext.Employee teacher in teachers)
+                {
+                    if (_cancellationToken.IsCancellationRequested) return;
+                    if (_fixRepeated && exists("Teachers", teacher.IdentificationNumber)) continue;
+                    string fullName = string.Join(" ", teacher.FirstNameAr, teacher.FatherNameAr, teacher.GrandfatherNameAr, teacher.LastNameAr);
+                    Run(_dataDatabase, "INSERT INTO Teachers (NationalNo, FullName, NationalityID, BirthDay, BirthMonth, BirthYear, Mobile, SchoolNo) VALUES (?, ?, ?, ?, ?, ?, ?, ?)",
+                        teacher.IdentificationNumber, fullName, nationality(teacher.Nationality),
+                        GetPart(teacher.BirthDateEn, 0), GetPart(teacher.BirthDateEn, 1), GetPart(teacher.BirthDateEn, 2), teacher.Mobile, schoolNo);
+                    foreach (MainContext.Teaching teaching in AppDatabase.Context.Teachings.Where(t => t.TeacherId == teacher.IdentificationNumber).ToList())
+                    {
+                        if (_fixDefaultDept) addSection(teaching.ClassName, teaching.Room);
+                        Run(_educationDatabase, "INSERT INTO Teaching (NationalNo, GradeNo, SectionNo, Subject) VALUES (?, ?, ?, ?)",
+                            teacher.IdentificationNumber, GetTermNumber(teaching.ClassName), teaching.Room, teaching.ItemName);
+                    }
+                }
+            }
+
+            _syncContext.Post(EnableOptionsGroup, null);
+            _syncContext.Post(EnableRepairButton, null);
+            _syncContext.Post(state => AppDatabase.Startup.ShowWarning(), null);
         }
     }
 }

@@ -75,6 +75,8 @@ namespace MainContext
         [Column(IsPrimaryKey = true)] public int ID { get; set; }
         public int Class { get; set; }
         [Column(Name = "Room")] public int Room1 { get; set; }
+        /// <summary>Full name of the teacher who leads the section.</summary>
+        public string Leading { get; set; }
     }
 
     [Table(Name = "T204")]

@@ -581,6 +581,7 @@ namespace StudentRecords
                     {
                         employeeScopeValue = accessDatabase.Cmd.ExecuteScalar().ToString();
                     }
+                    accessDatabase.Cmd.CommandText = StringTable.Resolve(46282);
                     string employeeDefaultNationality;
                     if (accessDatabase.Cmd.ExecuteScalar() != null && accessDatabase.Cmd.ExecuteScalar() != DBNull.Value)
                     {

@@ -1,108 +1,117 @@
-using System;
 using MainContext;
 
 namespace StudentRecords
 {
-    // Value holders and helper classes of MainForm3 (the ministry Access file transfer).
-    // Placeholders until issue 6: the fields are declared, every method throws.
-
-    /// <summary>One subject row (name, value, class) written to the Access file.</summary>
-    public struct Record
+    // Value holders and helpers of MainForm3's transfer into the ministry file (MainForm3.2.cs). The helper
+    // classes hold what a callback posted from the worker, or a filter, reads.
+    public sealed partial class MainForm3
     {
-        public string ValueOne;
-        public string ValueTwo;
-        public string ValueThree;
-
-        public void Reset()
+        /// <summary>One subject of a class: name, code and class.</summary>
+        private struct Record
         {
-            throw new NotImplementedException("issue 6: Ministry Access files, Record.Reset");
+            public string ValueOne;
+            public string ValueTwo;
+            public string ValueThree;
+
+            public void Reset()
+            {
+                this = new Record();
+            }
         }
-    }
 
-    /// <summary>One skill row of the Access file.</summary>
-    public struct Document2
-    {
-        public string Caption;
-        public string Tooltip;
-        public string Subtitle;
-        public short X;
-        public short Y;
-        public short Spacing;
-        public short Width;
-        public short Height;
-        public short MarginLeft;
-        public short MarginTop;
-
-        public void Reset()
+        /// <summary>
+        /// One skill of a subject of a class: class, subject code, skill name, skill number, type,
+        /// scope, and a flag per period (1 = taught in it).
+        /// </summary>
+        private struct Document2
         {
-            throw new NotImplementedException("issue 6: Ministry Access files, Document2.Reset");
+            public string Caption;
+            public string Tooltip;
+            public string Subtitle;
+            public short X;
+            public short Y;
+            public short Spacing;
+            public short Width;
+            public short Height;
+            public short MarginLeft;
+            public short MarginTop;
+
+            public void Reset()
+            {
+                this = new Document2();
+            }
         }
-    }
 
-    public sealed class ProgressMaxBinding
-    {
-        public MainForm3 owner;
-        public int maximum;
-
-        public void ApplyMaximum(object state)
+        private sealed class ProgressMaxBinding
         {
-            throw new NotImplementedException("issue 6: Ministry Access files, ProgressMaxBinding.ApplyMaximum");
+            public MainForm3 owner;
+            public int maximum;
+
+            public void ApplyMaximum(object state)
+            {
+                owner.progressBar.Maximum = maximum;
+            }
         }
-    }
 
-    public sealed class ItemSyncJob
-    {
-        public ProgressMaxBinding parentBinding;
-        public int maximumValue;
-
-        public void ApplyNestedMaximum(object state)
+        private sealed class ItemSyncJob
         {
-            throw new NotImplementedException("issue 6: Ministry Access files, ItemSyncJob.ApplyNestedMaximum");
+            public ProgressMaxBinding parentBinding;
+            public int maximumValue;
+
+            public void ApplyNestedMaximum(object state)
+            {
+                parentBinding.owner.progressBar.Maximum = maximumValue;
+            }
         }
-    }
 
-    public sealed class EmployeeSyncContext
-    {
-        public MainForm3 owner;
-        public int maximumCount;
-
-        public void ApplyCountMaximum(object state)
+        private sealed class EmployeeSyncContext
         {
-            throw new NotImplementedException("issue 6: Ministry Access files, EmployeeSyncContext.ApplyCountMaximum");
+            public MainForm3 owner;
+            public int maximumCount;
+
+            public void ApplyCountMaximum(object state)
+            {
+                owner.progressBar.Maximum = maximumCount;
+            }
         }
-    }
 
-    public sealed class EmployeeTypeFilter
-    {
-        public EmployeeSyncContext countContext;
-        public int maximumValue;
-    }
-
-    public sealed class EmployeeContext
-    {
-        public EmployeeTypeFilter nestedContext;
-        public EmployeeSyncContext countContext;
-        public Employee employee;
-    }
-
-    public sealed class RoomEmployeeState
-    {
-        public EmployeeSyncContext countContext;
-        public Room room;
-
-        public bool MatchesLeading(EmployeeNameEntry entry)
+        /// <summary>The employee type whose employees are being written.</summary>
+        private sealed class EmployeeTypeFilter
         {
-            throw new NotImplementedException("issue 6: Ministry Access files, RoomEmployeeState.MatchesLeading");
+            public EmployeeSyncContext countContext;
+            public int maximumValue;
         }
-    }
 
-    public sealed class EmployeeNameEntry
-    {
-        public string Value;
-
-        public EmployeeNameEntry(string name, string identificationNumber)
+        private sealed class EmployeeContext
         {
-            throw new NotImplementedException("issue 6: Ministry Access files, EmployeeNameEntry");
+            public EmployeeTypeFilter nestedContext;
+            public EmployeeSyncContext countContext;
+            public Employee employee;
+        }
+
+        /// <summary>A section, matched with the employee written to the file who leads it.</summary>
+        private sealed class RoomEmployeeState
+        {
+            public EmployeeSyncContext countContext;
+            public Room room;
+
+            public bool MatchesLeading(EmployeeNameEntry entry)
+            {
+                return room.Leading != null && entry.Name == room.Leading.Trim();
+            }
+        }
+
+        /// <summary>An employee written to the file: full name and identification number.</summary>
+        private sealed class EmployeeNameEntry
+        {
+            public readonly string Name;
+            public readonly string Value;
+
+            public EmployeeNameEntry(string name, string identificationNumber)
+            {
+                Name = name;
+                Value = identificationNumber;
+            }
         }
     }
 }

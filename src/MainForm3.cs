@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Data.OleDb;
 using System.Threading;
 using System.Windows.Forms;
@@ -137,204 +138,163 @@ namespace StudentRecords
             }
         }
 
+        /// <summary>
+        /// Counts rows of the school database for the progress bar. The callbacks run on the UI thread
+        /// while the worker reads AppDatabase.Context, so they count through a connection of their own.
+        /// </summary>
+        private static int CountSchoolRows(Func<MainContext.MainData, int> count)
+        {
+            using (MainContext.MainData data = new MainContext.MainData(AppDatabase.Context.Connection.ConnectionString))
+            {
+                return count(data);
+            }
+        }
+
         private void InitializeComponent()
         {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 designer (InitializeComponent)");
+            actionButton = new Button();
+            optionsGroup = new GroupBox();
+            browseButton = new Button();
+            fieldLabel = new Label();
+            optionCheckBox = new CheckBox();
+            groupCheckBoxTwo = new CheckBox();
+            enableComboCheckBox = new CheckBox();
+            modeComboBox = new ComboBox();
+            columnCheckBox = new CheckBox();
+            cancelButton = new Button();
+            progressBar = new ProgressBar();
+            messageLabel = new Label();
+            optionsGroup.SuspendLayout();
+            SuspendLayout();
+
+            browseButton.Location = new System.Drawing.Point(12, 24);
+            browseButton.Size = new System.Drawing.Size(90, 28);
+            browseButton.TabIndex = 0;
+            browseButton.Text = "استعراض...";
+            browseButton.Click += BrowseDatabase;
+
+            fieldLabel.BackColor = System.Drawing.Color.White;
+            fieldLabel.Location = new System.Drawing.Point(108, 24);
+            fieldLabel.Size = new System.Drawing.Size(336, 28);
+            fieldLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+
+            optionCheckBox.Location = new System.Drawing.Point(244, 64);
+            optionCheckBox.Size = new System.Drawing.Size(200, 24);
+            optionCheckBox.TabIndex = 1;
+
+            groupCheckBoxTwo.Location = new System.Drawing.Point(244, 94);
+            groupCheckBoxTwo.Size = new System.Drawing.Size(200, 24);
+            groupCheckBoxTwo.TabIndex = 2;
+            groupCheckBoxTwo.Text = "المواد والمهارات";
+
+            enableComboCheckBox.Location = new System.Drawing.Point(244, 124);
+            enableComboCheckBox.Size = new System.Drawing.Size(200, 24);
+            enableComboCheckBox.TabIndex = 3;
+            enableComboCheckBox.Text = "نتائج المهارات في الفترة:";
+            enableComboCheckBox.CheckedChanged += UpdateComboEnabled;
+
+            modeComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            modeComboBox.Items.AddRange(new object[] { "اختر الفترة", "الفترة الأولى", "الفترة الثانية", "الفترة الثالثة", "الفترة الرابعة" });
+            modeComboBox.Location = new System.Drawing.Point(48, 124);
+            modeComboBox.Size = new System.Drawing.Size(190, 24);
+            modeComboBox.TabIndex = 4;
+
+            columnCheckBox.Location = new System.Drawing.Point(244, 154);
+            columnCheckBox.Size = new System.Drawing.Size(200, 24);
+            columnCheckBox.TabIndex = 5;
+
+            optionsGroup.Controls.Add(browseButton);
+            optionsGroup.Controls.Add(fieldLabel);
+            optionsGroup.Controls.Add(optionCheckBox);
+            optionsGroup.Controls.Add(groupCheckBoxTwo);
+            optionsGroup.Controls.Add(enableComboCheckBox);
+            optionsGroup.Controls.Add(modeComboBox);
+            optionsGroup.Controls.Add(columnCheckBox);
+            optionsGroup.Location = new System.Drawing.Point(12, 12);
+            optionsGroup.Size = new System.Drawing.Size(456, 192);
+            optionsGroup.TabIndex = 0;
+            optionsGroup.Text = "ملف الوزارة وما يُصدَّر إليه";
+
+            progressBar.Location = new System.Drawing.Point(12, 214);
+            progressBar.Size = new System.Drawing.Size(456, 22);
+            progressBar.Step = 1;
+
+            messageLabel.Location = new System.Drawing.Point(12, 242);
+            messageLabel.Size = new System.Drawing.Size(456, 24);
+            messageLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+
+            actionButton.Location = new System.Drawing.Point(356, 274);
+            actionButton.Size = new System.Drawing.Size(112, 32);
+            actionButton.TabIndex = 1;
+            actionButton.Text = "تصدير";
+            actionButton.Click += StartCheck;
+
+            cancelButton.Location = new System.Drawing.Point(12, 274);
+            cancelButton.Size = new System.Drawing.Size(112, 32);
+            cancelButton.TabIndex = 2;
+            cancelButton.Text = "إغلاق";
+            cancelButton.Click += ExitClick;
+
+            AutoScaleMode = AutoScaleMode.None;
+            ClientSize = new System.Drawing.Size(480, 318);
+            Controls.Add(optionsGroup);
+            Controls.Add(progressBar);
+            Controls.Add(messageLabel);
+            Controls.Add(actionButton);
+            Controls.Add(cancelButton);
+            Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 178);
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = false;
+            MinimizeBox = false;
+            Name = "MainForm3";
+            RightToLeft = RightToLeft.Yes;
+            StartPosition = FormStartPosition.CenterScreen;
+            Text = "تصدير بيانات المدرسة إلى ملف الوزارة";
+            Load += OnFormLoad;
+            FormClosing += StopWorkerOnClose;
+            optionsGroup.ResumeLayout(false);
+            ResumeLayout(false);
         }
 
-        private void SetOptionsEnabled(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetOptionsEnabled");
-        }
-
-        private void SetRunButtonEnabled(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetRunButtonEnabled");
-        }
-
-        private void SetCancelButtonEnabled(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetCancelButtonEnabled");
-        }
-
-        private void SetMaximumForStageOne(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetMaximumForStageOne");
-        }
-
-        private void ResetProgress2(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ResetProgress2");
-        }
-
-        private void ShowMainLabel(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ShowMainLabel");
-        }
-
-        private void AdvanceProgress(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback AdvanceProgress");
-        }
-
-        private void SetMaximumForStageTwo(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetMaximumForStageTwo");
-        }
-
-        private void ResetStageProgress(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ResetStageProgress");
-        }
-
-        private void ShowStageText(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ShowStageText");
-        }
-
-        private void AdvanceStageProgress(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback AdvanceStageProgress");
-        }
-
-        private void SetFinalMaximum(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetFinalMaximum");
-        }
-
-        private void ResetFinalProgress(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ResetFinalProgress");
-        }
-
-        private void ShowFinalText(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ShowFinalText");
-        }
-
-        private void AdvanceFinalProgress(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback AdvanceFinalProgress");
-        }
-
-        private void SetMaximumFromItemCount(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetMaximumFromItemCount");
-        }
-
-        private void SetMaximumFromItemTotal(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetMaximumFromItemTotal");
-        }
-
-        private void ResetItemProgress(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ResetItemProgress");
-        }
-
-        private void ShowItemText(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ShowItemText");
-        }
-
-        private void AdvanceItemProgress(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback AdvanceItemProgress");
-        }
-
-        private void ClearProgress(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ClearProgress");
-        }
-
-        private void ShowCompletedText(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ShowCompletedText");
-        }
-
-        private void StepProgress(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback StepProgress");
-        }
-
-        private void SetProgressStart(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetProgressStart");
-        }
-
-        private void ShowStartStatus(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ShowStartStatus");
-        }
-
-        private void AdvanceProgressSmall(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback AdvanceProgressSmall");
-        }
-
-        private void AdvanceProgressLarge(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback AdvanceProgressLarge");
-        }
-
-        private void ShowLabelText(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ShowLabelText");
-        }
-
-        private void ResetProgress(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ResetProgress");
-        }
-
-        private void AdvanceProgressMedium(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback AdvanceProgressMedium");
-        }
-
-        private void AdvanceProgressExtra(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback AdvanceProgressExtra");
-        }
-
-        private void SetOptionCheckBox1(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetOptionCheckBox1");
-        }
-
-        private void SetOptionCheckBox2(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetOptionCheckBox2");
-        }
-
-        private void SetOptionCheckBox3(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetOptionCheckBox3");
-        }
-
-        private void SetOptionCheckBox4(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetOptionCheckBox4");
-        }
-
-        private void SetOptionsGroupEnabled(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetOptionsGroupEnabled");
-        }
-
-        private void SetNextButtonEnabled(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetNextButtonEnabled");
-        }
-
-        private void SetBackButtonEnabled(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback SetBackButtonEnabled");
-        }
-
-        private void ShowFinalStatus(object state)
-        {
-            throw new NotImplementedException("issue 6: Ministry Access files, MainForm3 UI callback ShowFinalStatus");
-        }
+        // The callbacks the worker (SyncSchoolData) posts to the UI thread.
+        private void SetOptionsEnabled(object state) { optionsGroup.Enabled = false; }
+        private void SetRunButtonEnabled(object state) { actionButton.Enabled = false; }
+        private void SetCancelButtonEnabled(object state) { cancelButton.Enabled = false; }
+        private void SetMaximumForStageOne(object state) { progressBar.Maximum = CountSchoolRows(data => data.StudentsInfoExts.Count()); }
+        private void ResetProgress2(object state) { progressBar.Value = 0; }
+        private void ShowMainLabel(object state) { messageLabel.Text = "جاري تصدير بيانات الطلاب..."; }
+        private void AdvanceProgress(object state) { progressBar.PerformStep(); }
+        private void SetMaximumForStageTwo(object state) { progressBar.Maximum = CountSchoolRows(data => data.ItemsInfos.Count()); }
+        private void ResetStageProgress(object state) { progressBar.Value = 0; }
+        private void ShowStageText(object state) { messageLabel.Text = "جاري تصدير المواد..."; }
+        private void AdvanceStageProgress(object state) { progressBar.PerformStep(); }
+        private void SetFinalMaximum(object state) { progressBar.Maximum = CountSchoolRows(data => data.Skills.Count()); }
+        private void ResetFinalProgress(object state) { progressBar.Value = 0; }
+        private void ShowFinalText(object state) { messageLabel.Text = "جاري تجهيز المهارات..."; }
+        private void AdvanceFinalProgress(object state) { progressBar.PerformStep(); }
+        private void SetMaximumFromItemCount(object state) { progressBar.Maximum = records.Count; }
+        private void SetMaximumFromItemTotal(object state) { progressBar.Maximum = documents.Count; }
+        private void ResetItemProgress(object state) { progressBar.Value = 0; }
+        private void ShowItemText(object state) { messageLabel.Text = "جاري تصدير المهارات..."; }
+        private void AdvanceItemProgress(object state) { progressBar.PerformStep(); }
+        private void ClearProgress(object state) { progressBar.Value = 0; }
+        private void ShowCompletedText(object state) { messageLabel.Text = "جاري قراءة المهارات من ملف الوزارة..."; }
+        private void StepProgress(object state) { progressBar.PerformStep(); }
+        private void SetProgressStart(object state) { progressBar.Value = 0; }
+        private void ShowStartStatus(object state) { messageLabel.Text = "جاري تصدير نتائج المهارات..."; }
+        private void AdvanceProgressSmall(object state) { progressBar.PerformStep(); }
+        private void AdvanceProgressLarge(object state) { progressBar.PerformStep(); }
+        private void ShowLabelText(object state) { messageLabel.Text = "جاري تصدير بيانات الموظفين..."; }
+        private void ResetProgress(object state) { progressBar.Value = 0; }
+        private void AdvanceProgressMedium(object state) { progressBar.PerformStep(); }
+        private void AdvanceProgressExtra(object state) { progressBar.PerformStep(); }
+        private void SetOptionCheckBox1(object state) { optionCheckBox.Checked = false; }
+        private void SetOptionCheckBox2(object state) { groupCheckBoxTwo.Checked = false; }
+        private void SetOptionCheckBox3(object state) { enableComboCheckBox.Checked = false; }
+        private void SetOptionCheckBox4(object state) { columnCheckBox.Checked = false; }
+        private void SetOptionsGroupEnabled(object state) { optionsGroup.Enabled = true; }
+        private void SetNextButtonEnabled(object state) { actionButton.Enabled = true; }
+        private void SetBackButtonEnabled(object state) { cancelButton.Enabled = true; }
+        private void ShowFinalStatus(object state) { messageLabel.Text = "تم التصدير إلى ملف الوزارة."; }
     }
 }

@@ -28,6 +28,8 @@ CREATE TABLE DBUpdateDetails (DateTime TEXT, Ex TEXT, Version TEXT);
 -- Issue 5.
 -- (end of issue 5)
 -- Issue 6.
+-- The teacher who leads a section (MainForm3 writes the section's teacher into the ministry file).
+ALTER TABLE T064 ADD COLUMN Leading TEXT;
 -- (end of issue 6)
 -- Issue 7.
 -- (end of issue 7)
