@@ -43,6 +43,10 @@ INSERT INTO Labels VALUES ('folstu_errtim_text', 'تعذر الاتصال بنظ
 INSERT INTO Labels VALUES ('folstu_errerr_text', 'حدث خطأ، تعاد المحاولة...', 'حدث خطأ، تعاد المحاولة...');
 -- (end of issue 5)
 -- Issue 6.
+INSERT INTO Labels VALUES ('بيانات الطلاب', 'بيانات الطلاب', 'بيانات الطالبات');
+INSERT INTO Labels VALUES ('الطالبات', 'الطلاب', 'الطالبات');
+INSERT INTO Labels VALUES ('المعلمات', 'المعلمين', 'المعلمات');
+INSERT INTO Labels VALUES ('سيتم نسخ البيانات المختارة إلى قاعدتي بيانات الوزارة، هل تريد المتابعة؟', 'سيتم نسخ بيانات الطلاب والمعلمين المختارة إلى قاعدتي بيانات الوزارة، هل تريد المتابعة؟', 'سيتم نسخ بيانات الطالبات والمعلمات المختارة إلى قاعدتي بيانات الوزارة، هل تريد المتابعة؟');
 -- (end of issue 6)
 -- Issue 7.
 -- (end of issue 7)
