@@ -1330,19 +1330,6 @@ public static class Numbers
         { 31073, 1 },
         { 31077, 1 },
         // ClassSelectionForm.
-        { 31157, 12 },
-        { 31161, 12 },
-        { 31165, 260 },
-        { 31169, 244 },
-        { 31173, 0 },
-        { 31177, 12 },
-        { 31181, 264 },
-        { 31185, 260 },
-        { 31189, 30 },
-        { 31193, 1 },
-        { 31205, 284 },
-        { 31209, 306 },
-        { 31225, 178 },
         // MainForm6: results, the question (Yes/No, warning, No by default, right-to-left; No stops), teachers are type 0.
         { 34349, 1 },
         { 34353, 0 },
@@ -2536,7 +2523,6 @@ public static class Numbers
         // Issue 6: size ids.
         // DatabaseSyncForm, ClassSelectionForm and MainForm6: Tahoma 9.
         { 31029, 9f },
-        { 31213, 9f },
         { 35261, 9f },
         // (end of issue 6)
         // Issue 7: size ids.

@@ -50,7 +50,7 @@ INSERT INTO Subjects VALUES (301, 'رياضيات'), (302, 'العلوم');
         // nationality the ministry file lacks.
         private const string SchoolData = @"
 INSERT INTO SchoolInfo VALUES ('مدرسة النور', 'الرياض', 'السعودية', '1012345678', '', '', 1, 0);
-INSERT INTO T004 VALUES (1, 'الأول', '11', 'أ'), (2, 'الثاني', '12', 'أ');
+INSERT INTO T004 (ClassID, ClassName, ClassValue, SectionName) VALUES (1, 'الأول', '11', 'أ'), (2, 'الثاني', '12', 'أ');
 INSERT INTO T001 VALUES (1, 'سالم', 'S1', 1, 1), (2, 'خالد', 'S2', 1, 2), (3, 'ريان', 'S3', 2, 1);
 INSERT INTO T064 VALUES (1, 1, 1, 'أحمد محمد علي الزهراني'), (2, 1, 2, NULL), (3, 2, 1, NULL);
 INSERT INTO T081 (ID, IdentificationNumber, Nationality, FirstNameAr, FatherNameAr, GrandfatherNameAr, LastNameAr,

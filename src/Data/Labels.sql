@@ -26,7 +26,6 @@ INSERT INTO Labels VALUES ('076', 'صدّر النتائج أولاً: يصدَ�
 -- DataSyncForm's gendered captions and ResultsForm's message (keyed by their girls' wording).
 INSERT INTO Labels VALUES ('طالبات الصفوف الحالية', 'طلاب الصفوف الحالية', 'طالبات الصفوف الحالية');
 INSERT INTO Labels VALUES ('بيانات الطالبات الإضافية', 'بيانات الطلاب الإضافية', 'بيانات الطالبات الإضافية');
-INSERT INTO Labels VALUES ('من ملف الطالبات', 'من ملف الطلاب', 'من ملف الطالبات');
 INSERT INTO Labels VALUES ('عدد الطالبات غير المطابقات: ', 'عدد الطلاب غير المطابقين: ', 'عدد الطالبات غير المطابقات: ');
 INSERT INTO Labels VALUES ('تعذر حفظ نتائج الطالبات في نظام الوزارة.', 'تعذر حفظ نتائج الطلاب في نظام الوزارة.', 'تعذر حفظ نتائج الطالبات في نظام الوزارة.');
 -- MainForm5: the students' names in English (Set INDEXID In Excel File).

@@ -5,7 +5,8 @@ CREATE TABLE T004 (ClassID INTEGER PRIMARY KEY, ClassName TEXT, ClassValue TEXT,
 CREATE TABLE T008 (ID INTEGER PRIMARY KEY, ItemName TEXT, ItemValue TEXT, Class INTEGER, Orders INTEGER DEFAULT 0);
 CREATE TABLE T010 (ID INTEGER PRIMARY KEY, ItemID INTEGER, SkillName TEXT, SkillValue TEXT, SkillNumber INTEGER,
   SkillScope INTEGER DEFAULT 0, SkillType INTEGER DEFAULT 0, NPeriod INTEGER DEFAULT 0, SkillNote TEXT);
-CREATE TABLE T064 (ID INTEGER PRIMARY KEY, Class INTEGER, Room INTEGER);
+-- T064: the sections of each class, with the teacher who leads the section (written into the ministry file).
+CREATE TABLE T064 (ID INTEGER PRIMARY KEY, Class INTEGER, Room INTEGER, Leading TEXT);
 CREATE TABLE T204 (ID INTEGER PRIMARY KEY, ScopeName TEXT, ScopeValue TEXT);
 CREATE TABLE T070 (ID INTEGER PRIMARY KEY, StudentID INTEGER, SkillID INTEGER, Result INTEGER, Period INTEGER);
 CREATE TABLE T081 (ID INTEGER PRIMARY KEY, IdentificationNumber TEXT, Nationality TEXT, PassPortNumber TEXT,
@@ -28,8 +29,6 @@ CREATE TABLE DBUpdateDetails (DateTime TEXT, Ex TEXT, Version TEXT);
 -- Issue 5.
 -- (end of issue 5)
 -- Issue 6.
--- The teacher who leads a section (MainForm3 writes the section's teacher into the ministry file).
-ALTER TABLE T064 ADD COLUMN Leading TEXT;
 -- (end of issue 6)
 -- Issue 7.
 -- T115: the students' bookings of subjects by month; Help > Database Codes lists the ones in arrears.
