@@ -216,7 +216,6 @@ public static class Numbers
         { 40409, 1 },
         { 40413, 0 },
         { 40417, 0 },
-        // Issue 3: number ids.
         // MainForm: the confirmations (OK/Cancel, warning icon, Cancel by default, right-to-left;
         // Cancel aborts), the password gate (LoginForm5 leaves ScreenMode 1), the factory reset
         // (backups on as re-seeded, full access off) and its message, ShutDown.exe hidden.
@@ -399,8 +398,6 @@ public static class Numbers
         { 33513, 1 },
         { 33517, 0 },
         { 33521, 0 },
-        // (end of issue 3)
-        // Issue 4: number ids.
         // MainForm: Import Students; AppDatabase.FindClassId (12 names, 0..11, classes 1..6).
         { 1536, 12 },
         { 1540, 0 },
@@ -684,8 +681,6 @@ public static class Numbers
         { 9924, 0 },
         { 9936, 0 },
         { 9940, 0 },
-        // (end of issue 4)
-        // Issue 5: number ids.
         // MainForm: Results Export asks before a new export (Yes/No, question, No by default, right-to-left; No aborts); ScreenMode 3 while the results export runs, 4 while the attendance (Existance) export runs, 0 after.
         { 2636, 4 },
         { 2640, 32 },
@@ -1108,8 +1103,6 @@ public static class Numbers
         { 31205, 244 },
         { 31209, 244 },
         { 31225, 178 },
-        // (end of issue 5)
-        // Issue 6: number ids.
         // MainForm3: the most students, classes and sections a ministry file takes; the period combo.
         { 19296, 3000 },
         { 19300, 30 },
@@ -1440,8 +1433,6 @@ public static class Numbers
         { 35293, 1 },
         { 35297, 0 },
         { 35301, 0 },
-        // (end of issue 6)
-        // Issue 7: number ids.
         // MainForm8: the results file (more results than 26565 are refused; the file holds the failures).
         { 26565, 30000 },
         { 26637, 1 },
@@ -1571,8 +1562,6 @@ public static class Numbers
         { 31369, 3 },
         { 31373, 3 },
         { 31377, 3 },
-        // (end of issue 7)
-        // Issue 8: number ids.
         // AppDatabase.InstallRuntimes: both runtimes needed until found; the exit code starts as a failure,
         // so a missing runtime with no installer stays missing.
         { 1612, 0 },
@@ -2482,9 +2471,6 @@ public static class Numbers
         { 25145, 4 },
         { 25149, 0 },
         { 25153, 0 },
-        // (end of issue 8)
-        // Issue 9: number ids.
-        // (end of issue 9)
     };
 
     private static readonly Dictionary<int, float> Sizes = new Dictionary<int, float>
@@ -2493,7 +2479,6 @@ public static class Numbers
         { 3400, 8.25f },
         { 40153, 8.25f },
         { 40377, 8.25f },
-        // Issue 3: size ids.
         // RecordEditorForm: font sizes.
         { 32889, 8.25f },
         { 32929, 8.25f },
@@ -2505,33 +2490,23 @@ public static class Numbers
         { 33361, 8.25f },
         { 33425, 8.25f },
         { 33477, 8.25f },
-        // (end of issue 3)
-        // Issue 4: size ids.
         { 9900, 9.75f },
         { 21985, 9.75f },
         { 22029, 12f },
         { 22121, 9.75f },
         { 22177, 9.75f },
-        // (end of issue 4)
-        // Issue 5: size ids.
         { 29661, 9.75f },
         { 8712, 9.75f },
         { 8796, 9.75f },
         { 37225, 9.75f },
         { 31213, 9.75f },
-        // (end of issue 5)
-        // Issue 6: size ids.
         // DatabaseSyncForm, ClassSelectionForm and MainForm6: Tahoma 9.
         { 31029, 9f },
         { 35261, 9f },
-        // (end of issue 6)
-        // Issue 7: size ids.
         { 26833, 8.25f },
         { 17296, 8.25f },
         { 32681, 8.25f },
         { 31341, 8.25f },
-        // (end of issue 7)
-        // Issue 8: size ids.
         { 10232, 9f },
         { 17148, 9f },
         { 14800, 10f },
@@ -2546,17 +2521,12 @@ public static class Numbers
         { 25217, 0f },
         { 25221, 0f },
         { 25113, 9f },
-        // (end of issue 8)
-        // Issue 9: size ids.
-        // (end of issue 9)
     };
 
     private static readonly Dictionary<int, int[]> Arrays = new Dictionary<int, int[]>
     {
-        // Issue 6: array ids.
         // MainForm3: the ministry's job code for each employee type (teacher, principal, deputy, counsellor, administrative).
         { 20484, new[] { 3, 1, 2, 4, 5 } },
-        // (end of issue 6)
     };
 
     public static int GetConstant(int id)

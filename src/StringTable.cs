@@ -126,7 +126,6 @@ public static class StringTable
         { 97219, "تذكرني ولا تسألني عند بدء التشغيل" },
         { 97451, "إلغاء" },
         { 97472, "الدخول إلى البرنامج" },
-        // Issue 3: text ids.
         // MainForm: wipe the school's data (File › Exit).
         { 7779, "سيتم حذف جميع بيانات المدرسة الحالية (الطلاب والفصول والمواد والمهارات والنتائج والموظفين) وجميع النسخ الاحتياطية، ولا يمكن التراجع عن ذلك. هل تريد المتابعة؟" },
         { 7902, "تأكيد" },
@@ -202,8 +201,6 @@ public static class StringTable
         { 96656, "يرجى إدخال اسم المستخدم الحالي." },
         { 96745, "يرجى إدخال كلمة المرور الحالية." },
         { 96986, "اسم المستخدم أو كلمة المرور الحالية غير صحيحة." },
-        // (end of issue 3)
-        // Issue 4: text ids.
         // School logins in the settings database (TcSchoolLogin): SchoolLoginForm2 adds one,
         // SchoolLoginForm re-binds one to the school's current session on the school system.
         { 13915, "insert into TcSchoolLogin (Navigate, SchoolLogin, DataBaseName) values (:Navigate, '" },
@@ -271,8 +268,6 @@ public static class StringTable
         { 3509, "السادس" },
         // MainForm: Import Students (re-binding a school) ends in a restart.
         { 8113, "تم ربط المدرسة بحسابها في نظام الوزارة، وسيعاد تشغيل البرنامج الآن." },
-        // (end of issue 4)
-        // Issue 5: text ids.
         // MainForm: the Results Export question's caption.
         { 9495, "تأكيد" },
         // StatusForm.
@@ -380,8 +375,6 @@ public static class StringTable
         { 42727, "تعديل" },
         { 42738, "LoginDialog" },
         { 42751, "قاموس الأسماء" },
-        // (end of issue 5)
-        // Issue 6: text ids.
         // MainForm: the menu item that opens MainForm3.
         { 8218, "يجب إدخال الطلاب وفصولهم وبياناتهم قبل التصدير إلى ملف الوزارة." },
         // MainForm3: section letters by room number (3261 is also read by AppDatabase.FindClassId, 37489 by the report forms).
@@ -739,8 +732,6 @@ public static class StringTable
         { 83788, "العلوم" },
         { 83807, "الدراسات الإسلامية" },
         { 83822, "التربية الفنية" },
-        // (end of issue 6)
-        // Issue 7: text ids.
         // MainForm: the class screens need the school's students, classes, subjects and skills.
         { 7687, "لا يمكن إدارة الفصول قبل استيراد الطلاب والصفوف والمواد والمهارات." },
         // MainForm8: the results file of a period.
@@ -766,8 +757,6 @@ public static class StringTable
         { 73764, "موافق" },
         { 73781, "ItemPickerForm" },
         { 73794, "اختيار الصفوف" },
-        // (end of issue 7)
-        // Issue 8: text ids.
         // AppDatabase.InstallRuntimes: the report runtimes as the msi.dll stand-in (stubs/msi) lists them,
         // and the installers it would run when they are missing (none ships: Linux has no msiexec).
         { 123, "ProductName" },
@@ -928,11 +917,8 @@ public static class StringTable
         { 59820, "مديرة المدرسة" },
         { 59845, "التوقيع" },
         { 59874, "RosterForm" },
-        // (end of issue 8)
-        // Issue 9: text ids.
         // MainForm: Help › Employees Info (employeesReportItem) with no employees.
         { 9283, "لا توجد بيانات للموظفين، يرجى استيراد بيانات الموظفين أولاً." },
-        // (end of issue 9)
     };
 
     public static string Resolve(int id)

@@ -12,14 +12,9 @@ INSERT INTO Labels VALUES ('Event Log', 'سجل الأحداث', 'سجل الأ�
 INSERT INTO Labels VALUES ('About', 'حول البرنامج', 'حول البرنامج');
 INSERT INTO Labels VALUES ('Codes', 'الرموز', 'الرموز');
 INSERT INTO Labels VALUES ('Employees Info', 'بيانات الموظفين', 'بيانات الموظفات');
--- Issue 3.
 -- RecordEditorForm's gendered captions (keyed by their girls' wording, StringTable 79165 and 79132).
 INSERT INTO Labels VALUES ('مديرة المدرسة', 'مدير المدرسة', 'مديرة المدرسة');
 INSERT INTO Labels VALUES ('وكيلة المدرسة', 'وكيل المدرسة', 'وكيلة المدرسة');
--- (end of issue 3)
--- Issue 4.
--- (end of issue 4)
--- Issue 5.
 -- MainForm: Results Export and Existance.
 INSERT INTO Labels VALUES ('074', 'سبق تصدير النتائج. هل تريد تصديرها مرة أخرى؟', 'سبق تصدير النتائج. هل تريد تصديرها مرة أخرى؟');
 INSERT INTO Labels VALUES ('076', 'صدّر النتائج أولاً: يصدَّر حضور الطلاب الذين صدّرت نتائجهم.', 'صدّر النتائج أولاً: يصدَّر حضور الطالبات اللاتي صدّرت نتائجهن.');
@@ -40,16 +35,10 @@ INSERT INTO Labels VALUES ('folstu_errun_text', 'لم يكتمل التعيين:
 INSERT INTO Labels VALUES ('folstu_errcan_text', 'ألغيت العملية.', 'ألغيت العملية.');
 INSERT INTO Labels VALUES ('folstu_errtim_text', 'تعذر الاتصال بنظام الوزارة.', 'تعذر الاتصال بنظام الوزارة.');
 INSERT INTO Labels VALUES ('folstu_errerr_text', 'حدث خطأ، تعاد المحاولة...', 'حدث خطأ، تعاد المحاولة...');
--- (end of issue 5)
--- Issue 6.
 INSERT INTO Labels VALUES ('بيانات الطلاب', 'بيانات الطلاب', 'بيانات الطالبات');
 INSERT INTO Labels VALUES ('الطالبات', 'الطلاب', 'الطالبات');
 INSERT INTO Labels VALUES ('المعلمات', 'المعلمين', 'المعلمات');
 INSERT INTO Labels VALUES ('سيتم نسخ البيانات المختارة إلى قاعدتي بيانات الوزارة، هل تريد المتابعة؟', 'سيتم نسخ بيانات الطلاب والمعلمين المختارة إلى قاعدتي بيانات الوزارة، هل تريد المتابعة؟', 'سيتم نسخ بيانات الطالبات والمعلمات المختارة إلى قاعدتي بيانات الوزارة، هل تريد المتابعة؟');
--- (end of issue 6)
--- Issue 7.
--- (end of issue 7)
--- Issue 8.
 -- Report captions and titles; the principal's caption is also issue 3's, hence OR IGNORE.
 INSERT OR IGNORE INTO Labels VALUES ('مديرة المدرسة', 'مدير المدرسة', 'مديرة المدرسة');
 INSERT INTO Labels VALUES ('اسم الطالبة', 'اسم الطالب', 'اسم الطالبة');
@@ -74,8 +63,6 @@ INSERT INTO Labels VALUES ('الصف:', 'الصف:', 'الصف:');
 INSERT INTO Labels VALUES ('أعده المعلم: ', 'أعده المعلم: ', 'أعدته المعلمة: ');
 INSERT INTO Labels VALUES ('توقيع المعلم', 'توقيع المعلم', 'توقيع المعلمة');
 INSERT INTO Labels VALUES ('التوقيع', 'التوقيع', 'التوقيع');
--- (end of issue 8)
--- Issue 9.
 -- Help › Username And Password opens one student's skills report (SkillReportForm2): its caption says so.
 UPDATE Labels SET Boys = 'تقرير مهارات طالب', Girls = 'تقرير مهارات طالبة' WHERE Code = 'Username And Password';
 -- Titles of the Help menu's reports.
@@ -83,4 +70,3 @@ INSERT INTO Labels VALUES ('البيانات الشخصية للطلاب', 'ال
 INSERT INTO Labels VALUES ('بطاقة بيانات الطالب', 'بطاقة بيانات الطالب', 'بطاقة بيانات الطالبة');
 INSERT INTO Labels VALUES ('جميع الموظفين', 'جميع الموظفين', 'جميع الموظفات');
 INSERT INTO Labels VALUES ('معلمو ', 'معلمو ', 'معلمات ');
--- (end of issue 9)

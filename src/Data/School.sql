@@ -22,15 +22,6 @@ CREATE TABLE T096 (ID INTEGER PRIMARY KEY, IdentificationNumber TEXT, EmployeeTy
 CREATE TABLE T101 (ID INTEGER PRIMARY KEY, TeacherId TEXT, ClassName TEXT, ItemName TEXT, Room INTEGER);
 CREATE TABLE T108 (ID INTEGER PRIMARY KEY, StudentId INTEGER, Text TEXT);
 CREATE TABLE DBUpdateDetails (DateTime TEXT, Ex TEXT, Version TEXT);
--- Issue 3.
--- (end of issue 3)
--- Issue 4.
--- (end of issue 4)
--- Issue 5.
--- (end of issue 5)
--- Issue 6.
--- (end of issue 6)
--- Issue 7.
 -- T115: the students' bookings of subjects by month; Help > Database Codes lists the ones in arrears.
 CREATE TABLE T115 (BookingID INTEGER PRIMARY KEY, StudentID INTEGER, ItemID INTEGER, PreMonthId INTEGER,
   isArrear INTEGER DEFAULT 0);
@@ -67,8 +58,3 @@ CREATE VIEW ResultFollowupStudentSkills AS SELECT ST.StudentValue AS Student, C.
 CREATE VIEW Class AS SELECT ID AS ClassID, Class, Room FROM T064;
 CREATE VIEW Items AS SELECT ID AS ItemID, ItemName FROM T008;
 CREATE VIEW Booking AS SELECT BookingID, StudentID, ItemID, PreMonthId, isArrear FROM T115;
--- (end of issue 7)
--- Issue 8.
--- (end of issue 8)
--- Issue 9.
--- (end of issue 9)
