@@ -305,7 +305,7 @@ namespace StudentRecords.Tests
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ShutDown.exe"), "ShutDown.exe");
                 ProgramFolder.Sql("Settings.db", "update Config set EndBackup = 1, CountBackup = 7; update Options set ServerAddress = 'http://127.0.0.1:9000/'; update Preferences set LoginState = 1; insert into SchoolInfo (SchoolName) values ('مدرسة النور')");
                 MainForm main = OpenMainWindow(folder);
-                Assert.True(AppDatabase.Startup.UpdateSignature("مدير", "سر123", true));
+                Assert.True(AppDatabase.Startup.UpdateSignature("مدير", "سر123", false));
                 File.WriteAllText("Backup/2024-01-01_10-00-00.s3db", "");
 
                 string message = null;
