@@ -47,8 +47,12 @@ namespace Functions
         {
             foreach (string tableName in tableNames)
             {
-                Cmd.CommandText = "SELECT COUNT(*) FROM sqlite_master WHERE type = 'table' AND name = '" + tableName.Replace("'", "''") + "'";
-                if (Convert.ToInt32(Cmd.ExecuteScalar()) == 0) return false;
+                Cmd.CommandText = "SELECT COUNT(*) FROM sqlite_master WHERE type = 'table' AND name = ?";
+                Cmd.Parameters.Clear();
+                Cmd.Parameters.AddWithValue(null, tableName);
+                bool exists = Convert.ToInt32(Cmd.ExecuteScalar()) != 0;
+                Cmd.Parameters.Clear();
+                if (!exists) return false;
             }
             return true;
         }

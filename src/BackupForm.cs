@@ -11,7 +11,8 @@ namespace Backup
 
     /// <summary>
     /// Writes one backup file: an SQLite file whose Files table holds each database file by name.
-    /// An automatic backup (backupFolder given) then keeps only the newest countBackup backups there.
+    /// An automatic backup (backupFolder given) then keeps only the newest countBackup backups there,
+    /// and always the one just written, which the backup index names.
     /// </summary>
     public class BackupForm : Form
     {
@@ -71,7 +72,7 @@ namespace Backup
                 if (backupFolder != null)
                 {
                     string[] backups = Directory.GetFiles(backupFolder, "*" + Path.GetExtension(backupFileName)).OrderByDescending(name => name).ToArray();
-                    foreach (string old in backups.Skip(countBackup)) File.Delete(old);
+                    foreach (string old in backups.Skip(Math.Max(countBackup, 1))) File.Delete(old);
                 }
                 Success = true;
             }

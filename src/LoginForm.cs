@@ -104,7 +104,12 @@ namespace StudentRecords
             AppDatabase.Startup.Query.Cmd.CommandText = "update Preferences set UserName = :UserName, ServerPassword = :ServerPassword";
             AppDatabase.Startup.Query.Cmd.Parameters.AddWithValue("UserName", rememberCheckBox.Checked ? (object)AppDatabase.Hashing.EncryptToBytes(AppDatabase.ConnectionConfig.UserName) : DBNull.Value);
             AppDatabase.Startup.Query.Cmd.Parameters.AddWithValue("ServerPassword", rememberCheckBox.Checked ? (object)AppDatabase.Hashing.EncryptToBytes(AppDatabase.ConnectionConfig.Password) : DBNull.Value);
-            AppDatabase.Startup.Query.Cmd.ExecuteNonQuery();
+            if (AppDatabase.Startup.Query.Cmd.ExecuteNonQuery() == 0)
+            {
+                // The factory reset (MainForm.ClearConnectionsItem_Click) leaves Preferences empty.
+                AppDatabase.Startup.Query.Cmd.CommandText = "insert into Preferences (UserName, ServerPassword, LoginState) values (:UserName, :ServerPassword, 0)";
+                AppDatabase.Startup.Query.Cmd.ExecuteNonQuery();
+            }
             AppDatabase.Startup.Query.Cmd.Parameters.Clear();
             DialogResult = DialogResult.OK;
         }

@@ -925,11 +925,11 @@ namespace StudentRecords
             printPreviewDialog.ShowDialog();
         }
 
-        /// <summary>Whole years since a birth date written as a date (yyyy-MM-dd), none when there is no such date.</summary>
+        /// <summary>Whole years since a birth date written day/month/year, none when there is no such date.</summary>
         private static int? AgeOf(string birthDate)
         {
             DateTime birth;
-            if (!DateTime.TryParse(birthDate, CultureInfo.InvariantCulture, DateTimeStyles.None, out birth)) return null;
+            if (!DateTime.TryParseExact(birthDate, "d/M/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out birth)) return null;
             int age = DateTime.Today.Year - birth.Year;
             return birth.AddYears(age) > DateTime.Today ? age - 1 : age;
         }

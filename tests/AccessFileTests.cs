@@ -50,7 +50,7 @@ INSERT INTO Subjects VALUES (301, 'رياضيات'), (302, 'العلوم');
         // nationality the ministry file lacks.
         private const string SchoolData = @"
 INSERT INTO SchoolInfo VALUES ('مدرسة النور', 'الرياض', 'السعودية', '1012345678', '', '', 1, 0);
-INSERT INTO T004 (ClassID, ClassName, ClassValue, SectionName) VALUES (1, 'الأول', '11', 'أ'), (2, 'الثاني', '12', 'أ');
+INSERT INTO T004 (ClassID, ClassName, ClassValue, SectionName) VALUES (1, 'الصف الأول', '11', 'أ'), (2, 'الصف الثاني', '12', 'أ');
 INSERT INTO T001 VALUES (1, 'سالم', 'S1', 1, 1), (2, 'خالد', 'S2', 1, 2), (3, 'ريان', 'S3', 2, 1);
 INSERT INTO T064 VALUES (1, 1, 1, 'أحمد محمد علي الزهراني'), (2, 1, 2, NULL), (3, 2, 1, NULL);
 INSERT INTO T081 (ID, IdentificationNumber, Nationality, FirstNameAr, FatherNameAr, GrandfatherNameAr, LastNameAr,
@@ -67,7 +67,26 @@ INSERT INTO T096 (ID, IdentificationNumber, EmployeeType, Nationality, FirstName
   (1, '1000000011', 0, 'سعودي', 'أحمد', 'محمد', 'علي', 'الزهراني', '2/3/1985'),
   (2, '1000000012', 1, 'سعودي', 'فيصل', 'سعد', 'حمد', 'الدوسري', '9/10/1975'),
   (3, '1000000013', 4, 'كندي', 'جون', 'بيتر', 'مارك', 'سميث', NULL);
-INSERT INTO T101 VALUES (1, '1000000011', 'الأول', 'الرياضيات', 1), (2, '1000000011', 'الأول', 'الفيزياء', 1);
+INSERT INTO T101 VALUES (1, '1000000011', 'الصف الأول', 'الرياضيات', 1), (2, '1000000011', 'الصف الأول', 'الفيزياء', 1);
+";
+
+        // The two files of School Details (DatabaseSyncForm), in a folder: the data file and the education file.
+        private const string DataFile = @"
+CREATE TABLE Students (NationalNo TEXT, FirstName TEXT, FatherName TEXT, GrandfatherName TEXT, FamilyName TEXT,
+  NationalityID INTEGER, BirthDay INTEGER, BirthMonth INTEGER, BirthYear INTEGER, Mobile TEXT, SchoolNo INTEGER);
+CREATE TABLE Teachers (NationalNo TEXT, FullName TEXT, NationalityID INTEGER, BirthDay INTEGER, BirthMonth INTEGER,
+  BirthYear INTEGER, Mobile TEXT, SchoolNo INTEGER);
+CREATE TABLE Nationalities (ID INTEGER, Name TEXT);
+CREATE TABLE School (SchoolNo INTEGER, SchoolName TEXT, PrincipalNo TEXT);
+INSERT INTO Nationalities VALUES (1, 'سعودي'), (2, 'مصري');
+INSERT INTO School VALUES (31245, 'مدرسة النور الابتدائية', NULL);
+";
+
+        private const string EducationFile = @"
+CREATE TABLE Grades (GradeNo INTEGER, GradeName TEXT);
+CREATE TABLE Sections (GradeNo INTEGER, SectionNo INTEGER);
+CREATE TABLE Enrolments (NationalNo TEXT, GradeNo INTEGER, SectionNo INTEGER);
+CREATE TABLE Teaching (NationalNo TEXT, GradeNo INTEGER, SectionNo INTEGER, Subject TEXT);
 ";
 
         /// <summary>Runs SQL statements on a database file, making it when it is missing.</summary>
@@ -115,6 +134,28 @@ INSERT INTO T101 VALUES (1, '1000000011', 'الأول', 'الرياضيات', 1)
                 read(Dialogs.Field<string>(box, "msgbox_text"));
                 box.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
             }, box => box.GetType().Name == "MessageBoxForm");
+        }
+
+        /// <summary>Picks the folder of the ministry files in School Details' folder dialog.</summary>
+        private static void ChooseFolder(DatabaseSyncForm form, string folder)
+        {
+            Dialogs.Field<FolderBrowserDialog>(form, "_folderDialog").SelectedPath = folder;
+            Dialogs.WhenShown<Form>(dialog => dialog.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick(), dialog => dialog.Text == "Browse For Folder");
+            Dialogs.Field<Button>(form, "buttonBrowse").PerformClick();
+        }
+
+        /// <summary>Copies the students and teachers, keeping those already in the files, after the question; the message that it is done closes the form.</summary>
+        private static void CopyStudentsAndTeachers(DatabaseSyncForm form, Action<string> question)
+        {
+            Dialogs.Field<CheckBox>(form, "checkBoxTimeInDay").Checked = true;
+            Dialogs.Field<CheckBox>(form, "checkBoxTermInDay").Checked = true;
+            Dialogs.Field<CheckBox>(form, "checkBoxRepeated").Checked = true;
+            Answer("Yes", text =>
+            {
+                question(text);
+                Dialogs.WhenMessage(done => form.Close());
+            });
+            Dialogs.Field<Button>(form, "buttonRepair").PerformClick();
         }
 
         /// <summary>Runs then once done holds, checking from the message loop.</summary>
@@ -168,7 +209,7 @@ INSERT INTO T101 VALUES (1, '1000000011', 'الأول', 'الرياضيات', 1)
 
                 Assert.Equal("يرجى اختيار ملف الوزارة أولاً.", noFile);
                 Assert.Equal("يرجى اختيار خيار واحد على الأقل.", noOption);
-                Assert.Equal("1:الأول:2 | 2:الثاني:1", Rows(file, "select ClassNo || ':' || ClassName || ':' || SectionsCount as Row from Classes order by ClassNo"));
+                Assert.Equal("1:الصف الأول:2 | 2:الصف الثاني:1", Rows(file, "select ClassNo || ':' || ClassName || ':' || SectionsCount as Row from Classes order by ClassNo"));
                 Assert.Equal("1:1:أ:1446:1000000011 | 1:2:ب:1446: | 2:1:أ:1446:",
                     Rows(file, "select ClassNo || ':' || SectionNo || ':' || SectionName || ':' || SchoolYear || ':' || ifnull(TeacherNo, '') as Row from Sections order by ClassNo, SectionNo"));
                 // Saudis by national number, others by residence; nationality and case as the file codes them.
@@ -271,43 +312,17 @@ INSERT INTO T101 VALUES (1, '1000000011', 'الأول', 'الرياضيات', 1)
             {
                 string ministry = Path.Combine(folder.Root, "Ministry");
                 Directory.CreateDirectory(ministry);
-                Script(Path.Combine(ministry, "Data.mdb"), @"
-CREATE TABLE Students (NationalNo TEXT, FirstName TEXT, FatherName TEXT, GrandfatherName TEXT, FamilyName TEXT,
-  NationalityID INTEGER, BirthDay INTEGER, BirthMonth INTEGER, BirthYear INTEGER, Mobile TEXT, SchoolNo INTEGER);
-CREATE TABLE Teachers (NationalNo TEXT, FullName TEXT, NationalityID INTEGER, BirthDay INTEGER, BirthMonth INTEGER,
-  BirthYear INTEGER, Mobile TEXT, SchoolNo INTEGER);
-CREATE TABLE Nationalities (ID INTEGER, Name TEXT);
-CREATE TABLE School (SchoolNo INTEGER, SchoolName TEXT, PrincipalNo TEXT);
-INSERT INTO Nationalities VALUES (1, 'سعودي'), (2, 'مصري');
-INSERT INTO School VALUES (31245, 'مدرسة النور الابتدائية', NULL);
-INSERT INTO Students (NationalNo, FirstName) VALUES ('1100000002', 'خالد');");
-                Script(Path.Combine(ministry, "Education.mdb"), @"
-CREATE TABLE Grades (GradeNo INTEGER, GradeName TEXT);
-CREATE TABLE Sections (GradeNo INTEGER, SectionNo INTEGER);
-CREATE TABLE Enrolments (NationalNo TEXT, GradeNo INTEGER, SectionNo INTEGER);
-CREATE TABLE Teaching (NationalNo TEXT, GradeNo INTEGER, SectionNo INTEGER, Subject TEXT);
-INSERT INTO Grades VALUES (1, 'الأول');");
+                Script(Path.Combine(ministry, "Data.mdb"), DataFile + "INSERT INTO Students (NationalNo, FirstName) VALUES ('1100000002', 'خالد');");
+                Script(Path.Combine(ministry, "Education.mdb"), EducationFile + "INSERT INTO Grades VALUES (1, 'الصف الأول');");
                 string noFolder = null, noOption = null, question = null;
                 Dialogs.WhenShown<DatabaseSyncForm>(form =>
                 {
                     Dialogs.WhenMessage(text => noFolder = text);
                     Dialogs.Field<Button>(form, "buttonRepair").PerformClick();
-                    Dialogs.Field<FolderBrowserDialog>(form, "_folderDialog").SelectedPath = ministry;
-                    Dialogs.WhenShown<Form>(dialog => dialog.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick(), dialog => dialog.Text == "Browse For Folder");
-                    Dialogs.Field<Button>(form, "buttonBrowse").PerformClick();
+                    ChooseFolder(form, ministry);
                     Dialogs.WhenMessage(text => noOption = text);
                     Dialogs.Field<Button>(form, "buttonRepair").PerformClick();
-
-                    Dialogs.Field<CheckBox>(form, "checkBoxTimeInDay").Checked = true;
-                    Dialogs.Field<CheckBox>(form, "checkBoxTermInDay").Checked = true;
-                    Dialogs.Field<CheckBox>(form, "checkBoxRepeated").Checked = true;
-                    Answer("Yes", text =>
-                    {
-                        question = text;
-                        // The message that the copying is done closes the form.
-                        Dialogs.WhenMessage(done => form.Close());
-                    });
-                    Dialogs.Field<Button>(form, "buttonRepair").PerformClick();
+                    CopyStudentsAndTeachers(form, text => question = text);
                 });
                 Dialogs.Field<ToolStripMenuItem>(main, "schoolDetailsItem").PerformClick();
 
@@ -324,8 +339,77 @@ INSERT INTO Grades VALUES (1, 'الأول');");
                 Assert.Equal("1100000001:1:1 | 2100000003:2:1", Rows(education, "select NationalNo || ':' || GradeNo || ':' || SectionNo as Row from Enrolments order by NationalNo"));
                 Assert.Equal("1:1:الرياضيات | 1:1:الفيزياء", Rows(education, "select GradeNo || ':' || SectionNo || ':' || Subject as Row from Teaching order by Subject"));
                 // The grade and sections the file lacked were added.
-                Assert.Equal("1:الأول | 2:الثاني", Rows(education, "select GradeNo || ':' || GradeName as Row from Grades order by GradeNo"));
+                Assert.Equal("1:الصف الأول | 2:الصف الثاني", Rows(education, "select GradeNo || ':' || GradeName as Row from Grades order by GradeNo"));
                 Assert.Equal("1:1 | 2:1", Rows(education, "select GradeNo || ':' || SectionNo as Row from Sections order by GradeNo"));
+            }
+        }
+
+        /// <summary>
+        /// The school as the school system sends it (the stand-in's sample data, imported with all
+        /// data and then the students' details, its sections made by a class screen): School
+        /// Details copies its students with their grades and birth dates and its teachers; Export
+        /// Pays writes its students' Hijri birth dates and its teachers and principal with their
+        /// job codes.
+        /// </summary>
+        [Fact]
+        public void TheImportedSampleSchoolGoesIntoTheMinistryFiles()
+        {
+            using (ProgramFolder folder = new ProgramFolder())
+            using (SchoolSystem server = new SchoolSystem())
+            {
+                SchoolSystem.AddSchool("مدرسة النور الابتدائية", "School1.sdb", "10234/1446-2");
+                SchoolSystem.Remember("principal", "Noor1446");
+                Script("Settings.db", SchoolData.Split('\n')[1]);
+                string ministry = Path.Combine(folder.Root, "Ministry"), file = Path.Combine(folder.Root, "Ministry.mdb");
+                Directory.CreateDirectory(ministry);
+                Script(Path.Combine(ministry, "Data.mdb"), DataFile);
+                Script(Path.Combine(ministry, "Education.mdb"), EducationFile);
+                Script(file, MinistryFile);
+                using (MainForm main = SchoolSystem.StartMainForm())
+                {
+                    Dialogs.WhenShown<DataSyncForm>(form =>
+                    {
+                        Button start = Dialogs.Field<Button>(form, "startButton");
+                        start.PerformClick();
+                        SchoolSystem.When(() => start.Enabled, () =>
+                        {
+                            Dialogs.Field<RadioButton>(form, "dualSystemRadio").Checked = true;
+                            start.PerformClick();
+                            SchoolSystem.When(() => start.Enabled, form.Close);
+                        });
+                    });
+                    Dialogs.Field<ToolStripMenuItem>(main, "importCoursesItem").PerformClick();
+                    // The classes' sections come from the students once a class screen opens.
+                    Dialogs.WhenShown<MainForm7>(form => form.Close());
+                    Dialogs.Field<ToolStripMenuItem>(main, "addClassItem").PerformClick();
+
+                    Dialogs.WhenShown<DatabaseSyncForm>(form =>
+                    {
+                        ChooseFolder(form, ministry);
+                        CopyStudentsAndTeachers(form, text => { });
+                    });
+                    Dialogs.Field<ToolStripMenuItem>(main, "schoolDetailsItem").PerformClick();
+
+                    Dialogs.WhenShown<MainForm3>(form =>
+                    {
+                        ChooseFile(form, file);
+                        Dialogs.Field<Button>(form, "browseButton").PerformClick();
+                        Dialogs.Field<CheckBox>(form, "optionCheckBox").Checked = true;
+                        Dialogs.Field<CheckBox>(form, "columnCheckBox").Checked = true;
+                        Dialogs.Field<Button>(form, "actionButton").PerformClick();
+                        Label message = Dialogs.Field<Label>(form, "messageLabel");
+                        When(() => message.Text == "تم التصدير إلى ملف الوزارة.", form.Close);
+                    });
+                    Dialogs.Field<ToolStripMenuItem>(main, "exportPaysItem").PerformClick();
+                }
+                string data = Path.Combine(ministry, "Data.mdb"), education = Path.Combine(ministry, "Education.mdb");
+                Assert.Equal("1122334455:29/1/2018", Rows(data, "select NationalNo || ':' || BirthDay || '/' || BirthMonth || '/' || BirthYear as Row from Students where NationalNo = '1122334455'"));
+                Assert.Equal("1,1,1,2,2,3", Rows(education, "select group_concat(GradeNo) as Row from (select GradeNo from Enrolments order by NationalNo)"));
+                Assert.Equal("1:الصف الأول | 2:الصف الثاني | 3:الصف الثالث", Rows(education, "select GradeNo || ':' || GradeName as Row from Grades order by GradeNo"));
+                Assert.Equal("1022334455:4/4/1985 | 1033445566:4/8/1989", Rows(data, "select NationalNo || ':' || BirthDay || '/' || BirthMonth || '/' || BirthYear as Row from Teachers order by NationalNo"));
+                Assert.Equal("1,2,3", Rows(education, "select group_concat(distinct GradeNo) as Row from (select GradeNo from Teaching order by GradeNo)"));
+                Assert.Equal("1122334455:12/5/1439", Rows(file, "select NationalNo || ':' || BirthDayH || '/' || BirthMonthH || '/' || BirthYearH as Row from Students where NationalNo = '1122334455'"));
+                Assert.Equal("1:1011223344 | 3:1022334455 | 3:1033445566", Rows(file, "select JobCode || ':' || NationalNo as Row from Employees order by NationalNo"));
             }
         }
     }

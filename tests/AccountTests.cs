@@ -62,7 +62,8 @@ namespace StudentRecords.Tests
         /// <summary>
         /// The whole start as the program runs it: the start-up login refuses a wrong password,
         /// takes the admin's with "remember", the main window opens, and closing it makes the exit
-        /// backup. The next start no longer asks.
+        /// backup, kept even with a count of 0. The next start no longer asks; with a count of 2 its
+        /// exit keeps both backups. The backup index names just the backups in the folder.
         /// </summary>
         [Fact]
         public void TheProgramAsksForTheStartUpLoginUntilItIsRemembered()
@@ -70,6 +71,7 @@ namespace StudentRecords.Tests
             using (ProgramFolder folder = new ProgramFolder())
             {
                 folder.AddSchool("مدرسة النور", "School1.sdb");
+                ProgramFolder.Sql("Settings.db", "update Config set CountBackup = 0");
                 string refused = null;
                 Dialogs.WhenShown<LoginForm2>(login =>
                 {
@@ -88,15 +90,36 @@ namespace StudentRecords.Tests
                 RunProgram();
                 Assert.NotNull(refused);
                 Assert.Equal(1L, ProgramFolder.Sql("Settings.db", "select LoginState from Preferences"));
-                Assert.Single(System.IO.Directory.GetFiles("Backup", "*.s3db"));
+                Assert.Single(Backups());
 
+                System.Threading.Thread.Sleep(1000);
+                ProgramFolder.Sql("Settings.db", "update Config set CountBackup = 2");
                 AppDatabase.Startup.ReportData = new System.Data.DataSet();
                 AppDatabase.Startup.ClassSections.Clear();
                 string first = null;
                 Dialogs.WhenShown<Form>(window => { first = window.GetType().Name; window.Close(); });
                 RunProgram();
                 Assert.Equal("MainForm", first);
+                Assert.Equal(2, Backups().Length);
             }
+        }
+
+        /// <summary>The backups in Backup/, which the backup index must list, no more and no fewer.</summary>
+        private static string[] Backups()
+        {
+            string[] files = System.IO.Directory.GetFiles("Backup", "*.s3db").OrderBy(name => name).ToArray();
+            System.Collections.Generic.List<string> indexed = new System.Collections.Generic.List<string>();
+            using (System.IO.BinaryReader reader = new System.IO.BinaryReader(System.IO.File.OpenRead("Backup/Backups.idx"), System.Text.Encoding.UTF8))
+            {
+                while (reader.BaseStream.Position < reader.BaseStream.Length)
+                {
+                    indexed.Add(reader.ReadString());
+                    reader.ReadInt32();
+                    reader.ReadInt32();
+                }
+            }
+            Assert.Equal(files, indexed.OrderBy(name => name));
+            return files;
         }
 
         private static void RunProgram()

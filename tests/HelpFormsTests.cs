@@ -64,7 +64,7 @@ namespace StudentRecords.Tests
             using (ProgramFolder folder = new ProgramFolder())
             using (MainForm main = ReportTests.StartWithSchool(folder))
             {
-                ProgramFolder.Sql("School1.sdb", "insert into T004 (ClassID, ClassName) values (3, 'الصف الثالث'); update T081 set Nationality = 'سعودي', BirthDateAr = '1436/05/10', CityOfBirthAr = 'الرياض' where ID = 1");
+                ProgramFolder.Sql("School1.sdb", "insert into T004 (ClassID, ClassName) values (3, 'الصف الثالث'); update T081 set Nationality = 'سعودي', BirthDateAr = '10/05/1436', CityOfBirthAr = 'الرياض' where ID = 1");
                 string[] refused = null, shown = null;
                 Open<StudentListForm>(main, "PropertiesHelpItem_Click", form =>
                 {
@@ -79,7 +79,7 @@ namespace StudentRecords.Tests
                 {
                     "البيانات الشخصية للطلاب - الصف الأول - الفصل 1", "مدير المدرسة: خالد العتيبي",
                     "م|اسم الطالب|رقم الهوية|الجنسية|تاريخ الميلاد|مكان الميلاد|الصف / الفصل",
-                    "1|أحمد علي|1000000001|سعودي|1436/05/10|الرياض|1/1", "2|بدر سالم|1000000002||||1/1"
+                    "1|أحمد علي|1000000001|سعودي|10/05/1436|الرياض|1/1", "2|بدر سالم|1000000002||||1/1"
                 }, shown.Skip(2));
                 main.Close();
             }
@@ -144,7 +144,7 @@ namespace StudentRecords.Tests
             using (ProgramFolder folder = new ProgramFolder())
             using (MainForm main = ReportTests.StartWithSchool(folder))
             {
-                ProgramFolder.Sql("School1.sdb", "update T081 set BirthDateAr = '1436/05/10', MainStreet = 'طريق الملك فهد' where ID = 2");
+                ProgramFolder.Sql("School1.sdb", "update T081 set BirthDateAr = '10/05/1436', MainStreet = 'طريق الملك فهد' where ID = 2");
                 string[] refused = null, shown = null;
                 Open<StudentPrintForm>(main, "DevelopersItem_Click", form =>
                 {
@@ -157,7 +157,7 @@ namespace StudentRecords.Tests
                 Assert.Equal(new[] { "يرجى اختيار الطالب." }, refused);
                 Assert.Equal(new[]
                 {
-                    "المدرسة: مدرسة النور", "بطاقة بيانات الطالب", "اسم الطالب: بدر سالم", "رقم الهوية: 1000000002", "الجنسية: ", "تاريخ الميلاد: 1436/05/10",
+                    "المدرسة: مدرسة النور", "بطاقة بيانات الطالب", "اسم الطالب: بدر سالم", "رقم الهوية: 1000000002", "الجنسية: ", "تاريخ الميلاد: 10/05/1436",
                     "مكان الميلاد: ", "الصف / الفصل: الصف الأول / 1", "تاريخ الالتحاق: ", "مدير المدرسة: خالد العتيبي", "البيان|القيمة",
                     "الشارع الرئيسي|طريق الملك فهد", "الشارع الفرعي|", "رقم المنزل|", "بجوار|", "الهاتف 1|0113333333", "الهاتف 2|", "الجوال|0502222222"
                 }, shown.Skip(2));

@@ -337,7 +337,7 @@ namespace StudentRecords.Tests
             using (MainForm main = StartWithSchool(folder))
             {
                 ProgramFolder.Sql("School1.sdb", @"
-                    update T081 set BirthDateEn = '2015-03-01' where ID = 1;
+                    update T081 set BirthDateEn = '15/03/2015' where ID = 1;
                     insert into T096 (IdentificationNumber, FirstNameAr, LastNameAr) values ('2000000001', 'سعيد', 'الغامدي');
                     insert into T101 (TeacherId, ClassName, ItemName, Room) values ('2000000001', 'الصف الأول', 'الرياضيات', 1);");
                 string refused = null;
@@ -364,7 +364,7 @@ namespace StudentRecords.Tests
                 Assert.Equal(new[] { "الصف الأول|1|سعيد الغامدي|2|الرياضيات 2، العلوم 0", "الصف الأول|2||1|الرياضيات 0، العلوم 0" }, pages.Cast<object>().Select(page =>
                     string.Join("|", field(page, "ClassName"), field(page, "RoomName"), field(page, "TeacherName"), field(page, "StudentCount"),
                         string.Join("، ", ((System.Collections.IEnumerable)field(page, "Columns")).Cast<object>().Select(column => field(column, "Name") + " " + field(column, "Count"))))));
-                int age = DateTime.Today.Year - 2015 - (DateTime.Today < new DateTime(DateTime.Today.Year, 3, 1) ? 1 : 0);
+                int age = DateTime.Today.Year - 2015 - (DateTime.Today < new DateTime(DateTime.Today.Year, 3, 15) ? 1 : 0);
                 Assert.Equal(new[] { "أحمد علي|1|" + age + "|True|يحتاج إلى متابعة في الجمع", "بدر سالم|1||True|" }, ((System.Collections.IEnumerable)field(pages[0], "Lines")).Cast<object>().Select(line =>
                     string.Join("|", field(line, "Name"), field(line, "GradeIndex"), field(line, "Age"), field(line, "IsMale"), field(line, "Note"))));
                 // Each room's roster: its summary page, then its students' page.
@@ -381,7 +381,9 @@ namespace StudentRecords.Tests
             {
                 System.Drawing.Size picture = System.Drawing.Size.Empty;
                 Dialogs.WhenShown<SplashForm>(form => { picture = form.BackgroundImage.Size; form.Close(); });
-                main.ServerMenu_Click(main, EventArgs.Empty);
+                ToolStripMenuItem server = Dialogs.Field<ToolStripMenuItem>(main, "serverMenu");
+                Assert.True(server.Available);
+                server.PerformClick();
                 Assert.Equal(new System.Drawing.Size(400, 300), picture);
                 main.Close();
             }

@@ -119,9 +119,10 @@ namespace StudentRecords.Tests
     public class SchoolSystemTests
     {
         /// <summary>
-        /// First run from the program's start: the sign-in refuses a wrong password, takes the
-        /// right one with "remember", the school chosen becomes the first login with its new
-        /// database, and the main window opens on it.
+        /// First run from the program's start, with Preferences emptied as the factory reset leaves
+        /// them: the sign-in refuses a wrong password, takes the right one with "remember", the
+        /// school chosen becomes the first login with its new database, and after the start-up
+        /// login the main window opens on it.
         /// </summary>
         [Fact]
         public void FirstRunSignsInAndAddsTheChosenSchool()
@@ -129,7 +130,7 @@ namespace StudentRecords.Tests
             using (ProgramFolder folder = new ProgramFolder())
             using (SchoolSystem server = new SchoolSystem())
             {
-                ProgramFolder.Sql("Settings.db", "update Preferences set LoginState = 1");
+                ProgramFolder.Sql("Settings.db", "delete from Preferences");
                 string refused = null;
                 Dialogs.WhenShown<LoginForm>(login =>
                 {
@@ -152,6 +153,12 @@ namespace StudentRecords.Tests
                     schools.SelectedIndex = 1;
                     setup.AcceptButton.PerformClick();
                 }, setup => Dialogs.Field<ListBox>(setup, "schoolsListBox").Items.Count > 0);
+                Dialogs.WhenShown<LoginForm2>(login =>
+                {
+                    Dialogs.Field<TextBox>(login, "userNameTextBox").Text = "1";
+                    Dialogs.Field<TextBox>(login, "passwordTextBox").Text = "1";
+                    Dialogs.Field<Button>(login, "loginButton").PerformClick();
+                });
                 string title = null;
                 Dialogs.WhenShown<MainForm>(main => { title = main.Text; main.Close(); });
                 typeof(MainForm).Assembly.GetType("StudentRecords.Program")

@@ -36,7 +36,7 @@ namespace StudentRecords.Tests
                     Application.DoEvents();
                     Assert.Equal("برنامج متابعة مهارات الطلاب - الإصدار 1.0.0.0 - مدرسة النور", form.Text);
                     MenuStrip menu = form.Controls.OfType<MenuStrip>().Single();
-                    Assert.Equal(new[] { "File", "Administration", "Help" }, menu.Items.Cast<ToolStripItem>().Where(item => item.Available).Select(item => item.Text));
+                    Assert.Equal(new[] { "File", "Administration", "Help", "Server" }, menu.Items.Cast<ToolStripItem>().Where(item => item.Available).Select(item => item.Text));
                     // No students yet: class administration and reports stay closed.
                     Assert.False(menu.Items[1].Enabled);
                     Assert.False(menu.Items[2].Enabled);
