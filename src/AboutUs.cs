@@ -12,11 +12,10 @@ private void actionButton_Click(object sender,System.EventArgs e){}
 /// <summary>
 /// Unless the user's answer equals the constant compared against, the link is opened, the
 /// application's cleanup runs, and the process exits. The order matters: the link is started before
-/// the exit ends the process, and the cleanup runs before the exit. Any exception from starting the
-/// link, the cleanup or the exit is swallowed, so a failure leaves the dialog open with no message
-/// shown.
+/// the exit ends the process, and the cleanup runs before the exit. An exception from starting the
+/// link, the cleanup or the exit is shown, and the dialog stays open.
 /// </summary>
-private void noticeTextBox_LinkClicked(object sender,System.Windows.Forms.LinkClickedEventArgs e){if((int)MessageBox.Show(StringTable.Resolve(42144),AppDatabase.Startup.WindowTitle,(MessageBoxButtons)Numbers.GetConstant(17192),(MessageBoxIcon)Numbers.GetConstant(17196),(MessageBoxDefaultButton)Numbers.GetConstant(17200),(MessageBoxOptions)Numbers.GetConstant(17204))==Numbers.GetConstant(17208))return;try{System.Diagnostics.Process.Start(e.LinkText);AppDatabase.Startup.Cleanup();System.Environment.Exit(Numbers.GetConstant(17212));}catch{}}
+private void noticeTextBox_LinkClicked(object sender,System.Windows.Forms.LinkClickedEventArgs e){if((int)MessageBox.Show(StringTable.Resolve(42144),AppDatabase.Startup.WindowTitle,(MessageBoxButtons)Numbers.GetConstant(17192),(MessageBoxIcon)Numbers.GetConstant(17196),(MessageBoxDefaultButton)Numbers.GetConstant(17200),(MessageBoxOptions)Numbers.GetConstant(17204))==Numbers.GetConstant(17208))return;try{System.Diagnostics.Process.Start(e.LinkText);AppDatabase.Startup.Cleanup();System.Environment.Exit(Numbers.GetConstant(17212));}catch(System.Exception exception){MessageBox.Show(exception.Message);}}
 private void LinkNoticeForm_FormClosing(object sender,System.Windows.Forms.FormClosingEventArgs e){}
 /// <summary>
 /// Only the components container is disposed here; the base form disposes its child controls.

@@ -84,8 +84,8 @@ namespace StudentRecords
         private void tbCountBackup_KeyPress(object sender, KeyPressEventArgs e)
         {
             char c = e.KeyChar;
-            // Control keys such as Backspace are not digits either, so they are swallowed too.
-            if (!Regex.IsMatch(c.ToString(CultureInfo.InvariantCulture), OnlyDigits))
+            // Control keys such as Backspace pass, so typed digits can be deleted.
+            if (!char.IsControl(c) && !Regex.IsMatch(c.ToString(CultureInfo.InvariantCulture), OnlyDigits))
             {
                 e.Handled = true;
             }
@@ -99,7 +99,7 @@ namespace StudentRecords
         private void btnChooseStorage_Click(object sender, EventArgs e)
         {
             DialogResult a = saveFileDialog.ShowDialog();
-            if (string.IsNullOrEmpty(saveFileDialog.FileName)) return;
+            if (a != DialogResult.OK || string.IsNullOrEmpty(saveFileDialog.FileName)) return;
             int b = saveFileDialog.FileName.Length;
             // Paths shorter than six characters are ignored without any message.
             if (b < 6) return;

@@ -96,7 +96,8 @@ namespace StudentRecords
                 else
                 {
                     // A changed access level saves the new login and password; an unchanged one
-                    // re-saves the confirmed current credentials with the same access.
+                    // saves the new login and password where given, else the confirmed current ones,
+                    // with the same access.
                     bool sameAccess = this.chkFullAccess.Checked == AppDatabase.Startup.SignatureValid;
                     if (!sameAccess)
                     {
@@ -106,7 +107,7 @@ namespace StudentRecords
                     }
                     else
                     {
-                        bool saved = AppDatabase.Startup.UpdateSignature(userName, password, (this.chkFullAccess.Checked ? 1 : 0) == Numbers.GetConstant(39773));
+                        bool saved = AppDatabase.Startup.UpdateSignature(string.IsNullOrEmpty(usernameAdd) ? userName : usernameAdd, string.IsNullOrEmpty(passwordAdd) ? password : passwordAdd, (this.chkFullAccess.Checked ? 1 : 0) == Numbers.GetConstant(39773));
                     }
                     AppDatabase.Startup.ShowWarning();
                     base.Close();

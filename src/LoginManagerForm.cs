@@ -68,7 +68,9 @@ namespace StudentRecords
                     // failure leaves both the list box and LoginDetails unchanged; this holds even
                     // when no row matched.
                     lstUsers.Items.RemoveAt(ind);
+                    int position = Functions.MainFunctions.LoginDetails.IndexOf(item);
                     bool removed = Functions.MainFunctions.LoginDetails.Remove(item);
+                    if (position < Functions.MainFunctions.CurSchool) Functions.MainFunctions.CurSchool--;
                     AppDatabase.Startup.ShowWarning();
                 }
                 

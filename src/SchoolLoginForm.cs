@@ -100,7 +100,9 @@ namespace StudentRecords
             Functions.MainFunctions.LoginDetailStruct loginDetailStruct = Functions.MainFunctions.LoginDetails.Find(detail => detail.SchoolLogin == (string)this.cmbLogins.Items[selectedIndex]);
             string dataBaseName = loginDetailStruct.DataBaseName;
             AppDatabase.Startup.Query.Cmd.Parameters.Clear();
-            AppDatabase.Startup.Query.Cmd.CommandText = StringTable.Resolve(43249) + this.sessionKeys[index] + StringTable.Resolve(43312) + dataBaseName + StringTable.Resolve(38521);
+            AppDatabase.Startup.Query.Cmd.CommandText = StringTable.Resolve(43249) + StringTable.Resolve(43312) + StringTable.Resolve(38521);
+            AppDatabase.Startup.Query.Cmd.Parameters.AddWithValue("SchoolLogin", this.sessionKeys[index]);
+            AppDatabase.Startup.Query.Cmd.Parameters.AddWithValue("DataBaseName", dataBaseName);
             AppDatabase.Startup.Query.Cmd.Parameters.AddWithValue(StringTable.Resolve(14004), AppDatabase.Hashing.EncryptToBytes(this.sessionValues[index]));
             AppDatabase.Startup.Query.Cmd.ExecuteNonQuery();
             this.SchoolSessions.Remove(this.sessionKeys[index]);
@@ -111,6 +113,11 @@ namespace StudentRecords
             {
                 this.grpDeleteShramMadad.Enabled = ValueLookup.GetConstant(19076) != 0;
                 this.Close();
+            }
+            else
+            {
+                this.cmbLogins.SelectedIndex = 0;
+                this.cmbSchoolSessions.SelectedIndex = 0;
             }
         }
         protected override void Dispose(bool disposing)

@@ -119,13 +119,15 @@ namespace StudentRecords
 			Functions.MainFunctions.LoginDetail.SchoolLogin = text2;
 			Functions.MainFunctions.LoginDetail.Navigate = text3;
 			Functions.MainFunctions.LoginDetail.DataBaseName = text;
-			Functions.MainFunctions.LoginDetails.Add(Functions.MainFunctions.LoginDetail);
 			AppDatabase.Startup.Query.Cmd.Parameters.Clear();
-			AppDatabase.Startup.Query.Cmd.CommandText = StringTable.Resolve(13915) + text2 + StringTable.Resolve(13972) + text + StringTable.Resolve(13997);
+			AppDatabase.Startup.Query.Cmd.CommandText = StringTable.Resolve(13915) + StringTable.Resolve(13972);
 			AppDatabase.Startup.Query.Cmd.Parameters.AddWithValue(StringTable.Resolve(14004), AppDatabase.Hashing.EncryptToBytes(text3));
+			AppDatabase.Startup.Query.Cmd.Parameters.AddWithValue("SchoolLogin", text2);
+			AppDatabase.Startup.Query.Cmd.Parameters.AddWithValue("DataBaseName", text);
 			try
 			{
 				AppDatabase.Startup.Query.Cmd.ExecuteNonQuery();
+				Functions.MainFunctions.LoginDetails.Add(Functions.MainFunctions.LoginDetail);
 				System.IO.File.Copy(StringTable.Resolve(210), text);
 				availableListBox.Items.RemoveAt(selectedIndex);
 				schoolLogins.Remove(text2);

@@ -22,10 +22,12 @@ namespace StudentRecords.Tests
         public readonly string DataFile = Path.Combine(Path.GetTempPath(), "school-system-" + Guid.NewGuid().ToString("N") + ".json");
         private readonly Process process;
 
-        public SchoolSystem()
+        /// <summary>Starts the stand-in on the sample data, changed by edit where given.</summary>
+        public SchoolSystem(Func<string, string> edit = null)
         {
             string built = AppDomain.CurrentDomain.BaseDirectory;
-            File.Copy(Path.Combine(built, "SchoolSystem.json"), DataFile);
+            string data = File.ReadAllText(Path.Combine(built, "SchoolSystem.json"));
+            File.WriteAllText(DataFile, edit == null ? data : edit(data));
             TcpListener free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
             int port = ((IPEndPoint)free.LocalEndpoint).Port;
@@ -118,6 +120,12 @@ namespace StudentRecords.Tests
 
     public class SchoolSystemTests
     {
+        /// <summary>The sample data with its second school named with quotes, as a name may be written.</summary>
+        private static string QuotedName(string data)
+        {
+            return data.Replace("مدرسة الأمل الابتدائية", "مدرسة 'الأمل' الابتدائية");
+        }
+
         /// <summary>
         /// First run from the program's start, with Preferences emptied as the factory reset leaves
         /// them: the sign-in refuses a wrong password, takes the right one with "remember", the
@@ -222,7 +230,7 @@ namespace StudentRecords.Tests
         public void SchoolLoginsAreAddedFromTheServerAndDeleted()
         {
             using (ProgramFolder folder = new ProgramFolder())
-            using (SchoolSystem server = new SchoolSystem())
+            using (SchoolSystem server = new SchoolSystem(QuotedName))
             {
                 SchoolSystem.AddSchool("مدرسة النور الابتدائية", "School1.sdb", "10234/1446-2");
                 SchoolSystem.Remember("principal", "Noor1446");
@@ -275,13 +283,60 @@ namespace StudentRecords.Tests
                     Dialogs.Field<ToolStripMenuItem>(main, "importExamResultsItem").PerformClick();
                     main.Close();
 
-                    Assert.Equal(new[] { "مدرسة الأمل الابتدائية" }, offered);
-                    Assert.Equal(new[] { "مدرسة النور الابتدائية|School1.sdb;مدرسة الأمل الابتدائية|School2.sdb", "0" }, added);
+                    Assert.Equal(new[] { "مدرسة 'الأمل' الابتدائية" }, offered);
+                    Assert.Equal(new[] { "مدرسة النور الابتدائية|School1.sdb;مدرسة 'الأمل' الابتدائية|School2.sdb", "0" }, added);
                     Assert.Equal(new[] { "تمت العملية بنجاح", "لا يمكن حذف هذا المستخدم", "تمت العملية بنجاح" }, messages);
                     Assert.Equal(new[] { "مدرسة النور الابتدائية" }, left);
                 }
                 Assert.Equal("مدرسة النور الابتدائية", SchoolSystem.Query("Settings.db", "select group_concat(SchoolLogin) from TcSchoolLogin"));
                 Assert.Equal("principal", AppDatabase.ConnectionConfig.UserName);
+            }
+        }
+
+        /// <summary>
+        /// LoginManagerForm with the second of two schools open: once the first is deleted, the open
+        /// one is still the one that can't be deleted.
+        /// </summary>
+        [Fact]
+        public void TheOpenSchoolStaysUndeletableAfterAnEarlierOneIsDeleted()
+        {
+            using (ProgramFolder folder = new ProgramFolder())
+            {
+                SchoolSystem.AddSchool("مدرسة النور", "School1.sdb", "10234/1446-1");
+                SchoolSystem.AddSchool("مدرسة الأمل", "School2.sdb", "10235/1446-1");
+                SchoolSystem.Remember("principal", "Noor1446");
+                Dialogs.WhenShown<SchoolSelectForm>(form =>
+                {
+                    Dialogs.Field<ComboBox>(form, "schoolComboBox").SelectedIndex = 1;
+                    form.AcceptButton.PerformClick();
+                });
+                using (MainForm main = SchoolSystem.StartMainForm())
+                {
+                    string[] messages = new string[2];
+                    Dialogs.WhenShown<MainForm2>(hub =>
+                    {
+                        Dialogs.WhenShown<LoginManagerForm>(manager =>
+                        {
+                            ListBox users = Dialogs.Field<ListBox>(manager, "lstUsers");
+                            users.SelectedIndex = 0;
+                            Dialogs.WhenMessage(done =>
+                            {
+                                messages[0] = done;
+                                users.SelectedIndex = 0;
+                                Dialogs.WhenMessage(text => { messages[1] = text; manager.Close(); });
+                                Dialogs.Field<Button>(manager, "cmdDelete").PerformClick();
+                            });
+                            Dialogs.Field<Button>(manager, "cmdDelete").PerformClick();
+                        });
+                        Dialogs.Field<Button>(hub, "loginButton").PerformClick();
+                        hub.Close();
+                    });
+                    Dialogs.Field<ToolStripMenuItem>(main, "importExamResultsItem").PerformClick();
+                    main.Close();
+
+                    Assert.Equal(new[] { "تمت العملية بنجاح", "لا يمكن حذف هذا المستخدم" }, messages);
+                }
+                Assert.Equal("مدرسة الأمل", SchoolSystem.Query("Settings.db", "select group_concat(SchoolLogin) from TcSchoolLogin"));
             }
         }
 
@@ -293,7 +348,7 @@ namespace StudentRecords.Tests
         public void SchoolsAreReboundToTheirCurrentSessionsAndTheProgramRestarts()
         {
             using (ProgramFolder folder = new ProgramFolder())
-            using (SchoolSystem server = new SchoolSystem())
+            using (SchoolSystem server = new SchoolSystem(QuotedName))
             {
                 SchoolSystem.AddSchool("مدرسة النور", "School1.sdb", "10234/1446-1");
                 SchoolSystem.AddSchool("مدرسة الأمل", "School2.sdb", "10235/1446-1");
@@ -304,15 +359,11 @@ namespace StudentRecords.Tests
                     string[] sessions = null;
                     Dialogs.WhenShown<SchoolLoginForm>(form =>
                     {
-                        ComboBox logins = Dialogs.Field<ComboBox>(form, "cmbLogins");
                         ComboBox serverSchools = Dialogs.Field<ComboBox>(form, "cmbSchoolSessions");
                         sessions = serverSchools.Items.Cast<string>().ToArray();
-                        for (int pass = 0; pass < 2; pass++)
-                        {
-                            logins.SelectedIndex = 0;
-                            serverSchools.SelectedIndex = 0;
-                            Dialogs.Field<Button>(form, "btnSave").PerformClick();
-                        }
+                        // Each save binds the first login left to the first school left.
+                        Dialogs.Field<Button>(form, "btnSave").PerformClick();
+                        Dialogs.Field<Button>(form, "btnSave").PerformClick();
                     }, form => Dialogs.Field<GroupBox>(form, "grpDeleteShramMadad").Enabled);
                     string restart = null;
                     Dialogs.WhenMessage(text => restart = text);
@@ -321,11 +372,11 @@ namespace StudentRecords.Tests
                     Xunit.Record.Exception(() => Dialogs.Field<ToolStripMenuItem>(main, "importStudentsItem").PerformClick());
                     main.Close();
 
-                    Assert.Equal(new[] { "مدرسة النور الابتدائية", "مدرسة الأمل الابتدائية" }, sessions);
+                    Assert.Equal(new[] { "مدرسة النور الابتدائية", "مدرسة 'الأمل' الابتدائية" }, sessions);
                     Assert.True(SchoolLoginForm.isEditable);
                     Assert.Equal("تم ربط المدرسة بحسابها في نظام الوزارة، وسيعاد تشغيل البرنامج الآن.", restart);
                 }
-                Assert.Equal("مدرسة النور الابتدائية|School1.sdb;مدرسة الأمل الابتدائية|School2.sdb",
+                Assert.Equal("مدرسة النور الابتدائية|School1.sdb;مدرسة 'الأمل' الابتدائية|School2.sdb",
                     SchoolSystem.Query("Settings.db", "select group_concat(SchoolLogin || '|' || DataBaseName, ';') from (select * from TcSchoolLogin order by DataBaseName)"));
                 Assert.Equal("10235/1446-2", AppDatabase.Hashing.DecryptBytes((byte[])ProgramFolder.Sql("Settings.db", "select Navigate from TcSchoolLogin where DataBaseName = 'School2.sdb'")));
             }

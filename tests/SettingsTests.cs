@@ -160,9 +160,14 @@ namespace StudentRecords.Tests
                         Dialogs.Field<Button>(dialog, "openSaveButton").PerformClick();
                     }, box => box.GetType().Name == "DialogForm");
                     Dialogs.Field<Button>(form, "btnChooseStorage").PerformClick();
+                    // Chosen again but cancelled: the file just written stays as it is.
+                    File.SetLastWriteTimeUtc(target + ".s3db", new DateTime(2020, 1, 1));
+                    Dialogs.WhenShown<Form>(box => Dialogs.Field<Button>(dialog, "cancelButton").PerformClick(), box => box.GetType().Name == "DialogForm");
+                    Dialogs.Field<Button>(form, "btnChooseStorage").PerformClick();
                     Dialogs.Field<Button>(form, "btnCancel").PerformClick();
                 });
                 Click(main, "ChooseGenderItem_Click");
+                Assert.Equal(new DateTime(2020, 1, 1), File.GetLastWriteTimeUtc(target + ".s3db"));
                 Assert.Equal(2L, ProgramFolder.Sql(target + ".s3db", "select count(*) from Files where Name in ('Settings.db', 'School1.sdb') and length(Data) > 0"));
                 Assert.Equal(0, AppDatabase.Startup.CountRecords("001"));
             }
@@ -198,6 +203,22 @@ namespace StudentRecords.Tests
                 Assert.True(AppDatabase.Startup.VerifySignature());
                 Assert.Equal("مدير", AppDatabase.Hashing.DecryptBytes(AppDatabase.Startup.ProtectedData));
                 Assert.Equal("سر123", AppDatabase.Hashing.DecryptBytes(AppDatabase.Startup.KeyMaterial));
+                Assert.True(AppDatabase.Startup.SignatureValid);
+
+                // With the access left as it is, the new name and password are saved all the same.
+                Dialogs.WhenShown<LoginForm4>(form =>
+                {
+                    Dialogs.Field<TextBox>(form, "txtUserName").Text = "مدير";
+                    Dialogs.Field<TextBox>(form, "txtPassword").Text = "سر123";
+                    Dialogs.Field<TextBox>(form, "txtUserNameAdd").Text = "وكيل";
+                    Dialogs.Field<TextBox>(form, "txtPasswordAdd").Text = "سر456";
+                    Dialogs.WhenMessage(done => saved = done);
+                    Dialogs.Field<Button>(form, "btnAccept").PerformClick();
+                });
+                Click(main, "UpgradeItem_Click");
+                Assert.True(AppDatabase.Startup.VerifySignature());
+                Assert.Equal("وكيل", AppDatabase.Hashing.DecryptBytes(AppDatabase.Startup.ProtectedData));
+                Assert.Equal("سر456", AppDatabase.Hashing.DecryptBytes(AppDatabase.Startup.KeyMaterial));
                 Assert.True(AppDatabase.Startup.SignatureValid);
             }
         }
