@@ -198,7 +198,7 @@ namespace StudentRecords
                 SQLiteConnectionStringBuilder builder = defaultBuilder;
 
                 bool success = Numbers.GetConstant(140) != 0;
-                Functions.SqliteDataBase defaultDatabase = new Functions.SqliteDataBase(builder.ConnectionString);
+                Functions.SqliteDataBase defaultDatabase = null;
                 try
                 {
                     defaultDatabase = new Functions.SqliteDataBase(builder.ConnectionString);
@@ -219,7 +219,7 @@ namespace StudentRecords
                 }
                 finally
                 {
-                    defaultDatabase.Dispose();
+                    if (defaultDatabase != null) defaultDatabase.Dispose();
                 }
                 return success;
             }
@@ -422,7 +422,7 @@ namespace StudentRecords
                                select new { classInfo.ClassName, classInfo.SectionName };
                 foreach (var section in sections)
                 {
-                    ClassSections.Add(section.ClassName, section.SectionName);
+                    ClassSections[section.ClassName] = section.SectionName;
                 }
             }
 
@@ -661,8 +661,7 @@ namespace StudentRecords
             {
                 var rooms = (from student in AppDatabase.Context.StudentsInfos
                              where student.Class == classId
-                             orderby student.Room
-                             select new { student.Room }).Distinct();
+                             select new { student.Room }).Distinct().OrderBy(room => room.Room);
                 comboBox.Items.Clear();
                 comboBox.Items.Add(title);
                 foreach (var item in rooms)
@@ -706,8 +705,7 @@ namespace StudentRecords
             {
                 var rooms = (from student in AppDatabase.Context.StudentsInfos
                              where student.Class == classId
-                             orderby student.Room
-                             select new { student.Room }).Distinct();
+                             select new { student.Room }).Distinct().OrderBy(room => room.Room);
                 comboBox.Items.Clear();
                 comboBox.Items.Add(title);
                 foreach (var item in rooms)
@@ -805,7 +803,7 @@ namespace StudentRecords
                     {
                         if (grid.Columns[columnIndex].Visible)
                         {
-                            string text = grid[columnIndex, rowIndex].Value.ToString();
+                            string text = Convert.ToString(grid[columnIndex, rowIndex].Value);
                             row[columnIndex] = text;
                         }
                     }

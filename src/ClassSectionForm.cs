@@ -227,6 +227,7 @@ namespace StudentRecords
 
 
 			int position = ValueLookup.GetConstant(9408);
+			bool saved = true;
 			AppDatabase.Startup.ExecuteSuffixCommand(StringTable.Resolve(7668));
 			foreach(MainFunctions.CClasses classItem in classes)
 			{
@@ -237,19 +238,25 @@ namespace StudentRecords
 				try
 				{
 					// Every text value is passed through EscapeSql before being joined into the
-					// statement; only classId goes in unquoted. Any failure on one class is
-					// swallowed so the remaining classes are still written.
+					// statement; only classId goes in unquoted. A failure on one class is
+					// reported after the remaining classes are written.
 					int result = AppDatabase.Context.ExecuteCommand(StringTable.Resolve(32350)+classId+
 						StringTable.Resolve(24848)+EscapeSql(classItem.ClassValue)+StringTable.Resolve(24853)+EscapeSql(classItem.ClassName)+StringTable.Resolve(24853)+EscapeSql(classItem.Sections[selectedIndexes[position]].SectionName)+StringTable.Resolve(24853)+EscapeSql(classItem.Sections[selectedIndexes[position]].SectionValue)+StringTable.Resolve(13997));
 				}
 				catch
 				{
+					saved = false;
 				}
 
 				position +=ValueLookup.GetConstant(9464);
 
 			}
 
+			if(!saved)
+			{
+				AppDatabase.Startup.ShowError("تعذر حفظ بعض الصفوف وفصولها.");
+				return;
+			}
 			AppDatabase.Startup.ShowWarning();
 			this.Close();
 

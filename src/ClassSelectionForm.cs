@@ -17,7 +17,7 @@ namespace StudentRecords
     {
 
         public static List<string> SelectedValues;
-        private Dictionary<string, string> ClassInfo;
+        private Dictionary<string, List<string>> ClassInfo;
         /// <summary>
         /// Static so checked positions survive between openings; they are positions in the list, so
         /// they only match if the class list keeps the same order.
@@ -31,7 +31,7 @@ namespace StudentRecords
             // ClassInfo is a fresh instance field, so this is always null here.
             if(ClassInfo == null)
             {
-                ClassInfo = new Dictionary<string, string>();
+                ClassInfo = new Dictionary<string, List<string>>();
             }
             if(MultiSelectedIndices == null)
             {
@@ -45,9 +45,10 @@ namespace StudentRecords
         {
             foreach (var i in (from classes in AppDatabase.Context.ClassInfos orderby classes.ClassID ascending select new { classes.ClassName, classes.ClassValue }).Distinct())
             {
-                // Add throws on a duplicate name, e.g. one name paired with two different values
-                // survives Distinct as two rows.
-                ClassInfo.Add(i.ClassName, i.ClassValue);
+                // One name paired with two different values survives Distinct as two rows; the
+                // name keeps both values, as it is listed once.
+                if (!ClassInfo.ContainsKey(i.ClassName)) ClassInfo.Add(i.ClassName, new List<string>());
+                ClassInfo[i.ClassName].Add(i.ClassValue);
             }
         }
         private void Form_MultiSelectClass_Load(object sender, EventArgs e)
@@ -78,7 +79,7 @@ namespace StudentRecords
                 if (ClassList.GetItemChecked(i))
                 {
                     MultiSelectedIndices.Add(i);
-                    SelectedValues.Add(ClassInfo[ClassList.Items[i].ToString()]);
+                    SelectedValues.AddRange(ClassInfo[ClassList.Items[i].ToString()]);
                 }
             }
             Close();

@@ -190,8 +190,8 @@ namespace StudentRecords
         ///     instance containing the event data.</param>
         private void AddButtonClick(object sender, EventArgs e) {
             // Duplicates use exact string equality, so entries differing only in case are both
-            // kept. A duplicate is dropped silently, but the text box is still cleared.
-            if(!itemListBox.Items.Contains(itemTextBox.Text)) {
+            // kept. A duplicate or blank entry is dropped silently, but the text box is still cleared.
+            if(!string.IsNullOrWhiteSpace(itemTextBox.Text) && !itemListBox.Items.Contains(itemTextBox.Text)) {
                 int j = itemListBox.Items.Add(itemTextBox.Text);
             }
             // Clear

@@ -20,6 +20,8 @@ namespace StudentRecords {
 
     private DataGridViewTextBoxColumn c_No;
 
+    private DataGridViewTextBoxColumn c_Student;
+
     private DataGridViewTextBoxColumn c_Class;
 
     private DataGridViewTextBoxColumn c_Name;
@@ -28,6 +30,11 @@ namespace StudentRecords {
 
     public ItemListForm3() {
       InitializeComponent();
+    }
+
+    // A row of the query below: Result1 with the student's name the query selects as StName.
+    private sealed class ArrearRow : Functions.Querys.Result1 {
+      public string StName { get; set; }
     }
 
     private void ItemListForm3_Load(object sender,EventArgs e) {
@@ -46,16 +53,17 @@ namespace StudentRecords {
       // The selected combo index is passed as PreMonthId, so the item order in cbMonth must match
       // the stored month ids: index 1 ("9 Sep") queries PreMonthId 1. Rows are grouped per
       // student, item and month, and Cont counts unpaid bookings in each group.
-      var result1=((DataContext) AppDatabase.Context).ExecuteQuery<Functions.Querys.Result1>("\rSELECT\r    St.Name AS StName,\r    Cl.Class,\r    Cl.Room,\r    Items.ItemName,\r    COUNT(Booking.BookingID) AS Cont\r\rFROM Booking, Students St,Class Cl,Items\r\rWHERE\r    Booking.isArrear = 1 AND\r    Booking.PreMonthId = {0}\r    AND St.StudentID=Booking.StudentID\r    AND Cl.ClassID = St.ClassID\r    AND Items.ItemID = Booking.ItemID\r\rGROUP BY  Booking.StudentID,Booking.ItemID,Booking.PreMonthId\r\rORDER BY St.Name",new object[] {cbMonth.SelectedIndex});
+      var result1=((DataContext) AppDatabase.Context).ExecuteQuery<ArrearRow>("\rSELECT\r    St.Name AS StName,\r    Cl.Class,\r    Cl.Room,\r    Items.ItemName,\r    COUNT(Booking.BookingID) AS Cont\r\rFROM Booking, Students St,Class Cl,Items\r\rWHERE\r    Booking.isArrear = 1 AND\r    Booking.PreMonthId = {0}\r    AND St.StudentID=Booking.StudentID\r    AND Cl.ClassID = St.ClassID\r    AND Items.ItemID = Booking.ItemID\r\rGROUP BY  Booking.StudentID,Booking.ItemID,Booking.PreMonthId\r\rORDER BY St.Name",new object[] {cbMonth.SelectedIndex});
       int rowIndex=0;
       foreach(var row in result1) {
         grid.RowCount+=1;
         // RowCount was just incremented, so it equals rowIndex + 1 and gives a running number
         // starting at 1.
         grid[0,rowIndex].Value=grid.RowCount;
-        grid[1,rowIndex].Value=row.Class+" "+row.Room;
-        grid[2,rowIndex].Value=row.ItemName;
-        grid[3,rowIndex++].Value=row.Cont;
+        grid[1,rowIndex].Value=row.StName;
+        grid[2,rowIndex].Value=row.Class+" "+row.Room;
+        grid[3,rowIndex].Value=row.ItemName;
+        grid[4,rowIndex++].Value=row.Cont;
       }
     }
 
@@ -77,6 +85,7 @@ namespace StudentRecords {
       toolStrip1=new ToolStrip();
       cbMonth=new ToolStripComboBox();
       c_No=new DataGridViewTextBoxColumn();
+      c_Student=new DataGridViewTextBoxColumn();
       c_Class=new DataGridViewTextBoxColumn();
       c_Name=new DataGridViewTextBoxColumn();
       c_IN=new DataGridViewTextBoxColumn();
@@ -100,7 +109,7 @@ namespace StudentRecords {
       headerStyle.WrapMode=DataGridViewTriState.True;
       Grid1.ColumnHeadersDefaultCellStyle=headerStyle;
       Grid1.ColumnHeadersHeightSizeMode=DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-      Grid1.Columns.AddRange(new DataGridViewColumn[] {c_No,c_Class,c_Name,c_IN});
+      Grid1.Columns.AddRange(new DataGridViewColumn[] {c_No,c_Student,c_Class,c_Name,c_IN});
       Grid1.EditMode=DataGridViewEditMode.EditOnEnter;
       Grid1.Location=new System.Drawing.Point(3,34);
       Grid1.MultiSelect=false;
@@ -137,6 +146,12 @@ namespace StudentRecords {
       c_No.Resizable=DataGridViewTriState.False;
       c_No.SortMode=DataGridViewColumnSortMode.NotSortable;
       c_No.Width=50;
+      // c_Student
+      c_Student.AutoSizeMode=DataGridViewAutoSizeColumnMode.Fill;
+      c_Student.HeaderText="Student";
+      c_Student.Name="c_Student";
+      c_Student.ReadOnly=true;
+      c_Student.SortMode=DataGridViewColumnSortMode.NotSortable;
       // c_Class
       c_Class.AutoSizeMode=DataGridViewAutoSizeColumnMode.None;
       classStyle.Alignment=DataGridViewContentAlignment.MiddleCenter;

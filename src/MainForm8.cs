@@ -72,12 +72,12 @@ namespace StudentRecords
             {
                 if (MessageBox.Show(Warnings.ReplaceFileYesNo, AppDatabase.Startup.WindowTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2, MessageBoxOptions.RightAlign) == DialogResult.No) return;
             }
-            var count = AppDatabase.Context.ExecuteQuery<int>("SELECT MAX(Students) " +
+            var count = AppDatabase.Context.ExecuteQuery<int?>("SELECT MAX(Students) " +
                                                               "FROM " +
                                                               "(SELECT COUNT (rfs.Student) AS Students " +
                                                               "FROM ResultFollowupStudentSkills AS rfs " +
                                                               "WHERE(rfs.Result = 1) AND (rfs.Period = {0}) " +
-                                                              "GROUP BY rfs.Class, rfs.Subject, rfs.Item) AS A", period).FirstOrDefault();
+                                                              "GROUP BY rfs.Class, rfs.Subject, rfs.Item) AS A", period).FirstOrDefault() ?? 0;
             progressBar1.Maximum = count;
             progressBar1.Value = 0;
 
@@ -100,6 +100,7 @@ namespace StudentRecords
                                                                       "WHERE(rfss.Result = 1) AND(rfss.Period = {0}) " +
                                                                       "ORDER BY CL.FzParent, CL.Fz, SB.FzParent, SB.Fz, rfss.Subject, rfss.Skill", period);
 
+            button1.Enabled = false;
             _results.Reset();
             foreach (var rs in ex)
             {
@@ -144,15 +145,13 @@ namespace StudentRecords
                 }
                 if (_results.ResultsInClasses[_results.MainPos].ItemResults.Count != 0)
                 {
-                    if (itemName != _results.ResultsInClasses[_results.MainPos].ItemResults[_results.ItemPos].ItemName)
+                    if (itemName != _results.ResultsInClasses[_results.MainPos].ItemResults[_results.ItemPos].ItemName ||
+                        itemValue != _results.ResultsInClasses[_results.MainPos].ItemResults[_results.ItemPos].ItemValue)
                     {
-                        if (itemValue != _results.ResultsInClasses[_results.MainPos].ItemResults[_results.ItemPos].ItemValue)
-                        {
-                            _results.ItemPos += 1;
-                            _results.ResultsInClasses[_results.MainPos].ItemResults.Add(new MainFunctions.ItemResult());
-                            _results.ResultsInClasses[_results.MainPos].ItemResults[_results.ItemPos].ItemName = itemName;
-                            _results.ResultsInClasses[_results.MainPos].ItemResults[_results.ItemPos].ItemValue = itemValue;
-                        }
+                        _results.ItemPos += 1;
+                        _results.ResultsInClasses[_results.MainPos].ItemResults.Add(new MainFunctions.ItemResult());
+                        _results.ResultsInClasses[_results.MainPos].ItemResults[_results.ItemPos].ItemName = itemName;
+                        _results.ResultsInClasses[_results.MainPos].ItemResults[_results.ItemPos].ItemValue = itemValue;
                     }
                 }
 
@@ -166,7 +165,7 @@ namespace StudentRecords
             FileStream file = null;
             try
             {
-                file = File.Open(path, FileMode.OpenOrCreate);
+                file = File.Open(path, FileMode.Create);
                 _binaryFormatter.Serialize(file, _results);
                 file.Close();
                 ListBox();
@@ -177,6 +176,7 @@ namespace StudentRecords
                 if (file != null) file.Dispose();
                 AppDatabase.Startup.ShowError(Warnings.DefectFile);
             }
+            button1.Enabled = true;
         }
 
         protected override void Dispose(bool disposing)

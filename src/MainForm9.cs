@@ -58,9 +58,9 @@ namespace StudentRecords
             InitializeMissingOrders();
         }
         private readonly Point[] moveDownArrow = {
-            new Point(379, 27),
-			new Point(437, 64),
-			new Point(378, 105)
+            new Point(15, 15),
+			new Point(55, 15),
+			new Point(35, 45)
 		};
         private readonly Point[] moveUpArrow = {
             new Point(20,55),
@@ -119,7 +119,11 @@ namespace StudentRecords
                 {
                     int affectedRows = AppDatabase.Context.ExecuteCommand("update ItemsInfo set Orders={0},Class={1} Where ItemName={2}", order, classId, itemName);
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    AppDatabase.Startup.ShowError(ex.Message);
+                    return;
+                }
                 order += 1;
             }
             AppDatabase.Startup.ShowWarning();

@@ -87,7 +87,8 @@ namespace StudentRecords
                 SetCellBounds(columnWidth + Numbers.GetConstant(13628), Numbers.GetConstant(13632), columnWidth - Numbers.GetConstant(13636), Numbers.GetConstant(13640));
                 e.Graphics.DrawString(ReportForm.BuildReportTitle(), headerFont, Brushes.Black, cellBounds, textFormat);
                 e.Graphics.DrawRectangle(Pens.Black, columnWidth + Numbers.GetConstant(13644), Numbers.GetConstant(13648), columnWidth - Numbers.GetConstant(13652), Numbers.GetConstant(13656));
-                e.Graphics.DrawImage(Image.FromFile(StringTable.Resolve(3232)), columnWidth - Numbers.GetConstant(13660), Numbers.GetConstant(13664), Numbers.GetConstant(13668), Numbers.GetConstant(13672));
+                using (Image logo = Image.FromFile(StringTable.Resolve(3232)))
+                    e.Graphics.DrawImage(logo, columnWidth - Numbers.GetConstant(13660), Numbers.GetConstant(13664), Numbers.GetConstant(13668), Numbers.GetConstant(13672));
                 SetCellBounds(Numbers.GetConstant(13676), Numbers.GetConstant(13680), pageWidth, Numbers.GetConstant(13684));
                 if (!checkBox1.Checked) { e.Graphics.DrawString(reportTitle, headerFont, Brushes.Black, cellBounds, textFormat); }
                 else { e.Graphics.DrawString(MainFunctions.Labels[StringTable.Resolve(37290)] + printRecords[recordIndex].StudentName + StringTable.Resolve(37339) + comboBox1.SelectedItem, headerFont, Brushes.Black, cellBounds, textFormat); }

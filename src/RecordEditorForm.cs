@@ -61,6 +61,7 @@ namespace StudentRecords
 				defaultLayoutRadioButton.Checked = Numbers.GetConstant (32729) != 0;
 			} else {
 				alternateLayoutRadioButton.Checked = Numbers.GetConstant (32733) != 0;
+				UpdateLocationLabels ();
 			}
 		}
 		private void SaveButton_Click (object sender, System.EventArgs e)

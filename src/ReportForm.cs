@@ -48,18 +48,20 @@ namespace StudentRecords
         public static string GetUmAlQuraDateText()
         {
             string dateText;
+            DateTime now = DateTime.Now;
             // Builds one line from the school name, footer and the UmAlQura day, month and year
             // joined by the same separator, ending with a closing string.
             dateText = StringTable.Resolve(41813) + AppDatabase.Startup.FirstSchoolName + StringTable.Resolve(97895) + AppDatabase.Startup.SchoolFooter +
-                StringTable.Resolve(97930) + umAlQuraCalendar.GetDayOfMonth(DateTime.Now) + StringTable.Resolve(22274) + umAlQuraCalendar.GetMonth(DateTime.Now) +
-                StringTable.Resolve(22274) + umAlQuraCalendar.GetYear(DateTime.Now) + StringTable.Resolve(97955);
+                StringTable.Resolve(97930) + umAlQuraCalendar.GetDayOfMonth(now) + StringTable.Resolve(22274) + umAlQuraCalendar.GetMonth(now) +
+                StringTable.Resolve(22274) + umAlQuraCalendar.GetYear(now) + StringTable.Resolve(97955);
             return dateText;
         }
 
         public static string GetHijriDateText()
         {
-            return hijriCalendar.GetDayOfMonth(DateTime.Now) + StringTable.Resolve(22274) + hijriCalendar.GetMonth(DateTime.Now) +
-                StringTable.Resolve(22274) + hijriCalendar.GetYear(DateTime.Now) + StringTable.Resolve(97955);
+            DateTime now = DateTime.Now;
+            return hijriCalendar.GetDayOfMonth(now) + StringTable.Resolve(22274) + hijriCalendar.GetMonth(now) +
+                StringTable.Resolve(22274) + hijriCalendar.GetYear(now) + StringTable.Resolve(97955);
         }
 
         /// <summary>

@@ -236,7 +236,7 @@ namespace StudentRecords
         /// Groups a period's stored skill results into classes, then items, then student rows, and
         /// serializes the whole tree with BinaryFormatter to a file named after the period. Rows
         /// must come ordered by class and then item, because a new group is opened only when the
-        /// name changes from the previous row.
+        /// class or item changes from the previous row.
         /// </summary>
         private void SaveFailuresReport()
         {
@@ -288,18 +288,14 @@ namespace StudentRecords
                 }
                 if (classResult.ItemResults.Count != 0)
                 {
-                    // A new item group is opened only when both the name and the value differ from
-                    // the current item. A row where only one of them differs is added to the
+                    // A new item group is opened when the name or the value differs from the
                     // current item.
-                    if (ItemName != classResult.ItemResults[results.ItemPos].ItemName)
+                    if (ItemName != classResult.ItemResults[results.ItemPos].ItemName || ItemValue != classResult.ItemResults[results.ItemPos].ItemValue)
                     {
-                        if (ItemValue != classResult.ItemResults[results.ItemPos].ItemValue)
-                        {
-                            results.ItemPos += (short)Numbers.GetConstant(36629);
-                            classResult.ItemResults.Add(new Functions.MainFunctions.ItemResult());
-                            classResult.ItemResults[results.ItemPos].ItemName = ItemName;
-                            classResult.ItemResults[results.ItemPos].ItemValue = ItemValue;
-                        }
+                        results.ItemPos += (short)Numbers.GetConstant(36629);
+                        classResult.ItemResults.Add(new Functions.MainFunctions.ItemResult());
+                        classResult.ItemResults[results.ItemPos].ItemName = ItemName;
+                        classResult.ItemResults[results.ItemPos].ItemValue = ItemValue;
                     }
                 }
                 classResult.ItemResults[results.ItemPos].StudentResults.Add(new Functions.MainFunctions.StudentResult(StudentName, StudentValue, SkillName, SkillValue, SkillNote, Result));

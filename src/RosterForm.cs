@@ -276,7 +276,8 @@ namespace StudentRecords
             _format.Alignment = (StringAlignment)Numbers.GetConstant(23805);
             _format.LineAlignment = (StringAlignment)Numbers.GetConstant(23809);
             g.DrawString(text, _smallFont, Brushes.Black, _layout, _format);
-            g.DrawImage(Image.FromFile(StringTable.Resolve(3232)), half - Numbers.GetConstant(23813), Numbers.GetConstant(23817), Numbers.GetConstant(23821), Numbers.GetConstant(23825));
+            using (Image logo = Image.FromFile(StringTable.Resolve(3232)))
+                g.DrawImage(logo, half - Numbers.GetConstant(23813), Numbers.GetConstant(23817), Numbers.GetConstant(23821), Numbers.GetConstant(23825));
             pos += Numbers.GetConstant(23829);
             // The title is measured so it can be centred: its left edge is half minus half its
             // width.

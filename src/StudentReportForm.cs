@@ -224,6 +224,7 @@ namespace StudentRecords
                         fileName += global::StringTable.Resolve(41629);
                     }
 
+                    WordprocessingDocument document = null;
                     try
                     {
                         // All three queries sort by class, then room, then name, so the Word rows
@@ -244,8 +245,8 @@ namespace StudentRecords
                         }
 
                         // Create writes a new package at fileName. Anything in the rest of the try
-                        // block that throws is reported by the outer catch.
-                        WordprocessingDocument document = WordprocessingDocument.Create(fileName, (WordprocessingDocumentType)Numbers.GetConstant(15904));
+                        // block that throws is reported by the outer catch, which closes the package.
+                        document = WordprocessingDocument.Create(fileName, (WordprocessingDocumentType)Numbers.GetConstant(15904));
 
                         MainDocumentPart mainPart = document.AddMainDocumentPart();
                         mainPart.Document = new Document();
@@ -409,6 +410,7 @@ namespace StudentRecords
                     }
                     catch (Exception exportException)
                     {
+                        if (document != null) document.Dispose();
                         AppDatabase.Startup.ShowError(exportException.Message);
                     }
                 }

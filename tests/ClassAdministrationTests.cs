@@ -230,6 +230,41 @@ namespace StudentRecords.Tests
             }
         }
 
+        /// <summary>A second click while the results file is being written is not taken.</summary>
+        [Fact]
+        public void ClearDatabaseTakesNoSecondClickWhileWriting()
+        {
+            using (ProgramFolder folder = new ProgramFolder())
+            using (MainForm main = Start(folder, SchoolData))
+            {
+                System.Collections.Generic.List<string> messages = new System.Collections.Generic.List<string>();
+                Dialogs.WhenShown<MainForm8>(form =>
+                {
+                    Button button = Dialogs.Field<Button>(form, "button1");
+                    Dialogs.Field<ComboBox>(form, "comboBox1").SelectedIndex = 1;
+                    Timer closer = new Timer { Interval = 50 };
+                    closer.Tick += (sender, e) =>
+                    {
+                        foreach (Form box in Application.OpenForms.Cast<Form>().Where(box => box.Visible && box.GetType().Name == "MessageBoxForm").ToList())
+                        {
+                            messages.Add(Dialogs.Field<string>(box, "msgbox_text"));
+                            box.Close();
+                        }
+                    };
+                    closer.Start();
+                    // Taken by the message loop the writing runs, as a click on the button would be.
+                    form.BeginInvoke((Action)button.PerformClick);
+                    button.PerformClick();
+                    closer.Dispose();
+                    form.Close();
+                });
+                Click(main, "ClearDatabaseItem_Click");
+                Assert.Equal(new[] { "تمت العملية بنجاح" }, messages);
+                using (FileStream file = File.OpenRead("Data/Result Follow Up Student Skills/ResultFollowUpStudentSkills_1.cz"))
+                    Assert.Equal(4, ((MainFunctions.Results)new BinaryFormatter().Deserialize(file)).Count);
+            }
+        }
+
         /// <summary>Saving the order of one class leaves a subject of the same name in another class as it was.</summary>
         [Fact]
         public void ExportDocumentsNumbersAndReordersTheSubjectsOfAClass()
@@ -237,7 +272,8 @@ namespace StudentRecords.Tests
             using (ProgramFolder folder = new ProgramFolder())
             using (MainForm main = Start(folder, SchoolData))
             {
-                string numbered = null, saved = null;
+                string numbered = null, saved = null, refused = null;
+                int arrow = 0;
                 Dialogs.WhenShown<MainForm9>(form =>
                 {
                     numbered = (string)School("select group_concat(ID || ':' || Orders) from T008");
@@ -247,11 +283,26 @@ namespace StudentRecords.Tests
                     items.SelectedIndex = 2;
                     Dialogs.Field<Button>(form, "moveUpButton").PerformClick();
                     saved = Message(Dialogs.Field<Button>(form, "saveOrderButton"));
+                    School("create trigger refused before update on T008 begin select raise(abort, 'القاعدة مقفلة'); end");
+                    refused = Message(Dialogs.Field<Button>(form, "saveOrderButton"));
+                    School("drop trigger refused");
+                    // The down button's arrow is drawn inside the button.
+                    using (System.Drawing.Bitmap image = new System.Drawing.Bitmap(70, 60))
+                    using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(image))
+                    {
+                        typeof(MainForm9).GetMethod("OnMoveDownButtonPaint", BindingFlags.Instance | BindingFlags.NonPublic)
+                            .Invoke(form, new object[] { null, new PaintEventArgs(graphics, new System.Drawing.Rectangle(0, 0, 70, 60)) });
+                        for (int x = 0; x < 70; x++)
+                            for (int y = 0; y < 60; y++)
+                                if (image.GetPixel(x, y).A == 255) arrow++;
+                    }
                     form.Close();
                 });
                 Click(main, "ExportDocumentsItem_Click");
                 Assert.Equal("1:1,2:2,3:3,4:1,5:2", numbered);
                 Assert.Equal("تمت العملية بنجاح", saved);
+                Assert.Contains("القاعدة مقفلة", refused);
+                Assert.True(arrow > 300);
                 Assert.Equal("1:1:1,2:1:3,3:1:2,4:2:1,5:2:2", School("select group_concat(ID || ':' || Class || ':' || Orders) from T008"));
             }
         }
@@ -278,7 +329,29 @@ namespace StudentRecords.Tests
                 });
                 Click(main, "DatabaseCodesItem_Click");
                 Assert.Equal(0, placeholder);
-                Assert.Equal(new[] { new[] { "1", "1 2", "الرياضيات", "2" }, new[] { "2", "2 1", "الرياضيات", "1" } }, rows);
+                Assert.Equal(new[] { new[] { "1", "سالم فهد ناصر", "1 2", "الرياضيات", "2" }, new[] { "2", "ماجد يوسف صالح", "2 1", "الرياضيات", "1" } }, rows);
+            }
+        }
+
+        /// <summary>The choice of several classes lists a name once; choosing it takes each class of that name.</summary>
+        [Fact]
+        public void ClassSelectionTakesEveryClassOfAName()
+        {
+            using (ProgramFolder folder = new ProgramFolder())
+            using (MainForm main = Start(folder, "insert into T004 (ClassID, ClassName, ClassValue) values (1, 'الصف الأول', 'C1'), (2, 'الصف الأول', 'C7'), (3, 'الصف الثاني', 'C2');"))
+            using (ClassSelectionForm form = new ClassSelectionForm(true))
+            {
+                object[] listed = null;
+                Dialogs.WhenShown<ClassSelectionForm>(classes =>
+                {
+                    CheckedListBox list = Dialogs.Field<CheckedListBox>(classes, "ClassList");
+                    listed = list.Items.Cast<object>().ToArray();
+                    list.SetItemChecked(0, true);
+                    Dialogs.Field<Button>(classes, "btn_Exit").PerformClick();
+                });
+                form.ShowDialog();
+                Assert.Equal(new object[] { "الصف الأول", "الصف الثاني" }, listed);
+                Assert.Equal(new[] { "C1", "C7" }, ClassSelectionForm.SelectedValues);
             }
         }
     }

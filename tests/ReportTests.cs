@@ -373,6 +373,23 @@ namespace StudentRecords.Tests
             }
         }
 
+        /// <summary>A grid's empty cell goes to the report as an empty text.</summary>
+        [Fact]
+        public void GridRowsCopiedToTheReportKeepEmptyCells()
+        {
+            using (ProgramFolder folder = new ProgramFolder())
+            using (MainForm main = StartWithSchool(folder))
+            using (DataGridView grid = new DataGridView { AllowUserToAddRows = false })
+            {
+                grid.Columns.Add("Name", "Name");
+                grid.Columns.Add("Mobile", "Mobile");
+                grid.Rows.Add("أحمد علي", null);
+                AppDatabase.Startup.CopyGridRowsToReport(grid);
+                Assert.Equal(new[] { "أحمد علي|" }, AppDatabase.Startup.ReportData.Tables[0].Rows.Cast<DataRow>().Select(row => row[0] + "|" + row[1]));
+                main.Close();
+            }
+        }
+
         [Fact]
         public void ServerMenuShowsTheSplashPicture()
         {

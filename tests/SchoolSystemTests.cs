@@ -191,17 +191,23 @@ namespace StudentRecords.Tests
                 {
                     SchoolSystem.SignIn("principal", "Noor1446");
                     string[] classNames = null;
-                    string done = null;
+                    string done = null, refused = null;
                     Dialogs.WhenShown<ClassSectionForm>(form =>
                     {
                         classNames = new[] { "classLabel1", "classLabel2", "classLabel3", "classLabel4" }.Select(name => Dialogs.Field<Label>(form, name).Text).ToArray();
                         Dialogs.Field<ComboBox>(form, "sectionComboBox1").SelectedIndex = 1;
+                        // A class the database does not take is reported, and the form stays open.
+                        ProgramFolder.Sql("School1.sdb", "create trigger refused before insert on T004 when new.ClassValue = '2' begin select raise(abort, 'refused'); end");
+                        Dialogs.WhenMessage(text => refused = text);
+                        Dialogs.Field<Button>(form, "saveButton").PerformClick();
+                        ProgramFolder.Sql("School1.sdb", "drop trigger refused");
                         Dialogs.WhenMessage(text => done = text);
                         Dialogs.Field<Button>(form, "saveButton").PerformClick();
                     }, form => Dialogs.Field<Button>(form, "saveButton").Enabled);
                     Dialogs.Field<ToolStripMenuItem>(main, "importAttendanceItem").PerformClick();
                     main.Close();
                     Assert.Equal(new[] { "الصف الأول", "الصف الثاني", "الصف الثالث", "" }, classNames);
+                    Assert.Equal("تعذر حفظ بعض الصفوف وفصولها.", refused);
                     Assert.Equal("تمت العملية بنجاح", done);
                 }
                 Assert.Equal("1|1|الصف الأول|ب|2;2|2|الصف الثاني|أ|1;3|3|الصف الثالث|أ|1",
