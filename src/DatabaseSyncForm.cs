@@ -98,13 +98,12 @@ namespace StudentRecords
         }
 
         /// <summary>
-        /// Also disposes the folder dialog, so browsing cannot work again after this runs. Each
-        /// database is released in its own try block so that a failure on the first still lets the
-        /// second be released.
+        /// Each database is released in its own try block so that a failure on the first still lets
+        /// the second be released. The folder dialog stays for another browse; closing the form
+        /// disposes it.
         /// </summary>
         private void DisposeDatabases()
         {
-            _folderDialog.Dispose();
             try
             {
                 if (_dataDatabase != null)
@@ -137,6 +136,7 @@ namespace StudentRecords
         /// </summary>
         private bool ConnectDatabases()
         {
+            DisposeDatabases();
             _dataDatabase =
                 new AccessDataBase(_dataPath);
             _educationDatabase =
@@ -167,13 +167,13 @@ namespace StudentRecords
         }
 
         /// <summary>
-        /// An empty SelectedPath, as when the dialog is cancelled, leaves the earlier paths and
-        /// connections untouched.
+        /// A cancelled dialog or an empty SelectedPath leaves the earlier paths and connections
+        /// untouched.
         /// </summary>
         private void buttonBrowse_Click(object sender, EventArgs e)
         {
             var result = _folderDialog.ShowDialog();
-            if (string.IsNullOrEmpty(_folderDialog.SelectedPath)) return;
+            if (result != DialogResult.OK || string.IsNullOrEmpty(_folderDialog.SelectedPath)) return;
             _dataPath =
                 _folderDialog.SelectedPath + StringTable.Resolve(70067);
             _educationPath =
@@ -280,9 +280,13 @@ namespace StudentRecords
                 if (!_repairTask.IsCanceled)
                     _cancellationSource.Cancel();
 
-            // The databases are released right after the cancel request, without waiting for the
-            // task to stop.
+            // The task checks the cancel before each student and teacher, so the databases are
+            // released once it has stopped. WaitAny, unlike Wait, does not throw for a task that
+            // failed or was cancelled before it started.
+            if (_repairTask != null)
+                Task.WaitAny(_repairTask);
             DisposeDatabases();
+            _folderDialog.Dispose();
             try
             {
                 if (_cancellationSource != null) _cancellationSource.Dispose();

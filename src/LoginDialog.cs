@@ -33,7 +33,7 @@ public sealed class LoginDialog : Form
     {
         if (this.entries != null)
         {
-            this.Text = StringTable.Resolve(42372) + this.entries.Count;
+            this.Text = StringTable.Resolve(42372) + this.entries.Count + (this.isChanged ? StringTable.Resolve(42466) : string.Empty);
         }
     }
 
@@ -119,8 +119,8 @@ public sealed class LoginDialog : Form
     {
         if (!this.isChanged)
         {
-            // The suffix is appended once, on the first change; UpdateTitle then overwrites Text
-            // with the count, so the suffix survives only until that call.
+            // The suffix is appended once, on the first change; UpdateTitle then writes Text anew
+            // with the count, keeping the suffix while there are unsaved changes.
             this.Text = this.Text + StringTable.Resolve(42466);
         }
         this.isChanged = true;

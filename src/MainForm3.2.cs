@@ -278,12 +278,14 @@ namespace StudentRecords
                     accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50316), ReadSplitInt(student.JoiningDateAr, (byte)Numbers.GetConstant(19856)));
                     accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50327), fullNameAr);
                     accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50338), student.MainStreet ?? string.Empty);
-                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50349), Convert.ToInt32(houseNumber));
+                    // A house or sitting number that is not a number is written as none (0), as an empty one is.
+                    int houseNo, seatNo;
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50349), int.TryParse(houseNumber, out houseNo) ? houseNo : 0);
                     accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50360), student.SubStreet ?? string.Empty);
                     accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50371), student.NextTo ?? string.Empty);
                     accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50382), student.Phone1 ?? string.Empty);
                     accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50393), student.Phone2 ?? string.Empty);
-                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50404), Convert.ToInt32(noSitting));
+                    accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50404), int.TryParse(noSitting, out seatNo) ? seatNo : 0);
                     accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50415), student.Mobile ?? string.Empty);
                     accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50426), student.PassPortNumber ?? string.Empty);
                     accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50437), student.CityOfBirthAr ?? string.Empty);
@@ -473,6 +475,10 @@ namespace StudentRecords
                     if (index == 0)
                     {
                         AppDatabase.Startup.ShowError(StringTable.Resolve(51771));
+                        // The run stops here, so the form is given back for another try.
+                        uiContext.Post(new SendOrPostCallback(SetOptionsGroupEnabled), null);
+                        uiContext.Post(new SendOrPostCallback(SetNextButtonEnabled), null);
+                        uiContext.Post(new SendOrPostCallback(SetBackButtonEnabled), null);
                         return;
                     }
                     syncJob.maximumValue = index;
@@ -539,7 +545,9 @@ namespace StudentRecords
                     }
                     else
                     {
-                        accessDatabase.Cmd.CommandText = StringTable.Resolve(53899) + skillResult.IdentificationNumber + StringTable.Resolve(24860) + itemValue + StringTable.Resolve(24865) + documents[index].X + StringTable.Resolve(24865) + level + StringTable.Resolve(24865) + stage + StringTable.Resolve(24865) + resultText + StringTable.Resolve(24848) + skillResult.SkillNote + StringTable.Resolve(53968);
+                        accessDatabase.Cmd.CommandText = StringTable.Resolve(53899) + skillResult.IdentificationNumber + StringTable.Resolve(24860) + itemValue + StringTable.Resolve(24865) + documents[index].X + StringTable.Resolve(24865) + level + StringTable.Resolve(24865) + stage + StringTable.Resolve(24865) + resultText + ", ?)";
+                        accessDatabase.Cmd.Parameters.Clear();
+                        accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50026), skillResult.SkillNote ?? string.Empty);
                         try
                         {
                             accessDatabase.Cmd.ExecuteNonQuery();

@@ -96,6 +96,10 @@ namespace StudentRecords
             {
                 return;
             }
+            if (accessDatabase != null)
+            {
+                accessDatabase.Dispose();
+            }
             // Each failed check below disposes and clears the connection, leaving accessDatabase
             // null so StartCheck refuses to run.
             accessDatabase = new Functions.AccessDataBase(openFileDialog.FileName);

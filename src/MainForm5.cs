@@ -187,6 +187,12 @@ namespace StudentRecords
       statusTimer.Enabled = false;
       saveTimer.Enabled = false;
       SaveProgress();
+      // The progress is saved first, since SaveProgress needs the session; reopening the form offers to resume it.
+      if (session != null)
+      {
+        session.Dispose();
+        session = null;
+      }
     }
     
     private void saveTimer_Tick(object sender, System.EventArgs e)

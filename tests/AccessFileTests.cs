@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Mono.Data.Sqlite;
 using Xunit;
@@ -185,6 +186,8 @@ CREATE TABLE Teaching (NationalNo TEXT, GradeNo INTEGER, SectionNo INTEGER, Subj
             {
                 string file = Path.Combine(folder.Root, "Ministry.mdb");
                 Script(file, MinistryFile);
+                // A house and a sitting number typed with a letter, and a skill's note with a quote.
+                Script("School1.sdb", "UPDATE T081 SET HouseNumber = '5ب', NoSitting = '12أ' WHERE ID = 2; UPDATE T010 SET SkillNote = 'بالصور ''الملونة''' WHERE ID = 3;");
                 string noFile = null, noOption = null;
                 Dialogs.WhenShown<MainForm3>(form =>
                 {
@@ -223,8 +226,8 @@ CREATE TABLE Teaching (NationalNo TEXT, GradeNo INTEGER, SectionNo INTEGER, Subj
                 Assert.Equal("1:301:1:جمع الأعداد:1:1100:1 | 1:302:1:تصنيف الكائنات:2:1000:2",
                     Rows(file, "select ClassNo || ':' || SubjectNo || ':' || SkillNo || ':' || SkillName || ':' || SkillType || ':' || Period1 || Period2 || Period3 || Period4 || ':' || Scope as Row from Skills order by SubjectNo"));
                 Assert.Equal("1:1", Rows(file, "select Level || ':' || Stage as Row from School"));
-                Assert.Equal("1100000001:301:1:1 | 1100000001:302:1:1 | 1100000002:301:1:2",
-                    Rows(file, "select StudentNo || ':' || SubjectNo || ':' || SkillNo || ':' || Result as Row from Results where Level = 1 and Stage = 1 order by StudentNo, SubjectNo"));
+                Assert.Equal("1100000001:301:1:1: | 1100000001:302:1:1:بالصور 'الملونة' | 1100000002:301:1:2:",
+                    Rows(file, "select StudentNo || ':' || SubjectNo || ':' || SkillNo || ':' || Result || ':' || Note as Row from Results where Level = 1 and Stage = 1 order by StudentNo, SubjectNo"));
                 // Job codes of teacher, principal and administrative; the unknown nationality falls back to "other".
                 Assert.Equal("3:1000000011:1:3:1985 | 1:1000000012:1:10:1975 | 5:1000000013:99:0:0",
                     Rows(file, "select JobCode || ':' || NationalNo || ':' || NationalityID || ':' || BirthMonth || ':' || BirthYear as Row from Employees order by NationalNo"));
@@ -258,6 +261,39 @@ CREATE TABLE Teaching (NationalNo TEXT, GradeNo INTEGER, SectionNo INTEGER, Subj
             }
         }
 
+        /// <summary>Results into a ministry file without skills: the run stops with its message and gives the form back.</summary>
+        [Fact]
+        public void ResultsIntoAFileWithoutSkillsGiveTheFormBack()
+        {
+            using (ProgramFolder folder = new ProgramFolder())
+            using (MainForm main = Start(folder))
+            {
+                string file = Path.Combine(folder.Root, "Ministry.mdb");
+                Script(file, MinistryFile);
+                string noSkills = null;
+                bool given = false;
+                Dialogs.WhenShown<MainForm3>(form =>
+                {
+                    ChooseFile(form, file);
+                    Dialogs.Field<Button>(form, "browseButton").PerformClick();
+                    Dialogs.Field<CheckBox>(form, "enableComboCheckBox").Checked = true;
+                    Dialogs.Field<ComboBox>(form, "modeComboBox").SelectedIndex = 1;
+                    Dialogs.WhenMessage(text => noSkills = text);
+                    Dialogs.Field<Button>(form, "actionButton").PerformClick();
+                    System.Threading.Thread worker = Dialogs.Field<System.Threading.Thread>(form, "worker");
+                    When(() => !worker.IsAlive, () =>
+                    {
+                        Application.DoEvents();
+                        given = Dialogs.Field<Button>(form, "actionButton").Enabled && Dialogs.Field<Button>(form, "cancelButton").Enabled && Dialogs.Field<GroupBox>(form, "optionsGroup").Enabled;
+                        form.Close();
+                    });
+                });
+                Dialogs.Field<ToolStripMenuItem>(main, "exportPaysItem").PerformClick();
+                Assert.Equal("لا توجد مهارات في ملف الوزارة، يرجى تصدير المواد والمهارات أولاً.", noSkills);
+                Assert.True(given);
+            }
+        }
+
         [Fact]
         public void LoginInfoExportsTheChosenClassesTeachersAndTheirSubjects()
         {
@@ -266,6 +302,7 @@ CREATE TABLE Teaching (NationalNo TEXT, GradeNo INTEGER, SectionNo INTEGER, Subj
             {
                 string file = Path.Combine(folder.Root, "Ministry.mdb");
                 Script(file, MinistryFile);
+                Script("School1.sdb", "UPDATE T081 SET LastNameAr = 'O''Neil' WHERE ID = 2; UPDATE T096 SET LastNameAr = 'O''Neil' WHERE ID = 1;");
                 string noFile = null, unknownSchool = null;
                 Dialogs.WhenShown<MainForm6>(form =>
                 {
@@ -296,11 +333,59 @@ CREATE TABLE Teaching (NationalNo TEXT, GradeNo INTEGER, SectionNo INTEGER, Subj
 
                 Assert.Equal("يرجى اختيار ملف الوزارة أولاً.", noFile);
                 Assert.Equal("رقم المدرسة غير موجود في ملف الوزارة، هل تريد المتابعة؟", unknownSchool);
-                Assert.Equal("1012345678:1100000001:سالم عبدالله سعد القحطاني:1:1:1:31245 | 1012345678:1100000002:خالد فهد ناصر العتيبي:1:1:2:31245",
+                Assert.Equal("1012345678:1100000001:سالم عبدالله سعد القحطاني:1:1:1:31245 | 1012345678:1100000002:خالد فهد ناصر O'Neil:1:1:2:31245",
                     Rows(file, "select PrincipalNo || ':' || StudentNo || ':' || FirstName || ' ' || FatherName || ' ' || GrandfatherName || ' ' || FamilyName || ':' || NationalityID || ':' || ClassNo || ':' || SectionNo || ':' || SchoolNo as Row from Students order by StudentNo"));
-                Assert.Equal("1012345678:31245:1000000011:أحمد محمد علي الزهراني", Rows(file, "select PrincipalNo || ':' || SchoolNo || ':' || TeacherNo || ':' || TeacherName as Row from Teachers"));
+                Assert.Equal("1012345678:31245:1000000011:أحمد محمد علي O'Neil", Rows(file, "select PrincipalNo || ':' || SchoolNo || ':' || TeacherNo || ':' || TeacherName as Row from Teachers"));
                 // Mathematics is "رياضيات" in the file; physics is no subject of it.
-                Assert.Equal("31245:1:1:301:1000000011", Rows(file, "select SchoolNo || ':' || ClassNo || ':' || SectionNo || ':' || SubjectNo || ':' || TeacherNo as Row from TeacherSubjects"));
+                Assert.Equal("31245:1:1:301:1000000011:أحمد محمد علي O'Neil", Rows(file, "select SchoolNo || ':' || ClassNo || ':' || SectionNo || ':' || SubjectNo || ':' || TeacherNo || ':' || TeacherName as Row from TeacherSubjects"));
+            }
+        }
+
+        /// <summary>Ticks the first class in the class choice when it shows.</summary>
+        private static void ChooseFirstClass()
+        {
+            Dialogs.WhenShown<ClassSelectionForm>(classes =>
+            {
+                Dialogs.Field<CheckedListBox>(classes, "ClassList").SetItemChecked(0, true);
+                Dialogs.Field<Button>(classes, "btn_Exit").PerformClick();
+            });
+        }
+
+        /// <summary>
+        /// Login Info into a file without the Students table says that it could not write them;
+        /// into a file whose nationalities have no names its query fails, and the form is given back.
+        /// </summary>
+        [Fact]
+        public void LoginInfoTellsWhatFailedAndGivesTheFormBack()
+        {
+            using (ProgramFolder folder = new ProgramFolder())
+            using (MainForm main = Start(folder))
+            {
+                string noStudents = Path.Combine(folder.Root, "Teachers.mdb"), other = Path.Combine(folder.Root, "Other.mdb");
+                Script(noStudents, MinistryFile.Replace("CREATE TABLE Students (", "CREATE TABLE Pupils ("));
+                Script(other, MinistryFile.Replace("Nationalities (ID INTEGER, Name TEXT", "Nationalities (ID INTEGER, Title TEXT"));
+                string shown = null;
+                bool given = false;
+                Dialogs.WhenShown<MainForm6>(form =>
+                {
+                    Button import = Dialogs.Field<Button>(form, "importButton");
+                    ChooseFile(form, noStudents);
+                    Dialogs.Field<Button>(form, "openFileButton").PerformClick();
+                    Dialogs.Field<CheckBox>(form, "studentsCheckBox").Checked = true;
+                    Dialogs.Field<TextBox>(form, "classCodeTextBox").Text = "31245";
+                    ChooseFirstClass();
+                    Dialogs.WhenMessage(text => shown = text);
+                    import.PerformClick();
+                    ChooseFile(form, other);
+                    Dialogs.Field<Button>(form, "openFileButton").PerformClick();
+                    ChooseFirstClass();
+                    Assert.Throws<SqliteException>(() => import.PerformClick());
+                    given = import.Enabled && Dialogs.Field<Button>(form, "closeButton").Enabled && Dialogs.Field<GroupBox>(form, "optionsGroupBox").Enabled;
+                    form.Close();
+                });
+                Dialogs.Field<ToolStripMenuItem>(main, "getLoginInfoItem").PerformClick();
+                Assert.Equal("تعذر كتابة بعض البيانات في ملف الوزارة.", shown);
+                Assert.True(given);
             }
         }
 
@@ -341,6 +426,44 @@ CREATE TABLE Teaching (NationalNo TEXT, GradeNo INTEGER, SectionNo INTEGER, Subj
                 // The grade and sections the file lacked were added.
                 Assert.Equal("1:الصف الأول | 2:الصف الثاني", Rows(education, "select GradeNo || ':' || GradeName as Row from Grades order by GradeNo"));
                 Assert.Equal("1:1 | 2:1", Rows(education, "select GradeNo || ':' || SectionNo as Row from Sections order by GradeNo"));
+            }
+        }
+
+        /// <summary>
+        /// Closing School Details while its copy waits for the data file, which another program is
+        /// writing, stops the copy before the files are released.
+        /// </summary>
+        [Fact]
+        public void ClosingSchoolDetailsWhileItCopiesStopsTheCopyFirst()
+        {
+            using (ProgramFolder folder = new ProgramFolder())
+            using (MainForm main = Start(folder))
+            {
+                string ministry = Path.Combine(folder.Root, "Ministry"), data = Path.Combine(ministry, "Data.mdb");
+                Directory.CreateDirectory(ministry);
+                Script(data, DataFile);
+                Script(Path.Combine(ministry, "Education.mdb"), EducationFile);
+                TaskStatus stopped = TaskStatus.Created;
+                using (SqliteConnection other = new SqliteConnection("Data Source=" + data))
+                {
+                    Dialogs.WhenShown<DatabaseSyncForm>(form =>
+                    {
+                        ChooseFolder(form, ministry);
+                        Dialogs.Field<CheckBox>(form, "checkBoxTimeInDay").Checked = true;
+                        other.Open();
+                        using (SqliteCommand begin = new SqliteCommand("BEGIN IMMEDIATE", other)) begin.ExecuteNonQuery();
+                        Answer("Yes", text => When(() => Dialogs.Field<Task>(form, "_repairTask") != null && Dialogs.Field<Task>(form, "_repairTask").Status == TaskStatus.Running, () =>
+                        {
+                            // The other program lets the file go half a second later.
+                            new System.Threading.Thread(() => { System.Threading.Thread.Sleep(500); other.Close(); }).Start();
+                            form.Close();
+                            stopped = Dialogs.Field<Task>(form, "_repairTask").Status;
+                        }));
+                        Dialogs.Field<Button>(form, "buttonRepair").PerformClick();
+                    });
+                    Dialogs.Field<ToolStripMenuItem>(main, "schoolDetailsItem").PerformClick();
+                }
+                Assert.Equal(TaskStatus.RanToCompletion, stopped);
             }
         }
 

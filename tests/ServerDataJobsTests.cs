@@ -315,5 +315,28 @@ namespace StudentRecords.Tests
                 Assert.False(File.Exists("lts.ste"));
             }
         }
+
+        /// <summary>Closing Set INDEXID while it names the students stops its session.</summary>
+        [Fact]
+        public void ClosingSetIndexIdStopsItsSession()
+        {
+            using (ProgramFolder folder = new ProgramFolder())
+            using (SchoolSystem server = new SchoolSystem())
+            using (MainForm main = Start("insert into T004 values (2, 'الصف الثاني', '2', 'أ', '1'); insert into T001 values (1, 'يوسف إبراهيم ناصر الدوسري', '500201', 2, 1);"))
+            {
+                Directory.CreateDirectory("Language");
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Language", "fol_stu.lng"), "Language/fol_stu.lng");
+                DatabaseSession session = null;
+                Dialogs.WhenShown<MainForm5>(form =>
+                {
+                    Dialogs.Field<Button>(form, "okButton").PerformClick();
+                    session = Dialogs.Field<DatabaseSession>(form, "session");
+                    form.Close();
+                });
+                Click(main, "setIndexIdItem");
+                Pump(() => session.IsFinished);
+                Assert.Equal(Functions.MainFunctions.ErrorsTypes.Cancel, session.ErrorTypes);
+            }
+        }
     }
 }
