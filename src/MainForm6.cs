@@ -178,123 +178,123 @@ namespace StudentRecords
             bool written = true;
             try
             {
-                if (this.studentsCheckBox.Checked)
+            if (this.studentsCheckBox.Checked)
+            {
+                using (ClassSelectionForm selectionForm = new ClassSelectionForm(Numbers.GetConstant(34417) != 0))
                 {
-                    using (ClassSelectionForm selectionForm = new ClassSelectionForm(Numbers.GetConstant(34417) != 0))
+                    selectionForm.ShowDialog();
+                }
+                var students = (from cs in AppDatabase.Context.StudentsInfoExts
+                                join si in AppDatabase.Context.StudentsInfos on cs.ID equals si.ID
+                                join ci in AppDatabase.Context.ClassInfos on si.Class equals ci.ClassID
+                                select new { ClassValue = ci.ClassValue, FirstNameAr = cs.FirstNameAr, FatherNameAr = cs.FatherNameAr, GrandfatherNameAr = cs.GrandfatherNameAr, LastNameAr = cs.LastNameAr, IdentificationNumber = cs.IdentificationNumber, Nationality = cs.Nationality, Class = si.Class, Room = si.Room }).ToList();
+                written &= ExecuteCommand(this.accessDatabase, StringTable.Resolve(80968));
+                int firstNameLength = Numbers.GetConstant(34581);
+                int fatherNameLength = Numbers.GetConstant(34585);
+                int grandfatherNameLength = Numbers.GetConstant(34589);
+                int lastNameLength = Numbers.GetConstant(34593);
+                int identificationLength = Numbers.GetConstant(34597);
+                foreach (var student in students)
+                {
+                    if (student.FirstNameAr.Length > firstNameLength)
                     {
-                        selectionForm.ShowDialog();
+                        firstNameLength = student.FirstNameAr.Length;
                     }
-                    var students = (from cs in AppDatabase.Context.StudentsInfoExts
-                                    join si in AppDatabase.Context.StudentsInfos on cs.ID equals si.ID
-                                    join ci in AppDatabase.Context.ClassInfos on si.Class equals ci.ClassID
-                                    select new { ClassValue = ci.ClassValue, FirstNameAr = cs.FirstNameAr, FatherNameAr = cs.FatherNameAr, GrandfatherNameAr = cs.GrandfatherNameAr, LastNameAr = cs.LastNameAr, IdentificationNumber = cs.IdentificationNumber, Nationality = cs.Nationality, Class = si.Class, Room = si.Room }).ToList();
-                    written &= ExecuteCommand(this.accessDatabase, StringTable.Resolve(80968));
-                    int firstNameLength = Numbers.GetConstant(34581);
-                    int fatherNameLength = Numbers.GetConstant(34585);
-                    int grandfatherNameLength = Numbers.GetConstant(34589);
-                    int lastNameLength = Numbers.GetConstant(34593);
-                    int identificationLength = Numbers.GetConstant(34597);
-                    foreach (var student in students)
+                    if (student.FatherNameAr.Length > fatherNameLength)
                     {
-                        if (student.FirstNameAr.Length > firstNameLength)
-                        {
-                            firstNameLength = student.FirstNameAr.Length;
-                        }
-                        if (student.FatherNameAr.Length > fatherNameLength)
-                        {
-                            fatherNameLength = student.FatherNameAr.Length;
-                        }
-                        if (student.GrandfatherNameAr.Length > grandfatherNameLength)
-                        {
-                            grandfatherNameLength = student.GrandfatherNameAr.Length;
-                        }
-                        if (student.LastNameAr.Length > lastNameLength)
-                        {
-                            lastNameLength = student.LastNameAr.Length;
-                        }
-                        if (student.IdentificationNumber.Length > identificationLength)
-                        {
-                            identificationLength = student.IdentificationNumber.Length;
-                        }
+                        fatherNameLength = student.FatherNameAr.Length;
                     }
-                    ExecuteCommand(this.accessDatabase, StringTable.Resolve(81019) + firstNameLength + StringTable.Resolve(1198));
-                    ExecuteCommand(this.accessDatabase, StringTable.Resolve(81114) + fatherNameLength + StringTable.Resolve(1198));
-                    ExecuteCommand(this.accessDatabase, StringTable.Resolve(81209) + grandfatherNameLength + StringTable.Resolve(1198));
-                    ExecuteCommand(this.accessDatabase, StringTable.Resolve(81304) + lastNameLength + StringTable.Resolve(1198));
-                    foreach (var student in students)
+                    if (student.GrandfatherNameAr.Length > grandfatherNameLength)
                     {
-                        if (ClassSelectionForm.SelectedValues.Contains(student.ClassValue))
-                        {
-                            string nationalityCode = nationalityCodes.Keys.Contains(student.Nationality) ? nationalityCodes[student.Nationality] : StringTable.Resolve(81399);
-                            this.accessDatabase.Cmd.CommandText = StringTable.Resolve(81408) + nationalityCode + StringTable.Resolve(26958);
-                            int nationalityId = ((this.accessDatabase.Cmd.ExecuteScalar() != null) && (this.accessDatabase.Cmd.ExecuteScalar() != DBNull.Value)) ? Convert.ToInt32(this.accessDatabase.Cmd.ExecuteScalar()) : Numbers.GetConstant(34601);
-                            this.accessDatabase.Cmd.Parameters.Clear();
-                            this.accessDatabase.Cmd.Parameters.AddWithValue(null, student.IdentificationNumber);
-                            this.accessDatabase.Cmd.Parameters.AddWithValue(null, student.FirstNameAr);
-                            this.accessDatabase.Cmd.Parameters.AddWithValue(null, student.FatherNameAr);
-                            this.accessDatabase.Cmd.Parameters.AddWithValue(null, student.GrandfatherNameAr);
-                            this.accessDatabase.Cmd.Parameters.AddWithValue(null, student.LastNameAr);
-                            written &= ExecuteCommand(this.accessDatabase, StringTable.Resolve(81527) + AppDatabase.Startup.SchoolPrincipal + ", ?, ?, ?, ?, ?, " + nationalityId + StringTable.Resolve(24865) + student.Class + StringTable.Resolve(24865) + student.Room + StringTable.Resolve(81588) + this.classCode + StringTable.Resolve(81609));
-                        }
+                        grandfatherNameLength = student.GrandfatherNameAr.Length;
+                    }
+                    if (student.LastNameAr.Length > lastNameLength)
+                    {
+                        lastNameLength = student.LastNameAr.Length;
+                    }
+                    if (student.IdentificationNumber.Length > identificationLength)
+                    {
+                        identificationLength = student.IdentificationNumber.Length;
                     }
                 }
-                if (this.teachersCheckBox.Checked)
+                ExecuteCommand(this.accessDatabase, StringTable.Resolve(81019) + firstNameLength + StringTable.Resolve(1198));
+                ExecuteCommand(this.accessDatabase, StringTable.Resolve(81114) + fatherNameLength + StringTable.Resolve(1198));
+                ExecuteCommand(this.accessDatabase, StringTable.Resolve(81209) + grandfatherNameLength + StringTable.Resolve(1198));
+                ExecuteCommand(this.accessDatabase, StringTable.Resolve(81304) + lastNameLength + StringTable.Resolve(1198));
+                foreach (var student in students)
                 {
-                    int employeeType = Numbers.GetConstant(34693);
-                    var teachers = (from ac in AppDatabase.Context.Employees
-                                    where ac.EmployeeType == employeeType
-                                    select ac).ToList();
-                    written &= ExecuteCommand(this.accessDatabase, StringTable.Resolve(81624));
-                    foreach (Employee teacher in teachers)
+                    if (ClassSelectionForm.SelectedValues.Contains(student.ClassValue))
                     {
-                        string fullName = string.Join(StringTable.Resolve(24223), new string[] { teacher.FirstNameAr, teacher.FatherNameAr, teacher.GrandfatherNameAr, teacher.LastNameAr });
+                        string nationalityCode = nationalityCodes.Keys.Contains(student.Nationality) ? nationalityCodes[student.Nationality] : StringTable.Resolve(81399);
+                        this.accessDatabase.Cmd.CommandText = StringTable.Resolve(81408) + nationalityCode + StringTable.Resolve(26958);
+                        int nationalityId = ((this.accessDatabase.Cmd.ExecuteScalar() != null) && (this.accessDatabase.Cmd.ExecuteScalar() != DBNull.Value)) ? Convert.ToInt32(this.accessDatabase.Cmd.ExecuteScalar()) : Numbers.GetConstant(34601);
                         this.accessDatabase.Cmd.Parameters.Clear();
-                        this.accessDatabase.Cmd.Parameters.AddWithValue(null, teacher.IdentificationNumber);
-                        this.accessDatabase.Cmd.Parameters.AddWithValue(null, fullName);
-                        written &= ExecuteCommand(this.accessDatabase, StringTable.Resolve(81677) + AppDatabase.Startup.SchoolPrincipal + StringTable.Resolve(24865) + classCode + ", ?, ?)");
+                        this.accessDatabase.Cmd.Parameters.AddWithValue(null, student.IdentificationNumber);
+                        this.accessDatabase.Cmd.Parameters.AddWithValue(null, student.FirstNameAr);
+                        this.accessDatabase.Cmd.Parameters.AddWithValue(null, student.FatherNameAr);
+                        this.accessDatabase.Cmd.Parameters.AddWithValue(null, student.GrandfatherNameAr);
+                        this.accessDatabase.Cmd.Parameters.AddWithValue(null, student.LastNameAr);
+                        written &= ExecuteCommand(this.accessDatabase, StringTable.Resolve(81527) + AppDatabase.Startup.SchoolPrincipal + ", ?, ?, ?, ?, ?, " + nationalityId + StringTable.Resolve(24865) + student.Class + StringTable.Resolve(24865) + student.Room + StringTable.Resolve(81588) + this.classCode + StringTable.Resolve(81609));
                     }
-                    var assignments = (from em in AppDatabase.Context.Employees
-                                       join t in AppDatabase.Context.Teachings on em.IdentificationNumber equals t.TeacherId
-                                       select new { ClassName = t.ClassName, Room = t.Room, ItemName = t.ItemName, TeacherId = t.TeacherId, FirstNameAr = em.FirstNameAr, FatherNameAr = em.FatherNameAr, GrandfatherNameAr = em.GrandfatherNameAr, LastNameAr = em.LastNameAr }).ToList();
-                    written &= ExecuteCommand(this.accessDatabase, StringTable.Resolve(81740));
-                    this.accessDatabase.Cmd.CommandText = StringTable.Resolve(81791);
-                    this.accessDatabase.Dr = this.accessDatabase.Cmd.ExecuteReader();
-                    Dictionary<string, int> itemIds = new Dictionary<string, int>();
-                    while ((this.accessDatabase.Dr != null) && this.accessDatabase.Dr.Read())
+                }
+            }
+            if (this.teachersCheckBox.Checked)
+            {
+                int employeeType = Numbers.GetConstant(34693);
+                var teachers = (from ac in AppDatabase.Context.Employees
+                                where ac.EmployeeType == employeeType
+                                select ac).ToList();
+                written &= ExecuteCommand(this.accessDatabase, StringTable.Resolve(81624));
+                foreach (Employee teacher in teachers)
+                {
+                    string fullName = string.Join(StringTable.Resolve(24223), new string[] { teacher.FirstNameAr, teacher.FatherNameAr, teacher.GrandfatherNameAr, teacher.LastNameAr });
+                    this.accessDatabase.Cmd.Parameters.Clear();
+                    this.accessDatabase.Cmd.Parameters.AddWithValue(null, teacher.IdentificationNumber);
+                    this.accessDatabase.Cmd.Parameters.AddWithValue(null, fullName);
+                    written &= ExecuteCommand(this.accessDatabase, StringTable.Resolve(81677) + AppDatabase.Startup.SchoolPrincipal + StringTable.Resolve(24865) + classCode + ", ?, ?)");
+                }
+                var assignments = (from em in AppDatabase.Context.Employees
+                                   join t in AppDatabase.Context.Teachings on em.IdentificationNumber equals t.TeacherId
+                                   select new { ClassName = t.ClassName, Room = t.Room, ItemName = t.ItemName, TeacherId = t.TeacherId, FirstNameAr = em.FirstNameAr, FatherNameAr = em.FatherNameAr, GrandfatherNameAr = em.GrandfatherNameAr, LastNameAr = em.LastNameAr }).ToList();
+                written &= ExecuteCommand(this.accessDatabase, StringTable.Resolve(81740));
+                this.accessDatabase.Cmd.CommandText = StringTable.Resolve(81791);
+                this.accessDatabase.Dr = this.accessDatabase.Cmd.ExecuteReader();
+                Dictionary<string, int> itemIds = new Dictionary<string, int>();
+                while ((this.accessDatabase.Dr != null) && this.accessDatabase.Dr.Read())
+                {
+                    if (!itemIds.Keys.Contains<string>(this.accessDatabase.Dr[StringTable.Resolve(82147)].ToString()))
                     {
-                        if (!itemIds.Keys.Contains<string>(this.accessDatabase.Dr[StringTable.Resolve(82147)].ToString()))
+                        itemIds.Add(this.accessDatabase.Dr[StringTable.Resolve(82147)].ToString(), Convert.ToInt32(this.accessDatabase.Dr[StringTable.Resolve(82166)]));
+                    }
+                }
+                if (this.accessDatabase.Dr != null)
+                {
+                    this.accessDatabase.Dr.Close();
+                }
+                foreach (var assignment in assignments)
+                {
+                    if (this.itemCodes.Keys.Contains<string>(assignment.ItemName) && itemIds.Keys.Contains<string>(this.itemCodes[assignment.ItemName]))
+                    {
+                        int classId = AppDatabase.Startup.FindClassId(assignment.ClassName);
+                        if (classId != 0)
                         {
-                            itemIds.Add(this.accessDatabase.Dr[StringTable.Resolve(82147)].ToString(), Convert.ToInt32(this.accessDatabase.Dr[StringTable.Resolve(82166)]));
+                            string fullName = string.Join(StringTable.Resolve(24223), new string[] { assignment.FirstNameAr, assignment.FatherNameAr, assignment.GrandfatherNameAr, assignment.LastNameAr });
+                            this.accessDatabase.Cmd.Parameters.Clear();
+                            this.accessDatabase.Cmd.Parameters.AddWithValue(null, assignment.TeacherId);
+                            this.accessDatabase.Cmd.Parameters.AddWithValue(null, fullName);
+                            written &= ExecuteCommand(this.accessDatabase, StringTable.Resolve(82181) + AppDatabase.Startup.SchoolPrincipal + StringTable.Resolve(24865) + classCode + StringTable.Resolve(24865) + classId + StringTable.Resolve(24865) + assignment.Room + StringTable.Resolve(24865) + itemIds[this.itemCodes[assignment.ItemName]] + ", ?, ?)");
                         }
                     }
-                    if (this.accessDatabase.Dr != null)
-                    {
-                        this.accessDatabase.Dr.Close();
-                    }
-                    foreach (var assignment in assignments)
-                    {
-                        if (this.itemCodes.Keys.Contains<string>(assignment.ItemName) && itemIds.Keys.Contains<string>(this.itemCodes[assignment.ItemName]))
-                        {
-                            int classId = AppDatabase.Startup.FindClassId(assignment.ClassName);
-                            if (classId != 0)
-                            {
-                                string fullName = string.Join(StringTable.Resolve(24223), new string[] { assignment.FirstNameAr, assignment.FatherNameAr, assignment.GrandfatherNameAr, assignment.LastNameAr });
-                                this.accessDatabase.Cmd.Parameters.Clear();
-                                this.accessDatabase.Cmd.Parameters.AddWithValue(null, assignment.TeacherId);
-                                this.accessDatabase.Cmd.Parameters.AddWithValue(null, fullName);
-                                written &= ExecuteCommand(this.accessDatabase, StringTable.Resolve(82181) + AppDatabase.Startup.SchoolPrincipal + StringTable.Resolve(24865) + classCode + StringTable.Resolve(24865) + classId + StringTable.Resolve(24865) + assignment.Room + StringTable.Resolve(24865) + itemIds[this.itemCodes[assignment.ItemName]] + ", ?, ?)");
-                            }
-                        }
-                    }
                 }
-                if (written)
-                {
-                    AppDatabase.Startup.ShowWarning();
-                }
-                else
-                {
-                    AppDatabase.Startup.ShowError("تعذر كتابة بعض البيانات في ملف الوزارة.");
-                }
+            }
+            if (written)
+            {
+                AppDatabase.Startup.ShowWarning();
+            }
+            else
+            {
+                AppDatabase.Startup.ShowError("تعذر كتابة بعض البيانات في ملف الوزارة.");
+            }
             }
             finally
             {
