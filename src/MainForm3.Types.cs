@@ -2,7 +2,7 @@ using MainContext;
 
 namespace StudentRecords
 {
-    // Value holders and helpers of MainForm3's transfer into the ministry file (MainForm3.2.cs). The helper
+    // Value holders and helpers of MainForm3's transfer into the ministry file (MainForm3.Export.cs). The helper
     // classes hold what a callback posted from the worker, or a filter, reads.
     public sealed partial class MainForm3
     {

@@ -1573,7 +1573,6 @@ public static class Numbers
         { 1636, 1 },
         { 1640, 1 },
         { 1644, 1 },
-        // AppDatabase.FindClassId (the same as issue 4's): 12 names, 0..11, classes 1..6.
         // MainForm: StudentReportForm's three modes (11 contacts, 12 names, 13 a room's mobiles, the one
         // that needs the students' details), reset to 0 after it closes.
         { 2612, 13 },

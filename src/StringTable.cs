@@ -767,7 +767,6 @@ public static class StringTable
         { 3767, "msiexec" },
         { 3790, "/i \"" },
         { 3797, "\" /qn" },
-        // AppDatabase.FindClassId (the same as issue 4's): grade names for a class not in the class table.
         // MainForm: the reports of the Help menu.
         { 7505, "عارض التقارير غير مثبت على هذا الجهاز، ولا يمكن عرض التقارير." },
         { 9204, "لا توجد بيانات تفصيلية للطلاب، يرجى استيراد بيانات الطلاب أولاً." },

@@ -315,7 +315,7 @@ namespace StudentRecords.Tests
                 "insert into T064 (ID, Class, Room) values (1, 1, 1), (2, 1, 2), (3, 2, 1);" +
                 "insert into T115 (StudentID, ItemID, PreMonthId, isArrear) values (3, 1, 1, 1), (3, 1, 1, 1), (1, 2, 1, 0), (4, 4, 1, 1), (1, 1, 2, 1);"))
             {
-                // The report runtimes are found by issue 8's check; here they count as installed.
+                // The report runtimes are found by AppDatabase.InstallRuntimes; here they count as installed.
                 typeof(AppDatabase.Startup).GetProperty("ReportInstalled").SetValue(null, true);
                 string[][] rows = null;
                 int placeholder = -1;

@@ -39,8 +39,7 @@ INSERT INTO Labels VALUES ('بيانات الطلاب', 'بيانات الطلا
 INSERT INTO Labels VALUES ('الطالبات', 'الطلاب', 'الطالبات');
 INSERT INTO Labels VALUES ('المعلمات', 'المعلمين', 'المعلمات');
 INSERT INTO Labels VALUES ('سيتم نسخ البيانات المختارة إلى قاعدتي بيانات الوزارة، هل تريد المتابعة؟', 'سيتم نسخ بيانات الطلاب والمعلمين المختارة إلى قاعدتي بيانات الوزارة، هل تريد المتابعة؟', 'سيتم نسخ بيانات الطالبات والمعلمات المختارة إلى قاعدتي بيانات الوزارة، هل تريد المتابعة؟');
--- Report captions and titles; the principal's caption is also issue 3's, hence OR IGNORE.
-INSERT OR IGNORE INTO Labels VALUES ('مديرة المدرسة', 'مدير المدرسة', 'مديرة المدرسة');
+-- Report captions and titles.
 INSERT INTO Labels VALUES ('اسم الطالبة', 'اسم الطالب', 'اسم الطالبة');
 INSERT INTO Labels VALUES ('رقم الهوية', 'رقم هوية الطالب', 'رقم هوية الطالبة');
 INSERT INTO Labels VALUES ('اسم الموظف', 'اسم الموظف', 'اسم الموظفة');
