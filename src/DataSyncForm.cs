@@ -43,7 +43,7 @@ namespace StudentRecords
 			int MaxPeriod = AppDatabase.Context.SkillsResults.Where(x => x.Result != ignoredResult).Select(x => x.Period).DefaultIfEmpty().Max();
 			// Kept for RestoreSkillResults, which passes it to its first command.
 			maxPeriod = MaxPeriod;
-			foreach (Functions.Querys.Result15 R in AppDatabase.Context.ExecuteQuery<Functions.Querys.Result15>(StringTable.Resolve(22691)))
+			foreach (Functions.Querys.SkillResultValueRow R in AppDatabase.Context.ExecuteQuery<Functions.Querys.SkillResultValueRow>(StringTable.Resolve(22691)))
 			{
 				skillRecords.Add(new SkillRecord
 				(

@@ -32,8 +32,8 @@ namespace StudentRecords {
       InitializeComponent();
     }
 
-    // A row of the query below: Result1 with the student's name the query selects as StName.
-    private sealed class ArrearRow : Functions.Querys.Result1 {
+    // A row of the query below: ArrearCountRow with the student's name the query selects as StName.
+    private sealed class ArrearRow : Functions.Querys.ArrearCountRow {
       public string StName { get; set; }
     }
 

@@ -58,8 +58,8 @@ namespace StudentRecords
                     roomLabel = accessDatabase.Cmd.ExecuteScalar().ToString();
                 }
 
-                IEnumerable<Result7> classTotals = ((DataContext)AppDatabase.Context).ExecuteQuery<Result7>(StringTable.Resolve(45633), new object[Numbers.GetConstant(19312)]);
-                foreach (Result7 result in classTotals)
+                IEnumerable<ClassRoomCountRow> classTotals = ((DataContext)AppDatabase.Context).ExecuteQuery<ClassRoomCountRow>(StringTable.Resolve(45633), new object[Numbers.GetConstant(19312)]);
+                foreach (ClassRoomCountRow result in classTotals)
                 {
                     ExecuteCommand(accessDatabase, StringTable.Resolve(46005) + result.Class + StringTable.Resolve(24848) + result.ClassName + StringTable.Resolve(24860) + result.Mx + StringTable.Resolve(46130));
                 }
@@ -522,8 +522,8 @@ namespace StudentRecords
                 uiContext.Post(new SendOrPostCallback(SetProgressStart), null);
                 uiContext.Post(new SendOrPostCallback(ShowStartStatus), null);
 
-                IEnumerable<Result8> skillResults = ((DataContext)AppDatabase.Context).ExecuteQuery<Result8>(StringTable.Resolve(52872) + savedComboIndex + StringTable.Resolve(1335), new object[Numbers.GetConstant(20400)]);
-                foreach (Result8 skillResult in skillResults)
+                IEnumerable<StudentSkillResultRow> skillResults = ((DataContext)AppDatabase.Context).ExecuteQuery<StudentSkillResultRow>(StringTable.Resolve(52872) + savedComboIndex + StringTable.Resolve(1335), new object[Numbers.GetConstant(20400)]);
+                foreach (StudentSkillResultRow skillResult in skillResults)
                 {
                     string classText = Convert.ToString(skillResult.Class);
                     string skillName = skillResult.SkillName;

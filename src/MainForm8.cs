@@ -81,7 +81,7 @@ namespace StudentRecords
             progressBar1.Maximum = count;
             progressBar1.Value = 0;
 
-            var ex = AppDatabase.Context.ExecuteQuery<Functions.Querys.Result9>("SELECT " +
+            var ex = AppDatabase.Context.ExecuteQuery<Functions.Querys.ResultDetailRow>("SELECT " +
                                                                       "  CL.Name AS ClassName" +
                                                                       ", CL.Value AS ClassValue" +
                                                                       ", SB.Name AS ItemName" +

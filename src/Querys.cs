@@ -3,7 +3,8 @@ namespace Functions.Querys
     // Rows of the queries run through DataContext.ExecuteQuery<T>; each property takes the
     // result column of the same name.
 
-    public class Result1
+    /// <summary>Unpaid bookings of a student's item in a month (ItemListForm3).</summary>
+    public class ArrearCountRow
     {
         public int Class { get; set; }
         public int Room { get; set; }
@@ -11,7 +12,8 @@ namespace Functions.Querys
         public int Cont { get; set; }
     }
 
-    public class Result4
+    /// <summary>A skill in the order SkillOrderForm lists it.</summary>
+    public class SkillOrderRow
     {
         public int Orders { get; set; }
         public string ScopeName { get; set; }
@@ -19,7 +21,8 @@ namespace Functions.Querys
         public int SkillType { get; set; }
     }
 
-    public class Result5
+    /// <summary>A student's place, identification number and phones (StudentReportForm).</summary>
+    public class StudentContactRow
     {
         public string StudentName { get; set; }
         public string IdentificationNumber { get; set; }
@@ -30,21 +33,24 @@ namespace Functions.Querys
         public string Mobile { get; set; }
     }
 
-    public class Result6
+    /// <summary>A student's name and place (StudentReportForm).</summary>
+    public class StudentNameRow
     {
         public string StudentName { get; set; }
         public int Class { get; set; }
         public int Room { get; set; }
     }
 
-    public class Result7
+    /// <summary>A class with its highest room number (MainForm3's export).</summary>
+    public class ClassRoomCountRow
     {
         public int Class { get; set; }
         public string ClassName { get; set; }
         public int Mx { get; set; }
     }
 
-    public class Result8
+    /// <summary>A student's result in a skill of a period, by the student's identification number (MainForm3's export).</summary>
+    public class StudentSkillResultRow
     {
         public int Class { get; set; }
         public string SkillName { get; set; }
@@ -55,7 +61,8 @@ namespace Functions.Querys
         public string SkillNote { get; set; }
     }
 
-    public class Result9
+    /// <summary>A result with the names and values of its class, subject, student and skill (ResultsForm, MainForm8).</summary>
+    public class ResultDetailRow
     {
         public string ClassName { get; set; }
         public string ClassValue { get; set; }
@@ -69,11 +76,8 @@ namespace Functions.Querys
         public int Result { get; set; }
     }
 
-    public class Result11 : Result9
-    {
-    }
-
-    public class Result15
+    /// <summary>A result by the values of its student and skill, with its period (DataSyncForm).</summary>
+    public class SkillResultValueRow
     {
         public string StudentValue { get; set; }
         public string SkillNote { get; set; }

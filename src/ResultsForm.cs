@@ -244,11 +244,11 @@ namespace StudentRecords
             if (results.Period == 0) return;
             byte period = results.Period;
             string filePath = StringTable.Resolve(61762) + period + StringTable.Resolve(61783);
-            IEnumerable<Functions.Querys.Result11> DataList = AppDatabase.Context.ExecuteQuery<Functions.Querys.Result11>(StringTable.Resolve(62844) + period + StringTable.Resolve(64036), new object[Numbers.GetConstant(36617)]);
+            IEnumerable<Functions.Querys.ResultDetailRow> DataList = AppDatabase.Context.ExecuteQuery<Functions.Querys.ResultDetailRow>(StringTable.Resolve(62844) + period + StringTable.Resolve(64036), new object[Numbers.GetConstant(36617)]);
             // Clears what was collected before, so the counts and positions below start from the
             // first row.
             results.Reset();
-            foreach (Functions.Querys.Result11 RInf in DataList)
+            foreach (Functions.Querys.ResultDetailRow RInf in DataList)
             {
                 string ClassName = RInf.ClassName;
                 string ClassValue = RInf.ClassValue;

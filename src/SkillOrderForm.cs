@@ -83,7 +83,7 @@ namespace StudentRecords
             // Skill area and skill names have single quotes doubled so a name containing an
             // apostrophe still closes its SQL string literal; the skill type goes in as its combo
             // index, so the query depends on the item order set in the designer.
-            IEnumerable<Result4> result = AppDatabase.Context.ExecuteQuery<Result4>(Txt.txt_Query + Txt.txt_where + Txt.txt_ScopeName + scopeName + Txt.txt_and + Txt.txt_SkillName + skillName + Txt.txt_and + Txt.txt_SkillType + this.cb_SkillType.SelectedIndex + StringTable.Resolve(33636));
+            IEnumerable<SkillOrderRow> result = AppDatabase.Context.ExecuteQuery<SkillOrderRow>(Txt.txt_Query + Txt.txt_where + Txt.txt_ScopeName + scopeName + Txt.txt_and + Txt.txt_SkillName + skillName + Txt.txt_and + Txt.txt_SkillType + this.cb_SkillType.SelectedIndex + StringTable.Resolve(33636));
             // Rows are cleared only after the query has run, so if the query throws, the previous
             // report data stays in place.
             AppDatabase.Startup.ReportData.Tables[Math.Min(0, 0)].Rows.Clear();

@@ -97,18 +97,18 @@ namespace StudentRecords
         {
             if (AppDatabase.Startup.ScreenMode == Numbers.GetConstant(15536))
             {
-                IEnumerable<Result5> students;
+                IEnumerable<StudentContactRow> students;
 
                 // With no class chosen the query covers every student, and the title uses the
                 // "all" label.
                 if (selectedClass == 0)
                 {
-                    students = AppDatabase.Context.ExecuteQuery<Result5>(global::StringTable.Resolve(39057), new Object[] { });
+                    students = AppDatabase.Context.ExecuteQuery<StudentContactRow>(global::StringTable.Resolve(39057), new Object[] { });
                     AppDatabase.Startup.ReportData.Tables[Numbers.GetConstant(15544)].Rows[Numbers.GetConstant(15548)][Numbers.GetConstant(15552)] = Functions.MainFunctions.Labels[global::StringTable.Resolve(39845)];
                 }
                 else if (roomComboBox.SelectedIndex == 0)
                 {
-                    students = AppDatabase.Context.ExecuteQuery<Result5>(global::StringTable.Resolve(39906) + selectedClass + global::StringTable.Resolve(40576), new Object[] { });
+                    students = AppDatabase.Context.ExecuteQuery<StudentContactRow>(global::StringTable.Resolve(39906) + selectedClass + global::StringTable.Resolve(40576), new Object[] { });
                     AppDatabase.Startup.ReportData.Tables[Numbers.GetConstant(15560)].Rows[Numbers.GetConstant(15564)][Numbers.GetConstant(15568)] = Functions.MainFunctions.Labels[global::StringTable.Resolve(40748)] + classComboBox.SelectedItem;
                 }
                 else
@@ -117,7 +117,7 @@ namespace StudentRecords
                     // throws.
                     selectedRoom = Convert.ToInt32(roomComboBox.SelectedItem);
 
-                    students = AppDatabase.Context.ExecuteQuery<Result5>(global::StringTable.Resolve(39906) + selectedClass + global::StringTable.Resolve(17823) + selectedRoom + global::StringTable.Resolve(40576), new Object[] { });
+                    students = AppDatabase.Context.ExecuteQuery<StudentContactRow>(global::StringTable.Resolve(39906) + selectedClass + global::StringTable.Resolve(17823) + selectedRoom + global::StringTable.Resolve(40576), new Object[] { });
 
                     AppDatabase.Startup.ReportData.Tables[Numbers.GetConstant(15600)].Rows[Numbers.GetConstant(15604)][Numbers.GetConstant(15608)] = Functions.MainFunctions.Labels[global::StringTable.Resolve(40805)] + selectedClass + global::StringTable.Resolve(22274) + selectedRoom;
                 }
@@ -126,7 +126,7 @@ namespace StudentRecords
                 // row. With a start of 1 and a step of 1, three students are numbered 1, 2 and 3.
                 int rowNumber = Numbers.GetConstant(15632);
 
-                foreach (Result5 student in students)
+                foreach (StudentContactRow student in students)
                 {
                     DataRow row = AppDatabase.Startup.ReportData.Tables[Numbers.GetConstant(15636)].NewRow();
 
@@ -160,29 +160,29 @@ namespace StudentRecords
                 // checked the same selection is written to a Word file instead.
                 if (!exportCheckBox.Checked)
                 {
-                    IEnumerable<Result6> students;
+                    IEnumerable<StudentNameRow> students;
 
                     if (selectedClass == 0)
                     {
-                        students = AppDatabase.Context.ExecuteQuery<Result6>(global::StringTable.Resolve(40864), new Object[] { });
+                        students = AppDatabase.Context.ExecuteQuery<StudentNameRow>(global::StringTable.Resolve(40864), new Object[] { });
                         AppDatabase.Startup.ReportData.Tables[Numbers.GetConstant(15692)].Rows[Numbers.GetConstant(15696)][Numbers.GetConstant(15700)] = Functions.MainFunctions.Labels[global::StringTable.Resolve(41212)];
                     }
                     else if (roomComboBox.SelectedIndex == 0)
                     {
-                        students = AppDatabase.Context.ExecuteQuery<Result6>(global::StringTable.Resolve(41259) + selectedClass + global::StringTable.Resolve(40576), new Object[] { });
+                        students = AppDatabase.Context.ExecuteQuery<StudentNameRow>(global::StringTable.Resolve(41259) + selectedClass + global::StringTable.Resolve(40576), new Object[] { });
                         AppDatabase.Startup.ReportData.Tables[Numbers.GetConstant(15708)].Rows[Numbers.GetConstant(15712)][Numbers.GetConstant(15716)] = Functions.MainFunctions.Labels[global::StringTable.Resolve(41541)] + classComboBox.SelectedItem;
                     }
                     else
                     {
                         selectedRoom = Convert.ToInt32(roomComboBox.SelectedItem);
 
-                        students = AppDatabase.Context.ExecuteQuery<Result6>(global::StringTable.Resolve(41259) + selectedClass + global::StringTable.Resolve(17823) + selectedRoom + global::StringTable.Resolve(40576), new Object[] { });
+                        students = AppDatabase.Context.ExecuteQuery<StudentNameRow>(global::StringTable.Resolve(41259) + selectedClass + global::StringTable.Resolve(17823) + selectedRoom + global::StringTable.Resolve(40576), new Object[] { });
                         AppDatabase.Startup.ReportData.Tables[Numbers.GetConstant(15748)].Rows[Numbers.GetConstant(15752)][Numbers.GetConstant(15756)] = Functions.MainFunctions.Labels[global::StringTable.Resolve(41584)] + selectedClass + global::StringTable.Resolve(22274) + selectedRoom;
                     }
 
                     int rowNumber = Numbers.GetConstant(15780);
 
-                    foreach (Result6 student in students)
+                    foreach (StudentNameRow student in students)
                     {
                         DataRow row = AppDatabase.Startup.ReportData.Tables[Numbers.GetConstant(15784)].NewRow();
 
