@@ -100,7 +100,7 @@ namespace StudentRecords
                     (MessageBoxDefaultButton)Numbers.GetConstant(52), (MessageBoxOptions)Numbers.GetConstant(56));
             }
 
-            static public void ShowWarning()
+            static public void ShowSuccess()
             {
                 DialogResult result = MessageBox.Show(StringTable.Resolve(153),
                     WindowTitle ?? StringTable.Resolve(188), (MessageBoxButtons)Numbers.GetConstant(60), (MessageBoxIcon)Numbers.GetConstant(64),

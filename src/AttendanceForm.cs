@@ -58,7 +58,7 @@ namespace StudentRecords
                 lines.Add(new[] { lines.Count.ToString(), student.StudentName, classComboBox.SelectedItem.ToString(), student.Room.ToString(), days.Count.ToString(), string.Join("، ", days) });
             }
             WriteSheet(fileName, "الغياب", lines);
-            AppDatabase.Startup.ShowWarning();
+            AppDatabase.Startup.ShowSuccess();
         }
 
         /// <summary>The Excel file the user names to save to (with its .xlsx extension), or null when the dialog is cancelled.</summary>

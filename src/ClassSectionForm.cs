@@ -257,7 +257,7 @@ namespace StudentRecords
 				AppDatabase.Startup.ShowError("تعذر حفظ بعض الصفوف وفصولها.");
 				return;
 			}
-			AppDatabase.Startup.ShowWarning();
+			AppDatabase.Startup.ShowSuccess();
 			this.Close();
 
 		}

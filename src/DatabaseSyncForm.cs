@@ -557,7 +557,7 @@ namespace StudentRecords
 
             _syncContext.Post(EnableOptionsGroup, null);
             _syncContext.Post(EnableRepairButton, null);
-            _syncContext.Post(state => AppDatabase.Startup.ShowWarning(), null);
+            _syncContext.Post(state => AppDatabase.Startup.ShowSuccess(), null);
         }
     }
 }

@@ -109,7 +109,7 @@ namespace StudentRecords
                     {
                         bool saved = AppDatabase.Startup.UpdateSignature(string.IsNullOrEmpty(usernameAdd) ? userName : usernameAdd, string.IsNullOrEmpty(passwordAdd) ? password : passwordAdd, (this.chkFullAccess.Checked ? 1 : 0) == Numbers.GetConstant(39773));
                     }
-                    AppDatabase.Startup.ShowWarning();
+                    AppDatabase.Startup.ShowSuccess();
                     base.Close();
                 }
             }

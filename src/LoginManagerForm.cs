@@ -71,7 +71,7 @@ namespace StudentRecords
                     int position = Functions.MainFunctions.LoginDetails.IndexOf(item);
                     bool removed = Functions.MainFunctions.LoginDetails.Remove(item);
                     if (position < Functions.MainFunctions.CurSchool) Functions.MainFunctions.CurSchool--;
-                    AppDatabase.Startup.ShowWarning();
+                    AppDatabase.Startup.ShowSuccess();
                 }
                 
                 catch(Exception ex)

@@ -254,7 +254,7 @@ namespace StudentRecords
                 }
                 if (session.ErrorTypes == Functions.MainFunctions.ErrorsTypes.None)
                 {
-                    AppDatabase.Startup.ShowWarning();
+                    AppDatabase.Startup.ShowSuccess();
                 }
                 else
                 {
@@ -350,7 +350,7 @@ namespace StudentRecords
                 // entries for rows that were just removed.
                 AppDatabase.Startup.ClassSections.Clear();
                 AppDatabase.Startup.TryRunMaintenance();
-                AppDatabase.Startup.ShowWarning();
+                AppDatabase.Startup.ShowSuccess();
             }
             catch (Exception ex)
             {

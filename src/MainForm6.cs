@@ -289,7 +289,7 @@ namespace StudentRecords
             }
             if (written)
             {
-                AppDatabase.Startup.ShowWarning();
+                AppDatabase.Startup.ShowSuccess();
             }
             else
             {

@@ -96,7 +96,7 @@ namespace StudentRecords
             }
             AppDatabase.Context.ExecuteCommand("insert into T064 (Class, Room) values ({0}, {1})", classId, room);
             ShowRooms();
-            AppDatabase.Startup.ShowWarning();
+            AppDatabase.Startup.ShowSuccess();
         }
     }
 }

@@ -169,7 +169,7 @@ namespace StudentRecords
                 _binaryFormatter.Serialize(file, _results);
                 file.Close();
                 ListBox();
-                AppDatabase.Startup.ShowWarning();
+                AppDatabase.Startup.ShowSuccess();
             }
             catch
             {

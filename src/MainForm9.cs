@@ -126,7 +126,7 @@ namespace StudentRecords
                 }
                 order += 1;
             }
-            AppDatabase.Startup.ShowWarning();
+            AppDatabase.Startup.ShowSuccess();
         }
         protected override void Dispose(bool disposing)
         {

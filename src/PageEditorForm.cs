@@ -59,7 +59,7 @@ namespace StudentRecords
             AppDatabase.Startup.Query.Cmd.Parameters.Clear();
             AppDatabase.AppSettings.Enabled = passwordCheckBox.Checked;
             AppDatabase.AppSettings.Value = address;
-            AppDatabase.Startup.ShowWarning();
+            AppDatabase.Startup.ShowSuccess();
             Close();
         }
     }

@@ -85,7 +85,7 @@ namespace StudentRecords
 						AppDatabase.Startup.Query.Cmd.CommandText = (StringTable.Resolve (79364) + EscapeSql (schoolName) + StringTable.Resolve (79433) + EscapeSql (city) + StringTable.Resolve (79464) + EscapeSql (country) + StringTable.Resolve (79497) + EscapeSql (principal) + StringTable.Resolve (79530) + EscapeSql (logo) + StringTable.Resolve (79555) + EscapeSql (footer) + StringTable.Resolve (79586) + headerValue + StringTable.Resolve (79609) + layoutValue + StringTable.Resolve (1335));
 					}
 					AppDatabase.Startup.Query.Cmd.ExecuteNonQuery ();
-					AppDatabase.Startup.ShowWarning ();
+					AppDatabase.Startup.ShowSuccess ();
 					AppDatabase.Startup.LoadSchoolInfo ();
 					Close ();
 				} catch (Exception ex) {

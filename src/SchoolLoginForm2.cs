@@ -131,7 +131,7 @@ namespace StudentRecords
 				System.IO.File.Copy(StringTable.Resolve(210), text);
 				availableListBox.Items.RemoveAt(selectedIndex);
 				schoolLogins.Remove(text2);
-				AppDatabase.Startup.ShowWarning();
+				AppDatabase.Startup.ShowSuccess();
 			}
 			catch (Exception exception)
 			{

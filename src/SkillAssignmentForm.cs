@@ -64,7 +64,7 @@ namespace StudentRecords
                 AppDatabase.Context.ExecuteCommand("insert into T001 (StudentName, Class, Room) values ({0}, {1}, {2})", name, classId, (int)roomComboBox.SelectedItem);
             }
             namesTextBox.Clear();
-            AppDatabase.Startup.ShowWarning();
+            AppDatabase.Startup.ShowSuccess();
         }
     }
 }

@@ -57,7 +57,7 @@ namespace StudentRecords
             }
             AppDatabase.Context.ExecuteCommand("update T001 set Class = {0}, Room = {1} where ID = {2}", newClassId, newRoom, studentIds[studentComboBox.SelectedIndex]);
             FillStudents();
-            AppDatabase.Startup.ShowWarning();
+            AppDatabase.Startup.ShowSuccess();
         }
     }
 }

@@ -394,7 +394,7 @@ namespace StudentRecords
                         document.Dispose();
 
                         // A failure to open the file is reported on its own, so the export still
-                        // counts as done and ShowWarning still runs.
+                        // counts as done and ShowSuccess still runs.
                         try
                         {
                             // Process.Start with a file path opens it with whatever program the
@@ -406,7 +406,7 @@ namespace StudentRecords
                             AppDatabase.Startup.ShowError(openException.Message);
                         }
 
-                        AppDatabase.Startup.ShowWarning();
+                        AppDatabase.Startup.ShowSuccess();
                     }
                     catch (Exception exportException)
                     {

@@ -55,7 +55,7 @@ namespace StudentRecords
                 return;
             }
             AttendanceForm.WriteSheet(fileName, "الرموز", new[] { StudentsForm.Header }.Concat(found));
-            AppDatabase.Startup.ShowWarning();
+            AppDatabase.Startup.ShowSuccess();
         }
     }
 }

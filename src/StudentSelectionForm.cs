@@ -85,7 +85,7 @@ namespace StudentRecords
                 AppDatabase.Context.ExecuteCommand("insert into T134 (StudentID, Date) select {0}, {1} where not exists (select 1 from T134 where StudentID = {0} and Date = {1})", studentIds[index], date);
             }
             FillStudents();
-            AppDatabase.Startup.ShowWarning();
+            AppDatabase.Startup.ShowSuccess();
         }
     }
 }
