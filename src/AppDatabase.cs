@@ -26,7 +26,7 @@ namespace StudentRecords
         {
             public static Task InitTask;
             public static string WindowTitle;
-            public static string FirstSchoolName;
+            public static string SchoolName;
             public static string SchoolCity;
             public static string SchoolCountry;
             public static string SchoolPrincipal;
@@ -514,7 +514,7 @@ namespace StudentRecords
                 Query.Dr = Query.Cmd.ExecuteReader();
                 while (Query.Dr.Read())
                 {
-                    FirstSchoolName = Query.Dr[StringTable.Resolve(1750)].ToString();
+                    SchoolName = Query.Dr[StringTable.Resolve(1750)].ToString();
                     SchoolCity = Query.Dr[StringTable.Resolve(1977)].ToString();
                     SchoolCountry = Query.Dr[StringTable.Resolve(2000)].ToString();
                     SchoolPrincipal = Query.Dr[StringTable.Resolve(2025)].ToString();
@@ -524,7 +524,7 @@ namespace StudentRecords
                     ShowLabels = Query.Dr[StringTable.Resolve(482)].ToString() != StringTable.Resolve(2107);
                 }
                 Query.Dr.Close();
-                if (string.IsNullOrWhiteSpace(FirstSchoolName))
+                if (string.IsNullOrWhiteSpace(SchoolName))
                     ShowLabels = Numbers.GetConstant(396) != 0;
             }
 

@@ -50,7 +50,7 @@ namespace StudentRecords
 		}
 		private void RecordEditorForm_Load (object sender, System.EventArgs e)
 		{
-			schoolNameTextBox.Text = AppDatabase.Startup.FirstSchoolName;
+			schoolNameTextBox.Text = AppDatabase.Startup.SchoolName;
 			logoTextBox.Text = AppDatabase.Startup.SchoolLogo;
 			countryTextBox.Text = AppDatabase.Startup.SchoolCountry;
 			footerTextBox.Text = AppDatabase.Startup.SchoolFooter;

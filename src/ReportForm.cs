@@ -51,7 +51,7 @@ namespace StudentRecords
             DateTime now = DateTime.Now;
             // Builds one line from the school name, footer and the UmAlQura day, month and year
             // joined by the same separator, ending with a closing string.
-            dateText = StringTable.Resolve(41813) + AppDatabase.Startup.FirstSchoolName + StringTable.Resolve(97895) + AppDatabase.Startup.SchoolFooter +
+            dateText = StringTable.Resolve(41813) + AppDatabase.Startup.SchoolName + StringTable.Resolve(97895) + AppDatabase.Startup.SchoolFooter +
                 StringTable.Resolve(97930) + umAlQuraCalendar.GetDayOfMonth(now) + StringTable.Resolve(22274) + umAlQuraCalendar.GetMonth(now) +
                 StringTable.Resolve(22274) + umAlQuraCalendar.GetYear(now) + StringTable.Resolve(97955);
             return dateText;
@@ -186,11 +186,11 @@ namespace StudentRecords
                     // The two single-student layouts put the school name into the title and use
                     // the HijriCalendar date with its own parameter name, where the list layouts
                     // use the UmAlQura date text.
-                    parameters[0] = CreateParameter(98138, BuildReportTitle() + StringTable.Resolve(98454) + AppDatabase.Startup.FirstSchoolName);
+                    parameters[0] = CreateParameter(98138, BuildReportTitle() + StringTable.Resolve(98454) + AppDatabase.Startup.SchoolName);
                     parameters[1] = CreateParameter(98471, GetHijriDateText());
                     text = GetFilterText();
                     parameters[2] = CreateParameter(98183, text);
-                    parameters[3] = CreateParameter(1750, StringTable.Resolve(41813) + AppDatabase.Startup.FirstSchoolName);
+                    parameters[3] = CreateParameter(1750, StringTable.Resolve(41813) + AppDatabase.Startup.SchoolName);
                     parameters[4] = CreateParameter(98482, GetReportValue(41193));
                     parameters[5] = CreateParameter(98493, GetReportValue(41213));
                     parameters[6] = CreateParameter(98504, GetReportValue(41233));
@@ -203,11 +203,11 @@ namespace StudentRecords
                 case 7:
                     reportViewer.LocalReport.ReportPath = StringTable.Resolve(98583);
                     parameters = new ReportParameter[Numbers.GetConstant(41321)];
-                    parameters[0] = CreateParameter(98138, BuildReportTitle() + StringTable.Resolve(98454) + AppDatabase.Startup.FirstSchoolName);
+                    parameters[0] = CreateParameter(98138, BuildReportTitle() + StringTable.Resolve(98454) + AppDatabase.Startup.SchoolName);
                     parameters[1] = CreateParameter(98471, GetHijriDateText());
                     text = GetFilterText();
                     parameters[2] = CreateParameter(98183, text);
-                    parameters[3] = CreateParameter(1750, StringTable.Resolve(41813) + AppDatabase.Startup.FirstSchoolName);
+                    parameters[3] = CreateParameter(1750, StringTable.Resolve(41813) + AppDatabase.Startup.SchoolName);
                     parameters[4] = CreateParameter(98482, GetReportValue(41369));
                     parameters[5] = CreateParameter(98493, GetReportValue(41389));
                     parameters[6] = CreateParameter(98504, GetReportValue(41409));

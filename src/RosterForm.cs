@@ -261,11 +261,11 @@ namespace StudentRecords
             g.TextRenderingHint = (TextRenderingHint)Numbers.GetConstant(23785);
             if (AppDatabase.Startup.ShowHeader)
             {
-                text = string.Concat(StringTable.Resolve(59131), AppDatabase.Startup.SchoolLogo, StringTable.Resolve(59291), AppDatabase.Startup.FirstSchoolName);
+                text = string.Concat(StringTable.Resolve(59131), AppDatabase.Startup.SchoolLogo, StringTable.Resolve(59291), AppDatabase.Startup.SchoolName);
             }
             else
             {
-                text = string.Concat(StringTable.Resolve(59296), AppDatabase.Startup.SchoolLogo, StringTable.Resolve(59291), AppDatabase.Startup.FirstSchoolName);
+                text = string.Concat(StringTable.Resolve(59296), AppDatabase.Startup.SchoolLogo, StringTable.Resolve(59291), AppDatabase.Startup.SchoolName);
             }
 
             // The school header is wrapped within the right half, minus a margin. Its measured

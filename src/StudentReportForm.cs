@@ -258,7 +258,7 @@ namespace StudentRecords
                         // second title line.
                         titleRun.Append(new Text(AppDatabase.Startup.ShowHeader ? global::StringTable.Resolve(41752) + AppDatabase.Startup.SchoolLogo : global::StringTable.Resolve(41689) + AppDatabase.Startup.SchoolLogo));
                         titleRun.Append(new Break());
-                        titleRun.Append(new Text(global::StringTable.Resolve(41813) + AppDatabase.Startup.FirstSchoolName));
+                        titleRun.Append(new Text(global::StringTable.Resolve(41813) + AppDatabase.Startup.SchoolName));
 
                         Paragraph titleParagraph = new Paragraph(titleRun);
 

@@ -21,7 +21,7 @@ namespace StudentRecords.Tests
         /// </summary>
         public void Dispose()
         {
-            AppDatabase.Startup.FirstSchoolName = AppDatabase.Startup.SchoolCity = AppDatabase.Startup.SchoolCountry = null;
+            AppDatabase.Startup.SchoolName = AppDatabase.Startup.SchoolCity = AppDatabase.Startup.SchoolCountry = null;
             AppDatabase.Startup.SchoolPrincipal = AppDatabase.Startup.SchoolLogo = AppDatabase.Startup.SchoolFooter = null;
             AppDatabase.Startup.ShowHeader = AppDatabase.Startup.ShowLabels = false;
         }
