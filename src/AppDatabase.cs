@@ -606,11 +606,11 @@ namespace StudentRecords
                 }
             }
 
-            public static void ExecuteSuffixCommand(string value)
+            public static void ClearTable(string code)
             {
                 try
                 {
-                    AppDatabase.Context.ExecuteCommand(StringTable.Resolve(2429) + value);
+                    AppDatabase.Context.ExecuteCommand(StringTable.Resolve(2429) + code);
                 }
                 catch
                 {
@@ -630,11 +630,11 @@ namespace StudentRecords
                 return UpdateSignature(userName, password, valid);
             }
 
-            public static int CountByName(string name)
+            public static int NextRowId(string code)
             {
-                IEnumerable<int> result = AppDatabase.Context.ExecuteQuery<int>(StringTable.Resolve(2454) + name + StringTable.Resolve(1335));
-                int count = result.FirstOrDefault();
-                return count + Numbers.GetConstant(444);
+                IEnumerable<int> result = AppDatabase.Context.ExecuteQuery<int>(StringTable.Resolve(2454) + code + StringTable.Resolve(1335));
+                int lastRowId = result.FirstOrDefault();
+                return lastRowId + Numbers.GetConstant(444);
             }
 
             public static int CountRecords(string name)

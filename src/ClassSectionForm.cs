@@ -228,7 +228,7 @@ namespace StudentRecords
 
 			int position = ValueLookup.GetConstant(9408);
 			bool saved = true;
-			AppDatabase.Startup.ExecuteSuffixCommand(StringTable.Resolve(7668));
+			AppDatabase.Startup.ClearTable(StringTable.Resolve(7668));
 			foreach(MainFunctions.CClasses classItem in classes)
 			{
 				// classes[position] and classItem must refer to the same class, so position has to

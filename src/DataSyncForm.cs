@@ -853,7 +853,7 @@ namespace StudentRecords
 		{
 			if (dualSystemRadio.Checked)
 			{
-				AppDatabase.Startup.ExecuteSuffixCommand("081");
+				AppDatabase.Startup.ClearTable("081");
 				int id = 0;
 				foreach (Functions.MainFunctions.StudentsInfoExt student in studentsExtList.StudentsInfoExts)
 				{
@@ -875,7 +875,7 @@ namespace StudentRecords
 			}
 			BackupSkillResults();
 			AppDatabase.Context.ExecuteCommand("begin");
-			foreach (string table in new[] { "001", "008", "010", "204", "064", "070", "101" }) AppDatabase.Startup.ExecuteSuffixCommand(table);
+			foreach (string table in new[] { "001", "008", "010", "204", "064", "070", "101" }) AppDatabase.Startup.ClearTable(table);
 			foreach (Functions.MainFunctions.CScope scope in allData.Scopes)
 				AppDatabase.Context.ExecuteCommand("insert into T204 (ScopeName, ScopeValue) values ({0}, {1})", scope.ScopeName, scope.ScopeValue);
 			foreach (Functions.MainFunctions.Ditails schoolClass in allData.Ditailses)
@@ -898,7 +898,7 @@ namespace StudentRecords
 			}
 			if (allData.Employees.Count > 0)
 			{
-				AppDatabase.Startup.ExecuteSuffixCommand("096");
+				AppDatabase.Startup.ClearTable("096");
 				foreach (Functions.MainFunctions.CEmployee employee in allData.Employees)
 					AppDatabase.Context.ExecuteCommand("insert into T096 (IdentificationNumber, EmployeeType, Nationality, FirstNameAr, FatherNameAr, GrandfatherNameAr, LastNameAr, BirthDateAr, " +
 						"BirthDateEn, CityOfBirthAr, MainStreet, SubStreet, HouseNumber, NextTo, Phone1, Phone2, Mobile, Email, Mailbox) values ({0}, {1}, {2}, {3}, {4}, {5}, {6}, {7}, {8}, " +

@@ -5,7 +5,7 @@ namespace MainContext
 
     /// <summary>
     /// A school's database (Data/School.sql). The tables are named by their codes, the ones
-    /// Startup.CountRecords and ExecuteSuffixCommand take ("001" is T001, ...).
+    /// Startup.CountRecords and ClearTable take ("001" is T001, ...).
     /// </summary>
     public class MainData : DataContext
     {

@@ -333,19 +333,19 @@ namespace StudentRecords
             // refreshed either way.
             try
             {
-                AppDatabase.Startup.ExecuteSuffixCommand("001");
-                AppDatabase.Startup.ExecuteSuffixCommand("004");
-                AppDatabase.Startup.ExecuteSuffixCommand("008");
-                AppDatabase.Startup.ExecuteSuffixCommand("010");
-                AppDatabase.Startup.ExecuteSuffixCommand("064");
-                AppDatabase.Startup.ExecuteSuffixCommand("204");
-                AppDatabase.Startup.ExecuteSuffixCommand("070");
-                AppDatabase.Startup.ExecuteSuffixCommand("081");
-                AppDatabase.Startup.ExecuteSuffixCommand("096");
-                AppDatabase.Startup.ExecuteSuffixCommand("101");
-                AppDatabase.Startup.ExecuteSuffixCommand("108");
-                AppDatabase.Startup.ExecuteSuffixCommand("115");
-                AppDatabase.Startup.ExecuteSuffixCommand("134");
+                AppDatabase.Startup.ClearTable("001");
+                AppDatabase.Startup.ClearTable("004");
+                AppDatabase.Startup.ClearTable("008");
+                AppDatabase.Startup.ClearTable("010");
+                AppDatabase.Startup.ClearTable("064");
+                AppDatabase.Startup.ClearTable("204");
+                AppDatabase.Startup.ClearTable("070");
+                AppDatabase.Startup.ClearTable("081");
+                AppDatabase.Startup.ClearTable("096");
+                AppDatabase.Startup.ClearTable("101");
+                AppDatabase.Startup.ClearTable("108");
+                AppDatabase.Startup.ClearTable("115");
+                AppDatabase.Startup.ClearTable("134");
                 // The in-memory section cache is cleared after the tables, so it does not keep
                 // entries for rows that were just removed.
                 AppDatabase.Startup.ClassSections.Clear();
