@@ -657,7 +657,7 @@ namespace StudentRecords
 
         /// <summary>
         /// Removes report output left in the working directory. For the Del*.rtf pattern, only
-        /// files that also match Regx are deleted; others with that prefix are kept.
+        /// files that also match DeletedReportPattern are deleted; others with that prefix are kept.
         /// TryToDeleteFile is used for every file, so a missing or locked file does not stop the
         /// loop.
         /// </summary>
@@ -671,7 +671,7 @@ namespace StudentRecords
             // ToList takes a snapshot of the file list before any deletion starts.
             foreach (string text in Directory.GetFiles(StringTable.Resolve(82), "Del*.rtf").ToList())
             {
-                if (!Functions.MainFunctions.Regx.IsMatch(text))
+                if (!Functions.MainFunctions.DeletedReportPattern.IsMatch(text))
                 {
                     continue;
                 }

@@ -29,7 +29,7 @@ namespace Functions
         public static byte CountBackup;
 
         /// <summary>Report files left by the deleted-students export: "Del" + digits + ".rtf".</summary>
-        public static Regex Regx = new Regex(@"Del\d*\.rtf$", RegexOptions.IgnoreCase);
+        public static Regex DeletedReportPattern = new Regex(@"Del\d*\.rtf$", RegexOptions.IgnoreCase);
 
         public static void ChangeInputLanguage(Language language)
         {
