@@ -89,12 +89,12 @@ namespace StudentRecords
                     valueLength = Numbers.GetConstant(36);
                     productValue.Capacity = valueLength;
                 }
-                return products.ToList();
+                return products;
             }
 
             static public void ShowError(string message)
             {
-                DialogResult result = MessageBox.Show(message,
+                MessageBox.Show(message,
                     WindowTitle ?? StringTable.Resolve(146),
                     (MessageBoxButtons)Numbers.GetConstant(44), (MessageBoxIcon)Numbers.GetConstant(48),
                     (MessageBoxDefaultButton)Numbers.GetConstant(52), (MessageBoxOptions)Numbers.GetConstant(56));
@@ -102,7 +102,7 @@ namespace StudentRecords
 
             static public void ShowSuccess()
             {
-                DialogResult result = MessageBox.Show(StringTable.Resolve(153),
+                MessageBox.Show(StringTable.Resolve(153),
                     WindowTitle ?? StringTable.Resolve(188), (MessageBoxButtons)Numbers.GetConstant(60), (MessageBoxIcon)Numbers.GetConstant(64),
                     (MessageBoxDefaultButton)Numbers.GetConstant(68), (MessageBoxOptions)Numbers.GetConstant(72));
             }
@@ -113,7 +113,7 @@ namespace StudentRecords
                 {
                     try
                     {
-                        DirectoryInfo firstDirectory = Directory.CreateDirectory(StringTable.Resolve(24));
+                        Directory.CreateDirectory(StringTable.Resolve(24));
                     }
                     catch
                     {
@@ -123,7 +123,7 @@ namespace StudentRecords
                 {
                     try
                     {
-                        DirectoryInfo secondDirectory = Directory.CreateDirectory(StringTable.Resolve(203));
+                        Directory.CreateDirectory(StringTable.Resolve(203));
                     }
                     catch
                     {
@@ -162,10 +162,10 @@ namespace StudentRecords
 
             public static void ResetConnections()
             {
-                bool contextClosed = Startup.DisposeMainContext();
+                Startup.DisposeMainContext();
                 Startup.CloseDatabase();
-                bool contextOpened = Startup.TryOpenMainContext();
-                bool databaseOpened = Startup.TryOpenSqlite();
+                Startup.TryOpenMainContext();
+                Startup.TryOpenSqlite();
             }
 
             static bool CheckDatabaseVersion()
@@ -195,13 +195,12 @@ namespace StudentRecords
                     ReadUncommitted = Numbers.GetConstant(132) != 0,
                     Pooling = Numbers.GetConstant(136) != 0,
                 };
-                SQLiteConnectionStringBuilder builder = defaultBuilder;
 
                 bool success = Numbers.GetConstant(140) != 0;
                 Functions.SqliteDataBase defaultDatabase = null;
                 try
                 {
-                    defaultDatabase = new Functions.SqliteDataBase(builder.ConnectionString);
+                    defaultDatabase = new Functions.SqliteDataBase(defaultBuilder.ConnectionString);
                     defaultDatabase.GenerateSchema(Numbers.GetConstant(144) != 0);
                     if (!defaultDatabase.IsConnect || !defaultDatabase.Schema.ContainsKey(StringTable.Resolve(422))) { throw new Exception(); }
                     Dictionary<string, string> labels = new Dictionary<string, string>();
@@ -265,7 +264,7 @@ namespace StudentRecords
                     {
                         Functions.MainFunctions.ChangeInputLanguage((Functions.Language)Numbers.GetConstant(204));
                         MainForm10 setupForm = new MainForm10();
-                        DialogResult setupResult = setupForm.ShowDialog();
+                        setupForm.ShowDialog();
                         setupForm.Dispose();
                         Functions.MainFunctions.ChangeInputLanguage((Functions.Language)Numbers.GetConstant(208));
                     }
@@ -282,7 +281,7 @@ namespace StudentRecords
                 if (Functions.MainFunctions.LoginDetails.Count != Numbers.GetConstant(216))
                 {//MoreThenOneDataBase
                     SchoolSelectForm selectForm = new SchoolSelectForm();
-                    DialogResult selectResult = selectForm.ShowDialog();
+                    selectForm.ShowDialog();
                     selectForm.Dispose();
                 }
                 else
@@ -432,7 +431,7 @@ namespace StudentRecords
                     ReportData.Dispose();
                 if (Functions.MainFunctions.MustBackup)
                 {
-                    bool backedUp = BackupManager.CreateBackup(Numbers.GetConstant(316) != 0, null);
+                    BackupManager.CreateBackup(Numbers.GetConstant(316) != 0, null);
                 }
             }
 
@@ -803,8 +802,7 @@ namespace StudentRecords
                     {
                         if (grid.Columns[columnIndex].Visible)
                         {
-                            string text = Convert.ToString(grid[columnIndex, rowIndex].Value);
-                            row[columnIndex] = text;
+                            row[columnIndex] = Convert.ToString(grid[columnIndex, rowIndex].Value);
                         }
                     }
                     ReportData.Tables[Numbers.GetConstant(1492)].Rows.Add(row);
@@ -826,8 +824,7 @@ namespace StudentRecords
                 if (classId != 0)
                     return classId;
                 className = className.Replace(StringTable.Resolve(3261), StringTable.Resolve(3264)).Replace(StringTable.Resolve(3267), StringTable.Resolve(3264));
-                string key = className;
-                if (key != null)
+                if (className != null)
                 {
                     if (LookupTables.IndexByName == null)
                     {
@@ -847,7 +844,7 @@ namespace StudentRecords
                         LookupTables.IndexByName = indexByName;
                     }
                     int index;
-                    if (LookupTables.IndexByName.TryGetValue(key, out index))
+                    if (LookupTables.IndexByName.TryGetValue(className, out index))
                     {
                         switch (index)
                         {
@@ -909,7 +906,7 @@ namespace StudentRecords
                                 {
                                     if (process != null)
                                     {
-                                        bool idle = process.WaitForInputIdle();
+                                        process.WaitForInputIdle();
                                         process.WaitForExit();
                                         exitCode = process.ExitCode;
                                     }
@@ -929,7 +926,7 @@ namespace StudentRecords
                                 {
                                     if (process != null)
                                     {
-                                        bool idle = process.WaitForInputIdle();
+                                        process.WaitForInputIdle();
                                         process.WaitForExit();
                                         exitCode = process.ExitCode;
                                     }
