@@ -14,12 +14,12 @@ namespace StudentRecords
     public sealed class MainForm8 : Form
     {
         private IContainer components;
-        private Button button1;
-        private ComboBox comboBox1;
-        private ProgressBar progressBar1;
-        private GroupBox groupBox1;
-        private ListBox listBox1;
-        private Label label1;
+        private Button createFileButton;
+        private ComboBox periodComboBox;
+        private ProgressBar progressBar;
+        private GroupBox groupBox;
+        private ListBox savedPeriodsListBox;
+        private Label savedPeriodsLabel;
 
         public MainForm8()
         {
@@ -29,34 +29,34 @@ namespace StudentRecords
         private readonly MainFunctions.Results _results = new MainFunctions.Results();
         private readonly BinaryFormatter _binaryFormatter = new BinaryFormatter();
 
-        private void ListBox()
+        private void ShowSavedPeriods()
         {
             var files = System.IO.Directory.GetFiles("Data/Result Follow Up Student Skills", "*.cz").ToList();
             files.RemoveAll(c => c.Contains("All"));
-            listBox1.Items.Clear();
+            savedPeriodsListBox.Items.Clear();
             foreach (var file in files)
             {
                 if (file.Contains("ResultFollowUpStudentSkills_1.cz"))
-                    listBox1.Items.Add(comboBox1.Items[1]);
+                    savedPeriodsListBox.Items.Add(periodComboBox.Items[1]);
                 if (file.Contains("ResultFollowUpStudentSkills_2.cz"))
-                    listBox1.Items.Add(comboBox1.Items[2]);
+                    savedPeriodsListBox.Items.Add(periodComboBox.Items[2]);
                 if (file.Contains("ResultFollowUpStudentSkills_3.cz"))
-                    listBox1.Items.Add(comboBox1.Items[3]);
+                    savedPeriodsListBox.Items.Add(periodComboBox.Items[3]);
                 if (file.Contains("ResultFollowUpStudentSkills_4.cz"))
-                    listBox1.Items.Add(comboBox1.Items[4]);
+                    savedPeriodsListBox.Items.Add(periodComboBox.Items[4]);
             }
         }
 
         private void MainForm8Load(object sender, EventArgs e)
         {
-            comboBox1.SelectedIndex = 0;
-            ListBox();
+            periodComboBox.SelectedIndex = 0;
+            ShowSavedPeriods();
         }
 
-        private void Button1Click(object sender, EventArgs e)
+        private void CreateFileButtonClick(object sender, EventArgs e)
         {
-            if (comboBox1.SelectedIndex == 0) return;
-            var period = (byte)comboBox1.SelectedIndex;
+            if (periodComboBox.SelectedIndex == 0) return;
+            var period = (byte)periodComboBox.SelectedIndex;
             if (AppDatabase.Context.SkillsResults.Count(c => c.Result == 1 && c.Period == period) > Numbers.GetConstant(26565))
             {
                 AppDatabase.Startup.ShowError(Warnings.LongResult);
@@ -78,8 +78,8 @@ namespace StudentRecords
                                                               "FROM ResultFollowupStudentSkills AS rfs " +
                                                               "WHERE(rfs.Result = 1) AND (rfs.Period = {0}) " +
                                                               "GROUP BY rfs.Class, rfs.Subject, rfs.Item) AS A", period).FirstOrDefault() ?? 0;
-            progressBar1.Maximum = count;
-            progressBar1.Value = 0;
+            progressBar.Maximum = count;
+            progressBar.Value = 0;
 
             var ex = AppDatabase.Context.ExecuteQuery<Functions.Querys.Result9>("SELECT " +
                                                                       "  CL.Name AS ClassName" +
@@ -100,12 +100,12 @@ namespace StudentRecords
                                                                       "WHERE(rfss.Result = 1) AND(rfss.Period = {0}) " +
                                                                       "ORDER BY CL.FzParent, CL.Fz, SB.FzParent, SB.Fz, rfss.Subject, rfss.Skill", period);
 
-            button1.Enabled = false;
+            createFileButton.Enabled = false;
             _results.Reset();
             foreach (var rs in ex)
             {
-                if (progressBar1.Value < progressBar1.Maximum)
-                    progressBar1.Value += 1;
+                if (progressBar.Value < progressBar.Maximum)
+                    progressBar.Value += 1;
                 Application.DoEvents();
 
                 var className = rs.ClassName;
@@ -168,7 +168,7 @@ namespace StudentRecords
                 file = File.Open(path, FileMode.Create);
                 _binaryFormatter.Serialize(file, _results);
                 file.Close();
-                ListBox();
+                ShowSavedPeriods();
                 AppDatabase.Startup.ShowWarning();
             }
             catch
@@ -176,7 +176,7 @@ namespace StudentRecords
                 if (file != null) file.Dispose();
                 AppDatabase.Startup.ShowError(Warnings.DefectFile);
             }
-            button1.Enabled = true;
+            createFileButton.Enabled = true;
         }
 
         protected override void Dispose(bool disposing)
@@ -191,30 +191,30 @@ namespace StudentRecords
 
         private void InitializeComponent()
         {
-            button1 = new Button();
-            comboBox1 = new ComboBox();
-            progressBar1 = new ProgressBar();
-            groupBox1 = new GroupBox();
-            label1 = new Label();
-            listBox1 = new ListBox();
-            groupBox1.SuspendLayout();
+            createFileButton = new Button();
+            periodComboBox = new ComboBox();
+            progressBar = new ProgressBar();
+            groupBox = new GroupBox();
+            savedPeriodsLabel = new Label();
+            savedPeriodsListBox = new ListBox();
+            groupBox.SuspendLayout();
             SuspendLayout();
             // 
-            // button1
+            // createFileButton
             // 
-            button1.Location = new Point(Numbers.GetConstant(26645), Numbers.GetConstant(26649));
-            button1.Name = StringTable.Resolve(14781);
-            button1.Size = new Size(Numbers.GetConstant(26653), Numbers.GetConstant(26657));
-            button1.TabIndex = Numbers.GetConstant(26661);
-            button1.Text = StringTable.Resolve(64331);
-            button1.UseVisualStyleBackColor = true;
-            button1.Click += Button1Click;
+            createFileButton.Location = new Point(Numbers.GetConstant(26645), Numbers.GetConstant(26649));
+            createFileButton.Name = StringTable.Resolve(14781);
+            createFileButton.Size = new Size(Numbers.GetConstant(26653), Numbers.GetConstant(26657));
+            createFileButton.TabIndex = Numbers.GetConstant(26661);
+            createFileButton.Text = StringTable.Resolve(64331);
+            createFileButton.UseVisualStyleBackColor = true;
+            createFileButton.Click += CreateFileButtonClick;
             // 
-            // comboBox1
+            // periodComboBox
             // 
-            comboBox1.DropDownStyle = ComboBoxStyle.DropDownList;
-            comboBox1.FormattingEnabled = true;
-            comboBox1.Items.AddRange(new object[]
+            periodComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            periodComboBox.FormattingEnabled = true;
+            periodComboBox.Items.AddRange(new object[]
             {
                 StringTable.Resolve(22329),
                 StringTable.Resolve(20629),
@@ -222,56 +222,56 @@ namespace StudentRecords
                 StringTable.Resolve(20685),
                 StringTable.Resolve(20714)
             });
-            comboBox1.Location = new Point(Numbers.GetConstant(26701), Numbers.GetConstant(26705));
-            comboBox1.Name = StringTable.Resolve(20610);
-            comboBox1.Size = new Size(Numbers.GetConstant(26709), Numbers.GetConstant(26713));
-            comboBox1.TabIndex = Numbers.GetConstant(26717);
+            periodComboBox.Location = new Point(Numbers.GetConstant(26701), Numbers.GetConstant(26705));
+            periodComboBox.Name = StringTable.Resolve(20610);
+            periodComboBox.Size = new Size(Numbers.GetConstant(26709), Numbers.GetConstant(26713));
+            periodComboBox.TabIndex = Numbers.GetConstant(26717);
             // 
-            // progressBar1
+            // progressBar
             // 
-            progressBar1.Location = new Point(Numbers.GetConstant(26721), Numbers.GetConstant(26725));
-            progressBar1.Name = StringTable.Resolve(43180);
-            progressBar1.Size = new Size(Numbers.GetConstant(26729), Numbers.GetConstant(26733));
-            progressBar1.TabIndex = Numbers.GetConstant(26737);
+            progressBar.Location = new Point(Numbers.GetConstant(26721), Numbers.GetConstant(26725));
+            progressBar.Name = StringTable.Resolve(43180);
+            progressBar.Size = new Size(Numbers.GetConstant(26729), Numbers.GetConstant(26733));
+            progressBar.TabIndex = Numbers.GetConstant(26737);
             // 
-            // groupBox1
+            // groupBox
             // 
-            groupBox1.Controls.Add(label1);
-            groupBox1.Controls.Add(listBox1);
-            groupBox1.Controls.Add(comboBox1);
-            groupBox1.Controls.Add(button1);
-            groupBox1.Location = new Point(Numbers.GetConstant(26741), Numbers.GetConstant(26745));
-            groupBox1.Name = StringTable.Resolve(14351);
-            groupBox1.Size = new Size(Numbers.GetConstant(26749), Numbers.GetConstant(26753));
-            groupBox1.TabIndex = Numbers.GetConstant(26757);
-            groupBox1.TabStop = false;
+            groupBox.Controls.Add(savedPeriodsLabel);
+            groupBox.Controls.Add(savedPeriodsListBox);
+            groupBox.Controls.Add(periodComboBox);
+            groupBox.Controls.Add(createFileButton);
+            groupBox.Location = new Point(Numbers.GetConstant(26741), Numbers.GetConstant(26745));
+            groupBox.Name = StringTable.Resolve(14351);
+            groupBox.Size = new Size(Numbers.GetConstant(26749), Numbers.GetConstant(26753));
+            groupBox.TabIndex = Numbers.GetConstant(26757);
+            groupBox.TabStop = false;
             // 
-            // label1
+            // savedPeriodsLabel
             // 
-            label1.BackColor = Color.Transparent;
-            label1.Location = new Point(Numbers.GetConstant(26765), Numbers.GetConstant(26769));
-            label1.Name = StringTable.Resolve(14574);
-            label1.Size = new Size(Numbers.GetConstant(26773), Numbers.GetConstant(26777));
-            label1.TabIndex = Numbers.GetConstant(26781);
-            label1.Text = StringTable.Resolve(64352);
-            label1.TextAlign = (ContentAlignment)Numbers.GetConstant(26785);
+            savedPeriodsLabel.BackColor = Color.Transparent;
+            savedPeriodsLabel.Location = new Point(Numbers.GetConstant(26765), Numbers.GetConstant(26769));
+            savedPeriodsLabel.Name = StringTable.Resolve(14574);
+            savedPeriodsLabel.Size = new Size(Numbers.GetConstant(26773), Numbers.GetConstant(26777));
+            savedPeriodsLabel.TabIndex = Numbers.GetConstant(26781);
+            savedPeriodsLabel.Text = StringTable.Resolve(64352);
+            savedPeriodsLabel.TextAlign = (ContentAlignment)Numbers.GetConstant(26785);
             // 
-            // listBox1
+            // savedPeriodsListBox
             // 
-            listBox1.FormattingEnabled = true;
-            listBox1.ItemHeight = Numbers.GetConstant(26793);
-            listBox1.Location = new Point(Numbers.GetConstant(26797), Numbers.GetConstant(26801));
-            listBox1.Name = StringTable.Resolve(14517);
-            listBox1.SelectionMode = (SelectionMode)Numbers.GetConstant(26805);
-            listBox1.Size = new Size(Numbers.GetConstant(26809), Numbers.GetConstant(26813));
-            listBox1.TabIndex = Numbers.GetConstant(26817);
+            savedPeriodsListBox.FormattingEnabled = true;
+            savedPeriodsListBox.ItemHeight = Numbers.GetConstant(26793);
+            savedPeriodsListBox.Location = new Point(Numbers.GetConstant(26797), Numbers.GetConstant(26801));
+            savedPeriodsListBox.Name = StringTable.Resolve(14517);
+            savedPeriodsListBox.SelectionMode = (SelectionMode)Numbers.GetConstant(26805);
+            savedPeriodsListBox.Size = new Size(Numbers.GetConstant(26809), Numbers.GetConstant(26813));
+            savedPeriodsListBox.TabIndex = Numbers.GetConstant(26817);
             // 
             // MainForm8
             // 
             AutoScaleMode = AutoScaleMode.None;
             ClientSize = new Size(Numbers.GetConstant(26825), Numbers.GetConstant(26829));
-            Controls.Add(groupBox1);
-            Controls.Add(progressBar1);
+            Controls.Add(groupBox);
+            Controls.Add(progressBar);
             Font = new Font(StringTable.Resolve(9686), Numbers.GetSingle(26833), (FontStyle)Numbers.GetConstant(26837), GraphicsUnit.Point, (byte)Numbers.GetConstant(26845));
             FormBorderStyle = (FormBorderStyle)Numbers.GetConstant(26849);
             MaximizeBox = false;
@@ -281,7 +281,7 @@ namespace StudentRecords
             StartPosition = (FormStartPosition)Numbers.GetConstant(26865);
             Text = StringTable.Resolve(64402);
             Load += MainForm8Load;
-            groupBox1.ResumeLayout(false);
+            groupBox.ResumeLayout(false);
             ResumeLayout(false);
         }
     }

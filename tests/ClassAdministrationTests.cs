@@ -189,13 +189,13 @@ namespace StudentRecords.Tests
                 string path = "Data/Result Follow Up Student Skills/ResultFollowUpStudentSkills_1.cz";
                 Dialogs.WhenShown<MainForm8>(form =>
                 {
-                    ComboBox period = Dialogs.Field<ComboBox>(form, "comboBox1");
-                    Button button = Dialogs.Field<Button>(form, "button1");
+                    ComboBox period = Dialogs.Field<ComboBox>(form, "periodComboBox");
+                    Button button = Dialogs.Field<Button>(form, "createFileButton");
                     period.SelectedIndex = 2;
                     noResult = Message(button);
                     period.SelectedIndex = 1;
                     done = Message(button);
-                    Assert.Equal(new object[] { "الفترة الأولى" }, Dialogs.Field<ListBox>(form, "listBox1").Items.Cast<object>());
+                    Assert.Equal(new object[] { "الفترة الأولى" }, Dialogs.Field<ListBox>(form, "savedPeriodsListBox").Items.Cast<object>());
                     File.Copy(path, "saved.cz");
                     File.WriteAllText(path, "kept");
                     Dialogs.WhenShown<Form>(box =>
@@ -240,8 +240,8 @@ namespace StudentRecords.Tests
                 System.Collections.Generic.List<string> messages = new System.Collections.Generic.List<string>();
                 Dialogs.WhenShown<MainForm8>(form =>
                 {
-                    Button button = Dialogs.Field<Button>(form, "button1");
-                    Dialogs.Field<ComboBox>(form, "comboBox1").SelectedIndex = 1;
+                    Button button = Dialogs.Field<Button>(form, "createFileButton");
+                    Dialogs.Field<ComboBox>(form, "periodComboBox").SelectedIndex = 1;
                     Timer closer = new Timer { Interval = 50 };
                     closer.Tick += (sender, e) =>
                     {
