@@ -53,9 +53,9 @@ namespace StudentRecords {
       // The selected combo index is passed as PreMonthId, so the item order in cbMonth must match
       // the stored month ids: index 1 ("9 Sep") queries PreMonthId 1. Rows are grouped per
       // student, item and month, and Cont counts unpaid bookings in each group.
-      var result1=((DataContext) AppDatabase.Context).ExecuteQuery<ArrearRow>("\rSELECT\r    St.Name AS StName,\r    Cl.Class,\r    Cl.Room,\r    Items.ItemName,\r    COUNT(Booking.BookingID) AS Cont\r\rFROM Booking, Students St,Class Cl,Items\r\rWHERE\r    Booking.isArrear = 1 AND\r    Booking.PreMonthId = {0}\r    AND St.StudentID=Booking.StudentID\r    AND Cl.ClassID = St.ClassID\r    AND Items.ItemID = Booking.ItemID\r\rGROUP BY  Booking.StudentID,Booking.ItemID,Booking.PreMonthId\r\rORDER BY St.Name",new object[] {cbMonth.SelectedIndex});
+      var rows=((DataContext) AppDatabase.Context).ExecuteQuery<ArrearRow>("\rSELECT\r    St.Name AS StName,\r    Cl.Class,\r    Cl.Room,\r    Items.ItemName,\r    COUNT(Booking.BookingID) AS Cont\r\rFROM Booking, Students St,Class Cl,Items\r\rWHERE\r    Booking.isArrear = 1 AND\r    Booking.PreMonthId = {0}\r    AND St.StudentID=Booking.StudentID\r    AND Cl.ClassID = St.ClassID\r    AND Items.ItemID = Booking.ItemID\r\rGROUP BY  Booking.StudentID,Booking.ItemID,Booking.PreMonthId\r\rORDER BY St.Name",new object[] {cbMonth.SelectedIndex});
       int rowIndex=0;
-      foreach(var row in result1) {
+      foreach(var row in rows) {
         grid.RowCount+=1;
         // RowCount was just incremented, so it equals rowIndex + 1 and gives a running number
         // starting at 1.

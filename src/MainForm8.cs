@@ -81,7 +81,7 @@ namespace StudentRecords
             progressBar.Maximum = count;
             progressBar.Value = 0;
 
-            var ex = AppDatabase.Context.ExecuteQuery<Functions.Querys.Result9>("SELECT " +
+            var rows = AppDatabase.Context.ExecuteQuery<Functions.Querys.Result9>("SELECT " +
                                                                       "  CL.Name AS ClassName" +
                                                                       ", CL.Value AS ClassValue" +
                                                                       ", SB.Name AS ItemName" +
@@ -102,7 +102,7 @@ namespace StudentRecords
 
             createFileButton.Enabled = false;
             _results.Reset();
-            foreach (var rs in ex)
+            foreach (var rs in rows)
             {
                 if (progressBar.Value < progressBar.Maximum)
                     progressBar.Value += 1;
