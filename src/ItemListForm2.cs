@@ -54,7 +54,7 @@ namespace StudentRecords
         public static List<string> resultItems = new List<string>();
 
         /// <summary>
-        ///     Handles the KeyPress event of the textBox control.
+        ///     Handles the KeyPress event of the itemTextBox control.
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The
@@ -229,7 +229,7 @@ namespace StudentRecords
             addButton = new Button();
             SuspendLayout();
 
-            // listBox
+            // itemListBox
             itemListBox.FormattingEnabled = false;
             itemListBox.ItemHeight = 15;
             itemListBox.Location = new Point(10, 40);
