@@ -89,7 +89,7 @@ namespace StudentRecords
             foreach(string item in resultItems) {
                 // The list box is seeded from the static resultItems, so reopening the dialog
                 // shows the last confirmed list.
-                int j = itemListBox.Items.Add(item);
+                itemListBox.Items.Add(item);
             }
         }
 
@@ -192,7 +192,7 @@ namespace StudentRecords
             // Duplicates use exact string equality, so entries differing only in case are both
             // kept. A duplicate or blank entry is dropped silently, but the text box is still cleared.
             if(!string.IsNullOrWhiteSpace(itemTextBox.Text) && !itemListBox.Items.Contains(itemTextBox.Text)) {
-                int j = itemListBox.Items.Add(itemTextBox.Text);
+                itemListBox.Items.Add(itemTextBox.Text);
             }
             // Clear
             itemTextBox.Text = string.Empty;

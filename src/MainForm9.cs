@@ -86,12 +86,11 @@ namespace StudentRecords
         private void OnClassComboSelectedIndexChanged(object sender, EventArgs e)
         {
             List<string> itemNames = new List<string>();
-            int addedIndex;
             itemsListBox.Items.Clear();
             if (classComboBox.SelectedIndex <= 0) return;
             int classId = AppDatabase.Startup.FindClassId(classComboBox.SelectedItem.ToString());
             itemNames = AppDatabase.Context.ItemsInfos.Where(item => item.Class == classId).OrderBy(item => item.Orders).Select(item => item.ItemName).ToList();
-            foreach (string itemName in itemNames) addedIndex = itemsListBox.Items.Add(itemName);
+            foreach (string itemName in itemNames) itemsListBox.Items.Add(itemName);
         }
         private void OnMoveUpClick(object sender, EventArgs e)
         {
@@ -117,7 +116,7 @@ namespace StudentRecords
             {
                 try
                 {
-                    int affectedRows = AppDatabase.Context.ExecuteCommand("update ItemsInfo set Orders={0},Class={1} Where ItemName={2}", order, classId, itemName);
+                    AppDatabase.Context.ExecuteCommand("update ItemsInfo set Orders={0},Class={1} Where ItemName={2}", order, classId, itemName);
                 }
                 catch (Exception ex)
                 {
