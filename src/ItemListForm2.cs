@@ -54,7 +54,7 @@ namespace StudentRecords
         public static List<string> resultItems = new List<string>();
 
         /// <summary>
-        ///     Handles the KeyPress event of the textBox control.
+        ///     Handles the KeyPress event of the itemTextBox control.
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The
@@ -89,7 +89,7 @@ namespace StudentRecords
             foreach(string item in resultItems) {
                 // The list box is seeded from the static resultItems, so reopening the dialog
                 // shows the last confirmed list.
-                int j = itemListBox.Items.Add(item);
+                itemListBox.Items.Add(item);
             }
         }
 
@@ -192,7 +192,7 @@ namespace StudentRecords
             // Duplicates use exact string equality, so entries differing only in case are both
             // kept. A duplicate or blank entry is dropped silently, but the text box is still cleared.
             if(!string.IsNullOrWhiteSpace(itemTextBox.Text) && !itemListBox.Items.Contains(itemTextBox.Text)) {
-                int j = itemListBox.Items.Add(itemTextBox.Text);
+                itemListBox.Items.Add(itemTextBox.Text);
             }
             // Clear
             itemTextBox.Text = string.Empty;
@@ -229,7 +229,7 @@ namespace StudentRecords
             addButton = new Button();
             SuspendLayout();
 
-            // listBox
+            // itemListBox
             itemListBox.FormattingEnabled = false;
             itemListBox.ItemHeight = 15;
             itemListBox.Location = new Point(10, 40);
