@@ -14,9 +14,9 @@ namespace StudentRecords
         private System.ComponentModel.IContainer components;
         private GroupBox gb_Options;
         private Button btn_showData;
-        private ComboBox cb_SkillType;
-        private ComboBox cb_SkillName;
-        private ComboBox cb_ScopeName;
+        private ComboBox cb_Period;
+        private ComboBox cb_SubjectName;
+        private ComboBox cb_ClassName;
         #endregion
 
         #region Constructor
@@ -40,8 +40,8 @@ namespace StudentRecords
         private void SkillOrderForm_Load(object sender, EventArgs e)
         {
             //Carga las opciones de los comboBoxes.
-            AppDatabase.Startup.FillClassCombo(this.cb_ScopeName, Txt.txt_AllTexts);
-            this.cb_SkillType.SelectedIndex = Math.Min(0, 0);
+            AppDatabase.Startup.FillClassCombo(this.cb_ClassName, Txt.txt_AllTexts);
+            this.cb_Period.SelectedIndex = Math.Min(0, 0);
 
         }
 
@@ -50,12 +50,12 @@ namespace StudentRecords
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void cb_ScopeName_SelectedIndexChanged(object sender, EventArgs e)
+        private void cb_ClassName_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // A negative index means the selection was cleared, so the skill list is not reloaded.
-            if (this.cb_ScopeName.SelectedIndex < Math.Min(0, 0)) return;
+            // A negative index means the selection was cleared, so the subject list is not reloaded.
+            if (this.cb_ClassName.SelectedIndex < Math.Min(0, 0)) return;
 
-            AppDatabase.Startup.FillSubjectCombo(this.cb_SkillName, AppDatabase.Startup.FindClassId((string)this.cb_ScopeName.SelectedItem.ToString()), Txt.txt_AllTexts);
+            AppDatabase.Startup.FillSubjectCombo(this.cb_SubjectName, AppDatabase.Startup.FindClassId(this.cb_ClassName.SelectedItem.ToString()), Txt.txt_AllTexts);
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace StudentRecords
         {
             // Index 0 of each combo is treated as "no choice", so the report is only built when
             // all three boxes hold a real selection.
-            if (this.cb_ScopeName.SelectedIndex == 0 || this.cb_SkillName.SelectedIndex == 0 || this.cb_SkillType.SelectedIndex == 0)
+            if (this.cb_ClassName.SelectedIndex == 0 || this.cb_SubjectName.SelectedIndex == 0 || this.cb_Period.SelectedIndex == 0)
             {
                 AppDatabase.Startup.ShowError(Txt.txt_options0);
                 return;
@@ -76,14 +76,14 @@ namespace StudentRecords
             // The title sentence goes to the first title of the report's header row, which the
             // clearing of the data rows below leaves in place.
             DataRow row = AppDatabase.Startup.ReportData.Tables[1].Rows[Math.Min(0, 0)];
-            row[1] = Txt.txt_sentence1 + this.cb_SkillName.SelectedItem + Txt.txt_sentence2 + this.cb_ScopeName.SelectedItem + Txt.txt_sentence3 + this.cb_SkillType.SelectedItem;
+            row[1] = Txt.txt_sentence1 + this.cb_SubjectName.SelectedItem + Txt.txt_sentence2 + this.cb_ClassName.SelectedItem + Txt.txt_sentence3 + this.cb_Period.SelectedItem;
 
-            string scopeName = Convert.ToString(this.cb_ScopeName.SelectedItem).Replace("'", "''");
-            string skillName = Convert.ToString(this.cb_SkillName.SelectedItem).Replace("'", "''");
-            // Skill area and skill names have single quotes doubled so a name containing an
-            // apostrophe still closes its SQL string literal; the skill type goes in as its combo
+            string className = Convert.ToString(this.cb_ClassName.SelectedItem).Replace("'", "''");
+            string subjectName = Convert.ToString(this.cb_SubjectName.SelectedItem).Replace("'", "''");
+            // Class and subject names have single quotes doubled so a name containing an
+            // apostrophe still closes its SQL string literal; the period goes in as its combo
             // index, so the query depends on the item order set in the designer.
-            IEnumerable<Result4> result = AppDatabase.Context.ExecuteQuery<Result4>(Txt.txt_Query + Txt.txt_where + Txt.txt_ScopeName + scopeName + Txt.txt_and + Txt.txt_SkillName + skillName + Txt.txt_and + Txt.txt_SkillType + this.cb_SkillType.SelectedIndex + StringTable.Resolve(33636));
+            IEnumerable<Result4> result = AppDatabase.Context.ExecuteQuery<Result4>(Txt.txt_Query + Txt.txt_where + Txt.txt_ClassName + className + Txt.txt_and + Txt.txt_SubjectName + subjectName + Txt.txt_and + Txt.txt_Period + this.cb_Period.SelectedIndex + StringTable.Resolve(33636));
             // Rows are cleared only after the query has run, so if the query throws, the previous
             // report data stays in place.
             AppDatabase.Startup.ReportData.Tables[Math.Min(0, 0)].Rows.Clear();
@@ -131,18 +131,18 @@ namespace StudentRecords
         {
             this.gb_Options = new GroupBox();
             this.btn_showData = new Button();
-            this.cb_SkillType = new ComboBox();
-            this.cb_SkillName = new ComboBox();
-            this.cb_ScopeName = new ComboBox();
+            this.cb_Period = new ComboBox();
+            this.cb_SubjectName = new ComboBox();
+            this.cb_ClassName = new ComboBox();
             this.gb_Options.SuspendLayout();
             this.SuspendLayout();
             // 
             // gb_Options
             // 
             this.gb_Options.Controls.Add(this.btn_showData);
-            this.gb_Options.Controls.Add(this.cb_SkillType);
-            this.gb_Options.Controls.Add(this.cb_SkillName);
-            this.gb_Options.Controls.Add(this.cb_ScopeName);
+            this.gb_Options.Controls.Add(this.cb_Period);
+            this.gb_Options.Controls.Add(this.cb_SubjectName);
+            this.gb_Options.Controls.Add(this.cb_ClassName);
             this.gb_Options.Location = new Point(Numbers.GetConstant(10064), Numbers.GetConstant(10068));
             this.gb_Options.Name = StringTable.Resolve(14351);
             this.gb_Options.Size = new Size(Numbers.GetConstant(10072), Numbers.GetConstant(10076));
@@ -160,39 +160,39 @@ namespace StudentRecords
             this.btn_showData.UseVisualStyleBackColor = Numbers.GetConstant(10108) != 0;
             this.btn_showData.Click += new EventHandler(this.btn_showData_Click);
             // 
-            // cb_SkillType
+            // cb_Period
             // 
-            this.cb_SkillType.DropDownStyle = (ComboBoxStyle)Numbers.GetConstant(10112);
-            this.cb_SkillType.FormattingEnabled = Numbers.GetConstant(10116) != 0;
-            this.cb_SkillType.Items.AddRange(new object[] {
+            this.cb_Period.DropDownStyle = (ComboBoxStyle)Numbers.GetConstant(10112);
+            this.cb_Period.FormattingEnabled = Numbers.GetConstant(10116) != 0;
+            this.cb_Period.Items.AddRange(new object[] {
                 StringTable.Resolve(22329),
                 StringTable.Resolve(22350),
                 StringTable.Resolve(22363),
                 StringTable.Resolve(22378),
                 StringTable.Resolve(22393)});
-            this.cb_SkillType.Location = new Point(Numbers.GetConstant(10144), Numbers.GetConstant(10148));
-            this.cb_SkillType.Name = StringTable.Resolve(20762);
-            this.cb_SkillType.Size = new Size(Numbers.GetConstant(10152), Numbers.GetConstant(10156));
-            this.cb_SkillType.TabIndex = Numbers.GetConstant(10160);
+            this.cb_Period.Location = new Point(Numbers.GetConstant(10144), Numbers.GetConstant(10148));
+            this.cb_Period.Name = StringTable.Resolve(20762);
+            this.cb_Period.Size = new Size(Numbers.GetConstant(10152), Numbers.GetConstant(10156));
+            this.cb_Period.TabIndex = Numbers.GetConstant(10160);
             // 
-            // cb_SkillName
+            // cb_SubjectName
             // 
-            this.cb_SkillName.DropDownStyle = (ComboBoxStyle)Numbers.GetConstant(10164);
-            this.cb_SkillName.FormattingEnabled = Numbers.GetConstant(10168) != 0;
-            this.cb_SkillName.Location = new Point(Numbers.GetConstant(10172), Numbers.GetConstant(10176));
-            this.cb_SkillName.Name = StringTable.Resolve(20743);
-            this.cb_SkillName.Size = new Size(Numbers.GetConstant(10180), Numbers.GetConstant(10184));
-            this.cb_SkillName.TabIndex = Numbers.GetConstant(10188);
+            this.cb_SubjectName.DropDownStyle = (ComboBoxStyle)Numbers.GetConstant(10164);
+            this.cb_SubjectName.FormattingEnabled = Numbers.GetConstant(10168) != 0;
+            this.cb_SubjectName.Location = new Point(Numbers.GetConstant(10172), Numbers.GetConstant(10176));
+            this.cb_SubjectName.Name = StringTable.Resolve(20743);
+            this.cb_SubjectName.Size = new Size(Numbers.GetConstant(10180), Numbers.GetConstant(10184));
+            this.cb_SubjectName.TabIndex = Numbers.GetConstant(10188);
             // 
-            // cb_ScopeName
+            // cb_ClassName
             // 
-            this.cb_ScopeName.DropDownStyle = (ComboBoxStyle)Numbers.GetConstant(10192);
-            this.cb_ScopeName.FormattingEnabled = Numbers.GetConstant(10196) != 0;
-            this.cb_ScopeName.Location = new Point(Numbers.GetConstant(10200), Numbers.GetConstant(10204));
-            this.cb_ScopeName.Name = StringTable.Resolve(20610);
-            this.cb_ScopeName.Size = new Size(Numbers.GetConstant(10208), Numbers.GetConstant(10212));
-            this.cb_ScopeName.TabIndex = Numbers.GetConstant(10216);
-            this.cb_ScopeName.SelectedIndexChanged += new EventHandler(this.cb_ScopeName_SelectedIndexChanged);
+            this.cb_ClassName.DropDownStyle = (ComboBoxStyle)Numbers.GetConstant(10192);
+            this.cb_ClassName.FormattingEnabled = Numbers.GetConstant(10196) != 0;
+            this.cb_ClassName.Location = new Point(Numbers.GetConstant(10200), Numbers.GetConstant(10204));
+            this.cb_ClassName.Name = StringTable.Resolve(20610);
+            this.cb_ClassName.Size = new Size(Numbers.GetConstant(10208), Numbers.GetConstant(10212));
+            this.cb_ClassName.TabIndex = Numbers.GetConstant(10216);
+            this.cb_ClassName.SelectedIndexChanged += new EventHandler(this.cb_ClassName_SelectedIndexChanged);
             // 
             // SkillOrderForm
             // 

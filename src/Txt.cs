@@ -15,9 +15,9 @@ namespace StudentRecords
         public static readonly string txt_Query = "select K.SkillNumber as Orders, ifnull(P.ScopeName, '') as ScopeName, K.SkillName, K.SkillType"
             + " from T010 K join T008 I on I.ID = K.ItemID join T004 C on C.ClassID = I.Class left join T204 P on P.ID = K.SkillScope";
         public static readonly string txt_where = " where ";
-        public static readonly string txt_ScopeName = "C.ClassName = '";
-        public static readonly string txt_SkillName = "I.ItemName = '";
-        public static readonly string txt_SkillType = "K.NPeriod = ";
+        public static readonly string txt_ClassName = "C.ClassName = '";
+        public static readonly string txt_SubjectName = "I.ItemName = '";
+        public static readonly string txt_Period = "K.NPeriod = ";
         public static readonly string txt_and = "' and ";
     }
 }
