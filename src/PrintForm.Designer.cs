@@ -40,14 +40,14 @@ namespace StudentRecords
             this.checkBox2 = new System.Windows.Forms.CheckBox();
             this.checkBox4 = new System.Windows.Forms.CheckBox();
             this.checkBox1 = new System.Windows.Forms.CheckBox();
-            this.comboBox4 = new System.Windows.Forms.ComboBox();
+            this.studentComboBox = new System.Windows.Forms.ComboBox();
             this.checkBox10 = new System.Windows.Forms.CheckBox();
             this.btn_close = new System.Windows.Forms.Button();
             this.btn_print = new System.Windows.Forms.Button();
-            this.comboBox6 = new System.Windows.Forms.ComboBox();
-            this.comboBox5 = new System.Windows.Forms.ComboBox();
-            this.comboBox3 = new System.Windows.Forms.ComboBox();
-            this.comboBox1 = new System.Windows.Forms.ComboBox();
+            this.classComboBox = new System.Windows.Forms.ComboBox();
+            this.roomComboBox = new System.Windows.Forms.ComboBox();
+            this.subjectComboBox = new System.Windows.Forms.ComboBox();
+            this.periodComboBox = new System.Windows.Forms.ComboBox();
             this.printDocument1 = new System.Drawing.Printing.PrintDocument();
             this.printPreviewDialog1 = new System.Windows.Forms.PrintPreviewDialog();
             this.printDialog1 = new System.Windows.Forms.PrintDialog();
@@ -67,14 +67,14 @@ namespace StudentRecords
             this.groupBox1.Controls.Add(this.checkBox2);
             this.groupBox1.Controls.Add(this.checkBox4);
             this.groupBox1.Controls.Add(this.checkBox1);
-            this.groupBox1.Controls.Add(this.comboBox4);
+            this.groupBox1.Controls.Add(this.studentComboBox);
             this.groupBox1.Controls.Add(this.checkBox10);
             this.groupBox1.Controls.Add(this.btn_close);
             this.groupBox1.Controls.Add(this.btn_print);
-            this.groupBox1.Controls.Add(this.comboBox6);
-            this.groupBox1.Controls.Add(this.comboBox5);
-            this.groupBox1.Controls.Add(this.comboBox3);
-            this.groupBox1.Controls.Add(this.comboBox1);
+            this.groupBox1.Controls.Add(this.classComboBox);
+            this.groupBox1.Controls.Add(this.roomComboBox);
+            this.groupBox1.Controls.Add(this.subjectComboBox);
+            this.groupBox1.Controls.Add(this.periodComboBox);
             this.groupBox1.Location = new System.Drawing.Point(Numbers.GetConstant(14140), Numbers.GetConstant(14144));
             this.groupBox1.Name = StringTable.Resolve(14351);
             this.groupBox1.Size = new System.Drawing.Size(Numbers.GetConstant(14148), Numbers.GetConstant(14152));
@@ -170,14 +170,14 @@ namespace StudentRecords
             this.checkBox1.Text = StringTable.Resolve(37876);
             this.checkBox1.UseVisualStyleBackColor = Numbers.GetConstant(14384) != 0;
             // 
-            // comboBox4
+            // studentComboBox
             // 
-            this.comboBox4.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(14388);
-            this.comboBox4.FormattingEnabled = Numbers.GetConstant(14392) != 0;
-            this.comboBox4.Location = new System.Drawing.Point(Numbers.GetConstant(14396), Numbers.GetConstant(14400));
-            this.comboBox4.Name = StringTable.Resolve(20800);
-            this.comboBox4.Size = new System.Drawing.Size(Numbers.GetConstant(14404), Numbers.GetConstant(14408));
-            this.comboBox4.TabIndex = Numbers.GetConstant(14412);
+            this.studentComboBox.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(14388);
+            this.studentComboBox.FormattingEnabled = Numbers.GetConstant(14392) != 0;
+            this.studentComboBox.Location = new System.Drawing.Point(Numbers.GetConstant(14396), Numbers.GetConstant(14400));
+            this.studentComboBox.Name = StringTable.Resolve(20800);
+            this.studentComboBox.Size = new System.Drawing.Size(Numbers.GetConstant(14404), Numbers.GetConstant(14408));
+            this.studentComboBox.TabIndex = Numbers.GetConstant(14412);
             // 
             // checkBox10
             // 
@@ -209,49 +209,49 @@ namespace StudentRecords
             this.btn_print.UseVisualStyleBackColor = Numbers.GetConstant(14484) != 0;
             this.btn_print.Click += new System.EventHandler(this.Btn_printClick);
             // 
-            // comboBox6
+            // classComboBox
             // 
-            this.comboBox6.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(14488);
-            this.comboBox6.FormattingEnabled = Numbers.GetConstant(14492) != 0;
-            this.comboBox6.Location = new System.Drawing.Point(Numbers.GetConstant(14496), Numbers.GetConstant(14500));
-            this.comboBox6.Name = StringTable.Resolve(20610);
-            this.comboBox6.Size = new System.Drawing.Size(Numbers.GetConstant(14504), Numbers.GetConstant(14508));
-            this.comboBox6.TabIndex = Numbers.GetConstant(14512);
-            this.comboBox6.SelectedIndexChanged += new System.EventHandler(this.ComboBox6SelectedIndexChanged);
+            this.classComboBox.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(14488);
+            this.classComboBox.FormattingEnabled = Numbers.GetConstant(14492) != 0;
+            this.classComboBox.Location = new System.Drawing.Point(Numbers.GetConstant(14496), Numbers.GetConstant(14500));
+            this.classComboBox.Name = StringTable.Resolve(20610);
+            this.classComboBox.Size = new System.Drawing.Size(Numbers.GetConstant(14504), Numbers.GetConstant(14508));
+            this.classComboBox.TabIndex = Numbers.GetConstant(14512);
+            this.classComboBox.SelectedIndexChanged += new System.EventHandler(this.ClassComboBoxSelectedIndexChanged);
             // 
-            // comboBox5
+            // roomComboBox
             // 
-            this.comboBox5.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(14516);
-            this.comboBox5.FormattingEnabled = Numbers.GetConstant(14520) != 0;
-            this.comboBox5.Location = new System.Drawing.Point(Numbers.GetConstant(14524), Numbers.GetConstant(14528));
-            this.comboBox5.Name = StringTable.Resolve(20743);
-            this.comboBox5.Size = new System.Drawing.Size(Numbers.GetConstant(14532), Numbers.GetConstant(14536));
-            this.comboBox5.TabIndex = Numbers.GetConstant(14540);
-            this.comboBox5.SelectedIndexChanged += new System.EventHandler(this.ComboBox5SelectedIndexChanged);
+            this.roomComboBox.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(14516);
+            this.roomComboBox.FormattingEnabled = Numbers.GetConstant(14520) != 0;
+            this.roomComboBox.Location = new System.Drawing.Point(Numbers.GetConstant(14524), Numbers.GetConstant(14528));
+            this.roomComboBox.Name = StringTable.Resolve(20743);
+            this.roomComboBox.Size = new System.Drawing.Size(Numbers.GetConstant(14532), Numbers.GetConstant(14536));
+            this.roomComboBox.TabIndex = Numbers.GetConstant(14540);
+            this.roomComboBox.SelectedIndexChanged += new System.EventHandler(this.RoomComboBoxSelectedIndexChanged);
             // 
-            // comboBox3
+            // subjectComboBox
             // 
-            this.comboBox3.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(14544);
-            this.comboBox3.FormattingEnabled = Numbers.GetConstant(14548) != 0;
-            this.comboBox3.Location = new System.Drawing.Point(Numbers.GetConstant(14552), Numbers.GetConstant(14556));
-            this.comboBox3.Name = StringTable.Resolve(20762);
-            this.comboBox3.Size = new System.Drawing.Size(Numbers.GetConstant(14560), Numbers.GetConstant(14564));
-            this.comboBox3.TabIndex = Numbers.GetConstant(14568);
+            this.subjectComboBox.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(14544);
+            this.subjectComboBox.FormattingEnabled = Numbers.GetConstant(14548) != 0;
+            this.subjectComboBox.Location = new System.Drawing.Point(Numbers.GetConstant(14552), Numbers.GetConstant(14556));
+            this.subjectComboBox.Name = StringTable.Resolve(20762);
+            this.subjectComboBox.Size = new System.Drawing.Size(Numbers.GetConstant(14560), Numbers.GetConstant(14564));
+            this.subjectComboBox.TabIndex = Numbers.GetConstant(14568);
             // 
-            // comboBox1
+            // periodComboBox
             // 
-            this.comboBox1.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(14572);
-            this.comboBox1.FormattingEnabled = Numbers.GetConstant(14576) != 0;
-            this.comboBox1.Items.AddRange(new object[] {
+            this.periodComboBox.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(14572);
+            this.periodComboBox.FormattingEnabled = Numbers.GetConstant(14576) != 0;
+            this.periodComboBox.Items.AddRange(new object[] {
             StringTable.Resolve(38048),
             StringTable.Resolve(22350),
             StringTable.Resolve(22363),
             StringTable.Resolve(22378),
             StringTable.Resolve(22393)});
-            this.comboBox1.Location = new System.Drawing.Point(Numbers.GetConstant(14604), Numbers.GetConstant(14608));
-            this.comboBox1.Name = StringTable.Resolve(20781);
-            this.comboBox1.Size = new System.Drawing.Size(Numbers.GetConstant(14612), Numbers.GetConstant(14616));
-            this.comboBox1.TabIndex = Numbers.GetConstant(14620);
+            this.periodComboBox.Location = new System.Drawing.Point(Numbers.GetConstant(14604), Numbers.GetConstant(14608));
+            this.periodComboBox.Name = StringTable.Resolve(20781);
+            this.periodComboBox.Size = new System.Drawing.Size(Numbers.GetConstant(14612), Numbers.GetConstant(14616));
+            this.periodComboBox.TabIndex = Numbers.GetConstant(14620);
             // 
             // printDocument1
             // 
@@ -301,15 +301,15 @@ namespace StudentRecords
         private CheckBox checkBox3;
         private Button btn_close;
         private Button btn_print;
-        private ComboBox comboBox6;
+        private ComboBox classComboBox;
         private CheckBox checkBox1;
-        private ComboBox comboBox1;
-        private ComboBox comboBox3;
+        private ComboBox periodComboBox;
+        private ComboBox subjectComboBox;
         private PrintDocument printDocument1;
         private PrintPreviewDialog printPreviewDialog1;
-        private ComboBox comboBox5;
+        private ComboBox roomComboBox;
         private CheckBox checkBox10;
-        private ComboBox comboBox4;
+        private ComboBox studentComboBox;
         private PrintDialog printDialog1;
         private CheckBox checkBox2;
         private CheckBox checkBox4;

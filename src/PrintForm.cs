@@ -55,8 +55,8 @@ namespace StudentRecords
 
         private void PrintFormLoad(Object sender, EventArgs e)
         {
-            AppDatabase.Startup.FillClassCombo(comboBox6, StringTable.Resolve(32755));
-            comboBox1.SelectedIndex = Numbers.GetConstant(12720);
+            AppDatabase.Startup.FillClassCombo(classComboBox, StringTable.Resolve(32755));
+            periodComboBox.SelectedIndex = Numbers.GetConstant(12720);
         }
 
         private void PrintDocument1PrintPage(Object sender, PrintPageEventArgs e)
@@ -91,7 +91,7 @@ namespace StudentRecords
                     e.Graphics.DrawImage(logo, columnWidth - Numbers.GetConstant(13660), Numbers.GetConstant(13664), Numbers.GetConstant(13668), Numbers.GetConstant(13672));
                 SetCellBounds(Numbers.GetConstant(13676), Numbers.GetConstant(13680), pageWidth, Numbers.GetConstant(13684));
                 if (!checkBox1.Checked) { e.Graphics.DrawString(reportTitle, headerFont, Brushes.Black, cellBounds, textFormat); }
-                else { e.Graphics.DrawString(MainFunctions.Labels[StringTable.Resolve(37290)] + printRecords[recordIndex].StudentName + StringTable.Resolve(37339) + comboBox1.SelectedItem, headerFont, Brushes.Black, cellBounds, textFormat); }
+                else { e.Graphics.DrawString(MainFunctions.Labels[StringTable.Resolve(37290)] + printRecords[recordIndex].StudentName + StringTable.Resolve(37339) + periodComboBox.SelectedItem, headerFont, Brushes.Black, cellBounds, textFormat); }
                 e.Graphics.DrawRectangle(Pens.Black, Numbers.GetConstant(13708), Numbers.GetConstant(13712), pageWidth, Numbers.GetConstant(13716));
                 currentY += Numbers.GetConstant(13720);
                 headerPrinted = Numbers.GetConstant(13724) != 0;
@@ -207,9 +207,9 @@ namespace StudentRecords
             e.Graphics.DrawRectangle(Pens.Black, columnWidth / Numbers.GetConstant(13948) - Numbers.GetConstant(13952), currentY, Numbers.GetConstant(13956), rowHeight);
             e.Graphics.DrawString(StringTable.Resolve(35151), bodyFont, Brushes.Black, cellBounds, textFormat);
             SetCellBounds(Numbers.GetConstant(13960), currentY, columnWidth / Numbers.GetConstant(13964) - Numbers.GetConstant(13968), rowHeight);
-            // The period text is taken from comboBox1 at periodIndex, which is a field and not the
+            // The period text is taken from periodComboBox at periodIndex, which is a field and not the
             // current selection of the list.
-            e.Graphics.DrawString(comboBox1.Items[periodIndex].ToString(), bodyFont, Brushes.Black, cellBounds, textFormat);
+            e.Graphics.DrawString(periodComboBox.Items[periodIndex].ToString(), bodyFont, Brushes.Black, cellBounds, textFormat);
             e.Graphics.DrawRectangle(Pens.Black, Numbers.GetConstant(13972), currentY, columnWidth / Numbers.GetConstant(13976) - Numbers.GetConstant(13980), rowHeight);
             SetCellBounds(columnWidth - Numbers.GetConstant(13984), currentY, Numbers.GetConstant(13988), rowHeight);
             e.Graphics.FillRectangle(Brushes.DarkGray, columnWidth - Numbers.GetConstant(13992), currentY, Numbers.GetConstant(13996), rowHeight);
@@ -254,20 +254,20 @@ namespace StudentRecords
         /// Changing the room reloads the subject list, but only when the connection is
         /// authenticated, and always refills the student list for the chosen class and room.
         /// </summary>
-        private void ComboBox5SelectedIndexChanged(Object sender, EventArgs e)
+        private void RoomComboBoxSelectedIndexChanged(Object sender, EventArgs e)
         {
             // Index 0 is the first entry of the room list; it only resets selectedRoom and leaves
             // the subject and student lists as they are.
-            if (comboBox5.SelectedIndex == 0)
+            if (roomComboBox.SelectedIndex == 0)
             {
                 selectedRoom = (byte)Numbers.GetConstant(14068);
                 return;
             }
             // Convert.ToByte throws if the selected item is not a number that fits in a byte.
-            selectedRoom = Convert.ToByte(comboBox5.SelectedItem);
+            selectedRoom = Convert.ToByte(roomComboBox.SelectedItem);
             if (AppDatabase.ConnectionConfig.Authenticated == true)
             {
-                AppDatabase.Startup.FillSubjectCombo(comboBox3, selectedClass, (int)selectedRoom, StringTable.Resolve(15442));
+                AppDatabase.Startup.FillSubjectCombo(subjectComboBox, selectedClass, (int)selectedRoom, StringTable.Resolve(15442));
             }
             var students = from student in AppDatabase.Context.StudentsInfos
                            where student.Class == selectedClass && student.Room == selectedRoom
@@ -275,13 +275,13 @@ namespace StudentRecords
                            select new { student.StudentName };
             // The student list is cleared and always starts with one fixed first entry before the
             // names, which come sorted by name.
-            comboBox4.Items.Clear();
-            comboBox4.Items.Add(StringTable.Resolve(15442));
+            studentComboBox.Items.Clear();
+            studentComboBox.Items.Add(StringTable.Resolve(15442));
             foreach (var student in students)
             {
-                comboBox4.Items.Add(student.StudentName);
+                studentComboBox.Items.Add(student.StudentName);
             }
-            comboBox4.SelectedIndex = Numbers.GetConstant(14120);
+            studentComboBox.SelectedIndex = Numbers.GetConstant(14120);
         }
 
         /// <summary>
@@ -290,10 +290,10 @@ namespace StudentRecords
         /// </summary>
         private void CheckBox10CheckedChanged(Object sender, EventArgs e)
         {
-            comboBox6.Enabled = checkBox10.Checked == (Numbers.GetConstant(14124) != 0);
-            comboBox5.Enabled = checkBox10.Checked == (Numbers.GetConstant(14128) != 0);
-            comboBox3.Enabled = checkBox10.Checked == (Numbers.GetConstant(14132) != 0);
-            comboBox4.Enabled = checkBox10.Checked == (Numbers.GetConstant(14136) != 0);
+            classComboBox.Enabled = checkBox10.Checked == (Numbers.GetConstant(14124) != 0);
+            roomComboBox.Enabled = checkBox10.Checked == (Numbers.GetConstant(14128) != 0);
+            subjectComboBox.Enabled = checkBox10.Checked == (Numbers.GetConstant(14132) != 0);
+            studentComboBox.Enabled = checkBox10.Checked == (Numbers.GetConstant(14136) != 0);
         }
 
         /// <summary>
@@ -345,9 +345,9 @@ namespace StudentRecords
         {
             if (record.ClassId == selectedClass)
             {
-                // The subject is compared with the text of the item selected in comboBox3, so a
+                // The subject is compared with the text of the item selected in subjectComboBox, so a
                 // null selection matches only a record whose ClassName is null.
-                return record.ClassName == (string)comboBox3.SelectedItem;
+                return record.ClassName == (string)subjectComboBox.SelectedItem;
             }
             return Numbers.GetConstant(14732) != 0;
         }
@@ -356,7 +356,7 @@ namespace StudentRecords
         {
             if (record.ClassId == selectedClass)
             {
-                if (record.ClassName == (string)comboBox3.SelectedItem)
+                if (record.ClassName == (string)subjectComboBox.SelectedItem)
                 {
                     return record.StatusCode == Numbers.GetConstant(14736);
                 }
@@ -389,7 +389,7 @@ namespace StudentRecords
         {
             if (record.ClassId == selectedClass)
             {
-                if (record.ClassName == (string)comboBox3.SelectedItem)
+                if (record.ClassName == (string)subjectComboBox.SelectedItem)
                 {
                     return record.RoomNumber == selectedRoom;
                 }
@@ -401,7 +401,7 @@ namespace StudentRecords
         {
             if (record.ClassId == selectedClass)
             {
-                if (record.ClassName == (string)comboBox3.SelectedItem && record.RoomNumber == selectedRoom)
+                if (record.ClassName == (string)subjectComboBox.SelectedItem && record.RoomNumber == selectedRoom)
                 {
                     return record.StatusCode == Numbers.GetConstant(14760);
                 }
@@ -415,7 +415,7 @@ namespace StudentRecords
             {
                 if (record.RoomNumber == selectedRoom)
                 {
-                    return record.StudentName == (string)comboBox4.SelectedItem;
+                    return record.StudentName == (string)studentComboBox.SelectedItem;
                 }
             }
             return Numbers.GetConstant(14768) != 0;
@@ -427,7 +427,7 @@ namespace StudentRecords
             {
                 if (record.RoomNumber == selectedRoom)
                 {
-                    if (record.StudentName == (string)comboBox4.SelectedItem)
+                    if (record.StudentName == (string)studentComboBox.SelectedItem)
                     {
                         return record.StatusCode == Numbers.GetConstant(14772);
                     }
@@ -440,9 +440,9 @@ namespace StudentRecords
         {
             if (record.ClassId == selectedClass)
             {
-                if (record.ClassName == (string)comboBox3.SelectedItem && record.RoomNumber == selectedRoom)
+                if (record.ClassName == (string)subjectComboBox.SelectedItem && record.RoomNumber == selectedRoom)
                 {
-                    return record.StudentName == (string)comboBox4.SelectedItem;
+                    return record.StudentName == (string)studentComboBox.SelectedItem;
                 }
             }
             return Numbers.GetConstant(14780) != 0;
@@ -452,9 +452,9 @@ namespace StudentRecords
         {
             if (record.ClassId == selectedClass)
             {
-                if (record.ClassName == (string)comboBox3.SelectedItem && record.RoomNumber == selectedRoom)
+                if (record.ClassName == (string)subjectComboBox.SelectedItem && record.RoomNumber == selectedRoom)
                 {
-                    if (record.StudentName == (string)comboBox4.SelectedItem)
+                    if (record.StudentName == (string)studentComboBox.SelectedItem)
                     {
                         return record.StatusCode == Numbers.GetConstant(14784);
                     }
@@ -512,12 +512,12 @@ namespace StudentRecords
         private void Btn_printClick(object sender, EventArgs e)
         {
             errorProvider1.Clear();
-            if (!checkBox10.Checked && comboBox6.SelectedIndex < 1)
+            if (!checkBox10.Checked && classComboBox.SelectedIndex < 1)
             {
-                errorProvider1.SetError(comboBox6, "يرجى اختيار الصف.");
+                errorProvider1.SetError(classComboBox, "يرجى اختيار الصف.");
                 return;
             }
-            periodIndex = (byte)comboBox1.SelectedIndex;
+            periodIndex = (byte)periodComboBox.SelectedIndex;
             allRecords.Clear();
             allRecords.AddRange(from result in AppDatabase.Context.SkillsResults
                                 join skill in AppDatabase.Context.Skills on result.SkillID equals skill.ID
@@ -526,7 +526,7 @@ namespace StudentRecords
                                 where periodIndex == 0 || result.Period == periodIndex
                                 orderby student.Class, student.Room, student.StudentName, item.Orders, result.Period, skill.SkillNumber
                                 select new StudentRecord { ClassId = student.Class, ClassName = item.ItemName, RoomNumber = student.Room, SuffixIndex = result.Period, DisplayText = skill.SkillName, StatusCode = result.Result, StudentName = student.StudentName });
-            bool status = checkBox3.Checked, subject = comboBox3.SelectedIndex > 0, room = comboBox5.SelectedIndex > 0, oneStudent = room && comboBox4.SelectedIndex > 0;
+            bool status = checkBox3.Checked, subject = subjectComboBox.SelectedIndex > 0, room = roomComboBox.SelectedIndex > 0, oneStudent = room && studentComboBox.SelectedIndex > 0;
             Func<StudentRecord, bool> filter;
             if (checkBox10.Checked)
                 filter = status ? HasMarkedStatus : new Func<StudentRecord, bool>(record => true);
@@ -545,7 +545,7 @@ namespace StudentRecords
                 errorProvider1.SetError(btn_print, "لا توجد نتائج مرصودة لهذه الاختيارات.");
                 return;
             }
-            reportTitle = "تقرير متابعة المهارات" + (checkBox10.Checked ? string.Empty : " - " + comboBox6.SelectedItem) + " - " + comboBox1.SelectedItem;
+            reportTitle = "تقرير متابعة المهارات" + (checkBox10.Checked ? string.Empty : " - " + classComboBox.SelectedItem) + " - " + periodComboBox.SelectedItem;
             printPreviewDialog1.Document = printDocument1;
             printDialog1.Document = printDocument1;
             if (!checkBox4.Checked)
@@ -561,15 +561,15 @@ namespace StudentRecords
         }
 
         /// <summary>A class fills its rooms and subjects; the student list starts again from its first entry.</summary>
-        private void ComboBox6SelectedIndexChanged(object sender, EventArgs e)
+        private void ClassComboBoxSelectedIndexChanged(object sender, EventArgs e)
         {
-            if (comboBox6.SelectedIndex < 1) return;
-            selectedClass = AppDatabase.Startup.FindClassId(comboBox6.SelectedItem.ToString());
-            AppDatabase.Startup.FillRoomCombo(comboBox5, selectedClass, StringTable.Resolve(15442));
-            AppDatabase.Startup.FillSubjectCombo(comboBox3, selectedClass, StringTable.Resolve(15442));
-            comboBox4.Items.Clear();
-            comboBox4.Items.Add(StringTable.Resolve(15442));
-            comboBox4.SelectedIndex = 0;
+            if (classComboBox.SelectedIndex < 1) return;
+            selectedClass = AppDatabase.Startup.FindClassId(classComboBox.SelectedItem.ToString());
+            AppDatabase.Startup.FillRoomCombo(roomComboBox, selectedClass, StringTable.Resolve(15442));
+            AppDatabase.Startup.FillSubjectCombo(subjectComboBox, selectedClass, StringTable.Resolve(15442));
+            studentComboBox.Items.Clear();
+            studentComboBox.Items.Add(StringTable.Resolve(15442));
+            studentComboBox.SelectedIndex = 0;
         }
     }
 }
