@@ -28,7 +28,7 @@ namespace StudentRecords
         private int _classId;
         private int _roomId;
         private string _studentName;
-        private string _sortText;
+        private string _periodText;
         private readonly string _signatureText;
         private List<int> _rowHeights;
         private readonly PointF _measureOrigin;
@@ -43,7 +43,7 @@ namespace StudentRecords
         private Button btnPreview;
         private ComboBox cmbClass;
         private ComboBox cmbRoom;
-        private ComboBox cmbSort;
+        private ComboBox cmbPeriod;
         private ProgressBar progressBar;
         private PrintPreviewDialog printPreviewDialog;
         private PrintDocument printDocument;
@@ -53,7 +53,7 @@ namespace StudentRecords
         private Label lblClass;
         private Label lblRoom;
         private Label lblStudent;
-        private Label lblSort;
+        private Label lblPeriod;
 
         private static readonly string LineBreak = Environment.NewLine;
 
@@ -118,7 +118,7 @@ namespace StudentRecords
             }
 
             AppDatabase.Startup.FillClassCombo(cmbClass, StringTable.Resolve(32755));
-            cmbSort.SelectedIndex = Numbers.GetConstant(22413);
+            cmbPeriod.SelectedIndex = Numbers.GetConstant(22413);
             // The alignments set here are only starting values. PrintPage changes
             // _format.Alignment and LineAlignment many times while drawing.
             _format.LineAlignment = (StringAlignment)Numbers.GetConstant(22417);
@@ -651,7 +651,7 @@ namespace StudentRecords
             lblClass = new Label();
             lblRoom = new Label();
             lblStudent = new Label();
-            lblSort = new Label();
+            lblPeriod = new Label();
             chkOption = new CheckBox();
             progressBar = new ProgressBar();
             cmbStudent = new ComboBox();
@@ -659,7 +659,7 @@ namespace StudentRecords
             btnPreview = new Button();
             cmbClass = new ComboBox();
             cmbRoom = new ComboBox();
-            cmbSort = new ComboBox();
+            cmbPeriod = new ComboBox();
             printPreviewDialog = new PrintPreviewDialog();
             printDocument = new PrintDocument();
             printDialog = new PrintDialog();
@@ -671,7 +671,7 @@ namespace StudentRecords
             grpReport.Controls.Add(lblClass);
             grpReport.Controls.Add(lblRoom);
             grpReport.Controls.Add(lblStudent);
-            grpReport.Controls.Add(lblSort);
+            grpReport.Controls.Add(lblPeriod);
             grpReport.Controls.Add(chkOption);
             grpReport.Controls.Add(progressBar);
             grpReport.Controls.Add(cmbStudent);
@@ -679,7 +679,7 @@ namespace StudentRecords
             grpReport.Controls.Add(btnPreview);
             grpReport.Controls.Add(cmbClass);
             grpReport.Controls.Add(cmbRoom);
-            grpReport.Controls.Add(cmbSort);
+            grpReport.Controls.Add(cmbPeriod);
             grpReport.Location = new Point(Numbers.GetConstant(24717), Numbers.GetConstant(24721));
             grpReport.Name = StringTable.Resolve(14351);
             grpReport.Size = new Size(Numbers.GetConstant(24725), Numbers.GetConstant(24729));
@@ -711,13 +711,13 @@ namespace StudentRecords
             lblStudent.Text = StringTable.Resolve(37630);
             lblStudent.TextAlign = (ContentAlignment)Numbers.GetConstant(24809);
 
-            lblSort.BackColor = Color.Transparent;
-            lblSort.Location = new Point(Numbers.GetConstant(24813), Numbers.GetConstant(24817));
-            lblSort.Name = StringTable.Resolve(14574);
-            lblSort.Size = new Size(Numbers.GetConstant(24821), Numbers.GetConstant(24825));
-            lblSort.TabIndex = Numbers.GetConstant(24829);
-            lblSort.Text = StringTable.Resolve(37653);
-            lblSort.TextAlign = (ContentAlignment)Numbers.GetConstant(24833);
+            lblPeriod.BackColor = Color.Transparent;
+            lblPeriod.Location = new Point(Numbers.GetConstant(24813), Numbers.GetConstant(24817));
+            lblPeriod.Name = StringTable.Resolve(14574);
+            lblPeriod.Size = new Size(Numbers.GetConstant(24821), Numbers.GetConstant(24825));
+            lblPeriod.TabIndex = Numbers.GetConstant(24829);
+            lblPeriod.Text = StringTable.Resolve(37653);
+            lblPeriod.TextAlign = (ContentAlignment)Numbers.GetConstant(24833);
 
             chkOption.Location = new Point(Numbers.GetConstant(24837), Numbers.GetConstant(24841));
             chkOption.Name = StringTable.Resolve(14587);
@@ -770,19 +770,19 @@ namespace StudentRecords
             cmbRoom.TabIndex = Numbers.GetConstant(25009);
             cmbRoom.SelectedIndexChanged += new EventHandler(RoomCombo_SelectedIndexChanged);
 
-            cmbSort.DropDownStyle = (ComboBoxStyle)Numbers.GetConstant(25013);
-            cmbSort.FormattingEnabled = Numbers.GetConstant(25017) != 0;
+            cmbPeriod.DropDownStyle = (ComboBoxStyle)Numbers.GetConstant(25013);
+            cmbPeriod.FormattingEnabled = Numbers.GetConstant(25017) != 0;
             object[] sortItems = new object[Numbers.GetConstant(25021)];
             sortItems[Numbers.GetConstant(25025)] = StringTable.Resolve(38048);
             sortItems[Numbers.GetConstant(25029)] = StringTable.Resolve(22350);
             sortItems[Numbers.GetConstant(25033)] = StringTable.Resolve(22363);
             sortItems[Numbers.GetConstant(25037)] = StringTable.Resolve(22378);
             sortItems[Numbers.GetConstant(25041)] = StringTable.Resolve(22393);
-            cmbSort.Items.AddRange(sortItems);
-            cmbSort.Location = new Point(Numbers.GetConstant(25045), Numbers.GetConstant(25049));
-            cmbSort.Name = StringTable.Resolve(20781);
-            cmbSort.Size = new Size(Numbers.GetConstant(25053), Numbers.GetConstant(25057));
-            cmbSort.TabIndex = Numbers.GetConstant(25061);
+            cmbPeriod.Items.AddRange(sortItems);
+            cmbPeriod.Location = new Point(Numbers.GetConstant(25045), Numbers.GetConstant(25049));
+            cmbPeriod.Name = StringTable.Resolve(20781);
+            cmbPeriod.Size = new Size(Numbers.GetConstant(25053), Numbers.GetConstant(25057));
+            cmbPeriod.TabIndex = Numbers.GetConstant(25061);
 
             printPreviewDialog.AutoScrollMargin = new Size(Numbers.GetConstant(25065), Numbers.GetConstant(25069));
             printPreviewDialog.AutoScrollMinSize = new Size(Numbers.GetConstant(25073), Numbers.GetConstant(25077));
@@ -869,11 +869,11 @@ namespace StudentRecords
                 errorProvider.SetError(cmbClass, "يرجى اختيار الصف.");
                 return;
             }
-            int period = cmbSort.SelectedIndex;
+            int period = cmbPeriod.SelectedIndex;
             string className = cmbClass.SelectedItem.ToString();
             _studentName = cmbStudent.SelectedIndex > 0 ? cmbStudent.SelectedItem.ToString() : null;
-            _sortText = cmbSort.SelectedItem.ToString();
-            _title = "كشف متابعة الطلاب - " + _sortText;
+            _periodText = cmbPeriod.SelectedItem.ToString();
+            _title = "كشف متابعة الطلاب - " + _periodText;
             var notMastered = (from result in AppDatabase.Context.SkillsResults
                                join skill in AppDatabase.Context.Skills on result.SkillID equals skill.ID
                                join item in AppDatabase.Context.ItemsInfos on skill.ItemID equals item.ID

@@ -350,7 +350,7 @@ namespace StudentRecords.Tests
                     preview.PerformClick();
                     refused = Dialogs.Field<ErrorProvider>(form, "errorProvider").GetError(Dialogs.Field<ComboBox>(form, "cmbClass"));
                     Dialogs.Field<ComboBox>(form, "cmbClass").SelectedItem = "الصف الأول";
-                    Dialogs.Field<ComboBox>(form, "cmbSort").SelectedIndex = 1;
+                    Dialogs.Field<ComboBox>(form, "cmbPeriod").SelectedIndex = 1;
                     ClosingPreview(preview.PerformClick);
                     pages = Dialogs.Field<System.Collections.IList>(form, "_pages");
                     printed = PrintPages(form, "PrintDocument_PrintPage", more => more).Count;
