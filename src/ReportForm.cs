@@ -47,14 +47,12 @@ namespace StudentRecords
 
         public static string GetUmAlQuraDateText()
         {
-            string dateText;
             DateTime now = DateTime.Now;
             // Builds one line from the school name, footer and the UmAlQura day, month and year
             // joined by the same separator, ending with a closing string.
-            dateText = StringTable.Resolve(41813) + AppDatabase.Startup.FirstSchoolName + StringTable.Resolve(97895) + AppDatabase.Startup.SchoolFooter +
+            return StringTable.Resolve(41813) + AppDatabase.Startup.FirstSchoolName + StringTable.Resolve(97895) + AppDatabase.Startup.SchoolFooter +
                 StringTable.Resolve(97930) + umAlQuraCalendar.GetDayOfMonth(now) + StringTable.Resolve(22274) + umAlQuraCalendar.GetMonth(now) +
                 StringTable.Resolve(22274) + umAlQuraCalendar.GetYear(now) + StringTable.Resolve(97955);
-            return dateText;
         }
 
         public static string GetHijriDateText()
