@@ -81,7 +81,7 @@ namespace StudentRecords
                 }
 
                 uiContext.Post(new SendOrPostCallback(SetMaximumForStageOne), null);
-                uiContext.Post(new SendOrPostCallback(ResetProgress2), null);
+                uiContext.Post(new SendOrPostCallback(ResetProgress), null);
                 uiContext.Post(new SendOrPostCallback(ShowMainLabel), null);
 
                 var students = AppDatabase.Context.StudentsInfos.Join(AppDatabase.Context.StudentsInfoExts, info => info.ID, ext => ext.ID, (info, ext) => new
@@ -312,7 +312,7 @@ namespace StudentRecords
                 ExecuteCommand(accessDatabase, StringTable.Resolve(50745));
                 ExecuteCommand(accessDatabase, StringTable.Resolve(50860));
                 uiContext.Post(new SendOrPostCallback(SetMaximumForStageTwo), null);
-                uiContext.Post(new SendOrPostCallback(ResetStageProgress), null);
+                uiContext.Post(new SendOrPostCallback(ResetProgress), null);
                 uiContext.Post(new SendOrPostCallback(ShowStageText), null);
 
                 var items = AppDatabase.Context.ItemsInfos
@@ -328,7 +328,7 @@ namespace StudentRecords
                     records.Add(selectedRecord);
                     ExecuteCommand(accessDatabase, StringTable.Resolve(50992) + selectedRecord.ValueThree + StringTable.Resolve(24865) + selectedRecord.ValueTwo + StringTable.Resolve(24848) + selectedRecord.ValueOne + StringTable.Resolve(51174));
                     ExecuteCommand(accessDatabase, StringTable.Resolve(51197) + selectedRecord.ValueTwo + StringTable.Resolve(24848) + selectedRecord.ValueOne + StringTable.Resolve(51258));
-                    uiContext.Post(new SendOrPostCallback(AdvanceStageProgress), null);
+                    uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                 }
 
                 int scopeCount = AppDatabase.Startup.CountRecords(StringTable.Resolve(7913));
@@ -351,7 +351,7 @@ namespace StudentRecords
                 }
 
                 uiContext.Post(new SendOrPostCallback(SetFinalMaximum), null);
-                uiContext.Post(new SendOrPostCallback(ResetFinalProgress), null);
+                uiContext.Post(new SendOrPostCallback(ResetProgress), null);
                 uiContext.Post(new SendOrPostCallback(ShowFinalText), null);
 
                 var skills = AppDatabase.Context.Skills.Join(AppDatabase.Context.ItemsInfos, sk => sk.ItemID, info => info.ID, (sk, info) => new
@@ -429,12 +429,12 @@ namespace StudentRecords
                     {
                         documents.Add(currentDocument);
                     }
-                    uiContext.Post(new SendOrPostCallback(AdvanceFinalProgress), null);
+                    uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                 }
 
                 uiContext.Post(new SendOrPostCallback(SetMaximumFromItemCount), null);
                 uiContext.Post(new SendOrPostCallback(SetMaximumFromItemTotal), null);
-                uiContext.Post(new SendOrPostCallback(ResetItemProgress), null);
+                uiContext.Post(new SendOrPostCallback(ResetProgress), null);
                 uiContext.Post(new SendOrPostCallback(ShowItemText), null);
 
                 index = Numbers.GetConstant(20240);
@@ -442,7 +442,7 @@ namespace StudentRecords
                 {
                     accessDatabase.Cmd.CommandText = StringTable.Resolve(51419) + documents[index].Caption + StringTable.Resolve(24865) + documents[index].Tooltip + StringTable.Resolve(24865) + documents[index].X + StringTable.Resolve(24848) + documents[index].Subtitle + StringTable.Resolve(24860) + documents[index].Y + StringTable.Resolve(51476) + documents[index].Width + StringTable.Resolve(24865) + documents[index].Height + StringTable.Resolve(24865) + documents[index].MarginLeft + StringTable.Resolve(24865) + documents[index].MarginTop + StringTable.Resolve(24865) + documents[index].Spacing + StringTable.Resolve(1198);
                     accessDatabase.Cmd.ExecuteNonQuery();
-                    uiContext.Post(new SendOrPostCallback(AdvanceItemProgress), null);
+                    uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                     index += Numbers.GetConstant(20332);
                 }
             }
@@ -483,7 +483,7 @@ namespace StudentRecords
                     }
                     syncJob.maximumValue = index;
                     uiContext.Post(new SendOrPostCallback(syncJob.ApplyNestedMaximum), null);
-                    uiContext.Post(new SendOrPostCallback(ClearProgress), null);
+                    uiContext.Post(new SendOrPostCallback(ResetProgress), null);
                     uiContext.Post(new SendOrPostCallback(ShowCompletedText), null);
 
                     accessDatabase.Cmd.CommandText = StringTable.Resolve(51836);
@@ -512,14 +512,14 @@ namespace StudentRecords
                             currentDocument.MarginTop = (short)Numbers.GetConstant(20392);
                         }
                         documents.Add(currentDocument);
-                        uiContext.Post(new SendOrPostCallback(StepProgress), null);
+                        uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                     }
                     accessDatabase.Dr.Close();
                 }
 
                 maxBinding.maximum = ((DataContext)AppDatabase.Context).ExecuteQuery<int>(StringTable.Resolve(52118) + savedComboIndex + StringTable.Resolve(1335), new object[Numbers.GetConstant(20396)]).FirstOrDefault();
                 uiContext.Post(new SendOrPostCallback(maxBinding.ApplyMaximum), null);
-                uiContext.Post(new SendOrPostCallback(SetProgressStart), null);
+                uiContext.Post(new SendOrPostCallback(ResetProgress), null);
                 uiContext.Post(new SendOrPostCallback(ShowStartStatus), null);
 
                 IEnumerable<Result8> skillResults = ((DataContext)AppDatabase.Context).ExecuteQuery<Result8>(StringTable.Resolve(52872) + savedComboIndex + StringTable.Resolve(1335), new object[Numbers.GetConstant(20400)]);
@@ -541,7 +541,7 @@ namespace StudentRecords
                     }
                     if (index >= documents.Count)
                     {
-                        uiContext.Post(new SendOrPostCallback(AdvanceProgressSmall), null);
+                        uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                     }
                     else
                     {
@@ -555,7 +555,7 @@ namespace StudentRecords
                         catch
                         {
                         }
-                        uiContext.Post(new SendOrPostCallback(AdvanceProgressLarge), null);
+                        uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                     }
                 }
             }
@@ -617,7 +617,7 @@ namespace StudentRecords
                                 employeeCount = AppDatabase.Context.Employees.Where(emp => emp.IdentificationNumber == employeeContext.employee.IdentificationNumber).Count();
                                 if (employeeCount > Numbers.GetConstant(20525))
                                 {
-                                    uiContext.Post(new SendOrPostCallback(AdvanceProgressMedium), null);
+                                    uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                                     continue;
                                 }
                             }
@@ -668,7 +668,7 @@ namespace StudentRecords
                             catch
                             {
                             }
-                            uiContext.Post(new SendOrPostCallback(AdvanceProgressExtra), null);
+                            uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                         }
                     }
 

@@ -261,33 +261,19 @@ namespace StudentRecords
         private void SetRunButtonEnabled(object state) { actionButton.Enabled = false; }
         private void SetCancelButtonEnabled(object state) { cancelButton.Enabled = false; }
         private void SetMaximumForStageOne(object state) { progressBar.Maximum = CountSchoolRows(data => data.StudentsInfoExts.Count()); }
-        private void ResetProgress2(object state) { progressBar.Value = 0; }
         private void ShowMainLabel(object state) { messageLabel.Text = "جاري تصدير بيانات الطلاب..."; }
         private void AdvanceProgress(object state) { progressBar.PerformStep(); }
         private void SetMaximumForStageTwo(object state) { progressBar.Maximum = CountSchoolRows(data => data.ItemsInfos.Count()); }
-        private void ResetStageProgress(object state) { progressBar.Value = 0; }
         private void ShowStageText(object state) { messageLabel.Text = "جاري تصدير المواد..."; }
-        private void AdvanceStageProgress(object state) { progressBar.PerformStep(); }
         private void SetFinalMaximum(object state) { progressBar.Maximum = CountSchoolRows(data => data.Skills.Count()); }
-        private void ResetFinalProgress(object state) { progressBar.Value = 0; }
         private void ShowFinalText(object state) { messageLabel.Text = "جاري تجهيز المهارات..."; }
-        private void AdvanceFinalProgress(object state) { progressBar.PerformStep(); }
         private void SetMaximumFromItemCount(object state) { progressBar.Maximum = records.Count; }
         private void SetMaximumFromItemTotal(object state) { progressBar.Maximum = documents.Count; }
-        private void ResetItemProgress(object state) { progressBar.Value = 0; }
         private void ShowItemText(object state) { messageLabel.Text = "جاري تصدير المهارات..."; }
-        private void AdvanceItemProgress(object state) { progressBar.PerformStep(); }
-        private void ClearProgress(object state) { progressBar.Value = 0; }
         private void ShowCompletedText(object state) { messageLabel.Text = "جاري قراءة المهارات من ملف الوزارة..."; }
-        private void StepProgress(object state) { progressBar.PerformStep(); }
-        private void SetProgressStart(object state) { progressBar.Value = 0; }
         private void ShowStartStatus(object state) { messageLabel.Text = "جاري تصدير نتائج المهارات..."; }
-        private void AdvanceProgressSmall(object state) { progressBar.PerformStep(); }
-        private void AdvanceProgressLarge(object state) { progressBar.PerformStep(); }
         private void ShowLabelText(object state) { messageLabel.Text = "جاري تصدير بيانات الموظفين..."; }
         private void ResetProgress(object state) { progressBar.Value = 0; }
-        private void AdvanceProgressMedium(object state) { progressBar.PerformStep(); }
-        private void AdvanceProgressExtra(object state) { progressBar.PerformStep(); }
         private void SetOptionCheckBox1(object state) { optionCheckBox.Checked = false; }
         private void SetOptionCheckBox2(object state) { groupCheckBoxTwo.Checked = false; }
         private void SetOptionCheckBox3(object state) { enableComboCheckBox.Checked = false; }
