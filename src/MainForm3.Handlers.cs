@@ -18,13 +18,13 @@ namespace StudentRecords
             }
             // The nested checks show an error only when all four option boxes are unchecked; any
             // single checked box lets execution continue.
-            if (!optionCheckBox.Checked)
+            if (!studentsCheckBox.Checked)
             {
-                if (!enableComboCheckBox.Checked)
+                if (!skillResultsCheckBox.Checked)
                 {
-                    if (!groupCheckBoxTwo.Checked)
+                    if (!subjectsAndSkillsCheckBox.Checked)
                     {
-                        if (!columnCheckBox.Checked)
+                        if (!employeesCheckBox.Checked)
                         {
                             AppDatabase.Startup.ShowError(StringTable.Resolve(55825));
                             return;
@@ -32,11 +32,11 @@ namespace StudentRecords
                     }
                 }
             }
-            // The mode selection is checked only when its enabling box is ticked, so an unset
+            // The period selection is checked only when its enabling box is ticked, so an unset
             // combo is accepted otherwise.
-            if(enableComboCheckBox.Checked)
+            if(skillResultsCheckBox.Checked)
             {
-                if (modeComboBox.SelectedIndex < Numbers.GetConstant(20617))
+                if (periodComboBox.SelectedIndex < Numbers.GetConstant(20617))
                 {
                     AppDatabase.Startup.ShowError(StringTable.Resolve(55886));
                     return;
@@ -49,12 +49,12 @@ namespace StudentRecords
             }
             // Option states are copied into fields before the thread starts, so the worker reads
             // this snapshot rather than touching the controls from another thread.
-            isBusy = optionCheckBox.Checked;
-            isCancelled = groupCheckBoxTwo.Checked;
-            isRunning = enableComboCheckBox.Checked;
-            isLoaded = columnCheckBox.Checked;
+            isBusy = studentsCheckBox.Checked;
+            isCancelled = subjectsAndSkillsCheckBox.Checked;
+            isRunning = skillResultsCheckBox.Checked;
+            isLoaded = employeesCheckBox.Checked;
             // The cast to byte keeps only the low eight bits of the selected index.
-            savedComboIndex = (byte)modeComboBox.SelectedIndex;
+            savedComboIndex = (byte)periodComboBox.SelectedIndex;
             worker = new System.Threading.Thread(new System.Threading.ThreadStart(SyncSchoolData));
             worker.Start();
         }
@@ -135,7 +135,7 @@ namespace StudentRecords
                 return;
             }
             // The label shows the file only after the tables and the column have both been found.
-            fieldLabel.Text = openFileDialog.FileName;
+            filePathLabel.Text = openFileDialog.FileName;
         }
         private void StopWorkerOnClose(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {

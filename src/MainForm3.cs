@@ -28,18 +28,18 @@ namespace StudentRecords
         private Thread worker;
         private SynchronizationContext uiContext;
         private System.ComponentModel.IContainer components;
-        private Button actionButton;
+        private Button exportButton;
         private GroupBox optionsGroup;
-        private CheckBox enableComboCheckBox;
-        private CheckBox optionCheckBox;
+        private CheckBox skillResultsCheckBox;
+        private CheckBox studentsCheckBox;
         private Button browseButton;
-        private Button cancelButton;
+        private Button closeButton;
         private ProgressBar progressBar;
-        private ComboBox modeComboBox;
-        private Label fieldLabel;
+        private ComboBox periodComboBox;
+        private Label filePathLabel;
         private Label messageLabel;
-        private CheckBox groupCheckBoxTwo;
-        private CheckBox columnCheckBox;
+        private CheckBox subjectsAndSkillsCheckBox;
+        private CheckBox employeesCheckBox;
 
         public MainForm3()
         {
@@ -76,14 +76,14 @@ namespace StudentRecords
             InitializeComponent();
             // These texts must be set after InitializeComponent, which creates the controls;
             // before it the fields are still null.
-            columnCheckBox.Text = MainFunctions.Labels[StringTable.Resolve(57151)];
+            employeesCheckBox.Text = MainFunctions.Labels[StringTable.Resolve(57151)];
 
-            optionCheckBox.Text = MainFunctions.Labels[StringTable.Resolve(31856)];
+            studentsCheckBox.Text = MainFunctions.Labels[StringTable.Resolve(31856)];
         }
 
         private void UpdateComboEnabled(object sender, EventArgs e)
         {
-            modeComboBox.Enabled = enableComboCheckBox.Checked;
+            periodComboBox.Enabled = skillResultsCheckBox.Checked;
         }
 
         private void OnFormLoad(object sender,
@@ -112,7 +112,7 @@ namespace StudentRecords
                 return;
             }
 
-            modeComboBox.SelectedIndex = Numbers.GetConstant(19308);
+            periodComboBox.SelectedIndex = Numbers.GetConstant(19308);
 
             // The checkbox's change event does not fire for its initial state, so the combo's
             // enabled state is synced once by hand.
@@ -152,16 +152,16 @@ namespace StudentRecords
 
         private void InitializeComponent()
         {
-            actionButton = new Button();
+            exportButton = new Button();
             optionsGroup = new GroupBox();
             browseButton = new Button();
-            fieldLabel = new Label();
-            optionCheckBox = new CheckBox();
-            groupCheckBoxTwo = new CheckBox();
-            enableComboCheckBox = new CheckBox();
-            modeComboBox = new ComboBox();
-            columnCheckBox = new CheckBox();
-            cancelButton = new Button();
+            filePathLabel = new Label();
+            studentsCheckBox = new CheckBox();
+            subjectsAndSkillsCheckBox = new CheckBox();
+            skillResultsCheckBox = new CheckBox();
+            periodComboBox = new ComboBox();
+            employeesCheckBox = new CheckBox();
+            closeButton = new Button();
             progressBar = new ProgressBar();
             messageLabel = new Label();
             optionsGroup.SuspendLayout();
@@ -173,43 +173,43 @@ namespace StudentRecords
             browseButton.Text = "استعراض...";
             browseButton.Click += BrowseDatabase;
 
-            fieldLabel.BackColor = System.Drawing.Color.White;
-            fieldLabel.Location = new System.Drawing.Point(108, 24);
-            fieldLabel.Size = new System.Drawing.Size(336, 28);
-            fieldLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            filePathLabel.BackColor = System.Drawing.Color.White;
+            filePathLabel.Location = new System.Drawing.Point(108, 24);
+            filePathLabel.Size = new System.Drawing.Size(336, 28);
+            filePathLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 
-            optionCheckBox.Location = new System.Drawing.Point(244, 64);
-            optionCheckBox.Size = new System.Drawing.Size(200, 24);
-            optionCheckBox.TabIndex = 1;
+            studentsCheckBox.Location = new System.Drawing.Point(244, 64);
+            studentsCheckBox.Size = new System.Drawing.Size(200, 24);
+            studentsCheckBox.TabIndex = 1;
 
-            groupCheckBoxTwo.Location = new System.Drawing.Point(244, 94);
-            groupCheckBoxTwo.Size = new System.Drawing.Size(200, 24);
-            groupCheckBoxTwo.TabIndex = 2;
-            groupCheckBoxTwo.Text = "المواد والمهارات";
+            subjectsAndSkillsCheckBox.Location = new System.Drawing.Point(244, 94);
+            subjectsAndSkillsCheckBox.Size = new System.Drawing.Size(200, 24);
+            subjectsAndSkillsCheckBox.TabIndex = 2;
+            subjectsAndSkillsCheckBox.Text = "المواد والمهارات";
 
-            enableComboCheckBox.Location = new System.Drawing.Point(244, 124);
-            enableComboCheckBox.Size = new System.Drawing.Size(200, 24);
-            enableComboCheckBox.TabIndex = 3;
-            enableComboCheckBox.Text = "نتائج المهارات في الفترة:";
-            enableComboCheckBox.CheckedChanged += UpdateComboEnabled;
+            skillResultsCheckBox.Location = new System.Drawing.Point(244, 124);
+            skillResultsCheckBox.Size = new System.Drawing.Size(200, 24);
+            skillResultsCheckBox.TabIndex = 3;
+            skillResultsCheckBox.Text = "نتائج المهارات في الفترة:";
+            skillResultsCheckBox.CheckedChanged += UpdateComboEnabled;
 
-            modeComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
-            modeComboBox.Items.AddRange(new object[] { "اختر الفترة", "الفترة الأولى", "الفترة الثانية", "الفترة الثالثة", "الفترة الرابعة" });
-            modeComboBox.Location = new System.Drawing.Point(48, 124);
-            modeComboBox.Size = new System.Drawing.Size(190, 24);
-            modeComboBox.TabIndex = 4;
+            periodComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            periodComboBox.Items.AddRange(new object[] { "اختر الفترة", "الفترة الأولى", "الفترة الثانية", "الفترة الثالثة", "الفترة الرابعة" });
+            periodComboBox.Location = new System.Drawing.Point(48, 124);
+            periodComboBox.Size = new System.Drawing.Size(190, 24);
+            periodComboBox.TabIndex = 4;
 
-            columnCheckBox.Location = new System.Drawing.Point(244, 154);
-            columnCheckBox.Size = new System.Drawing.Size(200, 24);
-            columnCheckBox.TabIndex = 5;
+            employeesCheckBox.Location = new System.Drawing.Point(244, 154);
+            employeesCheckBox.Size = new System.Drawing.Size(200, 24);
+            employeesCheckBox.TabIndex = 5;
 
             optionsGroup.Controls.Add(browseButton);
-            optionsGroup.Controls.Add(fieldLabel);
-            optionsGroup.Controls.Add(optionCheckBox);
-            optionsGroup.Controls.Add(groupCheckBoxTwo);
-            optionsGroup.Controls.Add(enableComboCheckBox);
-            optionsGroup.Controls.Add(modeComboBox);
-            optionsGroup.Controls.Add(columnCheckBox);
+            optionsGroup.Controls.Add(filePathLabel);
+            optionsGroup.Controls.Add(studentsCheckBox);
+            optionsGroup.Controls.Add(subjectsAndSkillsCheckBox);
+            optionsGroup.Controls.Add(skillResultsCheckBox);
+            optionsGroup.Controls.Add(periodComboBox);
+            optionsGroup.Controls.Add(employeesCheckBox);
             optionsGroup.Location = new System.Drawing.Point(12, 12);
             optionsGroup.Size = new System.Drawing.Size(456, 192);
             optionsGroup.TabIndex = 0;
@@ -223,25 +223,25 @@ namespace StudentRecords
             messageLabel.Size = new System.Drawing.Size(456, 24);
             messageLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 
-            actionButton.Location = new System.Drawing.Point(356, 274);
-            actionButton.Size = new System.Drawing.Size(112, 32);
-            actionButton.TabIndex = 1;
-            actionButton.Text = "تصدير";
-            actionButton.Click += StartCheck;
+            exportButton.Location = new System.Drawing.Point(356, 274);
+            exportButton.Size = new System.Drawing.Size(112, 32);
+            exportButton.TabIndex = 1;
+            exportButton.Text = "تصدير";
+            exportButton.Click += StartCheck;
 
-            cancelButton.Location = new System.Drawing.Point(12, 274);
-            cancelButton.Size = new System.Drawing.Size(112, 32);
-            cancelButton.TabIndex = 2;
-            cancelButton.Text = "إغلاق";
-            cancelButton.Click += ExitClick;
+            closeButton.Location = new System.Drawing.Point(12, 274);
+            closeButton.Size = new System.Drawing.Size(112, 32);
+            closeButton.TabIndex = 2;
+            closeButton.Text = "إغلاق";
+            closeButton.Click += ExitClick;
 
             AutoScaleMode = AutoScaleMode.None;
             ClientSize = new System.Drawing.Size(480, 318);
             Controls.Add(optionsGroup);
             Controls.Add(progressBar);
             Controls.Add(messageLabel);
-            Controls.Add(actionButton);
-            Controls.Add(cancelButton);
+            Controls.Add(exportButton);
+            Controls.Add(closeButton);
             Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 178);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
@@ -258,8 +258,8 @@ namespace StudentRecords
 
         // The callbacks the worker (SyncSchoolData) posts to the UI thread.
         private void SetOptionsEnabled(object state) { optionsGroup.Enabled = false; }
-        private void SetRunButtonEnabled(object state) { actionButton.Enabled = false; }
-        private void SetCancelButtonEnabled(object state) { cancelButton.Enabled = false; }
+        private void SetRunButtonEnabled(object state) { exportButton.Enabled = false; }
+        private void SetCancelButtonEnabled(object state) { closeButton.Enabled = false; }
         private void SetMaximumForStageOne(object state) { progressBar.Maximum = CountSchoolRows(data => data.StudentsInfoExts.Count()); }
         private void ShowMainLabel(object state) { messageLabel.Text = "جاري تصدير بيانات الطلاب..."; }
         private void AdvanceProgress(object state) { progressBar.PerformStep(); }
@@ -274,13 +274,13 @@ namespace StudentRecords
         private void ShowStartStatus(object state) { messageLabel.Text = "جاري تصدير نتائج المهارات..."; }
         private void ShowLabelText(object state) { messageLabel.Text = "جاري تصدير بيانات الموظفين..."; }
         private void ResetProgress(object state) { progressBar.Value = 0; }
-        private void SetOptionCheckBox1(object state) { optionCheckBox.Checked = false; }
-        private void SetOptionCheckBox2(object state) { groupCheckBoxTwo.Checked = false; }
-        private void SetOptionCheckBox3(object state) { enableComboCheckBox.Checked = false; }
-        private void SetOptionCheckBox4(object state) { columnCheckBox.Checked = false; }
+        private void SetOptionCheckBox1(object state) { studentsCheckBox.Checked = false; }
+        private void SetOptionCheckBox2(object state) { subjectsAndSkillsCheckBox.Checked = false; }
+        private void SetOptionCheckBox3(object state) { skillResultsCheckBox.Checked = false; }
+        private void SetOptionCheckBox4(object state) { employeesCheckBox.Checked = false; }
         private void SetOptionsGroupEnabled(object state) { optionsGroup.Enabled = true; }
-        private void SetNextButtonEnabled(object state) { actionButton.Enabled = true; }
-        private void SetBackButtonEnabled(object state) { cancelButton.Enabled = true; }
+        private void SetNextButtonEnabled(object state) { exportButton.Enabled = true; }
+        private void SetBackButtonEnabled(object state) { closeButton.Enabled = true; }
         private void ShowFinalStatus(object state) { messageLabel.Text = "تم التصدير إلى ملف الوزارة."; }
     }
 }

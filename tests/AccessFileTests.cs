@@ -192,19 +192,19 @@ CREATE TABLE Teaching (NationalNo TEXT, GradeNo INTEGER, SectionNo INTEGER, Subj
                 Dialogs.WhenShown<MainForm3>(form =>
                 {
                     Dialogs.WhenMessage(text => noFile = text);
-                    Dialogs.Field<Button>(form, "actionButton").PerformClick();
+                    Dialogs.Field<Button>(form, "exportButton").PerformClick();
                     ChooseFile(form, file);
                     Dialogs.Field<Button>(form, "browseButton").PerformClick();
-                    Assert.Equal(file, Dialogs.Field<Label>(form, "fieldLabel").Text);
+                    Assert.Equal(file, Dialogs.Field<Label>(form, "filePathLabel").Text);
                     Dialogs.WhenMessage(text => noOption = text);
-                    Dialogs.Field<Button>(form, "actionButton").PerformClick();
+                    Dialogs.Field<Button>(form, "exportButton").PerformClick();
 
-                    Assert.Equal("بيانات الطلاب", Dialogs.Field<CheckBox>(form, "optionCheckBox").Text);
-                    Assert.False(Dialogs.Field<ComboBox>(form, "modeComboBox").Enabled);
-                    foreach (string box in new[] { "optionCheckBox", "groupCheckBoxTwo", "enableComboCheckBox", "columnCheckBox" })
+                    Assert.Equal("بيانات الطلاب", Dialogs.Field<CheckBox>(form, "studentsCheckBox").Text);
+                    Assert.False(Dialogs.Field<ComboBox>(form, "periodComboBox").Enabled);
+                    foreach (string box in new[] { "studentsCheckBox", "subjectsAndSkillsCheckBox", "skillResultsCheckBox", "employeesCheckBox" })
                         Dialogs.Field<CheckBox>(form, box).Checked = true;
-                    Dialogs.Field<ComboBox>(form, "modeComboBox").SelectedIndex = 1;
-                    Dialogs.Field<Button>(form, "actionButton").PerformClick();
+                    Dialogs.Field<ComboBox>(form, "periodComboBox").SelectedIndex = 1;
+                    Dialogs.Field<Button>(form, "exportButton").PerformClick();
                     Label message = Dialogs.Field<Label>(form, "messageLabel");
                     When(() => message.Text == "تم التصدير إلى ملف الوزارة.", form.Close);
                 });
@@ -252,7 +252,7 @@ CREATE TABLE Teaching (NationalNo TEXT, GradeNo INTEGER, SectionNo INTEGER, Subj
                     ChooseFile(form, old);
                     Dialogs.WhenMessage(text => tooOld = text);
                     Dialogs.Field<Button>(form, "browseButton").PerformClick();
-                    Assert.Equal("", Dialogs.Field<Label>(form, "fieldLabel").Text);
+                    Assert.Equal("", Dialogs.Field<Label>(form, "filePathLabel").Text);
                     form.Close();
                 });
                 Dialogs.Field<ToolStripMenuItem>(main, "exportPaysItem").PerformClick();
@@ -276,15 +276,15 @@ CREATE TABLE Teaching (NationalNo TEXT, GradeNo INTEGER, SectionNo INTEGER, Subj
                 {
                     ChooseFile(form, file);
                     Dialogs.Field<Button>(form, "browseButton").PerformClick();
-                    Dialogs.Field<CheckBox>(form, "enableComboCheckBox").Checked = true;
-                    Dialogs.Field<ComboBox>(form, "modeComboBox").SelectedIndex = 1;
+                    Dialogs.Field<CheckBox>(form, "skillResultsCheckBox").Checked = true;
+                    Dialogs.Field<ComboBox>(form, "periodComboBox").SelectedIndex = 1;
                     Dialogs.WhenMessage(text => noSkills = text);
-                    Dialogs.Field<Button>(form, "actionButton").PerformClick();
+                    Dialogs.Field<Button>(form, "exportButton").PerformClick();
                     System.Threading.Thread worker = Dialogs.Field<System.Threading.Thread>(form, "worker");
                     When(() => !worker.IsAlive, () =>
                     {
                         Application.DoEvents();
-                        given = Dialogs.Field<Button>(form, "actionButton").Enabled && Dialogs.Field<Button>(form, "cancelButton").Enabled && Dialogs.Field<GroupBox>(form, "optionsGroup").Enabled;
+                        given = Dialogs.Field<Button>(form, "exportButton").Enabled && Dialogs.Field<Button>(form, "closeButton").Enabled && Dialogs.Field<GroupBox>(form, "optionsGroup").Enabled;
                         form.Close();
                     });
                 });
@@ -517,9 +517,9 @@ CREATE TABLE Teaching (NationalNo TEXT, GradeNo INTEGER, SectionNo INTEGER, Subj
                     {
                         ChooseFile(form, file);
                         Dialogs.Field<Button>(form, "browseButton").PerformClick();
-                        Dialogs.Field<CheckBox>(form, "optionCheckBox").Checked = true;
-                        Dialogs.Field<CheckBox>(form, "columnCheckBox").Checked = true;
-                        Dialogs.Field<Button>(form, "actionButton").PerformClick();
+                        Dialogs.Field<CheckBox>(form, "studentsCheckBox").Checked = true;
+                        Dialogs.Field<CheckBox>(form, "employeesCheckBox").Checked = true;
+                        Dialogs.Field<Button>(form, "exportButton").PerformClick();
                         Label message = Dialogs.Field<Label>(form, "messageLabel");
                         When(() => message.Text == "تم التصدير إلى ملف الوزارة.", form.Close);
                     });
