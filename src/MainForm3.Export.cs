@@ -19,9 +19,9 @@ namespace StudentRecords
         {
             int index;
 
-            uiContext.Post(new SendOrPostCallback(SetOptionsEnabled), null);
-            uiContext.Post(new SendOrPostCallback(SetRunButtonEnabled), null);
-            uiContext.Post(new SendOrPostCallback(SetCancelButtonEnabled), null);
+            uiContext.Post(new SendOrPostCallback(DisableOptions), null);
+            uiContext.Post(new SendOrPostCallback(DisableExportButton), null);
+            uiContext.Post(new SendOrPostCallback(DisableCloseButton), null);
 
             if (isBusy)
             {
@@ -80,9 +80,9 @@ namespace StudentRecords
                     ExecuteCommand(accessDatabase, StringTable.Resolve(46148) + classId + StringTable.Resolve(24865) + room + StringTable.Resolve(24848) + localizedStrings[room - Numbers.GetConstant(19408)] + StringTable.Resolve(24860) + roomLabel + StringTable.Resolve(1198));
                 }
 
-                uiContext.Post(new SendOrPostCallback(SetMaximumForStageOne), null);
+                uiContext.Post(new SendOrPostCallback(SetMaximumToStudentCount), null);
                 uiContext.Post(new SendOrPostCallback(ResetProgress), null);
-                uiContext.Post(new SendOrPostCallback(ShowMainLabel), null);
+                uiContext.Post(new SendOrPostCallback(ShowExportingStudents), null);
 
                 var students = AppDatabase.Context.StudentsInfos.Join(AppDatabase.Context.StudentsInfoExts, info => info.ID, ext => ext.ID, (info, ext) => new
                 {
@@ -311,9 +311,9 @@ namespace StudentRecords
                 ExecuteCommand(accessDatabase, StringTable.Resolve(50642));
                 ExecuteCommand(accessDatabase, StringTable.Resolve(50745));
                 ExecuteCommand(accessDatabase, StringTable.Resolve(50860));
-                uiContext.Post(new SendOrPostCallback(SetMaximumForStageTwo), null);
+                uiContext.Post(new SendOrPostCallback(SetMaximumToSubjectCount), null);
                 uiContext.Post(new SendOrPostCallback(ResetProgress), null);
-                uiContext.Post(new SendOrPostCallback(ShowStageText), null);
+                uiContext.Post(new SendOrPostCallback(ShowExportingSubjects), null);
 
                 var items = AppDatabase.Context.ItemsInfos
                     .GroupBy(item => new { item.Class, item.ItemName, item.ItemValue })
@@ -350,9 +350,9 @@ namespace StudentRecords
                     }
                 }
 
-                uiContext.Post(new SendOrPostCallback(SetFinalMaximum), null);
+                uiContext.Post(new SendOrPostCallback(SetMaximumToSkillCount), null);
                 uiContext.Post(new SendOrPostCallback(ResetProgress), null);
-                uiContext.Post(new SendOrPostCallback(ShowFinalText), null);
+                uiContext.Post(new SendOrPostCallback(ShowPreparingSkills), null);
 
                 var skills = AppDatabase.Context.Skills.Join(AppDatabase.Context.ItemsInfos, sk => sk.ItemID, info => info.ID, (sk, info) => new
                 {
@@ -432,10 +432,10 @@ namespace StudentRecords
                     uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                 }
 
-                uiContext.Post(new SendOrPostCallback(SetMaximumFromItemCount), null);
-                uiContext.Post(new SendOrPostCallback(SetMaximumFromItemTotal), null);
+                uiContext.Post(new SendOrPostCallback(SetMaximumToRecordCount), null);
+                uiContext.Post(new SendOrPostCallback(SetMaximumToDocumentCount), null);
                 uiContext.Post(new SendOrPostCallback(ResetProgress), null);
-                uiContext.Post(new SendOrPostCallback(ShowItemText), null);
+                uiContext.Post(new SendOrPostCallback(ShowExportingSkills), null);
 
                 index = Numbers.GetConstant(20240);
                 while (index < documents.Count)
@@ -476,15 +476,15 @@ namespace StudentRecords
                     {
                         AppDatabase.Startup.ShowError(StringTable.Resolve(51771));
                         // The run stops here, so the form is given back for another try.
-                        uiContext.Post(new SendOrPostCallback(SetOptionsGroupEnabled), null);
-                        uiContext.Post(new SendOrPostCallback(SetNextButtonEnabled), null);
-                        uiContext.Post(new SendOrPostCallback(SetBackButtonEnabled), null);
+                        uiContext.Post(new SendOrPostCallback(EnableOptions), null);
+                        uiContext.Post(new SendOrPostCallback(EnableExportButton), null);
+                        uiContext.Post(new SendOrPostCallback(EnableCloseButton), null);
                         return;
                     }
                     syncJob.maximumValue = index;
                     uiContext.Post(new SendOrPostCallback(syncJob.ApplyNestedMaximum), null);
                     uiContext.Post(new SendOrPostCallback(ResetProgress), null);
-                    uiContext.Post(new SendOrPostCallback(ShowCompletedText), null);
+                    uiContext.Post(new SendOrPostCallback(ShowReadingSkills), null);
 
                     accessDatabase.Cmd.CommandText = StringTable.Resolve(51836);
                     accessDatabase.Dr = accessDatabase.Cmd.ExecuteReader();
@@ -520,7 +520,7 @@ namespace StudentRecords
                 maxBinding.maximum = ((DataContext)AppDatabase.Context).ExecuteQuery<int>(StringTable.Resolve(52118) + savedComboIndex + StringTable.Resolve(1335), new object[Numbers.GetConstant(20396)]).FirstOrDefault();
                 uiContext.Post(new SendOrPostCallback(maxBinding.ApplyMaximum), null);
                 uiContext.Post(new SendOrPostCallback(ResetProgress), null);
-                uiContext.Post(new SendOrPostCallback(ShowStartStatus), null);
+                uiContext.Post(new SendOrPostCallback(ShowExportingSkillResults), null);
 
                 IEnumerable<Result8> skillResults = ((DataContext)AppDatabase.Context).ExecuteQuery<Result8>(StringTable.Resolve(52872) + savedComboIndex + StringTable.Resolve(1335), new object[Numbers.GetConstant(20400)]);
                 foreach (Result8 skillResult in skillResults)
@@ -567,7 +567,7 @@ namespace StudentRecords
                 {
                     EmployeeSyncContext syncContext = new EmployeeSyncContext();
                     syncContext.owner = this;
-                    uiContext.Post(new SendOrPostCallback(ShowLabelText), null);
+                    uiContext.Post(new SendOrPostCallback(ShowExportingEmployees), null);
                     ExecuteCommand(accessDatabase, StringTable.Resolve(53985));
                     ExecuteCommand(accessDatabase, StringTable.Resolve(54034));
                     ExecuteCommand(accessDatabase, StringTable.Resolve(54139));
@@ -694,13 +694,13 @@ namespace StudentRecords
                 }
             }
 
-            uiContext.Post(new SendOrPostCallback(SetOptionCheckBox1), null);
-            uiContext.Post(new SendOrPostCallback(SetOptionCheckBox2), null);
-            uiContext.Post(new SendOrPostCallback(SetOptionCheckBox3), null);
-            uiContext.Post(new SendOrPostCallback(SetOptionCheckBox4), null);
-            uiContext.Post(new SendOrPostCallback(SetOptionsGroupEnabled), null);
-            uiContext.Post(new SendOrPostCallback(SetNextButtonEnabled), null);
-            uiContext.Post(new SendOrPostCallback(SetBackButtonEnabled), null);
+            uiContext.Post(new SendOrPostCallback(UncheckStudents), null);
+            uiContext.Post(new SendOrPostCallback(UncheckSubjectsAndSkills), null);
+            uiContext.Post(new SendOrPostCallback(UncheckSkillResults), null);
+            uiContext.Post(new SendOrPostCallback(UncheckEmployees), null);
+            uiContext.Post(new SendOrPostCallback(EnableOptions), null);
+            uiContext.Post(new SendOrPostCallback(EnableExportButton), null);
+            uiContext.Post(new SendOrPostCallback(EnableCloseButton), null);
             uiContext.Post(new SendOrPostCallback(ShowFinalStatus), null);
         }
         #endregion

@@ -257,30 +257,30 @@ namespace StudentRecords
         }
 
         // The callbacks the worker (SyncSchoolData) posts to the UI thread.
-        private void SetOptionsEnabled(object state) { optionsGroup.Enabled = false; }
-        private void SetRunButtonEnabled(object state) { exportButton.Enabled = false; }
-        private void SetCancelButtonEnabled(object state) { closeButton.Enabled = false; }
-        private void SetMaximumForStageOne(object state) { progressBar.Maximum = CountSchoolRows(data => data.StudentsInfoExts.Count()); }
-        private void ShowMainLabel(object state) { messageLabel.Text = "جاري تصدير بيانات الطلاب..."; }
+        private void DisableOptions(object state) { optionsGroup.Enabled = false; }
+        private void DisableExportButton(object state) { exportButton.Enabled = false; }
+        private void DisableCloseButton(object state) { closeButton.Enabled = false; }
+        private void SetMaximumToStudentCount(object state) { progressBar.Maximum = CountSchoolRows(data => data.StudentsInfoExts.Count()); }
+        private void ShowExportingStudents(object state) { messageLabel.Text = "جاري تصدير بيانات الطلاب..."; }
         private void AdvanceProgress(object state) { progressBar.PerformStep(); }
-        private void SetMaximumForStageTwo(object state) { progressBar.Maximum = CountSchoolRows(data => data.ItemsInfos.Count()); }
-        private void ShowStageText(object state) { messageLabel.Text = "جاري تصدير المواد..."; }
-        private void SetFinalMaximum(object state) { progressBar.Maximum = CountSchoolRows(data => data.Skills.Count()); }
-        private void ShowFinalText(object state) { messageLabel.Text = "جاري تجهيز المهارات..."; }
-        private void SetMaximumFromItemCount(object state) { progressBar.Maximum = records.Count; }
-        private void SetMaximumFromItemTotal(object state) { progressBar.Maximum = documents.Count; }
-        private void ShowItemText(object state) { messageLabel.Text = "جاري تصدير المهارات..."; }
-        private void ShowCompletedText(object state) { messageLabel.Text = "جاري قراءة المهارات من ملف الوزارة..."; }
-        private void ShowStartStatus(object state) { messageLabel.Text = "جاري تصدير نتائج المهارات..."; }
-        private void ShowLabelText(object state) { messageLabel.Text = "جاري تصدير بيانات الموظفين..."; }
+        private void SetMaximumToSubjectCount(object state) { progressBar.Maximum = CountSchoolRows(data => data.ItemsInfos.Count()); }
+        private void ShowExportingSubjects(object state) { messageLabel.Text = "جاري تصدير المواد..."; }
+        private void SetMaximumToSkillCount(object state) { progressBar.Maximum = CountSchoolRows(data => data.Skills.Count()); }
+        private void ShowPreparingSkills(object state) { messageLabel.Text = "جاري تجهيز المهارات..."; }
+        private void SetMaximumToRecordCount(object state) { progressBar.Maximum = records.Count; }
+        private void SetMaximumToDocumentCount(object state) { progressBar.Maximum = documents.Count; }
+        private void ShowExportingSkills(object state) { messageLabel.Text = "جاري تصدير المهارات..."; }
+        private void ShowReadingSkills(object state) { messageLabel.Text = "جاري قراءة المهارات من ملف الوزارة..."; }
+        private void ShowExportingSkillResults(object state) { messageLabel.Text = "جاري تصدير نتائج المهارات..."; }
+        private void ShowExportingEmployees(object state) { messageLabel.Text = "جاري تصدير بيانات الموظفين..."; }
         private void ResetProgress(object state) { progressBar.Value = 0; }
-        private void SetOptionCheckBox1(object state) { studentsCheckBox.Checked = false; }
-        private void SetOptionCheckBox2(object state) { subjectsAndSkillsCheckBox.Checked = false; }
-        private void SetOptionCheckBox3(object state) { skillResultsCheckBox.Checked = false; }
-        private void SetOptionCheckBox4(object state) { employeesCheckBox.Checked = false; }
-        private void SetOptionsGroupEnabled(object state) { optionsGroup.Enabled = true; }
-        private void SetNextButtonEnabled(object state) { exportButton.Enabled = true; }
-        private void SetBackButtonEnabled(object state) { closeButton.Enabled = true; }
+        private void UncheckStudents(object state) { studentsCheckBox.Checked = false; }
+        private void UncheckSubjectsAndSkills(object state) { subjectsAndSkillsCheckBox.Checked = false; }
+        private void UncheckSkillResults(object state) { skillResultsCheckBox.Checked = false; }
+        private void UncheckEmployees(object state) { employeesCheckBox.Checked = false; }
+        private void EnableOptions(object state) { optionsGroup.Enabled = true; }
+        private void EnableExportButton(object state) { exportButton.Enabled = true; }
+        private void EnableCloseButton(object state) { closeButton.Enabled = true; }
         private void ShowFinalStatus(object state) { messageLabel.Text = "تم التصدير إلى ملف الوزارة."; }
     }
 }
