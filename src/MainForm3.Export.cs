@@ -23,7 +23,7 @@ namespace StudentRecords
             uiContext.Post(new SendOrPostCallback(DisableExportButton), null);
             uiContext.Post(new SendOrPostCallback(DisableCloseButton), null);
 
-            if (isBusy)
+            if (exportStudents)
             {
                 ExecuteCommand(accessDatabase, StringTable.Resolve(44040));
                 ExecuteCommand(accessDatabase, StringTable.Resolve(44085));
@@ -303,7 +303,7 @@ namespace StudentRecords
                 }
             }
 
-            if (isCancelled)
+            if (exportSubjectsAndSkills)
             {
                 ExecuteCommand(accessDatabase, StringTable.Resolve(50481));
                 ExecuteCommand(accessDatabase, StringTable.Resolve(50548));
@@ -447,11 +447,11 @@ namespace StudentRecords
                 }
             }
 
-            if (isRunning)
+            if (exportSkillResults)
             {
                 ProgressMaxBinding maxBinding = new ProgressMaxBinding();
                 maxBinding.owner = this;
-                byte stage = savedComboIndex;
+                byte stage = selectedPeriod;
                 byte level = (byte)Numbers.GetConstant(20336);
                 if (stage > Numbers.GetConstant(20340))
                 {
@@ -517,12 +517,12 @@ namespace StudentRecords
                     accessDatabase.Dr.Close();
                 }
 
-                maxBinding.maximum = ((DataContext)AppDatabase.Context).ExecuteQuery<int>(StringTable.Resolve(52118) + savedComboIndex + StringTable.Resolve(1335), new object[Numbers.GetConstant(20396)]).FirstOrDefault();
+                maxBinding.maximum = ((DataContext)AppDatabase.Context).ExecuteQuery<int>(StringTable.Resolve(52118) + selectedPeriod + StringTable.Resolve(1335), new object[Numbers.GetConstant(20396)]).FirstOrDefault();
                 uiContext.Post(new SendOrPostCallback(maxBinding.ApplyMaximum), null);
                 uiContext.Post(new SendOrPostCallback(ResetProgress), null);
                 uiContext.Post(new SendOrPostCallback(ShowExportingSkillResults), null);
 
-                IEnumerable<Result8> skillResults = ((DataContext)AppDatabase.Context).ExecuteQuery<Result8>(StringTable.Resolve(52872) + savedComboIndex + StringTable.Resolve(1335), new object[Numbers.GetConstant(20400)]);
+                IEnumerable<Result8> skillResults = ((DataContext)AppDatabase.Context).ExecuteQuery<Result8>(StringTable.Resolve(52872) + selectedPeriod + StringTable.Resolve(1335), new object[Numbers.GetConstant(20400)]);
                 foreach (Result8 skillResult in skillResults)
                 {
                     string classText = Convert.ToString(skillResult.Class);
@@ -560,7 +560,7 @@ namespace StudentRecords
                 }
             }
 
-            if (isLoaded)
+            if (exportEmployees)
             {
                 int employeeCount = AppDatabase.Context.Employees.Count();
                 if (employeeCount > Numbers.GetConstant(20476))

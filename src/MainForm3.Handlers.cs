@@ -49,12 +49,12 @@ namespace StudentRecords
             }
             // Option states are copied into fields before the thread starts, so the worker reads
             // this snapshot rather than touching the controls from another thread.
-            isBusy = studentsCheckBox.Checked;
-            isCancelled = subjectsAndSkillsCheckBox.Checked;
-            isRunning = skillResultsCheckBox.Checked;
-            isLoaded = employeesCheckBox.Checked;
+            exportStudents = studentsCheckBox.Checked;
+            exportSubjectsAndSkills = subjectsAndSkillsCheckBox.Checked;
+            exportSkillResults = skillResultsCheckBox.Checked;
+            exportEmployees = employeesCheckBox.Checked;
             // The cast to byte keeps only the low eight bits of the selected index.
-            savedComboIndex = (byte)periodComboBox.SelectedIndex;
+            selectedPeriod = (byte)periodComboBox.SelectedIndex;
             worker = new System.Threading.Thread(new System.Threading.ThreadStart(SyncSchoolData));
             worker.Start();
         }

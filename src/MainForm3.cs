@@ -20,11 +20,11 @@ namespace StudentRecords
         private AccessDataBase accessDatabase;
         private readonly OpenFileDialog openFileDialog;
         private string startDirectory;
-        private bool isBusy;
-        private bool isCancelled;
-        private bool isRunning;
-        private bool isLoaded;
-        private byte savedComboIndex;
+        private bool exportStudents;
+        private bool exportSubjectsAndSkills;
+        private bool exportSkillResults;
+        private bool exportEmployees;
+        private byte selectedPeriod;
         private Thread worker;
         private SynchronizationContext uiContext;
         private System.ComponentModel.IContainer components;
