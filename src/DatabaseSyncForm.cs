@@ -17,8 +17,8 @@ namespace StudentRecords
         private CancellationToken _cancellationToken;
         private SynchronizationContext _syncContext;
 
-        private bool _fixTimeOverlap;
-        private bool _fixTermInDay;
+        private bool _copyStudents;
+        private bool _copyTeachers;
         private bool _fixDefaultDept;
         private bool _fixRepeated;
         private bool _fixSchoolCode;
@@ -34,8 +34,8 @@ namespace StudentRecords
         private Label labelFolder;
         private Button buttonBrowse;
         private CheckBox checkBoxDefaultDept;
-        private CheckBox checkBoxTermInDay;
-        private CheckBox checkBoxTimeInDay;
+        private CheckBox checkBoxTeachers;
+        private CheckBox checkBoxStudents;
         private CheckBox checkBoxRepeated;
         private CheckBox checkBoxInSchoolCode;
         private readonly FolderBrowserDialog _folderDialog = new FolderBrowserDialog();
@@ -43,8 +43,8 @@ namespace StudentRecords
         public DatabaseSyncForm()
         {
             InitializeComponent();
-            checkBoxTimeInDay.Text = MainFunctions.Labels[StringTable.Resolve(73486)];
-            checkBoxTermInDay.Text = MainFunctions.Labels[StringTable.Resolve(73443)];
+            checkBoxStudents.Text = MainFunctions.Labels[StringTable.Resolve(73486)];
+            checkBoxTeachers.Text = MainFunctions.Labels[StringTable.Resolve(73443)];
         }
 
         /// <summary>
@@ -201,8 +201,8 @@ namespace StudentRecords
             }
 
             // At least one of these two options must be ticked before anything runs.
-            if (!checkBoxTimeInDay.Checked)
-                if (!checkBoxTermInDay.Checked)
+            if (!checkBoxStudents.Checked)
+                if (!checkBoxTeachers.Checked)
                 {
                     AppDatabase.Startup.ShowError(
                         StringTable.Resolve(55825));
@@ -230,8 +230,8 @@ namespace StudentRecords
             buttonRepair.Enabled = Numbers.GetConstant(29833) != 0;
             // The checkbox states are copied into fields here on the UI thread, because the
             // background task must not read the controls directly.
-            _fixTimeOverlap = checkBoxTimeInDay.Checked;
-            _fixTermInDay = checkBoxTermInDay.Checked;
+            _copyStudents = checkBoxStudents.Checked;
+            _copyTeachers = checkBoxTeachers.Checked;
             _fixDefaultDept = checkBoxDefaultDept.Checked;
             _fixRepeated = checkBoxRepeated.Checked;
             _fixSchoolCode = checkBoxInSchoolCode.Checked;
@@ -314,8 +314,8 @@ namespace StudentRecords
             groupBoxOptions = new GroupBox();
             checkBoxRepeated = new CheckBox();
             checkBoxDefaultDept = new CheckBox();
-            checkBoxTermInDay = new CheckBox();
-            checkBoxTimeInDay = new CheckBox();
+            checkBoxTeachers = new CheckBox();
+            checkBoxStudents = new CheckBox();
             labelFolder = new Label();
             buttonBrowse = new Button();
             checkBoxInSchoolCode = new CheckBox();
@@ -347,8 +347,8 @@ namespace StudentRecords
             groupBoxOptions.Controls.Add(checkBoxInSchoolCode);
             groupBoxOptions.Controls.Add(checkBoxRepeated);
             groupBoxOptions.Controls.Add(checkBoxDefaultDept);
-            groupBoxOptions.Controls.Add(checkBoxTermInDay);
-            groupBoxOptions.Controls.Add(checkBoxTimeInDay);
+            groupBoxOptions.Controls.Add(checkBoxTeachers);
+            groupBoxOptions.Controls.Add(checkBoxStudents);
             groupBoxOptions.Controls.Add(labelFolder);
             groupBoxOptions.Controls.Add(buttonBrowse);
             groupBoxOptions.Location = new System.Drawing.Point(Numbers.GetConstant(30809), Numbers.GetConstant(30813));
@@ -378,23 +378,23 @@ namespace StudentRecords
             checkBoxDefaultDept.Text = StringTable.Resolve(73356);
             checkBoxDefaultDept.UseVisualStyleBackColor = Numbers.GetConstant(30885) != 0;
             // 
-            // checkBoxTermInDay
+            // checkBoxTeachers
             // 
-            checkBoxTermInDay.Location = new System.Drawing.Point(Numbers.GetConstant(30889), Numbers.GetConstant(30893));
-            checkBoxTermInDay.Name = StringTable.Resolve(14813);
-            checkBoxTermInDay.Size = new System.Drawing.Size(Numbers.GetConstant(30897), Numbers.GetConstant(30901));
-            checkBoxTermInDay.TabIndex = Numbers.GetConstant(30905);
-            checkBoxTermInDay.Text = StringTable.Resolve(73443);
-            checkBoxTermInDay.UseVisualStyleBackColor = Numbers.GetConstant(30909) != 0;
+            checkBoxTeachers.Location = new System.Drawing.Point(Numbers.GetConstant(30889), Numbers.GetConstant(30893));
+            checkBoxTeachers.Name = StringTable.Resolve(14813);
+            checkBoxTeachers.Size = new System.Drawing.Size(Numbers.GetConstant(30897), Numbers.GetConstant(30901));
+            checkBoxTeachers.TabIndex = Numbers.GetConstant(30905);
+            checkBoxTeachers.Text = StringTable.Resolve(73443);
+            checkBoxTeachers.UseVisualStyleBackColor = Numbers.GetConstant(30909) != 0;
             // 
-            // checkBoxTimeInDay
+            // checkBoxStudents
             // 
-            checkBoxTimeInDay.Location = new System.Drawing.Point(Numbers.GetConstant(30913), Numbers.GetConstant(30917));
-            checkBoxTimeInDay.Name = StringTable.Resolve(14587);
-            checkBoxTimeInDay.Size = new System.Drawing.Size(Numbers.GetConstant(30921), Numbers.GetConstant(30925));
-            checkBoxTimeInDay.TabIndex = Numbers.GetConstant(30929);
-            checkBoxTimeInDay.Text = StringTable.Resolve(73486);
-            checkBoxTimeInDay.UseVisualStyleBackColor = Numbers.GetConstant(30933) != 0;
+            checkBoxStudents.Location = new System.Drawing.Point(Numbers.GetConstant(30913), Numbers.GetConstant(30917));
+            checkBoxStudents.Name = StringTable.Resolve(14587);
+            checkBoxStudents.Size = new System.Drawing.Size(Numbers.GetConstant(30921), Numbers.GetConstant(30925));
+            checkBoxStudents.TabIndex = Numbers.GetConstant(30929);
+            checkBoxStudents.Text = StringTable.Resolve(73486);
+            checkBoxStudents.UseVisualStyleBackColor = Numbers.GetConstant(30933) != 0;
             // 
             // labelFolder
             // 
@@ -505,7 +505,7 @@ namespace StudentRecords
                     Run(_educationDatabase, "INSERT INTO Sections (GradeNo, SectionNo) VALUES (?, ?)", grade, section);
             };
 
-            if (_fixTimeOverlap)
+            if (_copyStudents)
             {
                 if (!_fixRepeated)
                 {
@@ -529,7 +529,7 @@ namespace StudentRecords
                 }
             }
 
-            if (_fixTermInDay)
+            if (_copyTeachers)
             {
                 if (!_fixRepeated)
                 {

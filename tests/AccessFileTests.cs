@@ -148,8 +148,8 @@ CREATE TABLE Teaching (NationalNo TEXT, GradeNo INTEGER, SectionNo INTEGER, Subj
         /// <summary>Copies the students and teachers, keeping those already in the files, after the question; the message that it is done closes the form.</summary>
         private static void CopyStudentsAndTeachers(DatabaseSyncForm form, Action<string> question)
         {
-            Dialogs.Field<CheckBox>(form, "checkBoxTimeInDay").Checked = true;
-            Dialogs.Field<CheckBox>(form, "checkBoxTermInDay").Checked = true;
+            Dialogs.Field<CheckBox>(form, "checkBoxStudents").Checked = true;
+            Dialogs.Field<CheckBox>(form, "checkBoxTeachers").Checked = true;
             Dialogs.Field<CheckBox>(form, "checkBoxRepeated").Checked = true;
             Answer("Yes", text =>
             {
@@ -449,7 +449,7 @@ CREATE TABLE Teaching (NationalNo TEXT, GradeNo INTEGER, SectionNo INTEGER, Subj
                     Dialogs.WhenShown<DatabaseSyncForm>(form =>
                     {
                         ChooseFolder(form, ministry);
-                        Dialogs.Field<CheckBox>(form, "checkBoxTimeInDay").Checked = true;
+                        Dialogs.Field<CheckBox>(form, "checkBoxStudents").Checked = true;
                         other.Open();
                         using (SqliteCommand begin = new SqliteCommand("BEGIN IMMEDIATE", other)) begin.ExecuteNonQuery();
                         Answer("Yes", text => When(() => Dialogs.Field<Task>(form, "_repairTask") != null && Dialogs.Field<Task>(form, "_repairTask").Status == TaskStatus.Running, () =>
