@@ -243,29 +243,29 @@ namespace StudentRecords
 
         /// <summary>
         /// Trims the text and replaces one character before comparing it with five fixed strings.
-        /// Null or an unmatched term returns the default value.
+        /// Null or an unmatched class name returns the default value.
         /// </summary>
-        private static int GetTermNumber(string term)
+        private static int GetGradeNumber(string className)
         {
-            var resultTerm = Numbers.GetConstant(29837);
-            if (term != null)
+            var grade = Numbers.GetConstant(29837);
+            if (className != null)
             {
-                term = term.Trim();
-                term = term.Replace((char)Numbers.GetConstant(29841), (char)Numbers.GetConstant(29845));
+                className = className.Trim();
+                className = className.Replace((char)Numbers.GetConstant(29841), (char)Numbers.GetConstant(29845));
             }
 
-            if (term == StringTable.Resolve(70327))
-                resultTerm = Numbers.GetConstant(29849);
-            else if (term == StringTable.Resolve(38184))
-                resultTerm = Numbers.GetConstant(29853);
-            else if (term == StringTable.Resolve(38197))
-                resultTerm = Numbers.GetConstant(29857);
-            else if (term == StringTable.Resolve(38210))
-                resultTerm = Numbers.GetConstant(29861);
-            else if (term == StringTable.Resolve(38223))
-                resultTerm = Numbers.GetConstant(29865);
+            if (className == StringTable.Resolve(70327))
+                grade = Numbers.GetConstant(29849);
+            else if (className == StringTable.Resolve(38184))
+                grade = Numbers.GetConstant(29853);
+            else if (className == StringTable.Resolve(38197))
+                grade = Numbers.GetConstant(29857);
+            else if (className == StringTable.Resolve(38210))
+                grade = Numbers.GetConstant(29861);
+            else if (className == StringTable.Resolve(38223))
+                grade = Numbers.GetConstant(29865);
 
-            return resultTerm;
+            return grade;
         }
 
         private void buttonClose_Click(object sender, EventArgs e)
@@ -498,7 +498,7 @@ namespace StudentRecords
                 Convert.ToInt32(Run(_dataDatabase, "SELECT COUNT(*) FROM " + table + " WHERE NationalNo = ?", number)) != 0;
             Action<string, int> addSection = (className, section) =>
             {
-                int grade = GetTermNumber(className);
+                int grade = GetGradeNumber(className);
                 if (Convert.ToInt32(Run(_educationDatabase, "SELECT COUNT(*) FROM Grades WHERE GradeNo = ?", grade)) == 0)
                     Run(_educationDatabase, "INSERT INTO Grades (GradeNo, GradeName) VALUES (?, ?)", grade, className);
                 if (Convert.ToInt32(Run(_educationDatabase, "SELECT COUNT(*) FROM Sections WHERE GradeNo = ? AND SectionNo = ?", grade, section)) == 0)
@@ -525,7 +525,7 @@ namespace StudentRecords
                         student.ext.IdentificationNumber, student.ext.FirstNameAr, student.ext.FatherNameAr, student.ext.GrandfatherNameAr, student.ext.LastNameAr, nationality(student.ext.Nationality),
                         GetPart(student.ext.BirthDateEn, 0), GetPart(student.ext.BirthDateEn, 1), GetPart(student.ext.BirthDateEn, 2), student.ext.Mobile, schoolNo);
                     Run(_educationDatabase, "INSERT INTO Enrolments (NationalNo, GradeNo, SectionNo) VALUES (?, ?, ?)",
-                        student.ext.IdentificationNumber, GetTermNumber(student.ClassName), student.Room);
+                        student.ext.IdentificationNumber, GetGradeNumber(student.ClassName), student.Room);
                 }
             }
 
@@ -550,7 +550,7 @@ namespace StudentRecords
                     {
                         if (_fixDefaultDept) addSection(teaching.ClassName, teaching.Room);
                         Run(_educationDatabase, "INSERT INTO Teaching (NationalNo, GradeNo, SectionNo, Subject) VALUES (?, ?, ?, ?)",
-                            teacher.IdentificationNumber, GetTermNumber(teaching.ClassName), teaching.Room, teaching.ItemName);
+                            teacher.IdentificationNumber, GetGradeNumber(teaching.ClassName), teaching.Room, teaching.ItemName);
                     }
                 }
             }
