@@ -90,7 +90,7 @@ namespace StudentRecords
             try
             {
                 database.Cmd.CommandText = commandText;
-                var affected = database.Cmd.ExecuteNonQuery();
+                database.Cmd.ExecuteNonQuery();
             }
             catch
             {

@@ -131,7 +131,7 @@ namespace StudentRecords
             try
             {
                 database.Cmd.CommandText = commandText;
-                int r = database.Cmd.ExecuteNonQuery();
+                database.Cmd.ExecuteNonQuery();
             }
             catch
             {
