@@ -604,15 +604,15 @@ namespace StudentRecords
                     {
                         EmployeeTypeFilter typeFilter = new EmployeeTypeFilter();
                         typeFilter.countContext = syncContext;
-                        typeFilter.maximumValue = index;
-                        IQueryable<Employee> employees = AppDatabase.Context.Employees.Where(emp => emp.EmployeeType == typeFilter.maximumValue);
+                        typeFilter.employeeType = index;
+                        IQueryable<Employee> employees = AppDatabase.Context.Employees.Where(emp => emp.EmployeeType == typeFilter.employeeType);
                         foreach (Employee employee in employees)
                         {
                             EmployeeContext employeeContext = new EmployeeContext();
                             employeeContext.nestedContext = typeFilter;
                             employeeContext.countContext = syncContext;
                             employeeContext.employee = employee;
-                            if (typeFilter.maximumValue == 0)
+                            if (typeFilter.employeeType == 0)
                             {
                                 employeeCount = AppDatabase.Context.Employees.Where(emp => emp.IdentificationNumber == employeeContext.employee.IdentificationNumber).Count();
                                 if (employeeCount > Numbers.GetConstant(20525))
@@ -633,7 +633,7 @@ namespace StudentRecords
                                 employeeNationality = employeeDefaultNationality;
                             }
 
-                            accessDatabase.Cmd.CommandText = StringTable.Resolve(54687) + employeeTables[typeFilter.maximumValue] + StringTable.Resolve(55223);
+                            accessDatabase.Cmd.CommandText = StringTable.Resolve(54687) + employeeTables[typeFilter.employeeType] + StringTable.Resolve(55223);
                             accessDatabase.Cmd.Parameters.Clear();
                             accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50026), employeeScopeValue);
                             accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50035), employee.IdentificationNumber);

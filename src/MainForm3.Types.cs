@@ -79,7 +79,7 @@ namespace StudentRecords
         private sealed class EmployeeTypeFilter
         {
             public EmployeeSyncContext countContext;
-            public int maximumValue;
+            public int employeeType;
         }
 
         private sealed class EmployeeContext
