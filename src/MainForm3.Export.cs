@@ -322,12 +322,12 @@ namespace StudentRecords
                 foreach (var item in items)
                 {
                     selectedRecord.Reset();
-                    selectedRecord.ValueTwo = item.ItemValue;
-                    selectedRecord.ValueOne = item.ItemName;
-                    selectedRecord.ValueThree = Convert.ToString(item.Class);
+                    selectedRecord.Code = item.ItemValue;
+                    selectedRecord.Name = item.ItemName;
+                    selectedRecord.Class = Convert.ToString(item.Class);
                     records.Add(selectedRecord);
-                    ExecuteCommand(accessDatabase, StringTable.Resolve(50992) + selectedRecord.ValueThree + StringTable.Resolve(24865) + selectedRecord.ValueTwo + StringTable.Resolve(24848) + selectedRecord.ValueOne + StringTable.Resolve(51174));
-                    ExecuteCommand(accessDatabase, StringTable.Resolve(51197) + selectedRecord.ValueTwo + StringTable.Resolve(24848) + selectedRecord.ValueOne + StringTable.Resolve(51258));
+                    ExecuteCommand(accessDatabase, StringTable.Resolve(50992) + selectedRecord.Class + StringTable.Resolve(24865) + selectedRecord.Code + StringTable.Resolve(24848) + selectedRecord.Name + StringTable.Resolve(51174));
+                    ExecuteCommand(accessDatabase, StringTable.Resolve(51197) + selectedRecord.Code + StringTable.Resolve(24848) + selectedRecord.Name + StringTable.Resolve(51258));
                     uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                 }
 

@@ -9,9 +9,9 @@ namespace StudentRecords
         /// <summary>One subject of a class: name, code and class.</summary>
         private struct Record
         {
-            public string ValueOne;
-            public string ValueTwo;
-            public string ValueThree;
+            public string Name;
+            public string Code;
+            public string Class;
 
             public void Reset()
             {
