@@ -19,11 +19,11 @@ namespace StudentRecords
         {
             int index;
 
-            uiContext.Post(new SendOrPostCallback(SetOptionsEnabled), null);
-            uiContext.Post(new SendOrPostCallback(SetRunButtonEnabled), null);
-            uiContext.Post(new SendOrPostCallback(SetCancelButtonEnabled), null);
+            uiContext.Post(new SendOrPostCallback(DisableOptions), null);
+            uiContext.Post(new SendOrPostCallback(DisableExportButton), null);
+            uiContext.Post(new SendOrPostCallback(DisableCloseButton), null);
 
-            if (isBusy)
+            if (exportStudents)
             {
                 ExecuteCommand(accessDatabase, StringTable.Resolve(44040));
                 ExecuteCommand(accessDatabase, StringTable.Resolve(44085));
@@ -80,9 +80,9 @@ namespace StudentRecords
                     ExecuteCommand(accessDatabase, StringTable.Resolve(46148) + classId + StringTable.Resolve(24865) + room + StringTable.Resolve(24848) + localizedStrings[room - Numbers.GetConstant(19408)] + StringTable.Resolve(24860) + roomLabel + StringTable.Resolve(1198));
                 }
 
-                uiContext.Post(new SendOrPostCallback(SetMaximumForStageOne), null);
-                uiContext.Post(new SendOrPostCallback(ResetProgress2), null);
-                uiContext.Post(new SendOrPostCallback(ShowMainLabel), null);
+                uiContext.Post(new SendOrPostCallback(SetMaximumToStudentCount), null);
+                uiContext.Post(new SendOrPostCallback(ResetProgress), null);
+                uiContext.Post(new SendOrPostCallback(ShowExportingStudents), null);
 
                 var students = AppDatabase.Context.StudentsInfos.Join(AppDatabase.Context.StudentsInfoExts, info => info.ID, ext => ext.ID, (info, ext) => new
                 {
@@ -303,7 +303,7 @@ namespace StudentRecords
                 }
             }
 
-            if (isCancelled)
+            if (exportSubjectsAndSkills)
             {
                 ExecuteCommand(accessDatabase, StringTable.Resolve(50481));
                 ExecuteCommand(accessDatabase, StringTable.Resolve(50548));
@@ -311,9 +311,9 @@ namespace StudentRecords
                 ExecuteCommand(accessDatabase, StringTable.Resolve(50642));
                 ExecuteCommand(accessDatabase, StringTable.Resolve(50745));
                 ExecuteCommand(accessDatabase, StringTable.Resolve(50860));
-                uiContext.Post(new SendOrPostCallback(SetMaximumForStageTwo), null);
-                uiContext.Post(new SendOrPostCallback(ResetStageProgress), null);
-                uiContext.Post(new SendOrPostCallback(ShowStageText), null);
+                uiContext.Post(new SendOrPostCallback(SetMaximumToSubjectCount), null);
+                uiContext.Post(new SendOrPostCallback(ResetProgress), null);
+                uiContext.Post(new SendOrPostCallback(ShowExportingSubjects), null);
 
                 var items = AppDatabase.Context.ItemsInfos
                     .GroupBy(item => new { item.Class, item.ItemName, item.ItemValue })
@@ -322,13 +322,13 @@ namespace StudentRecords
                 foreach (var item in items)
                 {
                     selectedRecord.Reset();
-                    selectedRecord.ValueTwo = item.ItemValue;
-                    selectedRecord.ValueOne = item.ItemName;
-                    selectedRecord.ValueThree = Convert.ToString(item.Class);
+                    selectedRecord.Code = item.ItemValue;
+                    selectedRecord.Name = item.ItemName;
+                    selectedRecord.Class = Convert.ToString(item.Class);
                     records.Add(selectedRecord);
-                    ExecuteCommand(accessDatabase, StringTable.Resolve(50992) + selectedRecord.ValueThree + StringTable.Resolve(24865) + selectedRecord.ValueTwo + StringTable.Resolve(24848) + selectedRecord.ValueOne + StringTable.Resolve(51174));
-                    ExecuteCommand(accessDatabase, StringTable.Resolve(51197) + selectedRecord.ValueTwo + StringTable.Resolve(24848) + selectedRecord.ValueOne + StringTable.Resolve(51258));
-                    uiContext.Post(new SendOrPostCallback(AdvanceStageProgress), null);
+                    ExecuteCommand(accessDatabase, StringTable.Resolve(50992) + selectedRecord.Class + StringTable.Resolve(24865) + selectedRecord.Code + StringTable.Resolve(24848) + selectedRecord.Name + StringTable.Resolve(51174));
+                    ExecuteCommand(accessDatabase, StringTable.Resolve(51197) + selectedRecord.Code + StringTable.Resolve(24848) + selectedRecord.Name + StringTable.Resolve(51258));
+                    uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                 }
 
                 int scopeCount = AppDatabase.Startup.CountRecords(StringTable.Resolve(7913));
@@ -350,9 +350,9 @@ namespace StudentRecords
                     }
                 }
 
-                uiContext.Post(new SendOrPostCallback(SetFinalMaximum), null);
-                uiContext.Post(new SendOrPostCallback(ResetFinalProgress), null);
-                uiContext.Post(new SendOrPostCallback(ShowFinalText), null);
+                uiContext.Post(new SendOrPostCallback(SetMaximumToSkillCount), null);
+                uiContext.Post(new SendOrPostCallback(ResetProgress), null);
+                uiContext.Post(new SendOrPostCallback(ShowPreparingSkills), null);
 
                 var skills = AppDatabase.Context.Skills.Join(AppDatabase.Context.ItemsInfos, sk => sk.ItemID, info => info.ID, (sk, info) => new
                 {
@@ -429,29 +429,29 @@ namespace StudentRecords
                     {
                         documents.Add(currentDocument);
                     }
-                    uiContext.Post(new SendOrPostCallback(AdvanceFinalProgress), null);
+                    uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                 }
 
-                uiContext.Post(new SendOrPostCallback(SetMaximumFromItemCount), null);
-                uiContext.Post(new SendOrPostCallback(SetMaximumFromItemTotal), null);
-                uiContext.Post(new SendOrPostCallback(ResetItemProgress), null);
-                uiContext.Post(new SendOrPostCallback(ShowItemText), null);
+                uiContext.Post(new SendOrPostCallback(SetMaximumToRecordCount), null);
+                uiContext.Post(new SendOrPostCallback(SetMaximumToDocumentCount), null);
+                uiContext.Post(new SendOrPostCallback(ResetProgress), null);
+                uiContext.Post(new SendOrPostCallback(ShowExportingSkills), null);
 
                 index = Numbers.GetConstant(20240);
                 while (index < documents.Count)
                 {
                     accessDatabase.Cmd.CommandText = StringTable.Resolve(51419) + documents[index].Caption + StringTable.Resolve(24865) + documents[index].Tooltip + StringTable.Resolve(24865) + documents[index].X + StringTable.Resolve(24848) + documents[index].Subtitle + StringTable.Resolve(24860) + documents[index].Y + StringTable.Resolve(51476) + documents[index].Width + StringTable.Resolve(24865) + documents[index].Height + StringTable.Resolve(24865) + documents[index].MarginLeft + StringTable.Resolve(24865) + documents[index].MarginTop + StringTable.Resolve(24865) + documents[index].Spacing + StringTable.Resolve(1198);
                     accessDatabase.Cmd.ExecuteNonQuery();
-                    uiContext.Post(new SendOrPostCallback(AdvanceItemProgress), null);
+                    uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                     index += Numbers.GetConstant(20332);
                 }
             }
 
-            if (isRunning)
+            if (exportSkillResults)
             {
                 ProgressMaxBinding maxBinding = new ProgressMaxBinding();
                 maxBinding.owner = this;
-                byte stage = savedComboIndex;
+                byte stage = selectedPeriod;
                 byte level = (byte)Numbers.GetConstant(20336);
                 if (stage > Numbers.GetConstant(20340))
                 {
@@ -476,15 +476,15 @@ namespace StudentRecords
                     {
                         AppDatabase.Startup.ShowError(StringTable.Resolve(51771));
                         // The run stops here, so the form is given back for another try.
-                        uiContext.Post(new SendOrPostCallback(SetOptionsGroupEnabled), null);
-                        uiContext.Post(new SendOrPostCallback(SetNextButtonEnabled), null);
-                        uiContext.Post(new SendOrPostCallback(SetBackButtonEnabled), null);
+                        uiContext.Post(new SendOrPostCallback(EnableOptions), null);
+                        uiContext.Post(new SendOrPostCallback(EnableExportButton), null);
+                        uiContext.Post(new SendOrPostCallback(EnableCloseButton), null);
                         return;
                     }
                     syncJob.maximumValue = index;
                     uiContext.Post(new SendOrPostCallback(syncJob.ApplyNestedMaximum), null);
-                    uiContext.Post(new SendOrPostCallback(ClearProgress), null);
-                    uiContext.Post(new SendOrPostCallback(ShowCompletedText), null);
+                    uiContext.Post(new SendOrPostCallback(ResetProgress), null);
+                    uiContext.Post(new SendOrPostCallback(ShowReadingSkills), null);
 
                     accessDatabase.Cmd.CommandText = StringTable.Resolve(51836);
                     accessDatabase.Dr = accessDatabase.Cmd.ExecuteReader();
@@ -512,17 +512,17 @@ namespace StudentRecords
                             currentDocument.MarginTop = (short)Numbers.GetConstant(20392);
                         }
                         documents.Add(currentDocument);
-                        uiContext.Post(new SendOrPostCallback(StepProgress), null);
+                        uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                     }
                     accessDatabase.Dr.Close();
                 }
 
-                maxBinding.maximum = ((DataContext)AppDatabase.Context).ExecuteQuery<int>(StringTable.Resolve(52118) + savedComboIndex + StringTable.Resolve(1335), new object[Numbers.GetConstant(20396)]).FirstOrDefault();
+                maxBinding.maximum = ((DataContext)AppDatabase.Context).ExecuteQuery<int>(StringTable.Resolve(52118) + selectedPeriod + StringTable.Resolve(1335), new object[Numbers.GetConstant(20396)]).FirstOrDefault();
                 uiContext.Post(new SendOrPostCallback(maxBinding.ApplyMaximum), null);
-                uiContext.Post(new SendOrPostCallback(SetProgressStart), null);
-                uiContext.Post(new SendOrPostCallback(ShowStartStatus), null);
+                uiContext.Post(new SendOrPostCallback(ResetProgress), null);
+                uiContext.Post(new SendOrPostCallback(ShowExportingSkillResults), null);
 
-                IEnumerable<StudentSkillResultRow> skillResults = ((DataContext)AppDatabase.Context).ExecuteQuery<StudentSkillResultRow>(StringTable.Resolve(52872) + savedComboIndex + StringTable.Resolve(1335), new object[Numbers.GetConstant(20400)]);
+                IEnumerable<StudentSkillResultRow> skillResults = ((DataContext)AppDatabase.Context).ExecuteQuery<StudentSkillResultRow>(StringTable.Resolve(52872) + selectedPeriod + StringTable.Resolve(1335), new object[Numbers.GetConstant(20400)]);
                 foreach (StudentSkillResultRow skillResult in skillResults)
                 {
                     string classText = Convert.ToString(skillResult.Class);
@@ -541,7 +541,7 @@ namespace StudentRecords
                     }
                     if (index >= documents.Count)
                     {
-                        uiContext.Post(new SendOrPostCallback(AdvanceProgressSmall), null);
+                        uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                     }
                     else
                     {
@@ -555,19 +555,19 @@ namespace StudentRecords
                         catch
                         {
                         }
-                        uiContext.Post(new SendOrPostCallback(AdvanceProgressLarge), null);
+                        uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                     }
                 }
             }
 
-            if (isLoaded)
+            if (exportEmployees)
             {
                 int employeeCount = AppDatabase.Context.Employees.Count();
                 if (employeeCount > Numbers.GetConstant(20476))
                 {
                     EmployeeSyncContext syncContext = new EmployeeSyncContext();
                     syncContext.owner = this;
-                    uiContext.Post(new SendOrPostCallback(ShowLabelText), null);
+                    uiContext.Post(new SendOrPostCallback(ShowExportingEmployees), null);
                     ExecuteCommand(accessDatabase, StringTable.Resolve(53985));
                     ExecuteCommand(accessDatabase, StringTable.Resolve(54034));
                     ExecuteCommand(accessDatabase, StringTable.Resolve(54139));
@@ -604,20 +604,20 @@ namespace StudentRecords
                     {
                         EmployeeTypeFilter typeFilter = new EmployeeTypeFilter();
                         typeFilter.countContext = syncContext;
-                        typeFilter.maximumValue = index;
-                        IQueryable<Employee> employees = AppDatabase.Context.Employees.Where(emp => emp.EmployeeType == typeFilter.maximumValue);
+                        typeFilter.employeeType = index;
+                        IQueryable<Employee> employees = AppDatabase.Context.Employees.Where(emp => emp.EmployeeType == typeFilter.employeeType);
                         foreach (Employee employee in employees)
                         {
                             EmployeeContext employeeContext = new EmployeeContext();
                             employeeContext.nestedContext = typeFilter;
                             employeeContext.countContext = syncContext;
                             employeeContext.employee = employee;
-                            if (typeFilter.maximumValue == 0)
+                            if (typeFilter.employeeType == 0)
                             {
                                 employeeCount = AppDatabase.Context.Employees.Where(emp => emp.IdentificationNumber == employeeContext.employee.IdentificationNumber).Count();
                                 if (employeeCount > Numbers.GetConstant(20525))
                                 {
-                                    uiContext.Post(new SendOrPostCallback(AdvanceProgressMedium), null);
+                                    uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                                     continue;
                                 }
                             }
@@ -633,7 +633,7 @@ namespace StudentRecords
                                 employeeNationality = employeeDefaultNationality;
                             }
 
-                            accessDatabase.Cmd.CommandText = StringTable.Resolve(54687) + employeeTables[typeFilter.maximumValue] + StringTable.Resolve(55223);
+                            accessDatabase.Cmd.CommandText = StringTable.Resolve(54687) + employeeTables[typeFilter.employeeType] + StringTable.Resolve(55223);
                             accessDatabase.Cmd.Parameters.Clear();
                             accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50026), employeeScopeValue);
                             accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50035), employee.IdentificationNumber);
@@ -668,7 +668,7 @@ namespace StudentRecords
                             catch
                             {
                             }
-                            uiContext.Post(new SendOrPostCallback(AdvanceProgressExtra), null);
+                            uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                         }
                     }
 
@@ -694,13 +694,13 @@ namespace StudentRecords
                 }
             }
 
-            uiContext.Post(new SendOrPostCallback(SetOptionCheckBox1), null);
-            uiContext.Post(new SendOrPostCallback(SetOptionCheckBox2), null);
-            uiContext.Post(new SendOrPostCallback(SetOptionCheckBox3), null);
-            uiContext.Post(new SendOrPostCallback(SetOptionCheckBox4), null);
-            uiContext.Post(new SendOrPostCallback(SetOptionsGroupEnabled), null);
-            uiContext.Post(new SendOrPostCallback(SetNextButtonEnabled), null);
-            uiContext.Post(new SendOrPostCallback(SetBackButtonEnabled), null);
+            uiContext.Post(new SendOrPostCallback(UncheckStudents), null);
+            uiContext.Post(new SendOrPostCallback(UncheckSubjectsAndSkills), null);
+            uiContext.Post(new SendOrPostCallback(UncheckSkillResults), null);
+            uiContext.Post(new SendOrPostCallback(UncheckEmployees), null);
+            uiContext.Post(new SendOrPostCallback(EnableOptions), null);
+            uiContext.Post(new SendOrPostCallback(EnableExportButton), null);
+            uiContext.Post(new SendOrPostCallback(EnableCloseButton), null);
             uiContext.Post(new SendOrPostCallback(ShowFinalStatus), null);
         }
         #endregion
