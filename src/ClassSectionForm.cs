@@ -66,7 +66,7 @@ namespace StudentRecords
 		{
 			// The classes are filled by the session, so the tick does nothing until it reports
 			// that loading has finished.
-			if(!session.IsLoaded)
+			if(!session.IsCompleted)
 				return;
 			// The timer is switched before any further work, so the error paths below do not
 			// repeat on every tick.

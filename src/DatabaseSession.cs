@@ -13,8 +13,8 @@ namespace StudentRecords
     /// The program's client for the ministry's school system, at the settings' server address
     /// (AppSettings.Value; the stand-in is stubs/Server, whose Program.cs lists the operations).
     /// Each operation returns at once and works on a background thread, filling the caller's
-    /// collection; the caller polls the done state (read as IsLoaded, IsCompleted, IsFinished or
-    /// IsOpened), shows Status meanwhile and reads ErrorTypes once it is done.
+    /// collection; the caller polls IsCompleted, shows Status meanwhile and reads ErrorTypes once
+    /// it is done.
     /// </summary>
     public class DatabaseSession : IDisposable
     {
@@ -31,22 +31,7 @@ namespace StudentRecords
             request = new Request { UserName = userName, Password = password, Navigate = navigate };
         }
 
-        public bool IsLoaded
-        {
-            get { return done; }
-        }
-
         public bool IsCompleted
-        {
-            get { return done; }
-        }
-
-        public bool IsFinished
-        {
-            get { return done; }
-        }
-
-        public bool IsOpened
         {
             get { return done; }
         }
@@ -74,12 +59,6 @@ namespace StudentRecords
                 foreach (Link link in Call<List<Link>>("schools"))
                     schoolLogins[link.Name] = link.Navigate;
             });
-        }
-
-        /// <summary>The same list: each school with the session last selected for it on the server.</summary>
-        public void GetLastSelectedSession(Dictionary<string, string> sessions)
-        {
-            LoadSchoolLogins(sessions);
         }
 
         /// <summary>

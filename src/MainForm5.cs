@@ -117,7 +117,7 @@ namespace StudentRecords
         saveTimer.Enabled = false;
         return;
       }
-      if (!session.IsFinished)
+      if (!session.IsCompleted)
       {
         messageLabel.Text = session.Status;
         return;

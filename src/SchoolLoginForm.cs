@@ -54,13 +54,13 @@ namespace StudentRecords
             }
 
             this.SchoolSessions.Clear();
-            this.session.GetLastSelectedSession(this.SchoolSessions);
+            this.session.LoadSchoolLogins(this.SchoolSessions);
             this.tmrSaveTimer.Enabled = ValueLookup.GetConstant(19028) != 0;
         }
 
         private void cmbSchoolLogins_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (!this.session.IsOpened)
+            if (!this.session.IsCompleted)
             {
                 return;
             }

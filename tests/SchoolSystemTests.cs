@@ -494,8 +494,8 @@ namespace StudentRecords.Tests
             using (session)
             {
                 operation(session);
-                for (int wait = 0; !session.IsFinished && wait < 400; wait++) Thread.Sleep(50);
-                Assert.True(session.IsFinished);
+                for (int wait = 0; !session.IsCompleted && wait < 400; wait++) Thread.Sleep(50);
+                Assert.True(session.IsCompleted);
                 return session.ErrorTypes;
             }
         }

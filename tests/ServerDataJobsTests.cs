@@ -334,7 +334,7 @@ namespace StudentRecords.Tests
                     form.Close();
                 });
                 Click(main, "setIndexIdItem");
-                Pump(() => session.IsFinished);
+                Pump(() => session.IsCompleted);
                 Assert.Equal(Functions.MainFunctions.ErrorsTypes.Cancel, session.ErrorTypes);
             }
         }
