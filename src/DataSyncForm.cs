@@ -242,7 +242,7 @@ namespace StudentRecords
 			new DatabaseSession(AppDatabase.ConnectionConfig.UserName, AppDatabase.ConnectionConfig.Password, AppDatabase.AppSettings.Value, Functions.MainFunctions.LoginDetails[Functions.MainFunctions.CurSchool].Navigate);
 			statusTimer.Enabled = Numbers.GetConstant(7608) != 0;
 			callbackTimer.Enabled = Numbers.GetConstant(7612) != 0;
-			session.SendAllData(allData, Numbers.GetConstant(7616) != 0);
+			session.LoadAllData(allData, Numbers.GetConstant(7616) != 0);
 		}
 		void StartExtendedTransfer()
 		{
@@ -254,7 +254,7 @@ namespace StudentRecords
 			session = new DatabaseSession(AppDatabase.ConnectionConfig.UserName, AppDatabase.ConnectionConfig.Password, AppDatabase.AppSettings.Value, Functions.MainFunctions.LoginDetails[Functions.MainFunctions.CurSchool].Navigate);
 			statusTimer.Enabled = Numbers.GetConstant(7628) != 0;
 			callbackTimer.Enabled = Numbers.GetConstant(7632) != 0;
-			session.SendExtendedInfo(studentsExtList);
+			session.LoadExtendedInfo(studentsExtList);
 		}
 		/// <summary>
 		/// Polls the session; while it runs, only its status text is shown.

@@ -104,7 +104,7 @@ namespace StudentRecords
         /// Receives the school's data: each class not yet in allData (a resumed run keeps what
         /// came), then the scopes and teaching assignments, and with withEmployees the employees.
         /// </summary>
-        public void SendAllData(MainFunctions.AllData allData, bool withEmployees)
+        public void LoadAllData(MainFunctions.AllData allData, bool withEmployees)
         {
             Run(false, () =>
             {
@@ -126,7 +126,7 @@ namespace StudentRecords
         }
 
         /// <summary>Receives the extended information of the students of list.ClassValue (or all) not yet in the list.</summary>
-        public void SendExtendedInfo(MainFunctions.StudentsInfoExtList studentsExtList)
+        public void LoadExtendedInfo(MainFunctions.StudentsInfoExtList studentsExtList)
         {
             Run(false, () =>
             {

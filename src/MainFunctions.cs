@@ -270,7 +270,7 @@ namespace Functions
         }
 
         /// <summary>
-        /// A school's data as the school system sends it (DatabaseSession.SendAllData): one Ditails
+        /// A school's data as the school system sends it (DatabaseSession.LoadAllData): one Ditails
         /// a class, added as each class arrives, and the school's scopes, staff and assignments.
         /// </summary>
         [Serializable]

@@ -443,8 +443,8 @@ namespace StudentRecords.Tests
         }
 
         /// <summary>
-        /// The client operations the server data jobs use: SendAllData receives the classes not yet
-        /// received and the school's staff; SendExtendedInfo the students' details; Start names the
+        /// The client operations the server data jobs use: LoadAllData receives the classes not yet
+        /// received and the school's staff; LoadExtendedInfo the students' details; Start names the
         /// students in English from the translations, stores them on the server and reports the
         /// students it could not name.
         /// </summary>
@@ -459,7 +459,7 @@ namespace StudentRecords.Tests
 
                 MainFunctions.AllData allData = new MainFunctions.AllData();
                 allData.Ditailses.Add(new MainFunctions.Ditails { ClassName = "الصف الأول", ClassValue = "1" });
-                Assert.Equal(MainFunctions.ErrorsTypes.CommunicationSucceeded, Run(open(), session => session.SendAllData(allData, true)));
+                Assert.Equal(MainFunctions.ErrorsTypes.CommunicationSucceeded, Run(open(), session => session.LoadAllData(allData, true)));
                 Assert.Equal(new[] { "1", "2", "3" }, allData.Ditailses.Select(d => d.ClassValue));
                 Assert.Empty(allData.Ditailses[0].Students);
                 Assert.Equal("يوسف إبراهيم ناصر الدوسري|1;سعد محمد عبدالرحمن الشهري|1", string.Join(";", allData.Ditailses[1].Students.Select(s => s.StudentName + "|" + s.Room)));
@@ -469,7 +469,7 @@ namespace StudentRecords.Tests
                 Assert.Equal("الصف الثالث|العلوم", allData.Teachings.Select(t => t.ClassName + "|" + t.ItemName).Last());
 
                 MainFunctions.StudentsInfoExtList extended = new MainFunctions.StudentsInfoExtList { ClassValue = "1" };
-                Assert.Equal(MainFunctions.ErrorsTypes.Success, Run(open(), session => session.SendExtendedInfo(extended)));
+                Assert.Equal(MainFunctions.ErrorsTypes.Success, Run(open(), session => session.LoadExtendedInfo(extended)));
                 Assert.Equal(new[] { "1122334455", "1122334456", "1122334457" }, extended.StudentsInfoExts.Select(s => s.IdentificationNumber));
 
                 MainFunctions.StudentsInfoExtList named = new MainFunctions.StudentsInfoExtList { ClassValue = "1" };
