@@ -47,17 +47,15 @@ namespace StudentRecords
 		/// </summary>
 		private void ClassSectionForm_Load(object sender,EventArgs e)
 		{
-			ClassSectionForm form = this;
-
 			string userName = AppDatabase.ConnectionConfig.UserName;
 			string password = AppDatabase.ConnectionConfig.Password;
 			string databaseFile = AppDatabase.AppSettings.Value;
 
 			MainFunctions.LoginDetailStruct loginDetails = MainFunctions.LoginDetails[MainFunctions.CurSchool];
 
-			form.session = new DatabaseSession(userName,password,databaseFile,loginDetails.Navigate);
-			form.classes = new List<MainFunctions.CClasses>();
-			form.session.LoadClasses(form.classes);
+			session = new DatabaseSession(userName,password,databaseFile,loginDetails.Navigate);
+			classes = new List<MainFunctions.CClasses>();
+			session.LoadClasses(classes);
 			loadTimer.Enabled = ValueLookup.GetConstant(9128) !=0;
 
 		}
@@ -123,7 +121,7 @@ namespace StudentRecords
 				{
 					foreach(MainFunctions.CSection section in classes[ValueLookup.GetConstant(9216)].Sections)
 					{
-						int index =sectionComboBox1.Items.Add(section.SectionName);
+						sectionComboBox1.Items.Add(section.SectionName);
 					}
 					sectionComboBox1.SelectedIndex =ValueLookup.GetConstant(9220);
 				}
@@ -131,7 +129,7 @@ namespace StudentRecords
 				{
 					foreach(MainFunctions.CSection section in classes[ValueLookup.GetConstant(9232)].Sections)
 					{
-						int index =sectionComboBox2.Items.Add(section.SectionName);
+						sectionComboBox2.Items.Add(section.SectionName);
 					}
 					sectionComboBox2.SelectedIndex =ValueLookup.GetConstant(9236);
 				}
@@ -139,7 +137,7 @@ namespace StudentRecords
 				{
 					foreach(MainFunctions.CSection section in classes[ValueLookup.GetConstant(9248)].Sections)
 					{
-						int index =sectionComboBox3.Items.Add(section.SectionName);
+						sectionComboBox3.Items.Add(section.SectionName);
 					}
 					sectionComboBox3.SelectedIndex =ValueLookup.GetConstant(9252);
 				}
@@ -147,7 +145,7 @@ namespace StudentRecords
 				{
 					foreach(MainFunctions.CSection section in classes[ValueLookup.GetConstant(9264)].Sections)
 					{
-						int index =sectionComboBox4.Items.Add(section.SectionName);
+						sectionComboBox4.Items.Add(section.SectionName);
 					}
 					sectionComboBox4.SelectedIndex =ValueLookup.GetConstant(9268);
 				}
@@ -155,7 +153,7 @@ namespace StudentRecords
 				{
 					foreach(MainFunctions.CSection section in classes[ValueLookup.GetConstant(9280)].Sections)
 					{
-						int index =sectionComboBox5.Items.Add(section.SectionName);
+						sectionComboBox5.Items.Add(section.SectionName);
 					}
 					sectionComboBox5.SelectedIndex =ValueLookup.GetConstant(9284);
 				}
@@ -163,7 +161,7 @@ namespace StudentRecords
 				{
 					foreach(MainFunctions.CSection section in classes[ValueLookup.GetConstant(9296)].Sections)
 					{
-						int index =sectionComboBox6.Items.Add(section.SectionName);
+						sectionComboBox6.Items.Add(section.SectionName);
 					}
 					sectionComboBox6.SelectedIndex =ValueLookup.GetConstant(9300);
 				}
@@ -240,7 +238,7 @@ namespace StudentRecords
 					// Every text value is passed through EscapeSql before being joined into the
 					// statement; only classId goes in unquoted. A failure on one class is
 					// reported after the remaining classes are written.
-					int result = AppDatabase.Context.ExecuteCommand(StringTable.Resolve(32350)+classId+
+					AppDatabase.Context.ExecuteCommand(StringTable.Resolve(32350)+classId+
 						StringTable.Resolve(24848)+EscapeSql(classItem.ClassValue)+StringTable.Resolve(24853)+EscapeSql(classItem.ClassName)+StringTable.Resolve(24853)+EscapeSql(classItem.Sections[selectedIndexes[position]].SectionName)+StringTable.Resolve(24853)+EscapeSql(classItem.Sections[selectedIndexes[position]].SectionValue)+StringTable.Resolve(13997));
 				}
 				catch

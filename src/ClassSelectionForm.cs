@@ -58,7 +58,7 @@ namespace StudentRecords
             { SelectedValues = new List<string>(); }
             foreach (string i in (from classes in AppDatabase.Context.ClassInfos orderby classes.ClassID ascending select classes.ClassName).Distinct())
             {
-                int i_index = ClassList.Items.Add(i);
+                ClassList.Items.Add(i);
             }
             // Skips remembered positions past the end, in case fewer classes load than when the
             // choice was made.

@@ -40,9 +40,8 @@ namespace StudentRecords
 			if (skillRecords != null) { return; }
 			skillRecords = new List<SkillRecord>();
 			int ignoredResult = Numbers.GetConstant(5996);
-			int MaxPeriod = AppDatabase.Context.SkillsResults.Where(x => x.Result != ignoredResult).Select(x => x.Period).DefaultIfEmpty().Max();
 			// Kept for RestoreSkillResults, which passes it to its first command.
-			maxPeriod = MaxPeriod;
+			maxPeriod = AppDatabase.Context.SkillsResults.Where(x => x.Result != ignoredResult).Select(x => x.Period).DefaultIfEmpty().Max();
 			foreach (Functions.Querys.Result15 R in AppDatabase.Context.ExecuteQuery<Functions.Querys.Result15>(StringTable.Resolve(22691)))
 			{
 				skillRecords.Add(new SkillRecord

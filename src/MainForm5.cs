@@ -104,7 +104,7 @@ namespace StudentRecords
         }
         else
         {
-          bool deleted = Functions.MainFunctions.TryToDeleteFile("lts.ste");
+          Functions.MainFunctions.TryToDeleteFile("lts.ste");
         }
       }
     }
@@ -130,7 +130,7 @@ namespace StudentRecords
           session.Dispose();
           session = null;
           messageLabel.Text = Functions.MainFunctions.Labels["folstu_errsus_text"];
-          bool deleted = Functions.MainFunctions.TryToDeleteFile("lts.ste");
+          Functions.MainFunctions.TryToDeleteFile("lts.ste");
           break;
         
         case Functions.MainFunctions.ErrorsTypes.Unsuccess:
@@ -203,7 +203,7 @@ namespace StudentRecords
     private void translationsButton_Click(object sender, System.EventArgs e)
     {
       LoginDialog dialog = new LoginDialog();
-      DialogResult result = dialog.ShowDialog();
+      dialog.ShowDialog();
       dialog.Dispose();
       translationsLoaded = false;
       LoadTranslations();

@@ -68,7 +68,7 @@ namespace StudentRecords
         {
             try
             {
-                int result = AppDatabase.Context.ExecuteCommand(StringTable.Resolve(73945), new object[Numbers.GetConstant(35349)]);
+                AppDatabase.Context.ExecuteCommand(StringTable.Resolve(73945), new object[Numbers.GetConstant(35349)]);
             }
             catch
             {
@@ -303,7 +303,7 @@ namespace StudentRecords
             }
             // Any old file for this period is deleted even when there are no rows. With zero rows
             // the file is therefore gone and nothing new is written.
-            bool deleted = Functions.MainFunctions.TryToDeleteFile(filePath);
+            Functions.MainFunctions.TryToDeleteFile(filePath);
             if (results.Count == 0) return;
             results.Sections = AppDatabase.Startup.ClassSections;
             results.Period = period; results.ExportTypeFailures = Numbers.GetConstant(36637) != 0;
@@ -334,7 +334,7 @@ namespace StudentRecords
                 studentComboBox.Enabled = Numbers.GetConstant(36657) != 0;
                 using (ClassSelectionForm dialog = new ClassSelectionForm(Numbers.GetConstant(36661) != 0))
                 {
-                    System.Windows.Forms.DialogResult result = dialog.ShowDialog();
+                    dialog.ShowDialog();
                 }
             }
             else
@@ -380,7 +380,7 @@ namespace StudentRecords
             studentIds.Add(Numbers.GetConstant(36737));
             foreach (var item in currentData)
             {
-                int index = studentComboBox.Items.Add(item.studentShowName);
+                studentComboBox.Items.Add(item.studentShowName);
                 studentIds.Add(item.studentID);
             }
             studentComboBox.SelectedIndex = Numbers.GetConstant(36741);
