@@ -49,11 +49,11 @@ namespace StudentRecords
 		{
 			string userName = AppDatabase.ConnectionConfig.UserName;
 			string password = AppDatabase.ConnectionConfig.Password;
-			string databaseFile = AppDatabase.AppSettings.Value;
+			string serverAddress = AppDatabase.AppSettings.Value;
 
 			MainFunctions.LoginDetailStruct loginDetails = MainFunctions.LoginDetails[MainFunctions.CurSchool];
 
-			session = new DatabaseSession(userName,password,databaseFile,loginDetails.Navigate);
+			session = new DatabaseSession(userName,password,serverAddress,loginDetails.Navigate);
 			classes = new List<MainFunctions.CClasses>();
 			session.LoadClasses(classes);
 			loadTimer.Enabled = ValueLookup.GetConstant(9128) !=0;

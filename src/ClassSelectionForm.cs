@@ -43,12 +43,12 @@ namespace StudentRecords
         }
         void ClassGet()
         {
-            foreach (var i in (from classes in AppDatabase.Context.ClassInfos orderby classes.ClassID ascending select new { classes.ClassName, classes.ClassValue }).Distinct())
+            foreach (var row in (from classes in AppDatabase.Context.ClassInfos orderby classes.ClassID ascending select new { classes.ClassName, classes.ClassValue }).Distinct())
             {
                 // One name paired with two different values survives Distinct as two rows; the
                 // name keeps both values, as it is listed once.
-                if (!ClassInfo.ContainsKey(i.ClassName)) ClassInfo.Add(i.ClassName, new List<string>());
-                ClassInfo[i.ClassName].Add(i.ClassValue);
+                if (!ClassInfo.ContainsKey(row.ClassName)) ClassInfo.Add(row.ClassName, new List<string>());
+                ClassInfo[row.ClassName].Add(row.ClassValue);
             }
         }
         private void Form_MultiSelectClass_Load(object sender, EventArgs e)
@@ -56,9 +56,9 @@ namespace StudentRecords
             ClassGet();
             if(SelectedValues == null)
             { SelectedValues = new List<string>(); }
-            foreach (string i in (from classes in AppDatabase.Context.ClassInfos orderby classes.ClassID ascending select classes.ClassName).Distinct())
+            foreach (string className in (from classes in AppDatabase.Context.ClassInfos orderby classes.ClassID ascending select classes.ClassName).Distinct())
             {
-                ClassList.Items.Add(i);
+                ClassList.Items.Add(className);
             }
             // Skips remembered positions past the end, in case fewer classes load than when the
             // choice was made.

@@ -42,15 +42,15 @@ namespace StudentRecords
 			int ignoredResult = Numbers.GetConstant(5996);
 			// Kept for RestoreSkillResults, which passes it to its first command.
 			maxPeriod = AppDatabase.Context.SkillsResults.Where(x => x.Result != ignoredResult).Select(x => x.Period).DefaultIfEmpty().Max();
-			foreach (Functions.Querys.Result15 R in AppDatabase.Context.ExecuteQuery<Functions.Querys.Result15>(StringTable.Resolve(22691)))
+			foreach (Functions.Querys.Result15 row in AppDatabase.Context.ExecuteQuery<Functions.Querys.Result15>(StringTable.Resolve(22691)))
 			{
 				skillRecords.Add(new SkillRecord
 				(
-					R.StudentValue,
-					R.SkillNote,
-					R.SkillValue,
-					R.Result,
-					R.Period
+					row.StudentValue,
+					row.SkillNote,
+					row.SkillValue,
+					row.Result,
+					row.Period
 				));
 			}
 		}
@@ -63,31 +63,31 @@ namespace StudentRecords
 			// earlier in the same form's life.
 			AppDatabase.Context.ExecuteCommand(StringTable.Resolve(23663), maxPeriod);
 			AppDatabase.Context.ExecuteCommand(StringTable.Resolve(23768));
-			foreach (SkillRecord R in skillRecords)
+			foreach (SkillRecord record in skillRecords)
 			{
 				// Records are matched by SkillValue, StudentValue and Period, not by IDs, and are
 				// turned back into current row IDs here.
-				Skill Skill = AppDatabase.Context.Skills.FirstOrDefault(x => x.SkillValue == R.SkillValue && x.NPeriod == R.Period);
+				Skill skill = AppDatabase.Context.Skills.FirstOrDefault(x => x.SkillValue == record.SkillValue && x.NPeriod == record.Period);
 				// A skill, student or result row missing after the download drops that record
 				// quietly rather than stopping the restore.
-				if (Skill == null) { continue; }
-				StudentsInfo Student = AppDatabase.Context.StudentsInfos.FirstOrDefault(x => x.StudentValue == R.StudentValue);
-				if (Student == null) { continue; }
-				SkillsResult SR = AppDatabase.Context.SkillsResults.FirstOrDefault(x => x.SkillID == Skill.ID && x.StudentID == Student.ID && x.Period == R.Period);
-				if (SR == null) { continue; }
+				if (skill == null) { continue; }
+				StudentsInfo student = AppDatabase.Context.StudentsInfos.FirstOrDefault(x => x.StudentValue == record.StudentValue);
+				if (student == null) { continue; }
+				SkillsResult skillResult = AppDatabase.Context.SkillsResults.FirstOrDefault(x => x.SkillID == skill.ID && x.StudentID == student.ID && x.Period == record.Period);
+				if (skillResult == null) { continue; }
 				// Only existing result rows are updated; none are created here.
-				AppDatabase.Context.ExecuteCommand(StringTable.Resolve(23781), R.Result, Student.ID, Skill.ID, R.Period);
-				if (!string.IsNullOrEmpty(R.SkillNote))
+				AppDatabase.Context.ExecuteCommand(StringTable.Resolve(23781), record.Result, student.ID, skill.ID, record.Period);
+				if (!string.IsNullOrEmpty(record.SkillNote))
 				{
 					// If the first note command throws, the second runs with the same values in
 					// the other argument order.
 					try
 					{
-						AppDatabase.Context.ExecuteCommand(StringTable.Resolve(23957), SR.ID, R.SkillNote);
+						AppDatabase.Context.ExecuteCommand(StringTable.Resolve(23957), skillResult.ID, record.SkillNote);
 					}
 					catch
 					{
-						AppDatabase.Context.ExecuteCommand(StringTable.Resolve(24038), R.SkillNote, SR.ID);
+						AppDatabase.Context.ExecuteCommand(StringTable.Resolve(24038), record.SkillNote, skillResult.ID);
 					}
 				}
 			}
@@ -109,33 +109,33 @@ namespace StudentRecords
 			// This command and the one after the loop bracket all per-row updates; keep both in
 			// this order around the loop.
 			AppDatabase.Context.ExecuteCommand(StringTable.Resolve(1825));
-			foreach (var R in Extensions)
+			foreach (var extension in Extensions)
 			{
-				int UID = AppDatabase.Startup.FindClassId(R.ClassName);
+				int classId = AppDatabase.Startup.FindClassId(extension.ClassName);
 				// Rows whose class name has no class ID, or whose room is not a whole number, are
 				// skipped.
-				if (UID == 0) { continue; }
+				if (classId == 0) { continue; }
 
 				int roomNumber;
-				if (!int.TryParse(R.Room, out roomNumber)) { continue; }
+				if (!int.TryParse(extension.Room, out roomNumber)) { continue; }
 
 				// The four name parts are joined with one separator; after trimming, the regex
 				// replacement turns matches back into that separator, so an empty part does not
 				// leave a visible gap.
-				string RoomName = R.FirstNameAr + StringTable.Resolve(24223) + R.FatherNameAr + StringTable.Resolve(24223) + R.GrandfatherNameAr + StringTable.Resolve(24223) + R.LastNameAr;
-				RoomName = RoomName.Trim();
-				RoomName = Regex.Replace(RoomName, StringTable.Resolve(24226), StringTable.Resolve(24223));
+				string studentName = extension.FirstNameAr + StringTable.Resolve(24223) + extension.FatherNameAr + StringTable.Resolve(24223) + extension.GrandfatherNameAr + StringTable.Resolve(24223) + extension.LastNameAr;
+				studentName = studentName.Trim();
+				studentName = Regex.Replace(studentName, StringTable.Resolve(24226), StringTable.Resolve(24223));
 
 				// The name is pasted into the query text, so single quotes are doubled to keep it
 				// one SQL string literal.
-				int rID = AppDatabase.Context.ExecuteQuery<int>(StringTable.Resolve(24233) + UID + StringTable.Resolve(24314) + RoomName.Replace("'", "''") + StringTable.Resolve(24351)).FirstOrDefault();
-				if (rID != 0)
+				int studentId = AppDatabase.Context.ExecuteQuery<int>(StringTable.Resolve(24233) + classId + StringTable.Resolve(24314) + studentName.Replace("'", "''") + StringTable.Resolve(24351)).FirstOrDefault();
+				if (studentId != 0)
 				{
 					try
 					{
 						// A failure on one row is swallowed so the remaining rows still get
 						// merged.
-						AppDatabase.Context.ExecuteCommand(StringTable.Resolve(24450), rID, R.IdentificationNumber);
+						AppDatabase.Context.ExecuteCommand(StringTable.Resolve(24450), studentId, extension.IdentificationNumber);
 					}
 					catch { }
 				}
@@ -212,20 +212,20 @@ namespace StudentRecords
 		{
 			// Writes nothing when no session exists or there are no detail rows to keep.
 			if (session == null || allData == null || allData.Ditailses.Count == 0) { return; }
-			using (FileStream FS = File.Open(StringTable.Resolve(8348), (FileMode)Numbers.GetConstant(7592)))
+			using (FileStream stream = File.Open(StringTable.Resolve(8348), (FileMode)Numbers.GetConstant(7592)))
 			{
-				formatter.Serialize(FS, allData);
-				FS.Close();
+				formatter.Serialize(stream, allData);
+				stream.Close();
 			}
 		}
 		void SaveExtendedFile()
 		{
 			// Writes nothing when no session exists or no extended list was loaded.
 			if (session == null || studentsExtList == null) { return; }
-			using (FileStream FS = File.Open(StringTable.Resolve(8393), (FileMode)Numbers.GetConstant(7596)))
+			using (FileStream stream = File.Open(StringTable.Resolve(8393), (FileMode)Numbers.GetConstant(7596)))
 			{
-				formatter.Serialize(FS, studentsExtList);
-				FS.Close();
+				formatter.Serialize(stream, studentsExtList);
+				stream.Close();
 			}
 		}
 		void StartStudentsTransfer()
@@ -344,17 +344,17 @@ namespace StudentRecords
 		void ScopeCombo_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			if (scopeCombo.SelectedIndex < Numbers.GetConstant(8076)) { return; }
-			int SelectedIndex = AppDatabase.Startup.FindClassId(scopeCombo.SelectedItem.ToString());
-			AppDatabase.Startup.FillSubjectCombo(subjectCombo, SelectedIndex, StringTable.Resolve(31342));
+			int classId = AppDatabase.Startup.FindClassId(scopeCombo.SelectedItem.ToString());
+			AppDatabase.Startup.FillSubjectCombo(subjectCombo, classId, StringTable.Resolve(31342));
 		}
 		void FailedStudentsButton_Click(object sender, EventArgs e)
 		{
 			// failedItems now refers to the dialog's shared list, so what the dialog changes is
 			// reflected in the count shown below.
 			this.failedItems = ItemListForm2.resultItems;
-			ItemListForm2 F = new ItemListForm2();
-			F.ShowDialog();
-			F.Dispose();
+			ItemListForm2 dialog = new ItemListForm2();
+			dialog.ShowDialog();
+			dialog.Dispose();
 			// With no failed items the label is emptied instead of showing a zero count.
 			if (failedItems.Count == 0) { failuresLabel.Text = string.Empty; return; }
 			failuresLabel.Text = Functions.MainFunctions.Labels[StringTable.Resolve(31365)] + failedItems.Count;
@@ -375,21 +375,21 @@ namespace StudentRecords
 		/// </summary>
 		void UncheckOtherRadios(RadioButton radio)
 		{
-			foreach (RadioButton RB in optionsGroupBox.Controls.OfType<RadioButton>().Where(candidate => (candidate == radio ? 1 : 0) == Numbers.GetConstant(41885)))
+			foreach (RadioButton radioButton in optionsGroupBox.Controls.OfType<RadioButton>().Where(candidate => (candidate == radio ? 1 : 0) == Numbers.GetConstant(41885)))
 			{
-				RB.Checked = Numbers.GetConstant(8080) != 0;
+				radioButton.Checked = Numbers.GetConstant(8080) != 0;
 			}
-			foreach (RadioButton RB in methodGroupBox.Controls.OfType<RadioButton>().Where(candidate => (candidate == radio ? 1 : 0) == Numbers.GetConstant(41889)))
+			foreach (RadioButton radioButton in methodGroupBox.Controls.OfType<RadioButton>().Where(candidate => (candidate == radio ? 1 : 0) == Numbers.GetConstant(41889)))
 			{
-				RB.Checked = Numbers.GetConstant(8084) != 0;
+				radioButton.Checked = Numbers.GetConstant(8084) != 0;
 			}
-			foreach (RadioButton RB in languageGroupBox.Controls.OfType<RadioButton>().Where(candidate => (candidate == radio ? 1 : 0) == Numbers.GetConstant(41893)))
+			foreach (RadioButton radioButton in languageGroupBox.Controls.OfType<RadioButton>().Where(candidate => (candidate == radio ? 1 : 0) == Numbers.GetConstant(41893)))
 			{
-				RB.Checked = Numbers.GetConstant(8088) != 0;
+				radioButton.Checked = Numbers.GetConstant(8088) != 0;
 			}
-			foreach (RadioButton RB in importGroupBox.Controls.OfType<RadioButton>().Where(candidate => (candidate == radio ? 1 : 0) == Numbers.GetConstant(41897)))
+			foreach (RadioButton radioButton in importGroupBox.Controls.OfType<RadioButton>().Where(candidate => (candidate == radio ? 1 : 0) == Numbers.GetConstant(41897)))
 			{
-				RB.Checked = Numbers.GetConstant(8092) != 0;
+				radioButton.Checked = Numbers.GetConstant(8092) != 0;
 			}
 		}
 		void SourceRadio_CheckedChanged(object sender, EventArgs e)

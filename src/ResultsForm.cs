@@ -244,22 +244,22 @@ namespace StudentRecords
             if (results.Period == 0) return;
             byte period = results.Period;
             string filePath = StringTable.Resolve(61762) + period + StringTable.Resolve(61783);
-            IEnumerable<Functions.Querys.Result11> DataList = AppDatabase.Context.ExecuteQuery<Functions.Querys.Result11>(StringTable.Resolve(62844) + period + StringTable.Resolve(64036), new object[Numbers.GetConstant(36617)]);
+            IEnumerable<Functions.Querys.Result11> rows = AppDatabase.Context.ExecuteQuery<Functions.Querys.Result11>(StringTable.Resolve(62844) + period + StringTable.Resolve(64036), new object[Numbers.GetConstant(36617)]);
             // Clears what was collected before, so the counts and positions below start from the
             // first row.
             results.Reset();
-            foreach (Functions.Querys.Result11 RInf in DataList)
+            foreach (Functions.Querys.Result11 row in rows)
             {
-                string ClassName = RInf.ClassName;
-                string ClassValue = RInf.ClassValue;
-                string ItemName = RInf.ItemName;
-                string ItemValue = RInf.ItemValue;
-                string StudentName = RInf.StudentName;
-                string StudentValue = RInf.StudentValue;
-                string SkillName = RInf.SkillName;
-                string SkillValue = RInf.SkillValue;
-                string SkillNote = RInf.SkillNote;
-                byte Result = (byte)RInf.Result;
+                string ClassName = row.ClassName;
+                string ClassValue = row.ClassValue;
+                string ItemName = row.ItemName;
+                string ItemValue = row.ItemValue;
+                string StudentName = row.StudentName;
+                string StudentValue = row.StudentValue;
+                string SkillName = row.SkillName;
+                string SkillValue = row.SkillValue;
+                string SkillNote = row.SkillNote;
+                byte Result = (byte)row.Result;
                 // The first row opens the first class group. The following check then compares
                 // against that same group and finds nothing new.
                 if (results.ResultsInClasses.Count == 0)
@@ -367,7 +367,7 @@ namespace StudentRecords
             // selected.
             if (!studentComboBox.Enabled || room == 0) return;
 
-            var currentData = from x in AppDatabase.Context.StudentsInfos
+            var studentRows = from x in AppDatabase.Context.StudentsInfos
                               where (x.Class == classId) && (x.Room == room)
                               orderby x.StudentName
                               select new { studentShowName = x.StudentName, studentID = x.ID };
@@ -378,7 +378,7 @@ namespace StudentRecords
             studentComboBox.Items.Clear();
             studentComboBox.Items.Add(StringTable.Resolve(15442));
             studentIds.Add(Numbers.GetConstant(36737));
-            foreach (var item in currentData)
+            foreach (var item in studentRows)
             {
                 studentComboBox.Items.Add(item.studentShowName);
                 studentIds.Add(item.studentID);
