@@ -38,7 +38,7 @@ namespace StudentRecords
         private string userName;
         private string password;
         private System.ComponentModel.IContainer components;
-        private System.Windows.Forms.ComboBox typeComboBox;
+        private System.Windows.Forms.ComboBox periodComboBox;
         private System.Windows.Forms.Button startButton;
         private System.Windows.Forms.Label statusLabel;
         private System.Windows.Forms.Timer exportTimer;
@@ -52,7 +52,7 @@ namespace StudentRecords
         private System.Windows.Forms.ComboBox studentComboBox;
         private System.Windows.Forms.Label noteLabel;
         private System.Windows.Forms.Timer workerTimer;
-        private System.Windows.Forms.CheckBox optionCheckBox;
+        private System.Windows.Forms.CheckBox failuresFileCheckBox;
         private System.Windows.Forms.Label captionLabel1;
         private System.Windows.Forms.Label captionLabel2;
         private System.Windows.Forms.Label captionLabel3;
@@ -439,7 +439,7 @@ namespace StudentRecords
         private void InitializeComponent()
         {
             components = new System.ComponentModel.Container();
-            typeComboBox = new System.Windows.Forms.ComboBox();
+            periodComboBox = new System.Windows.Forms.ComboBox();
             startButton = new System.Windows.Forms.Button();
             statusLabel = new System.Windows.Forms.Label();
             exportTimer = new System.Windows.Forms.Timer(components);
@@ -451,7 +451,7 @@ namespace StudentRecords
             captionLabel3 = new System.Windows.Forms.Label();
             captionLabel2 = new System.Windows.Forms.Label();
             captionLabel1 = new System.Windows.Forms.Label();
-            optionCheckBox = new System.Windows.Forms.CheckBox();
+            failuresFileCheckBox = new System.Windows.Forms.CheckBox();
             studentComboBox = new System.Windows.Forms.ComboBox();
             allCheckBox = new System.Windows.Forms.CheckBox();
             subjectComboBox = new System.Windows.Forms.ComboBox();
@@ -464,14 +464,14 @@ namespace StudentRecords
             ((System.ComponentModel.ISupportInitialize)errorProvider).BeginInit();
             this.SuspendLayout();
             // 
-            // typeComboBox
+            // periodComboBox
             // 
-            typeComboBox.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(36773);
-            typeComboBox.FormattingEnabled = Numbers.GetConstant(36777) != 0;
-            typeComboBox.Location = new System.Drawing.Point(Numbers.GetConstant(36781), Numbers.GetConstant(36785));
-            typeComboBox.Name = StringTable.Resolve(20610);
-            typeComboBox.Size = new System.Drawing.Size(Numbers.GetConstant(36789), Numbers.GetConstant(36793));
-            typeComboBox.TabIndex = Numbers.GetConstant(36797);
+            periodComboBox.DropDownStyle = (System.Windows.Forms.ComboBoxStyle)Numbers.GetConstant(36773);
+            periodComboBox.FormattingEnabled = Numbers.GetConstant(36777) != 0;
+            periodComboBox.Location = new System.Drawing.Point(Numbers.GetConstant(36781), Numbers.GetConstant(36785));
+            periodComboBox.Name = StringTable.Resolve(20610);
+            periodComboBox.Size = new System.Drawing.Size(Numbers.GetConstant(36789), Numbers.GetConstant(36793));
+            periodComboBox.TabIndex = Numbers.GetConstant(36797);
             // 
             // startButton
             // 
@@ -521,14 +521,14 @@ namespace StudentRecords
             optionsGroupBox.Controls.Add(captionLabel3);
             optionsGroupBox.Controls.Add(captionLabel2);
             optionsGroupBox.Controls.Add(captionLabel1);
-            optionsGroupBox.Controls.Add(optionCheckBox);
+            optionsGroupBox.Controls.Add(failuresFileCheckBox);
             optionsGroupBox.Controls.Add(studentComboBox);
             optionsGroupBox.Controls.Add(allCheckBox);
             optionsGroupBox.Controls.Add(subjectComboBox);
             optionsGroupBox.Controls.Add(roomComboBox);
             optionsGroupBox.Controls.Add(classComboBox);
             optionsGroupBox.Controls.Add(startButton);
-            optionsGroupBox.Controls.Add(typeComboBox);
+            optionsGroupBox.Controls.Add(periodComboBox);
             optionsGroupBox.Location = new System.Drawing.Point(Numbers.GetConstant(36905), Numbers.GetConstant(36909));
             optionsGroupBox.Name = StringTable.Resolve(14351);
             optionsGroupBox.Size = new System.Drawing.Size(Numbers.GetConstant(36913), Numbers.GetConstant(36917));
@@ -585,14 +585,14 @@ namespace StudentRecords
             captionLabel1.Text = StringTable.Resolve(37580);
             captionLabel1.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(37045);
             // 
-            // optionCheckBox
+            // failuresFileCheckBox
             // 
-            optionCheckBox.Location = new System.Drawing.Point(Numbers.GetConstant(37049), Numbers.GetConstant(37053));
-            optionCheckBox.Name = StringTable.Resolve(14813);
-            optionCheckBox.Size = new System.Drawing.Size(Numbers.GetConstant(37057), Numbers.GetConstant(37061));
-            optionCheckBox.TabIndex = Numbers.GetConstant(37065);
-            optionCheckBox.Text = StringTable.Resolve(78971);
-            optionCheckBox.UseVisualStyleBackColor = Numbers.GetConstant(37069) != 0;
+            failuresFileCheckBox.Location = new System.Drawing.Point(Numbers.GetConstant(37049), Numbers.GetConstant(37053));
+            failuresFileCheckBox.Name = StringTable.Resolve(14813);
+            failuresFileCheckBox.Size = new System.Drawing.Size(Numbers.GetConstant(37057), Numbers.GetConstant(37061));
+            failuresFileCheckBox.TabIndex = Numbers.GetConstant(37065);
+            failuresFileCheckBox.Text = StringTable.Resolve(78971);
+            failuresFileCheckBox.UseVisualStyleBackColor = Numbers.GetConstant(37069) != 0;
             // 
             // studentComboBox
             // 
@@ -713,9 +713,9 @@ namespace StudentRecords
         private void startButton_Click(object sender, EventArgs e)
         {
             errorProvider.Clear();
-            if (typeComboBox.SelectedIndex < 1)
+            if (periodComboBox.SelectedIndex < 1)
             {
-                errorProvider.SetError(typeComboBox, "اختر الفترة.");
+                errorProvider.SetError(periodComboBox, "اختر الفترة.");
                 return;
             }
             if (!allCheckBox.Checked && !multipleClasses && classComboBox.SelectedIndex < 1)
@@ -723,7 +723,7 @@ namespace StudentRecords
                 errorProvider.SetError(classComboBox, "اختر الصف أو صدّر كل الصفوف.");
                 return;
             }
-            period = (byte)typeComboBox.SelectedIndex;
+            period = (byte)periodComboBox.SelectedIndex;
             if (allCheckBox.Checked || multipleClasses) classId = 0;
             optionsGroupBox.Enabled = false;
             statusLabel.ForeColor = System.Drawing.SystemColors.ControlText;
@@ -743,7 +743,7 @@ namespace StudentRecords
                 return;
             }
             noteLabel.Text = "منها " + skillsResults.Count(IsBelowPassMark) + " نتيجة غير متقنة.";
-            results = new Functions.MainFunctions.Results { Period = period, ExportTypeFailures = optionCheckBox.Checked };
+            results = new Functions.MainFunctions.Results { Period = period, ExportTypeFailures = failuresFileCheckBox.Checked };
             using (FileStream stream = File.Create(StringTable.Resolve(8305)))
             {
                 formatter.Serialize(stream, skillsResults);
@@ -759,8 +759,8 @@ namespace StudentRecords
         {
             userName = AppDatabase.ConnectionConfig.UserName;
             password = AppDatabase.ConnectionConfig.Password;
-            typeComboBox.Items.AddRange(new object[] { "-- اختر --", "الفترة الأولى", "الفترة الثانية", "الفترة الثالثة", "الفترة الرابعة" });
-            typeComboBox.SelectedIndex = 0;
+            periodComboBox.Items.AddRange(new object[] { "-- اختر --", "الفترة الأولى", "الفترة الثانية", "الفترة الثالثة", "الفترة الرابعة" });
+            periodComboBox.SelectedIndex = 0;
             AppDatabase.Startup.FillClassCombo(classComboBox, "-- اختر --");
             classComboBox.Items.Add(StringTable.Resolve(30570));
         }

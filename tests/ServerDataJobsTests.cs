@@ -183,10 +183,10 @@ namespace StudentRecords.Tests
                 GroupBox options = Dialogs.Field<GroupBox>(form, "optionsGroupBox");
                 Label status = Dialogs.Field<Label>(form, "statusLabel");
                 start.PerformClick();
-                Assert.Equal("اختر الفترة.", Dialogs.Field<ErrorProvider>(form, "errorProvider").GetError(Dialogs.Field<ComboBox>(form, "typeComboBox")));
-                Dialogs.Field<ComboBox>(form, "typeComboBox").SelectedIndex = 1;
+                Assert.Equal("اختر الفترة.", Dialogs.Field<ErrorProvider>(form, "errorProvider").GetError(Dialogs.Field<ComboBox>(form, "periodComboBox")));
+                Dialogs.Field<ComboBox>(form, "periodComboBox").SelectedIndex = 1;
                 Dialogs.Field<CheckBox>(form, "allCheckBox").Checked = true;
-                Dialogs.Field<CheckBox>(form, "optionCheckBox").Checked = true;
+                Dialogs.Field<CheckBox>(form, "failuresFileCheckBox").Checked = true;
                 start.PerformClick();
                 Pump(() => options.Enabled);
                 Assert.Equal("بعض المهارات ليست من مهارات هذا العام في نظام الوزارة، استورد المواد من جديد.", status.Text);
