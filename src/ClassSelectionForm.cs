@@ -17,7 +17,7 @@ namespace StudentRecords
     {
 
         public static List<string> SelectedValues;
-        private Dictionary<string, List<string>> ClassInfo;
+        private Dictionary<string, List<string>> ClassValues;
         /// <summary>
         /// Static so checked positions survive between openings; they are positions in the list, so
         /// they only match if the class list keeps the same order.
@@ -28,10 +28,10 @@ namespace StudentRecords
         private Button btn_Exit;
         public ClassSelectionForm(bool ClearPrevious= false)
         {
-            // ClassInfo is a fresh instance field, so this is always null here.
-            if(ClassInfo == null)
+            // ClassValues is a fresh instance field, so this is always null here.
+            if(ClassValues == null)
             {
-                ClassInfo = new Dictionary<string, List<string>>();
+                ClassValues = new Dictionary<string, List<string>>();
             }
             if(MultiSelectedIndices == null)
             {
@@ -41,19 +41,19 @@ namespace StudentRecords
                 MultiSelectedIndices.Clear();
             InitializeComponent();
         }
-        void ClassGet()
+        void LoadClassValues()
         {
             foreach (var row in (from classes in AppDatabase.Context.ClassInfos orderby classes.ClassID ascending select new { classes.ClassName, classes.ClassValue }).Distinct())
             {
                 // One name paired with two different values survives Distinct as two rows; the
                 // name keeps both values, as it is listed once.
-                if (!ClassInfo.ContainsKey(row.ClassName)) ClassInfo.Add(row.ClassName, new List<string>());
-                ClassInfo[row.ClassName].Add(row.ClassValue);
+                if (!ClassValues.ContainsKey(row.ClassName)) ClassValues.Add(row.ClassName, new List<string>());
+                ClassValues[row.ClassName].Add(row.ClassValue);
             }
         }
         private void Form_MultiSelectClass_Load(object sender, EventArgs e)
         {
-            ClassGet();
+            LoadClassValues();
             if(SelectedValues == null)
             { SelectedValues = new List<string>(); }
             foreach (string className in (from classes in AppDatabase.Context.ClassInfos orderby classes.ClassID ascending select classes.ClassName).Distinct())
@@ -79,7 +79,7 @@ namespace StudentRecords
                 if (ClassList.GetItemChecked(i))
                 {
                     MultiSelectedIndices.Add(i);
-                    SelectedValues.AddRange(ClassInfo[ClassList.Items[i].ToString()]);
+                    SelectedValues.AddRange(ClassValues[ClassList.Items[i].ToString()]);
                 }
             }
             Close();
