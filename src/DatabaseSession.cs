@@ -62,8 +62,8 @@ namespace StudentRecords
         }
 
         /// <summary>
-        /// Names the school's students in English (the students of list.ClassValue, or all): each
-        /// empty English name part, or every part with list.TranslateAll, is looked up by its Arabic
+        /// Names the school's students in English (the students of studentsList.ClassValue, or all): each
+        /// empty English name part, or every part with studentsList.TranslateAll, is looked up by its Arabic
         /// part in translations, and a student named in full is stored on the server. Students
         /// already in the list (a resumed run) are skipped; each one done is added to it. Unsuccess
         /// when some name part has no translation.
@@ -125,7 +125,7 @@ namespace StudentRecords
             });
         }
 
-        /// <summary>Receives the extended information of the students of list.ClassValue (or all) not yet in the list.</summary>
+        /// <summary>Receives the extended information of the students of studentsExtList.ClassValue (or all) not yet in that list.</summary>
         public void LoadExtendedInfo(MainFunctions.StudentsInfoExtList studentsExtList)
         {
             Run(false, () =>
