@@ -13,8 +13,8 @@ namespace StudentRecords
     /// The program's client for the ministry's school system, at the settings' server address
     /// (AppSettings.Value; the stand-in is stubs/Server, whose Program.cs lists the operations).
     /// Each operation returns at once and works on a background thread, filling the caller's
-    /// collection; the caller polls the done state (read as IsLoaded, IsCompleted, IsFinished or
-    /// IsOpened), shows Status meanwhile and reads ErrorTypes once it is done.
+    /// collection; the caller polls IsCompleted, shows Status meanwhile and reads ErrorTypes once
+    /// it is done.
     /// </summary>
     public class DatabaseSession : IDisposable
     {
@@ -31,22 +31,7 @@ namespace StudentRecords
             request = new Request { UserName = userName, Password = password, Navigate = navigate };
         }
 
-        public bool IsLoaded
-        {
-            get { return done; }
-        }
-
         public bool IsCompleted
-        {
-            get { return done; }
-        }
-
-        public bool IsFinished
-        {
-            get { return done; }
-        }
-
-        public bool IsOpened
         {
             get { return done; }
         }
@@ -76,15 +61,9 @@ namespace StudentRecords
             });
         }
 
-        /// <summary>The same list: each school with the session last selected for it on the server.</summary>
-        public void GetLastSelectedSession(Dictionary<string, string> sessions)
-        {
-            LoadSchoolLogins(sessions);
-        }
-
         /// <summary>
-        /// Names the school's students in English (the students of list.ClassValue, or all): each
-        /// empty English name part, or every part with list.TranslateAll, is looked up by its Arabic
+        /// Names the school's students in English (the students of studentsList.ClassValue, or all): each
+        /// empty English name part, or every part with studentsList.TranslateAll, is looked up by its Arabic
         /// part in translations, and a student named in full is stored on the server. Students
         /// already in the list (a resumed run) are skipped; each one done is added to it. Unsuccess
         /// when some name part has no translation.
@@ -125,7 +104,7 @@ namespace StudentRecords
         /// Receives the school's data: each class not yet in allData (a resumed run keeps what
         /// came), then the scopes and teaching assignments, and with withEmployees the employees.
         /// </summary>
-        public void SendAllData(MainFunctions.AllData allData, bool withEmployees)
+        public void LoadAllData(MainFunctions.AllData allData, bool withEmployees)
         {
             Run(false, () =>
             {
@@ -146,8 +125,8 @@ namespace StudentRecords
             });
         }
 
-        /// <summary>Receives the extended information of the students of list.ClassValue (or all) not yet in the list.</summary>
-        public void SendExtendedInfo(MainFunctions.StudentsInfoExtList studentsExtList)
+        /// <summary>Receives the extended information of the students of studentsExtList.ClassValue (or all) not yet in that list.</summary>
+        public void LoadExtendedInfo(MainFunctions.StudentsInfoExtList studentsExtList)
         {
             Run(false, () =>
             {
