@@ -9,8 +9,7 @@ using System.Windows.Forms;
 namespace StudentRecords
 {
     /// <summary>
-    /// Settings dialog for automatic backups; the Save button is wired to btnCancel_Click and the
-    /// Cancel button to btnCancel_Click_1.
+    /// Settings dialog for automatic backups.
     /// </summary>
     public sealed class BackupForm2 : Form
     {
@@ -39,7 +38,7 @@ namespace StudentRecords
             tbCountBackup.Enabled = cbBackup.Checked;
         }
 
-        private void btnCancel_Click(object sender, EventArgs e)
+        private void btnSave_Click(object sender, EventArgs e)
         {
             // With backups turned off the count field is neither validated nor written; only EndBackup=1 is stored.
             if (!cbBackup.Checked)
@@ -115,7 +114,7 @@ namespace StudentRecords
             AppDatabase.Startup.ShowError("Файл, который вы выбрали как резервную копию, не может быть перезаписан, возможно он занят другим приложением.");
         }
 
-        private void btnCancel_Click_1(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
             Close();
         }
@@ -160,14 +159,14 @@ namespace StudentRecords
             btnSave.TabIndex = 1;
             btnSave.Text = StringTable.Resolve(20819);
             btnSave.UseVisualStyleBackColor = true;
-            btnSave.Click += new EventHandler(btnCancel_Click);
+            btnSave.Click += new EventHandler(btnSave_Click);
             btnCancel.Location = new Point(248, 160);
             btnCancel.Name = StringTable.Resolve(14534);
             btnCancel.Size = new Size(90, 27);
             btnCancel.TabIndex = 2;
             btnCancel.Text = StringTable.Resolve(20834);
             btnCancel.UseVisualStyleBackColor = true;
-            btnCancel.Click += new EventHandler(btnCancel_Click_1);
+            btnCancel.Click += new EventHandler(btnCancel_Click);
             groupBox.Controls.Add(btnChooseStorage);
             groupBox.Controls.Add(cbBackup);
             groupBox.Controls.Add(tbCountBackup);
