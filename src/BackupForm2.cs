@@ -44,7 +44,7 @@ namespace StudentRecords
             if (!cbBackup.Checked)
             {
                 AppDatabase.Startup.Query.Cmd.CommandText = "update Config set EndBackup=1 where Id=1";
-                int a = AppDatabase.Startup.Query.Cmd.ExecuteNonQuery();
+                AppDatabase.Startup.Query.Cmd.ExecuteNonQuery();
                 MainFunctions.MustBackup = false;
                 Close();
                 return;
@@ -55,10 +55,10 @@ namespace StudentRecords
             {
                 tbCountBackup.Text = "3";
             }
-            byte c;
+            byte count;
             // MaxLength 3 and the digit-only filter still allow values up to 999, so byte.TryParse
             // rejects anything above 255 here.
-            if (!byte.TryParse(tbCountBackup.Text, out c) || c < 0)
+            if (!byte.TryParse(tbCountBackup.Text, out count) || count < 0)
             {
                 AppDatabase.Startup.ShowError("Неверное количество резервных копий");
                 tbCountBackup.Focus();
@@ -67,16 +67,16 @@ namespace StudentRecords
 
             MainFunctions.MustBackup = cbBackup.Checked;
             // EndBackup is stored inverted: 0 means backups are on, 1 means off.
-            byte b = 1;
+            byte endBackup = 1;
             if (MainFunctions.MustBackup)
             {
-                b = 0;
+                endBackup = 0;
             }
-            MainFunctions.CountBackup = c;
+            MainFunctions.CountBackup = count;
             // Both values are plain integers from the checks above, so concatenating them into the
             // SQL yields only digits.
-            AppDatabase.Startup.Query.Cmd.CommandText = "update Config set EndBackup=" + b + ",CountBackup=" + c + " where Id=1";
-            int d = AppDatabase.Startup.Query.Cmd.ExecuteNonQuery();
+            AppDatabase.Startup.Query.Cmd.CommandText = "update Config set EndBackup=" + endBackup + ",CountBackup=" + count + " where Id=1";
+            AppDatabase.Startup.Query.Cmd.ExecuteNonQuery();
             Close();
         }
 
@@ -97,18 +97,18 @@ namespace StudentRecords
 
         private void btnChooseStorage_Click(object sender, EventArgs e)
         {
-            DialogResult a = saveFileDialog.ShowDialog();
-            if (a != DialogResult.OK || string.IsNullOrEmpty(saveFileDialog.FileName)) return;
-            int b = saveFileDialog.FileName.Length;
+            DialogResult result = saveFileDialog.ShowDialog();
+            if (result != DialogResult.OK || string.IsNullOrEmpty(saveFileDialog.FileName)) return;
+            int length = saveFileDialog.FileName.Length;
             // Paths shorter than six characters are ignored without any message.
-            if (b < 6) return;
+            if (length < 6) return;
             // Adds ".s3db" unless the name already ends with it, e.g. "copy" becomes "copy.s3db".
-            string c = saveFileDialog.FileName.Substring(b - 5, 5) == ".s3db" ? saveFileDialog.FileName : saveFileDialog.FileName + ".s3db";
+            string fileName = saveFileDialog.FileName.Substring(length - 5, 5) == ".s3db" ? saveFileDialog.FileName : saveFileDialog.FileName + ".s3db";
             // The target must be deleted before the backup is written; if deletion fails, the user
             // is told the file is in use.
-            if (MainFunctions.TryToDeleteFile(c))
+            if (MainFunctions.TryToDeleteFile(fileName))
             {
-                bool d = BackupManager.CreateBackup(true, c);
+                BackupManager.CreateBackup(true, fileName);
                 return;
             }
             AppDatabase.Startup.ShowError("Файл, который вы выбрали как резервную копию, не может быть перезаписан, возможно он занят другим приложением.");
