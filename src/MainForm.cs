@@ -15,8 +15,8 @@ namespace StudentRecords
         private IContainer components;
         internal MenuStrip mainMenu;
         internal ToolStripMenuItem schoolMenu;
-        internal ToolStripMenuItem aboutItem;
-        internal ToolStripMenuItem chooseGenderItem;
+        internal ToolStripMenuItem schoolInfoItem;
+        internal ToolStripMenuItem backupSettingsItem;
         private ToolStripMenuItem upgradeItem;
         private ToolStripMenuItem exitItem;
         internal ToolStripMenuItem administrationMenu;
@@ -144,7 +144,7 @@ namespace StudentRecords
         /// After the dialog, menu state, the label gender and all label texts are refreshed in this
         /// order. The gender has to be assigned before ApplyLabels reads the labels.
         /// </summary>
-        private void AboutItem_Click(object sender, EventArgs e)
+        private void SchoolInfoItem_Click(object sender, EventArgs e)
         {
             using (RecordEditorForm form = new RecordEditorForm())
             {
@@ -155,7 +155,7 @@ namespace StudentRecords
             ApplyLabels();
         }
 
-        private void ChooseGenderItem_Click(object sender, EventArgs e)
+        private void BackupSettingsItem_Click(object sender, EventArgs e)
         {
             using (BackupForm2 form = new BackupForm2())
             {
@@ -1385,7 +1385,7 @@ namespace StudentRecords
         {
             mainMenu = new MenuStrip();
             schoolMenu = new ToolStripMenuItem();
-            aboutItem = new ToolStripMenuItem();
+            schoolInfoItem = new ToolStripMenuItem();
             propertiesItem = new ToolStripMenuItem();
             importMenu = new ToolStripMenuItem();
             importStudentsItem = new ToolStripMenuItem();
@@ -1401,7 +1401,7 @@ namespace StudentRecords
             exportPaysItem = new ToolStripMenuItem();
             schoolDetailsItem = new ToolStripMenuItem();
             getLoginInfoItem = new ToolStripMenuItem();
-            chooseGenderItem = new ToolStripMenuItem();
+            backupSettingsItem = new ToolStripMenuItem();
             upgradeItem = new ToolStripMenuItem();
             exitItem = new ToolStripMenuItem();
             clearConnectionsItem = new ToolStripMenuItem();
@@ -1453,13 +1453,13 @@ namespace StudentRecords
             mainMenu.Text = "MenuStrip1";
             schoolMenu.DropDownItems.AddRange(new ToolStripItem[]
             {
-                aboutItem,
+                schoolInfoItem,
                 propertiesItem,
                 importMenu,
                 exportPaysItem,
                 schoolDetailsItem,
                 getLoginInfoItem,
-                chooseGenderItem,
+                backupSettingsItem,
                 upgradeItem,
                 exitItem,
                 clearConnectionsItem
@@ -1467,10 +1467,10 @@ namespace StudentRecords
             schoolMenu.Name = "FileToolStripMenuItem";
             schoolMenu.Size = new Size(58, 20);
             schoolMenu.Text = "File";
-            aboutItem.Name = "BackupToolStripMenuItem";
-            aboutItem.Size = new Size(172, 22);
-            aboutItem.Text = "Backup";
-            aboutItem.Click += new EventHandler(AboutItem_Click);
+            schoolInfoItem.Name = "BackupToolStripMenuItem";
+            schoolInfoItem.Size = new Size(172, 22);
+            schoolInfoItem.Text = "Backup";
+            schoolInfoItem.Click += new EventHandler(SchoolInfoItem_Click);
             propertiesItem.Name = "PropertiesToolStripMenuItem";
             propertiesItem.Size = new Size(172, 22);
             propertiesItem.Text = "Properties";
@@ -1545,10 +1545,10 @@ namespace StudentRecords
             getLoginInfoItem.Size = new Size(156, 22);
             getLoginInfoItem.Text = "GetLoginInfo";
             getLoginInfoItem.Click += new EventHandler(GetLoginInfoItem_Click);
-            chooseGenderItem.Name = "PasswordToolStripMenuItem";
-            chooseGenderItem.Size = new Size(172, 22);
-            chooseGenderItem.Text = "Password";
-            chooseGenderItem.Click += new EventHandler(ChooseGenderItem_Click);
+            backupSettingsItem.Name = "PasswordToolStripMenuItem";
+            backupSettingsItem.Size = new Size(172, 22);
+            backupSettingsItem.Text = "Password";
+            backupSettingsItem.Click += new EventHandler(BackupSettingsItem_Click);
             upgradeItem.Name = "UpgradeToolStripMenuItem";
             upgradeItem.Size = new Size(172, 22);
             upgradeItem.Text = "Upgrade";

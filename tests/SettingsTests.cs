@@ -91,7 +91,7 @@ namespace StudentRecords.Tests
                     });
                     Dialogs.Field<Button>(form, "saveButton").PerformClick();
                 });
-                Click(main, "AboutItem_Click");
+                Click(main, "SchoolInfoItem_Click");
                 Assert.Equal("مدير المدرسة", firstCaption);
                 Assert.Equal("يرجى تعبئة جميع الحقول.", refused);
                 Assert.Equal(Done, saved);
@@ -109,7 +109,7 @@ namespace StudentRecords.Tests
                     Dialogs.WhenMessage(done => { });
                     Dialogs.Field<Button>(form, "saveButton").PerformClick();
                 });
-                Click(main, "AboutItem_Click");
+                Click(main, "SchoolInfoItem_Click");
                 Assert.Equal("مديرة المدرسة", secondCaption);
                 Assert.Equal("1|نورة خالد|0", ProgramFolder.Sql("Settings.db", "select count(*) || '|' || max(City) || '|' || max(GirlsSchool) from SchoolInfo"));
                 Assert.Equal("برنامج متابعة مهارات الطلاب - الإصدار 1.0.0.0 - مدرسة النور", main.Text);
@@ -134,7 +134,7 @@ namespace StudentRecords.Tests
                     });
                     Dialogs.Field<Button>(form, "btnSave").PerformClick();
                 });
-                Click(main, "ChooseGenderItem_Click");
+                Click(main, "BackupSettingsItem_Click");
                 Assert.Equal("Неверное количество резервных копий", refused);
                 Assert.Equal("0|5", ProgramFolder.Sql("Settings.db", "select EndBackup || '|' || CountBackup from Config"));
                 Assert.True(MainFunctions.MustBackup);
@@ -145,7 +145,7 @@ namespace StudentRecords.Tests
                     Dialogs.Field<CheckBox>(form, "cbBackup").Checked = false;
                     Dialogs.Field<Button>(form, "btnSave").PerformClick();
                 });
-                Click(main, "ChooseGenderItem_Click");
+                Click(main, "BackupSettingsItem_Click");
                 Assert.False(MainFunctions.MustBackup);
                 Assert.Equal(0L, ProgramFolder.Sql("Settings.db", StringTable.Resolve(1461)));
 
@@ -166,7 +166,7 @@ namespace StudentRecords.Tests
                     Dialogs.Field<Button>(form, "btnChooseStorage").PerformClick();
                     Dialogs.Field<Button>(form, "btnCancel").PerformClick();
                 });
-                Click(main, "ChooseGenderItem_Click");
+                Click(main, "BackupSettingsItem_Click");
                 Assert.Equal(new DateTime(2020, 1, 1), File.GetLastWriteTimeUtc(target + ".s3db"));
                 Assert.Equal(2L, ProgramFolder.Sql(target + ".s3db", "select count(*) from Files where Name in ('Settings.db', 'School1.sdb') and length(Data) > 0"));
                 Assert.Equal(0, AppDatabase.Startup.CountRecords("001"));
