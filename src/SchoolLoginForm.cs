@@ -18,8 +18,8 @@ namespace StudentRecords
         private Button btnSave;
         private ComboBox cmbLogins;
         private ComboBox cmbSchoolSessions;
-        private Timer tmrSaveTimer;
-        private GroupBox grpDeleteShramMadad;
+        private Timer tmrSessionTimer;
+        private GroupBox grpLinkSchool;
         private Label label1;
         private Label label2;
 
@@ -37,7 +37,7 @@ namespace StudentRecords
                 while (enumerator.MoveNext())
                 {
                     var current = enumerator.Current;
-                    int index = this.cmbLogins.Items.Add(current.SchoolLogin);
+                    this.cmbLogins.Items.Add(current.SchoolLogin);
                 }
 
             }
@@ -55,28 +55,28 @@ namespace StudentRecords
 
             this.SchoolSessions.Clear();
             this.session.GetLastSelectedSession(this.SchoolSessions);
-            this.tmrSaveTimer.Enabled = ValueLookup.GetConstant(19028) != 0;
+            this.tmrSessionTimer.Enabled = ValueLookup.GetConstant(19028) != 0;
         }
 
-        private void cmbSchoolLogins_SelectedIndexChanged(object sender, EventArgs e)
+        private void tmrSessionTimer_Tick(object sender, EventArgs e)
         {
             if (!this.session.IsOpened)
             {
                 return;
             }
 
-            this.tmrSaveTimer.Enabled = ValueLookup.GetConstant(19032) != 0;
+            this.tmrSessionTimer.Enabled = ValueLookup.GetConstant(19032) != 0;
             if (this.session.ErrorTypes == Functions.MainFunctions.ErrorsTypes.None)
             {
                 if (this.SchoolSessions.Count > ValueLookup.GetConstant(19036))
                 {
                     foreach (KeyValuePair<string, string> current in this.SchoolSessions)
                     {
-                        int index = this.cmbSchoolSessions.Items.Add(current.Key);
+                        this.cmbSchoolSessions.Items.Add(current.Key);
                     }
 
                     this.cmbSchoolSessions.SelectedIndex = ValueLookup.GetConstant(19040);
-                    this.grpDeleteShramMadad.Enabled = ValueLookup.GetConstant(19044) != 0;
+                    this.grpLinkSchool.Enabled = ValueLookup.GetConstant(19044) != 0;
                 }
                 else
                 {
@@ -91,7 +91,7 @@ namespace StudentRecords
             this.session.Dispose();
         }
 
-        private void btnDeleteShramMadad_Click(object sender, EventArgs e)
+        private void btnSave_Click(object sender, EventArgs e)
         {
             int selectedIndex = this.cmbLogins.SelectedIndex;
             int index = this.cmbSchoolSessions.SelectedIndex;
@@ -111,7 +111,7 @@ namespace StudentRecords
             isEditable = ValueLookup.GetConstant(19072) != 0;
             if (this.cmbLogins.Items.Count == 0 || this.cmbSchoolSessions.Items.Count == 0)
             {
-                this.grpDeleteShramMadad.Enabled = ValueLookup.GetConstant(19076) != 0;
+                this.grpLinkSchool.Enabled = ValueLookup.GetConstant(19076) != 0;
                 this.Close();
             }
             else
@@ -140,11 +140,11 @@ namespace StudentRecords
             this.btnSave = new Button();
             this.cmbLogins = new ComboBox();
             this.cmbSchoolSessions = new ComboBox();
-            this.tmrSaveTimer = new Timer(this.components);
-            this.grpDeleteShramMadad = new GroupBox();
+            this.tmrSessionTimer = new Timer(this.components);
+            this.grpLinkSchool = new GroupBox();
             this.label1 = new Label();
             this.label2 = new Label();
-            this.grpDeleteShramMadad.SuspendLayout();
+            this.grpLinkSchool.SuspendLayout();
             this.SuspendLayout();
             this.btnSave.Location = new Point(11, 0x48);
             this.btnSave.Name = StringTable.Resolve(14781);
@@ -152,7 +152,7 @@ namespace StudentRecords
             this.btnSave.TabIndex = 6;
             this.btnSave.Text = StringTable.Resolve(43393);
             this.btnSave.UseVisualStyleBackColor = false;
-            this.btnSave.Click += new EventHandler(this.btnDeleteShramMadad_Click);
+            this.btnSave.Click += new EventHandler(this.btnSave_Click);
             this.cmbLogins.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cmbLogins.FormattingEnabled = true;
             this.cmbLogins.Location = new Point(0x38, 0x16);
@@ -165,20 +165,20 @@ namespace StudentRecords
             this.cmbSchoolSessions.Name = StringTable.Resolve(20743);
             this.cmbSchoolSessions.Size = new Size(0xbf, 0x15);
             this.cmbSchoolSessions.TabIndex = 4;
-            this.tmrSaveTimer.Interval = 0xbb8;
-            this.tmrSaveTimer.Tick += new EventHandler(this.cmbSchoolLogins_SelectedIndexChanged);
-            this.grpDeleteShramMadad.Controls.Add(this.label1);
-            this.grpDeleteShramMadad.Controls.Add(this.label2);
-            this.grpDeleteShramMadad.Controls.Add(this.cmbSchoolSessions);
-            this.grpDeleteShramMadad.Controls.Add(this.cmbLogins);
-            this.grpDeleteShramMadad.Controls.Add(this.btnSave);
-            this.grpDeleteShramMadad.Enabled = false;
-            this.grpDeleteShramMadad.Location = new Point(8, 0x18);
-            this.grpDeleteShramMadad.Name = StringTable.Resolve(14351);
-            this.grpDeleteShramMadad.Size = new Size(0x117, 0x68);
-            this.grpDeleteShramMadad.TabIndex = 0;
-            this.grpDeleteShramMadad.TabStop = false;
-            this.grpDeleteShramMadad.Text = StringTable.Resolve(43404);
+            this.tmrSessionTimer.Interval = 0xbb8;
+            this.tmrSessionTimer.Tick += new EventHandler(this.tmrSessionTimer_Tick);
+            this.grpLinkSchool.Controls.Add(this.label1);
+            this.grpLinkSchool.Controls.Add(this.label2);
+            this.grpLinkSchool.Controls.Add(this.cmbSchoolSessions);
+            this.grpLinkSchool.Controls.Add(this.cmbLogins);
+            this.grpLinkSchool.Controls.Add(this.btnSave);
+            this.grpLinkSchool.Enabled = false;
+            this.grpLinkSchool.Location = new Point(8, 0x18);
+            this.grpLinkSchool.Name = StringTable.Resolve(14351);
+            this.grpLinkSchool.Size = new Size(0x117, 0x68);
+            this.grpLinkSchool.TabIndex = 0;
+            this.grpLinkSchool.TabStop = false;
+            this.grpLinkSchool.Text = StringTable.Resolve(43404);
             this.label1.Location = new Point(0x10, 0x16);
             this.label1.Name = StringTable.Resolve(15353);
             this.label1.Size = new Size(0x28, 0x13);
@@ -193,7 +193,7 @@ namespace StudentRecords
             this.label2.TextAlign = ContentAlignment.MiddleRight;
             this.AutoScaleMode = AutoScaleMode.Inherit;
             this.ClientSize = new Size(0x124, 0x81);
-            base.Controls.Add(this.grpDeleteShramMadad);
+            base.Controls.Add(this.grpLinkSchool);
             this.Font = new Font(StringTable.Resolve(9686), 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0xb2);
             base.FormBorderStyle = FormBorderStyle.FixedDialog;
             base.MaximizeBox = false;
@@ -203,7 +203,7 @@ namespace StudentRecords
             base.StartPosition = FormStartPosition.CenterScreen;
             this.Text = StringTable.Resolve(43608);
             base.Load += new EventHandler(this.SchoolLoginForm_Load);
-            this.grpDeleteShramMadad.ResumeLayout(false);
+            this.grpLinkSchool.ResumeLayout(false);
             this.ResumeLayout(false);
         }
     }

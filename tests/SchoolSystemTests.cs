@@ -370,7 +370,7 @@ namespace StudentRecords.Tests
                         // Each save binds the first login left to the first school left.
                         Dialogs.Field<Button>(form, "btnSave").PerformClick();
                         Dialogs.Field<Button>(form, "btnSave").PerformClick();
-                    }, form => Dialogs.Field<GroupBox>(form, "grpDeleteShramMadad").Enabled);
+                    }, form => Dialogs.Field<GroupBox>(form, "grpLinkSchool").Enabled);
                     string restart = null;
                     Dialogs.WhenMessage(text => restart = text);
                     // ShutDown.exe is not in this folder, so starting the restart fails here (the
