@@ -15,11 +15,11 @@ public sealed class LoginDialog : Form
     private IContainer components;
     private GroupBox groupBox;
     private Button btnAdd;
-    private TextBox txtName;
-    private TextBox txtPhone;
+    private TextBox txtEnglishName;
+    private TextBox txtArabicName;
     private Button btnSave;
-    private Label labelName;
-    private Label labelPhone;
+    private Label labelEnglishName;
+    private Label labelArabicName;
     private ErrorProvider errorProvider;
     private readonly AutoCompleteStringCollection autoCompleteSource = new AutoCompleteStringCollection();
     private readonly Dictionary<string, string> entries = new Dictionary<string, string>();
@@ -41,18 +41,18 @@ public sealed class LoginDialog : Form
     {
         if (File.Exists(this.filePath))
         {
-            // The file is a flat run of length-prefixed strings, alternating phone then name, as
+            // The file is a flat run of length-prefixed strings, alternating Arabic then English, as
             // written by SaveEntries.
             using (BinaryReader reader = new BinaryReader(File.Open(this.filePath, FileMode.Open)))
             {
                 while (reader.BaseStream.Position < reader.BaseStream.Length)
                 {
-                    string str = reader.ReadString();
+                    string arabicName = reader.ReadString();
                     if (reader.BaseStream.Position < reader.BaseStream.Length)
                     {
                         // A key with no following value at end of file is dropped. A duplicate key
-                        // throws from Add, so the file must hold each phone number once.
-                        this.entries.Add(str, reader.ReadString());
+                        // throws from Add, so the file must hold each Arabic name once.
+                        this.entries.Add(arabicName, reader.ReadString());
                     }
                 }
                 reader.Close();
@@ -90,7 +90,7 @@ public sealed class LoginDialog : Form
                 return false;
             }
         }
-        bool flag = this.entries.Remove(oldKey);
+        this.entries.Remove(oldKey);
         this.entries.Add(newKey, value);
         return true;
     }
@@ -100,18 +100,18 @@ public sealed class LoginDialog : Form
         this.filePath = StringTable.Resolve(42423);
         this.LoadEntries();
         // The custom source must be filled before it is assigned to the text box.
-        this.txtPhone.AutoCompleteSource = AutoCompleteSource.CustomSource;
+        this.txtArabicName.AutoCompleteSource = AutoCompleteSource.CustomSource;
         this.RefreshAutoComplete();
-        this.txtPhone.AutoCompleteCustomSource = this.autoCompleteSource;
+        this.txtArabicName.AutoCompleteCustomSource = this.autoCompleteSource;
         MainFunctions.ChangeInputLanguage(Language.English);
     }
 
     private void RefreshAutoComplete()
     {
         this.autoCompleteSource.Clear();
-        foreach (string text in this.entries.Keys)
+        foreach (string arabicName in this.entries.Keys)
         {
-            int num = this.autoCompleteSource.Add(text);
+            this.autoCompleteSource.Add(arabicName);
         }
     }
 
@@ -129,88 +129,88 @@ public sealed class LoginDialog : Form
 
     private void btnSave_Click(object sender, EventArgs e)
     {
-        string text = this.txtPhone.Text.Trim();
-        string str2 = this.txtName.Text.Trim();
+        string arabicName = this.txtArabicName.Text.Trim();
+        string englishName = this.txtEnglishName.Text.Trim();
         this.errorProvider.Clear();
-        if (string.IsNullOrEmpty(text))
+        if (string.IsNullOrEmpty(arabicName))
         {
-            this.errorProvider.SetError(this.txtPhone, StringTable.Resolve(13739));
-            this.txtPhone.Focus();
+            this.errorProvider.SetError(this.txtArabicName, StringTable.Resolve(13739));
+            this.txtArabicName.Focus();
         }
-        else if (!this.entries.ContainsKey(text))
+        else if (!this.entries.ContainsKey(arabicName))
         {
-            this.errorProvider.SetError(this.txtPhone, StringTable.Resolve(42469));
-            this.txtPhone.Focus();
+            this.errorProvider.SetError(this.txtArabicName, StringTable.Resolve(42469));
+            this.txtArabicName.Focus();
         }
-        else if (string.IsNullOrEmpty(str2))
+        else if (string.IsNullOrEmpty(englishName))
         {
-            this.errorProvider.SetError(this.txtName, StringTable.Resolve(13739));
-            this.txtName.Focus();
+            this.errorProvider.SetError(this.txtEnglishName, StringTable.Resolve(13739));
+            this.txtEnglishName.Focus();
         }
-        else if (this.UpdateEntry(text, text, str2))
+        else if (this.UpdateEntry(arabicName, arabicName, englishName))
         {
             this.MarkChanged();
         }
     }
 
-    private void txtPhone_KeyDown(object sender, KeyEventArgs e)
+    private void txtArabicName_KeyDown(object sender, KeyEventArgs e)
     {
         if (e.KeyCode == Keys.Enter)
         {
-            string key = this.txtPhone.Text.Trim();
+            string key = this.txtArabicName.Text.Trim();
             if (this.entries.ContainsKey(key))
             {
-                this.txtName.Text = this.entries[key];
+                this.txtEnglishName.Text = this.entries[key];
             }
         }
     }
 
-    private void txtName_Enter(object sender, EventArgs e)
+    private void txtEnglishName_Enter(object sender, EventArgs e)
     {
         MainFunctions.ChangeInputLanguage(Language.English);
     }
 
-    private void txtName_Leave(object sender, EventArgs e)
+    private void txtEnglishName_Leave(object sender, EventArgs e)
     {
         MainFunctions.ChangeInputLanguage(Language.English);
     }
 
     private void btnAdd_Click(object sender, EventArgs e)
     {
-        string text = this.txtPhone.Text.Trim();
-        string str2 = this.txtName.Text.Trim();
+        string arabicName = this.txtArabicName.Text.Trim();
+        string englishName = this.txtEnglishName.Text.Trim();
         this.errorProvider.Clear();
-        if (string.IsNullOrEmpty(text))
+        if (string.IsNullOrEmpty(arabicName))
         {
-            this.errorProvider.SetError(this.txtPhone, StringTable.Resolve(13739));
-            this.txtPhone.Focus();
+            this.errorProvider.SetError(this.txtArabicName, StringTable.Resolve(13739));
+            this.txtArabicName.Focus();
         }
-        else if (this.entries.ContainsKey(text))
+        else if (this.entries.ContainsKey(arabicName))
         {
-            this.errorProvider.SetError(this.txtPhone, StringTable.Resolve(42500));
-            this.txtPhone.Focus();
+            this.errorProvider.SetError(this.txtArabicName, StringTable.Resolve(42500));
+            this.txtArabicName.Focus();
         }
-        else if (string.IsNullOrEmpty(str2))
+        else if (string.IsNullOrEmpty(englishName))
         {
-            this.errorProvider.SetError(this.txtName, StringTable.Resolve(13739));
-            this.txtName.Focus();
+            this.errorProvider.SetError(this.txtEnglishName, StringTable.Resolve(13739));
+            this.txtEnglishName.Focus();
         }
         else
         {
-            this.entries.Add(text, str2);
+            this.entries.Add(arabicName, englishName);
             // Kept in step with the dictionary here instead of rebuilding the whole source.
-            int num = this.autoCompleteSource.Add(text);
+            this.autoCompleteSource.Add(arabicName);
             this.MarkChanged();
         }
     }
 
-    private void txtPhone_Leave(object sender, EventArgs e)
+    private void txtArabicName_Leave(object sender, EventArgs e)
     {
         // Unlike the Enter key handler, the text is not trimmed, so surrounding spaces prevent the
         // lookup.
-        if (this.entries.ContainsKey(this.txtPhone.Text))
+        if (this.entries.ContainsKey(this.txtArabicName.Text))
         {
-            this.txtName.Text = this.entries[this.txtPhone.Text];
+            this.txtEnglishName.Text = this.entries[this.txtArabicName.Text];
         }
     }
 
@@ -240,39 +240,39 @@ protected override void Dispose(bool disposing)
     {
         this.components = new Container();
         this.groupBox = new GroupBox();
-        this.labelName = new Label();
-        this.labelPhone = new Label();
+        this.labelEnglishName = new Label();
+        this.labelArabicName = new Label();
         this.btnAdd = new Button();
-        this.txtName = new TextBox();
-        this.txtPhone = new TextBox();
+        this.txtEnglishName = new TextBox();
+        this.txtArabicName = new TextBox();
         this.btnSave = new Button();
         this.errorProvider = new ErrorProvider(this.components);
         this.groupBox.SuspendLayout();
         ((ISupportInitialize)this.errorProvider).BeginInit();
         base.SuspendLayout();
-        this.groupBox.Controls.Add(this.labelName);
-        this.groupBox.Controls.Add(this.labelPhone);
+        this.groupBox.Controls.Add(this.labelEnglishName);
+        this.groupBox.Controls.Add(this.labelArabicName);
         this.groupBox.Controls.Add(this.btnAdd);
-        this.groupBox.Controls.Add(this.txtName);
-        this.groupBox.Controls.Add(this.txtPhone);
+        this.groupBox.Controls.Add(this.txtEnglishName);
+        this.groupBox.Controls.Add(this.txtArabicName);
         this.groupBox.Controls.Add(this.btnSave);
         this.groupBox.Location = new Point(12, 12);
         this.groupBox.Name = StringTable.Resolve(14351);
         this.groupBox.Size = new Size(180, 0x45);
         this.groupBox.TabIndex = 0;
         this.groupBox.TabStop = false;
-        this.labelName.Location = new Point(6, 0x29);
-        this.labelName.Name = StringTable.Resolve(15353);
-        this.labelName.Size = new Size(100, 0x17);
-        this.labelName.TabIndex = 5;
-        this.labelName.Text = StringTable.Resolve(42668);
-        this.labelName.TextAlign = ContentAlignment.MiddleRight;
-        this.labelPhone.Location = new Point(0x73, 0x29);
-        this.labelPhone.Name = StringTable.Resolve(14574);
-        this.labelPhone.Size = new Size(0x67, 0x17);
-        this.labelPhone.TabIndex = 4;
-        this.labelPhone.Text = StringTable.Resolve(42687);
-        this.labelPhone.TextAlign = ContentAlignment.MiddleRight;
+        this.labelEnglishName.Location = new Point(6, 0x29);
+        this.labelEnglishName.Name = StringTable.Resolve(15353);
+        this.labelEnglishName.Size = new Size(100, 0x17);
+        this.labelEnglishName.TabIndex = 5;
+        this.labelEnglishName.Text = StringTable.Resolve(42668);
+        this.labelEnglishName.TextAlign = ContentAlignment.MiddleRight;
+        this.labelArabicName.Location = new Point(0x73, 0x29);
+        this.labelArabicName.Name = StringTable.Resolve(14574);
+        this.labelArabicName.Size = new Size(0x67, 0x17);
+        this.labelArabicName.TabIndex = 4;
+        this.labelArabicName.Text = StringTable.Resolve(42687);
+        this.labelArabicName.TextAlign = ContentAlignment.MiddleRight;
         this.btnAdd.Location = new Point(0x5f, 0x13);
         this.btnAdd.Name = StringTable.Resolve(14534);
         this.btnAdd.Size = new Size(0x3f, 0x17);
@@ -280,20 +280,20 @@ protected override void Dispose(bool disposing)
         this.btnAdd.Text = StringTable.Resolve(42716);
         this.btnAdd.UseVisualStyleBackColor = true;
         this.btnAdd.Click += new EventHandler(this.btnAdd_Click);
-        this.txtName.Location = new Point(6, 0x25);
-        this.txtName.Name = StringTable.Resolve(14747);
-        this.txtName.Size = new Size(0x67, 0x13);
-        this.txtName.TabIndex = 2;
-        this.txtName.TextAlign = HorizontalAlignment.Right;
-        this.txtName.Enter += new EventHandler(this.txtName_Enter);
-        this.txtName.Leave += new EventHandler(this.txtName_Leave);
-        this.txtPhone.AutoCompleteMode = AutoCompleteMode.SuggestAppend;
-        this.txtPhone.Location = new Point(0xa8, 0x25);
-        this.txtPhone.Name = StringTable.Resolve(14764);
-        this.txtPhone.Size = new Size(100, 0x13);
-        this.txtPhone.TabIndex = 1;
-        this.txtPhone.KeyDown += new KeyEventHandler(this.txtPhone_KeyDown);
-        this.txtPhone.Leave += new EventHandler(this.txtPhone_Leave);
+        this.txtEnglishName.Location = new Point(6, 0x25);
+        this.txtEnglishName.Name = StringTable.Resolve(14747);
+        this.txtEnglishName.Size = new Size(0x67, 0x13);
+        this.txtEnglishName.TabIndex = 2;
+        this.txtEnglishName.TextAlign = HorizontalAlignment.Right;
+        this.txtEnglishName.Enter += new EventHandler(this.txtEnglishName_Enter);
+        this.txtEnglishName.Leave += new EventHandler(this.txtEnglishName_Leave);
+        this.txtArabicName.AutoCompleteMode = AutoCompleteMode.SuggestAppend;
+        this.txtArabicName.Location = new Point(0xa8, 0x25);
+        this.txtArabicName.Name = StringTable.Resolve(14764);
+        this.txtArabicName.Size = new Size(100, 0x13);
+        this.txtArabicName.TabIndex = 1;
+        this.txtArabicName.KeyDown += new KeyEventHandler(this.txtArabicName_KeyDown);
+        this.txtArabicName.Leave += new EventHandler(this.txtArabicName_Leave);
         this.btnSave.Location = new Point(0x9b, 0x13);
         this.btnSave.Name = StringTable.Resolve(14781);
         this.btnSave.Size = new Size(0x4f, 0x17);

@@ -281,7 +281,7 @@ namespace StudentRecords.Tests
                 {
                     Dialogs.WhenShown<LoginDialog>(dialog =>
                     {
-                        TextBox arabic = Dialogs.Field<TextBox>(dialog, "txtPhone"), english = Dialogs.Field<TextBox>(dialog, "txtName");
+                        TextBox arabic = Dialogs.Field<TextBox>(dialog, "txtArabicName"), english = Dialogs.Field<TextBox>(dialog, "txtEnglishName");
                         foreach (string[] name in new[] { new[] { "يوسف", "Yousef" }, new[] { "إبراهيم", "Ibrahim" }, new[] { "ناصر", "Nasser" }, new[] { "الدوسري", "Aldosari" }, new[] { "يوسف", "Yusuf" } })
                         {
                             arabic.Text = name[0];
