@@ -63,20 +63,20 @@ namespace StudentRecords
             deleteCmd.Parameters.Add(loginParam);
                 try
                 {
-                    int RowAffected = deleteCmd.ExecuteNonQuery();
+                    deleteCmd.ExecuteNonQuery();
                     // The list box is updated only after ExecuteNonQuery returns, so a database
                     // failure leaves both the list box and LoginDetails unchanged; this holds even
                     // when no row matched.
                     lstUsers.Items.RemoveAt(ind);
                     int position = Functions.MainFunctions.LoginDetails.IndexOf(item);
-                    bool removed = Functions.MainFunctions.LoginDetails.Remove(item);
+                    Functions.MainFunctions.LoginDetails.Remove(item);
                     if (position < Functions.MainFunctions.CurSchool) Functions.MainFunctions.CurSchool--;
                     AppDatabase.Startup.ShowWarning();
                 }
                 
                 catch(Exception ex)
                 {
-                    DialogResult dlgres = MessageBox.Show(ex.Message);
+                    MessageBox.Show(ex.Message);
                 }
                 finally
                 {

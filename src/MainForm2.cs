@@ -11,12 +11,12 @@ namespace StudentRecords {
             // Any index other than 0, including -1 with nothing chosen, opens the manager sign-in.
             if (loginTypeComboBox.SelectedIndex == 0) {
                 SchoolLoginForm2 schoolLogin = new SchoolLoginForm2();
-                var s = schoolLogin.ShowDialog();
+                schoolLogin.ShowDialog();
                 // ShowDialog does not dispose a modal form on close, so it is released here.
                 schoolLogin.Dispose();
             } else {
                 LoginManagerForm managerLogin = new LoginManagerForm();
-                var t = managerLogin.ShowDialog();
+                managerLogin.ShowDialog();
                 managerLogin.Dispose();
             }
         }

@@ -89,7 +89,7 @@ namespace StudentRecords
 					AppDatabase.Startup.LoadSchoolInfo ();
 					Close ();
 				} catch (Exception ex) {
-					System.Windows.Forms.DialogResult result = MessageBox.Show (ex.Message);
+					MessageBox.Show (ex.Message);
 				}
 			}
 		}
