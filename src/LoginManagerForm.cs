@@ -54,7 +54,7 @@ namespace StudentRecords
 		       	AppDatabase.Startup.ShowError("لا يمكن حذف هذا المستخدم");
 		        return;
 		    }
-            DbCommand deleteCmd = (DbCommand)AppDatabase.Startup.Query.Cmd;
+            DbCommand deleteCmd = AppDatabase.Startup.Query.Cmd;
             deleteCmd.CommandText = "Delete From TcSchoolLogin Where SchoolLogin=:SchoolLogin";
             deleteCmd.Parameters.Clear();
             DbParameter loginParam = deleteCmd.CreateParameter();

@@ -1745,7 +1745,7 @@ namespace StudentRecords
         {
             try
             {
-                ((Devart.Data.Linq.DataContext)AppDatabase.Context).ExecuteCommand("Insert into DBUpdateDetails(DateTime,Ex,Version) Values('{0}','{1}','{2}')", new object[Numbers.GetConstant(3436)]);
+                AppDatabase.Context.ExecuteCommand("Insert into DBUpdateDetails(DateTime,Ex,Version) Values('{0}','{1}','{2}')", new object[Numbers.GetConstant(3436)]);
             }
             catch
             {
