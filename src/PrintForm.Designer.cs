@@ -31,11 +31,11 @@ namespace StudentRecords
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(PrintForm));
 
             this.groupBox1 = new System.Windows.Forms.GroupBox();
-            this.label6 = new System.Windows.Forms.Label();
-            this.label5 = new System.Windows.Forms.Label();
-            this.label4 = new System.Windows.Forms.Label();
-            this.label3 = new System.Windows.Forms.Label();
-            this.label1 = new System.Windows.Forms.Label();
+            this.classLabel = new System.Windows.Forms.Label();
+            this.roomLabel = new System.Windows.Forms.Label();
+            this.subjectLabel = new System.Windows.Forms.Label();
+            this.studentLabel = new System.Windows.Forms.Label();
+            this.periodLabel = new System.Windows.Forms.Label();
             this.checkBox3 = new System.Windows.Forms.CheckBox();
             this.checkBox2 = new System.Windows.Forms.CheckBox();
             this.checkBox4 = new System.Windows.Forms.CheckBox();
@@ -58,11 +58,11 @@ namespace StudentRecords
             // 
             // groupBox1
             // 
-            this.groupBox1.Controls.Add(this.label6);
-            this.groupBox1.Controls.Add(this.label5);
-            this.groupBox1.Controls.Add(this.label4);
-            this.groupBox1.Controls.Add(this.label3);
-            this.groupBox1.Controls.Add(this.label1);
+            this.groupBox1.Controls.Add(this.classLabel);
+            this.groupBox1.Controls.Add(this.roomLabel);
+            this.groupBox1.Controls.Add(this.subjectLabel);
+            this.groupBox1.Controls.Add(this.studentLabel);
+            this.groupBox1.Controls.Add(this.periodLabel);
             this.groupBox1.Controls.Add(this.checkBox3);
             this.groupBox1.Controls.Add(this.checkBox2);
             this.groupBox1.Controls.Add(this.checkBox4);
@@ -82,55 +82,55 @@ namespace StudentRecords
             this.groupBox1.TabStop = Numbers.GetConstant(14160) != 0;
             this.groupBox1.Text = StringTable.Resolve(37492);
             // 
-            // label6
+            // classLabel
             // 
-            this.label6.BackColor = System.Drawing.Color.Transparent;
-            this.label6.Location = new System.Drawing.Point(Numbers.GetConstant(14164), Numbers.GetConstant(14168));
-            this.label6.Name = StringTable.Resolve(32496);
-            this.label6.Size = new System.Drawing.Size(Numbers.GetConstant(14172), Numbers.GetConstant(14176));
-            this.label6.TabIndex = Numbers.GetConstant(14180);
-            this.label6.Text = StringTable.Resolve(37555);
-            this.label6.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(14184);
+            this.classLabel.BackColor = System.Drawing.Color.Transparent;
+            this.classLabel.Location = new System.Drawing.Point(Numbers.GetConstant(14164), Numbers.GetConstant(14168));
+            this.classLabel.Name = StringTable.Resolve(32496);
+            this.classLabel.Size = new System.Drawing.Size(Numbers.GetConstant(14172), Numbers.GetConstant(14176));
+            this.classLabel.TabIndex = Numbers.GetConstant(14180);
+            this.classLabel.Text = StringTable.Resolve(37555);
+            this.classLabel.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(14184);
             // 
-            // label5
+            // roomLabel
             // 
-            this.label5.BackColor = System.Drawing.Color.Transparent;
-            this.label5.Location = new System.Drawing.Point(Numbers.GetConstant(14188), Numbers.GetConstant(14192));
-            this.label5.Name = StringTable.Resolve(14665);
-            this.label5.Size = new System.Drawing.Size(Numbers.GetConstant(14196), Numbers.GetConstant(14200));
-            this.label5.TabIndex = Numbers.GetConstant(14204);
-            this.label5.Text = StringTable.Resolve(37580);
-            this.label5.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(14208);
+            this.roomLabel.BackColor = System.Drawing.Color.Transparent;
+            this.roomLabel.Location = new System.Drawing.Point(Numbers.GetConstant(14188), Numbers.GetConstant(14192));
+            this.roomLabel.Name = StringTable.Resolve(14665);
+            this.roomLabel.Size = new System.Drawing.Size(Numbers.GetConstant(14196), Numbers.GetConstant(14200));
+            this.roomLabel.TabIndex = Numbers.GetConstant(14204);
+            this.roomLabel.Text = StringTable.Resolve(37580);
+            this.roomLabel.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(14208);
             // 
-            // label4
+            // subjectLabel
             // 
-            this.label4.BackColor = System.Drawing.Color.Transparent;
-            this.label4.Location = new System.Drawing.Point(Numbers.GetConstant(14212), Numbers.GetConstant(14216));
-            this.label4.Name = StringTable.Resolve(14705);
-            this.label4.Size = new System.Drawing.Size(Numbers.GetConstant(14220), Numbers.GetConstant(14224));
-            this.label4.TabIndex = Numbers.GetConstant(14228);
-            this.label4.Text = StringTable.Resolve(37605);
-            this.label4.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(14232);
+            this.subjectLabel.BackColor = System.Drawing.Color.Transparent;
+            this.subjectLabel.Location = new System.Drawing.Point(Numbers.GetConstant(14212), Numbers.GetConstant(14216));
+            this.subjectLabel.Name = StringTable.Resolve(14705);
+            this.subjectLabel.Size = new System.Drawing.Size(Numbers.GetConstant(14220), Numbers.GetConstant(14224));
+            this.subjectLabel.TabIndex = Numbers.GetConstant(14228);
+            this.subjectLabel.Text = StringTable.Resolve(37605);
+            this.subjectLabel.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(14232);
             // 
-            // label3
+            // studentLabel
             // 
-            this.label3.BackColor = System.Drawing.Color.Transparent;
-            this.label3.Location = new System.Drawing.Point(Numbers.GetConstant(14236), Numbers.GetConstant(14240));
-            this.label3.Name = StringTable.Resolve(15353);
-            this.label3.Size = new System.Drawing.Size(Numbers.GetConstant(14244), Numbers.GetConstant(14248));
-            this.label3.TabIndex = Numbers.GetConstant(14252);
-            this.label3.Text = StringTable.Resolve(37630);
-            this.label3.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(14256);
+            this.studentLabel.BackColor = System.Drawing.Color.Transparent;
+            this.studentLabel.Location = new System.Drawing.Point(Numbers.GetConstant(14236), Numbers.GetConstant(14240));
+            this.studentLabel.Name = StringTable.Resolve(15353);
+            this.studentLabel.Size = new System.Drawing.Size(Numbers.GetConstant(14244), Numbers.GetConstant(14248));
+            this.studentLabel.TabIndex = Numbers.GetConstant(14252);
+            this.studentLabel.Text = StringTable.Resolve(37630);
+            this.studentLabel.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(14256);
             // 
-            // label1
+            // periodLabel
             // 
-            this.label1.BackColor = System.Drawing.Color.Transparent;
-            this.label1.Location = new System.Drawing.Point(Numbers.GetConstant(14260), Numbers.GetConstant(14264));
-            this.label1.Name = StringTable.Resolve(14574);
-            this.label1.Size = new System.Drawing.Size(Numbers.GetConstant(14268), Numbers.GetConstant(14272));
-            this.label1.TabIndex = Numbers.GetConstant(14276);
-            this.label1.Text = StringTable.Resolve(37653);
-            this.label1.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(14280);
+            this.periodLabel.BackColor = System.Drawing.Color.Transparent;
+            this.periodLabel.Location = new System.Drawing.Point(Numbers.GetConstant(14260), Numbers.GetConstant(14264));
+            this.periodLabel.Name = StringTable.Resolve(14574);
+            this.periodLabel.Size = new System.Drawing.Size(Numbers.GetConstant(14268), Numbers.GetConstant(14272));
+            this.periodLabel.TabIndex = Numbers.GetConstant(14276);
+            this.periodLabel.Text = StringTable.Resolve(37653);
+            this.periodLabel.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(14280);
             // 
             // checkBox3
             // 
@@ -313,11 +313,11 @@ namespace StudentRecords
         private PrintDialog printDialog1;
         private CheckBox checkBox2;
         private CheckBox checkBox4;
-        private Label label3;
-        private Label label4;
-        private Label label1;
-        private Label label6;
-        private Label label5;
+        private Label studentLabel;
+        private Label subjectLabel;
+        private Label periodLabel;
+        private Label classLabel;
+        private Label roomLabel;
         private ErrorProvider errorProvider1;
     }
 }
