@@ -41,7 +41,7 @@ namespace StudentRecords
         {
             //Carga las opciones de los comboBoxes.
             AppDatabase.Startup.FillClassCombo(this.cb_ClassName, Txt.txt_AllTexts);
-            this.cb_Period.SelectedIndex = Math.Min(0, 0);
+            this.cb_Period.SelectedIndex = 0;
 
         }
 
@@ -53,7 +53,7 @@ namespace StudentRecords
         private void cb_ClassName_SelectedIndexChanged(object sender, EventArgs e)
         {
             // A negative index means the selection was cleared, so the subject list is not reloaded.
-            if (this.cb_ClassName.SelectedIndex < Math.Min(0, 0)) return;
+            if (this.cb_ClassName.SelectedIndex < 0) return;
 
             AppDatabase.Startup.FillSubjectCombo(this.cb_SubjectName, AppDatabase.Startup.FindClassId(this.cb_ClassName.SelectedItem.ToString()), Txt.txt_AllTexts);
         }
@@ -75,7 +75,7 @@ namespace StudentRecords
 
             // The title sentence goes to the first title of the report's header row, which the
             // clearing of the data rows below leaves in place.
-            DataRow row = AppDatabase.Startup.ReportData.Tables[1].Rows[Math.Min(0, 0)];
+            DataRow row = AppDatabase.Startup.ReportData.Tables[1].Rows[0];
             row[1] = Txt.txt_sentence1 + this.cb_SubjectName.SelectedItem + Txt.txt_sentence2 + this.cb_ClassName.SelectedItem + Txt.txt_sentence3 + this.cb_Period.SelectedItem;
 
             string className = Convert.ToString(this.cb_ClassName.SelectedItem).Replace("'", "''");
@@ -86,18 +86,18 @@ namespace StudentRecords
             IEnumerable<SkillOrderRow> result = AppDatabase.Context.ExecuteQuery<SkillOrderRow>(Txt.txt_Query + Txt.txt_where + Txt.txt_ClassName + className + Txt.txt_and + Txt.txt_SubjectName + subjectName + Txt.txt_and + Txt.txt_Period + this.cb_Period.SelectedIndex + StringTable.Resolve(33636));
             // Rows are cleared only after the query has run, so if the query throws, the previous
             // report data stays in place.
-            AppDatabase.Startup.ReportData.Tables[Math.Min(0, 0)].Rows.Clear();
+            AppDatabase.Startup.ReportData.Tables[0].Rows.Clear();
 
             foreach (var newRow in result)
             {
-                DataRow row01 = AppDatabase.Startup.ReportData.Tables[Math.Min(0, 0)].NewRow();
+                DataRow row01 = AppDatabase.Startup.ReportData.Tables[0].NewRow();
                 // Columns 0 to 3 must match the report table layout: order, area, skill and type.
-                row01[Math.Min(0, 0)] = newRow.Orders;
+                row01[0] = newRow.Orders;
                 row01[1] = newRow.ScopeName;
                 row01[2] = newRow.SkillName;
                 row01[3] = newRow.SkillType;
 
-                AppDatabase.Startup.ReportData.Tables[Math.Min(0, 0)].Rows.Add(row01);
+                AppDatabase.Startup.ReportData.Tables[0].Rows.Add(row01);
             }
 
             // The screen mode is changed only while the report window is open and set again after
