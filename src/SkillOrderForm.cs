@@ -104,7 +104,7 @@ namespace StudentRecords
             // it closes.
             AppDatabase.Startup.ScreenMode = Numbers.GetConstant(10056);
             ReportForm w = new ReportForm();
-            DialogResult MSform = w.ShowDialog();
+            w.ShowDialog();
             w.Dispose();
             AppDatabase.Startup.ScreenMode = Numbers.GetConstant(10060);
         }
