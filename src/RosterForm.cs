@@ -13,7 +13,7 @@ namespace StudentRecords
 {
     public sealed partial class RosterForm : Form
     {
-        private readonly string[] _gradeNames;
+        private readonly string[] _periodNames;
         private readonly StringFormat _format;
         private readonly Font _smallFont;
         private readonly Font _normalFont;
@@ -59,14 +59,14 @@ namespace StudentRecords
 
         public RosterForm()
         {
-            // The grade label array is indexed directly by RosterLine.GradeIndex during printing.
-            string[] gradeNames = new string[Numbers.GetConstant(25161)];
-            gradeNames[Numbers.GetConstant(25165)] = string.Empty;
-            gradeNames[Numbers.GetConstant(25169)] = StringTable.Resolve(20629);
-            gradeNames[Numbers.GetConstant(25173)] = StringTable.Resolve(20656);
-            gradeNames[Numbers.GetConstant(25177)] = StringTable.Resolve(20685);
-            gradeNames[Numbers.GetConstant(25181)] = StringTable.Resolve(20714);
-            _gradeNames = gradeNames;
+            // The period name array is indexed directly by RosterLine.PeriodIndex during printing.
+            string[] periodNames = new string[Numbers.GetConstant(25161)];
+            periodNames[Numbers.GetConstant(25165)] = string.Empty;
+            periodNames[Numbers.GetConstant(25169)] = StringTable.Resolve(20629);
+            periodNames[Numbers.GetConstant(25173)] = StringTable.Resolve(20656);
+            periodNames[Numbers.GetConstant(25177)] = StringTable.Resolve(20685);
+            periodNames[Numbers.GetConstant(25181)] = StringTable.Resolve(20714);
+            _periodNames = periodNames;
             _format = new StringFormat((StringFormatFlags)Numbers.GetConstant(25185));
             _smallFont = new Font(StringTable.Resolve(38162), Numbers.GetFloatConstant(25189));
             _normalFont = new Font(StringTable.Resolve(38162), Numbers.GetFloatConstant(25193), (FontStyle)Numbers.GetConstant(25197));
@@ -526,10 +526,10 @@ namespace StudentRecords
                     g.DrawRectangle(Pens.Black, width - size, rowY, size, pos);
                     size += Numbers.GetConstant(24553);
                     SetLayout(width - size, rowY, Numbers.GetConstant(24557), pos);
-                    // GradeIndex is used directly as an index into _gradeNames, so it must stay
+                    // PeriodIndex is used directly as an index into _periodNames, so it must stay
                     // within that array. The entry at the first index is empty, which leaves just
-                    // the name and separator for that grade.
-                    text = _gradeNames[line.GradeIndex];
+                    // the name and separator for that period.
+                    text = _periodNames[line.PeriodIndex];
                     g.DrawString(string.Concat(line.Name, StringTable.Resolve(37370), text), _smallFont, Brushes.Black, _layout, _format);
                     g.DrawRectangle(Pens.Black, width - size, rowY, Numbers.GetConstant(24561), pos);
                     size += Numbers.GetConstant(24565);
@@ -772,13 +772,13 @@ namespace StudentRecords
 
             cmbPeriod.DropDownStyle = (ComboBoxStyle)Numbers.GetConstant(25013);
             cmbPeriod.FormattingEnabled = Numbers.GetConstant(25017) != 0;
-            object[] sortItems = new object[Numbers.GetConstant(25021)];
-            sortItems[Numbers.GetConstant(25025)] = StringTable.Resolve(38048);
-            sortItems[Numbers.GetConstant(25029)] = StringTable.Resolve(22350);
-            sortItems[Numbers.GetConstant(25033)] = StringTable.Resolve(22363);
-            sortItems[Numbers.GetConstant(25037)] = StringTable.Resolve(22378);
-            sortItems[Numbers.GetConstant(25041)] = StringTable.Resolve(22393);
-            cmbPeriod.Items.AddRange(sortItems);
+            object[] periodItems = new object[Numbers.GetConstant(25021)];
+            periodItems[Numbers.GetConstant(25025)] = StringTable.Resolve(38048);
+            periodItems[Numbers.GetConstant(25029)] = StringTable.Resolve(22350);
+            periodItems[Numbers.GetConstant(25033)] = StringTable.Resolve(22363);
+            periodItems[Numbers.GetConstant(25037)] = StringTable.Resolve(22378);
+            periodItems[Numbers.GetConstant(25041)] = StringTable.Resolve(22393);
+            cmbPeriod.Items.AddRange(periodItems);
             cmbPeriod.Location = new Point(Numbers.GetConstant(25045), Numbers.GetConstant(25049));
             cmbPeriod.Name = StringTable.Resolve(20781);
             cmbPeriod.Size = new Size(Numbers.GetConstant(25053), Numbers.GetConstant(25057));
@@ -820,7 +820,7 @@ namespace StudentRecords
         /// </summary>
         private sealed class RosterLine
         {
-            public int GradeIndex;
+            public int PeriodIndex;
             public int? Age;
             public string Name;
             public bool IsMale;
@@ -909,7 +909,7 @@ namespace StudentRecords
                     Columns = subjects.Select(subject => new ColumnEntry { Name = subject, Count = roomStudents.Count(s => notMastered.Any(n => n.StudentID == s.ID && n.ItemName == subject)) }).ToList(),
                     Lines = roomStudents.Select(s => new RosterLine
                     {
-                        GradeIndex = period,
+                        PeriodIndex = period,
                         Age = AgeOf(AppDatabase.Context.StudentsInfoExts.Where(x => x.ID == s.ID).Select(x => x.BirthDateEn).FirstOrDefault()),
                         Name = s.StudentName,
                         IsMale = !AppDatabase.Startup.ShowLabels,

@@ -366,7 +366,7 @@ namespace StudentRecords.Tests
                         string.Join("، ", ((System.Collections.IEnumerable)field(page, "Columns")).Cast<object>().Select(column => field(column, "Name") + " " + field(column, "Count"))))));
                 int age = DateTime.Today.Year - 2015 - (DateTime.Today < new DateTime(DateTime.Today.Year, 3, 15) ? 1 : 0);
                 Assert.Equal(new[] { "أحمد علي|1|" + age + "|True|يحتاج إلى متابعة في الجمع", "بدر سالم|1||True|" }, ((System.Collections.IEnumerable)field(pages[0], "Lines")).Cast<object>().Select(line =>
-                    string.Join("|", field(line, "Name"), field(line, "GradeIndex"), field(line, "Age"), field(line, "IsMale"), field(line, "Note"))));
+                    string.Join("|", field(line, "Name"), field(line, "PeriodIndex"), field(line, "Age"), field(line, "IsMale"), field(line, "Note"))));
                 // Each room's roster: its summary page, then its students' page.
                 Assert.Equal(4, printed);
                 main.Close();
