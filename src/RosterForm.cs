@@ -47,7 +47,7 @@ namespace StudentRecords
         private ProgressBar progressBar;
         private PrintPreviewDialog printPreviewDialog;
         private PrintDocument printDocument;
-        private CheckBox chkOption;
+        private CheckBox chkNotMastered;
         private PrintDialog printDialog;
         private ErrorProvider errorProvider;
         private Label lblClass;
@@ -652,7 +652,7 @@ namespace StudentRecords
             lblRoom = new Label();
             lblStudent = new Label();
             lblPeriod = new Label();
-            chkOption = new CheckBox();
+            chkNotMastered = new CheckBox();
             progressBar = new ProgressBar();
             cmbStudent = new ComboBox();
             btnClose = new Button();
@@ -672,7 +672,7 @@ namespace StudentRecords
             grpReport.Controls.Add(lblRoom);
             grpReport.Controls.Add(lblStudent);
             grpReport.Controls.Add(lblPeriod);
-            grpReport.Controls.Add(chkOption);
+            grpReport.Controls.Add(chkNotMastered);
             grpReport.Controls.Add(progressBar);
             grpReport.Controls.Add(cmbStudent);
             grpReport.Controls.Add(btnClose);
@@ -719,12 +719,12 @@ namespace StudentRecords
             lblPeriod.Text = StringTable.Resolve(37653);
             lblPeriod.TextAlign = (ContentAlignment)Numbers.GetConstant(24833);
 
-            chkOption.Location = new Point(Numbers.GetConstant(24837), Numbers.GetConstant(24841));
-            chkOption.Name = StringTable.Resolve(14587);
-            chkOption.Size = new Size(Numbers.GetConstant(24845), Numbers.GetConstant(24849));
-            chkOption.TabIndex = Numbers.GetConstant(24853);
-            chkOption.Text = StringTable.Resolve(37693);
-            chkOption.UseVisualStyleBackColor = Numbers.GetConstant(24857) != 0;
+            chkNotMastered.Location = new Point(Numbers.GetConstant(24837), Numbers.GetConstant(24841));
+            chkNotMastered.Name = StringTable.Resolve(14587);
+            chkNotMastered.Size = new Size(Numbers.GetConstant(24845), Numbers.GetConstant(24849));
+            chkNotMastered.TabIndex = Numbers.GetConstant(24853);
+            chkNotMastered.Text = StringTable.Resolve(37693);
+            chkNotMastered.UseVisualStyleBackColor = Numbers.GetConstant(24857) != 0;
 
             progressBar.Location = new Point(Numbers.GetConstant(24861), Numbers.GetConstant(24865));
             progressBar.Name = StringTable.Resolve(43180);
@@ -858,7 +858,7 @@ namespace StudentRecords
         /// <summary>
         /// Makes a roster for each room of the chosen class (or the chosen room or student): the
         /// room's students with their age, gender and note, and per subject the number of them with
-        /// a skill not mastered in the chosen period (all periods at index 0); chkOption keeps only
+        /// a skill not mastered in the chosen period (all periods at index 0); chkNotMastered keeps only
         /// those students. Then shows the rosters in the print preview.
         /// </summary>
         private void PreviewButton_Click(object sender, EventArgs e)
@@ -881,7 +881,7 @@ namespace StudentRecords
                                select new { result.StudentID, item.ItemName }).ToList();
             List<StudentsInfo> students = AppDatabase.Context.StudentsInfos
                 .Where(s => s.Class == _classId && (_roomId == 0 || s.Room == _roomId) && (_studentName == null || s.StudentName == _studentName))
-                .ToList().Where(s => !chkOption.Checked || notMastered.Any(n => n.StudentID == s.ID)).OrderBy(s => s.StudentName).ToList();
+                .ToList().Where(s => !chkNotMastered.Checked || notMastered.Any(n => n.StudentID == s.ID)).OrderBy(s => s.StudentName).ToList();
             List<string> subjects = AppDatabase.Context.ItemsInfos.Where(i => i.Class == _classId).OrderBy(i => i.Orders).Select(i => i.ItemName).ToList();
             List<int> rooms = students.Select(s => s.Room).Distinct().OrderBy(room => room).ToList();
             _pages.Clear();
