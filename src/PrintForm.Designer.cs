@@ -36,7 +36,7 @@ namespace StudentRecords
             this.subjectLabel = new System.Windows.Forms.Label();
             this.studentLabel = new System.Windows.Forms.Label();
             this.periodLabel = new System.Windows.Forms.Label();
-            this.checkBox3 = new System.Windows.Forms.CheckBox();
+            this.notMasteredCheckBox = new System.Windows.Forms.CheckBox();
             this.checkBox2 = new System.Windows.Forms.CheckBox();
             this.checkBox4 = new System.Windows.Forms.CheckBox();
             this.checkBox1 = new System.Windows.Forms.CheckBox();
@@ -63,7 +63,7 @@ namespace StudentRecords
             this.groupBox1.Controls.Add(this.subjectLabel);
             this.groupBox1.Controls.Add(this.studentLabel);
             this.groupBox1.Controls.Add(this.periodLabel);
-            this.groupBox1.Controls.Add(this.checkBox3);
+            this.groupBox1.Controls.Add(this.notMasteredCheckBox);
             this.groupBox1.Controls.Add(this.checkBox2);
             this.groupBox1.Controls.Add(this.checkBox4);
             this.groupBox1.Controls.Add(this.checkBox1);
@@ -132,14 +132,14 @@ namespace StudentRecords
             this.periodLabel.Text = StringTable.Resolve(37653);
             this.periodLabel.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(14280);
             // 
-            // checkBox3
+            // notMasteredCheckBox
             // 
-            this.checkBox3.Location = new System.Drawing.Point(Numbers.GetConstant(14284), Numbers.GetConstant(14288));
-            this.checkBox3.Name = StringTable.Resolve(37674);
-            this.checkBox3.Size = new System.Drawing.Size(Numbers.GetConstant(14292), Numbers.GetConstant(14296));
-            this.checkBox3.TabIndex = Numbers.GetConstant(14300);
-            this.checkBox3.Text = StringTable.Resolve(37693);
-            this.checkBox3.UseVisualStyleBackColor = Numbers.GetConstant(14304) != 0;
+            this.notMasteredCheckBox.Location = new System.Drawing.Point(Numbers.GetConstant(14284), Numbers.GetConstant(14288));
+            this.notMasteredCheckBox.Name = StringTable.Resolve(37674);
+            this.notMasteredCheckBox.Size = new System.Drawing.Size(Numbers.GetConstant(14292), Numbers.GetConstant(14296));
+            this.notMasteredCheckBox.TabIndex = Numbers.GetConstant(14300);
+            this.notMasteredCheckBox.Text = StringTable.Resolve(37693);
+            this.notMasteredCheckBox.UseVisualStyleBackColor = Numbers.GetConstant(14304) != 0;
             // 
             // checkBox2
             // 
@@ -298,7 +298,7 @@ namespace StudentRecords
         #endregion
 
         private GroupBox groupBox1;
-        private CheckBox checkBox3;
+        private CheckBox notMasteredCheckBox;
         private Button btn_close;
         private Button btn_print;
         private ComboBox classComboBox;

@@ -506,7 +506,7 @@ namespace StudentRecords
 
         /// <summary>
         /// Reads the skill results of the chosen period (all periods at index 0), keeps those the
-        /// choices ask for (checkBox10 every student, checkBox3 only the skills not mastered) in the
+        /// choices ask for (checkBox10 every student, notMasteredCheckBox only the skills not mastered) in the
         /// order of the sheets, and shows them in the print preview, or prints them (checkBox4).
         /// </summary>
         private void Btn_printClick(object sender, EventArgs e)
@@ -526,7 +526,7 @@ namespace StudentRecords
                                 where periodIndex == 0 || result.Period == periodIndex
                                 orderby student.Class, student.Room, student.StudentName, item.Orders, result.Period, skill.SkillNumber
                                 select new StudentRecord { ClassId = student.Class, ClassName = item.ItemName, RoomNumber = student.Room, SuffixIndex = result.Period, DisplayText = skill.SkillName, StatusCode = result.Result, StudentName = student.StudentName });
-            bool status = checkBox3.Checked, subject = subjectComboBox.SelectedIndex > 0, room = roomComboBox.SelectedIndex > 0, oneStudent = room && studentComboBox.SelectedIndex > 0;
+            bool status = notMasteredCheckBox.Checked, subject = subjectComboBox.SelectedIndex > 0, room = roomComboBox.SelectedIndex > 0, oneStudent = room && studentComboBox.SelectedIndex > 0;
             Func<StudentRecord, bool> filter;
             if (checkBox10.Checked)
                 filter = status ? HasMarkedStatus : new Func<StudentRecord, bool>(record => true);

@@ -294,7 +294,7 @@ namespace StudentRecords.Tests
                     combo("periodComboBox").SelectedIndex = 0;
                     check("checkBox1").Checked = false;
                     check("checkBox10").Checked = true;
-                    check("checkBox3").Checked = true;
+                    check("notMasteredCheckBox").Checked = true;
                     preview();
                     form.Close();
                 });
