@@ -368,36 +368,36 @@ namespace StudentRecords
                 {
                     bool found = (byte)Numbers.GetConstant(20168) != 0;
                     currentDocument.Reset();
-                    currentDocument.Tooltip = skill.ItemValue;
-                    currentDocument.Subtitle = skill.SkillName;
-                    currentDocument.X = (short)skill.SkillNumber;
-                    currentDocument.Spacing = (short)(skill.SkillScope == 0 ? defaultScope : (short)skill.SkillScope);
-                    currentDocument.Y = (short)skill.SkillType;
-                    currentDocument.Caption = Convert.ToString(skill.Class);
-                    if (currentDocument.Y == 0)
+                    currentDocument.SubjectCode = skill.ItemValue;
+                    currentDocument.SkillName = skill.SkillName;
+                    currentDocument.Number = (short)skill.SkillNumber;
+                    currentDocument.Scope = (short)(skill.SkillScope == 0 ? defaultScope : (short)skill.SkillScope);
+                    currentDocument.Type = (short)skill.SkillType;
+                    currentDocument.Class = Convert.ToString(skill.Class);
+                    if (currentDocument.Type == 0)
                     {
-                        currentDocument.Y = (short)Numbers.GetConstant(20172);
+                        currentDocument.Type = (short)Numbers.GetConstant(20172);
                     }
                     byte period = (byte)skill.NPeriod;
                     switch (period - Numbers.GetConstant(20176))
                     {
                         case 0:
-                            currentDocument.Width = (short)Numbers.GetConstant(20180);
+                            currentDocument.Period1 = (short)Numbers.GetConstant(20180);
                             break;
                         case 1:
-                            currentDocument.Height = (short)Numbers.GetConstant(20184);
+                            currentDocument.Period2 = (short)Numbers.GetConstant(20184);
                             break;
                         case 2:
-                            currentDocument.MarginLeft = (short)Numbers.GetConstant(20188);
+                            currentDocument.Period3 = (short)Numbers.GetConstant(20188);
                             break;
                         case 3:
-                            currentDocument.MarginTop = (short)Numbers.GetConstant(20192);
+                            currentDocument.Period4 = (short)Numbers.GetConstant(20192);
                             break;
                     }
                     index = Numbers.GetConstant(20196);
                     while (index < documents.Count)
                     {
-                        if (documents[index].Tooltip == currentDocument.Tooltip && documents[index].Caption == currentDocument.Caption && documents[index].Subtitle == currentDocument.Subtitle)
+                        if (documents[index].SubjectCode == currentDocument.SubjectCode && documents[index].Class == currentDocument.Class && documents[index].SkillName == currentDocument.SkillName)
                         {
                             found = (byte)Numbers.GetConstant(20200) != 0;
                             break;
@@ -407,21 +407,21 @@ namespace StudentRecords
                     if (found)
                     {
                         previousDocument = documents[index];
-                        if (currentDocument.Width == Numbers.GetConstant(20208))
+                        if (currentDocument.Period1 == Numbers.GetConstant(20208))
                         {
-                            previousDocument.Width = (short)Numbers.GetConstant(20212);
+                            previousDocument.Period1 = (short)Numbers.GetConstant(20212);
                         }
-                        if (currentDocument.Height == Numbers.GetConstant(20216))
+                        if (currentDocument.Period2 == Numbers.GetConstant(20216))
                         {
-                            previousDocument.Height = (short)Numbers.GetConstant(20220);
+                            previousDocument.Period2 = (short)Numbers.GetConstant(20220);
                         }
-                        if (currentDocument.MarginLeft == Numbers.GetConstant(20224))
+                        if (currentDocument.Period3 == Numbers.GetConstant(20224))
                         {
-                            previousDocument.MarginLeft = (short)Numbers.GetConstant(20228);
+                            previousDocument.Period3 = (short)Numbers.GetConstant(20228);
                         }
-                        if (currentDocument.MarginTop == Numbers.GetConstant(20232))
+                        if (currentDocument.Period4 == Numbers.GetConstant(20232))
                         {
-                            previousDocument.MarginTop = (short)Numbers.GetConstant(20236);
+                            previousDocument.Period4 = (short)Numbers.GetConstant(20236);
                         }
                         documents[index] = previousDocument;
                     }
@@ -440,7 +440,7 @@ namespace StudentRecords
                 index = Numbers.GetConstant(20240);
                 while (index < documents.Count)
                 {
-                    accessDatabase.Cmd.CommandText = StringTable.Resolve(51419) + documents[index].Caption + StringTable.Resolve(24865) + documents[index].Tooltip + StringTable.Resolve(24865) + documents[index].X + StringTable.Resolve(24848) + documents[index].Subtitle + StringTable.Resolve(24860) + documents[index].Y + StringTable.Resolve(51476) + documents[index].Width + StringTable.Resolve(24865) + documents[index].Height + StringTable.Resolve(24865) + documents[index].MarginLeft + StringTable.Resolve(24865) + documents[index].MarginTop + StringTable.Resolve(24865) + documents[index].Spacing + StringTable.Resolve(1198);
+                    accessDatabase.Cmd.CommandText = StringTable.Resolve(51419) + documents[index].Class + StringTable.Resolve(24865) + documents[index].SubjectCode + StringTable.Resolve(24865) + documents[index].Number + StringTable.Resolve(24848) + documents[index].SkillName + StringTable.Resolve(24860) + documents[index].Type + StringTable.Resolve(51476) + documents[index].Period1 + StringTable.Resolve(24865) + documents[index].Period2 + StringTable.Resolve(24865) + documents[index].Period3 + StringTable.Resolve(24865) + documents[index].Period4 + StringTable.Resolve(24865) + documents[index].Scope + StringTable.Resolve(1198);
                     accessDatabase.Cmd.ExecuteNonQuery();
                     uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                     index += Numbers.GetConstant(20332);
@@ -491,25 +491,25 @@ namespace StudentRecords
                     while (accessDatabase.Dr.Read())
                     {
                         currentDocument.Reset();
-                        currentDocument.Caption = accessDatabase.Dr[StringTable.Resolve(52010)].ToString();
-                        currentDocument.Tooltip = accessDatabase.Dr[StringTable.Resolve(52021)].ToString();
-                        currentDocument.X = Convert.ToInt16(accessDatabase.Dr[StringTable.Resolve(52034)]);
-                        currentDocument.Subtitle = accessDatabase.Dr[StringTable.Resolve(52045)].ToString();
+                        currentDocument.Class = accessDatabase.Dr[StringTable.Resolve(52010)].ToString();
+                        currentDocument.SubjectCode = accessDatabase.Dr[StringTable.Resolve(52021)].ToString();
+                        currentDocument.Number = Convert.ToInt16(accessDatabase.Dr[StringTable.Resolve(52034)]);
+                        currentDocument.SkillName = accessDatabase.Dr[StringTable.Resolve(52045)].ToString();
                         if (accessDatabase.Dr[StringTable.Resolve(52058)].ToString() == StringTable.Resolve(9069))
                         {
-                            currentDocument.Width = (short)Numbers.GetConstant(20380);
+                            currentDocument.Period1 = (short)Numbers.GetConstant(20380);
                         }
                         if (accessDatabase.Dr[StringTable.Resolve(52073)].ToString() == StringTable.Resolve(9069))
                         {
-                            currentDocument.Height = (short)Numbers.GetConstant(20384);
+                            currentDocument.Period2 = (short)Numbers.GetConstant(20384);
                         }
                         if (accessDatabase.Dr[StringTable.Resolve(52088)].ToString() == StringTable.Resolve(9069))
                         {
-                            currentDocument.MarginLeft = (short)Numbers.GetConstant(20388);
+                            currentDocument.Period3 = (short)Numbers.GetConstant(20388);
                         }
                         if (accessDatabase.Dr[StringTable.Resolve(52103)].ToString() == StringTable.Resolve(9069))
                         {
-                            currentDocument.MarginTop = (short)Numbers.GetConstant(20392);
+                            currentDocument.Period4 = (short)Numbers.GetConstant(20392);
                         }
                         documents.Add(currentDocument);
                         uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
@@ -533,7 +533,7 @@ namespace StudentRecords
                     index = Numbers.GetConstant(20404);
                     while (index < documents.Count)
                     {
-                        if (documents[index].Caption == classText && documents[index].Tooltip == itemValue && documents[index].Subtitle == skillName && documents[index].X == skillNumber)
+                        if (documents[index].Class == classText && documents[index].SubjectCode == itemValue && documents[index].SkillName == skillName && documents[index].Number == skillNumber)
                         {
                             break;
                         }
@@ -545,7 +545,7 @@ namespace StudentRecords
                     }
                     else
                     {
-                        accessDatabase.Cmd.CommandText = StringTable.Resolve(53899) + skillResult.IdentificationNumber + StringTable.Resolve(24860) + itemValue + StringTable.Resolve(24865) + documents[index].X + StringTable.Resolve(24865) + level + StringTable.Resolve(24865) + stage + StringTable.Resolve(24865) + resultText + ", ?)";
+                        accessDatabase.Cmd.CommandText = StringTable.Resolve(53899) + skillResult.IdentificationNumber + StringTable.Resolve(24860) + itemValue + StringTable.Resolve(24865) + documents[index].Number + StringTable.Resolve(24865) + level + StringTable.Resolve(24865) + stage + StringTable.Resolve(24865) + resultText + ", ?)";
                         accessDatabase.Cmd.Parameters.Clear();
                         accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50026), skillResult.SkillNote ?? string.Empty);
                         try

@@ -25,16 +25,16 @@ namespace StudentRecords
         /// </summary>
         private struct Document2
         {
-            public string Caption;
-            public string Tooltip;
-            public string Subtitle;
-            public short X;
-            public short Y;
-            public short Spacing;
-            public short Width;
-            public short Height;
-            public short MarginLeft;
-            public short MarginTop;
+            public string Class;
+            public string SubjectCode;
+            public string SkillName;
+            public short Number;
+            public short Type;
+            public short Scope;
+            public short Period1;
+            public short Period2;
+            public short Period3;
+            public short Period4;
 
             public void Reset()
             {
