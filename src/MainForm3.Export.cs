@@ -367,37 +367,37 @@ namespace StudentRecords
                 foreach (var skill in skills)
                 {
                     bool found = (byte)Numbers.GetConstant(20168) != 0;
-                    currentDocument.Reset();
-                    currentDocument.SubjectCode = skill.ItemValue;
-                    currentDocument.SkillName = skill.SkillName;
-                    currentDocument.Number = (short)skill.SkillNumber;
-                    currentDocument.Scope = (short)(skill.SkillScope == 0 ? defaultScope : (short)skill.SkillScope);
-                    currentDocument.Type = (short)skill.SkillType;
-                    currentDocument.Class = Convert.ToString(skill.Class);
-                    if (currentDocument.Type == 0)
+                    currentEntry.Reset();
+                    currentEntry.SubjectCode = skill.ItemValue;
+                    currentEntry.SkillName = skill.SkillName;
+                    currentEntry.Number = (short)skill.SkillNumber;
+                    currentEntry.Scope = (short)(skill.SkillScope == 0 ? defaultScope : (short)skill.SkillScope);
+                    currentEntry.Type = (short)skill.SkillType;
+                    currentEntry.Class = Convert.ToString(skill.Class);
+                    if (currentEntry.Type == 0)
                     {
-                        currentDocument.Type = (short)Numbers.GetConstant(20172);
+                        currentEntry.Type = (short)Numbers.GetConstant(20172);
                     }
                     byte period = (byte)skill.NPeriod;
                     switch (period - Numbers.GetConstant(20176))
                     {
                         case 0:
-                            currentDocument.Period1 = (short)Numbers.GetConstant(20180);
+                            currentEntry.Period1 = (short)Numbers.GetConstant(20180);
                             break;
                         case 1:
-                            currentDocument.Period2 = (short)Numbers.GetConstant(20184);
+                            currentEntry.Period2 = (short)Numbers.GetConstant(20184);
                             break;
                         case 2:
-                            currentDocument.Period3 = (short)Numbers.GetConstant(20188);
+                            currentEntry.Period3 = (short)Numbers.GetConstant(20188);
                             break;
                         case 3:
-                            currentDocument.Period4 = (short)Numbers.GetConstant(20192);
+                            currentEntry.Period4 = (short)Numbers.GetConstant(20192);
                             break;
                     }
                     index = Numbers.GetConstant(20196);
-                    while (index < documents.Count)
+                    while (index < skillEntries.Count)
                     {
-                        if (documents[index].SubjectCode == currentDocument.SubjectCode && documents[index].Class == currentDocument.Class && documents[index].SkillName == currentDocument.SkillName)
+                        if (skillEntries[index].SubjectCode == currentEntry.SubjectCode && skillEntries[index].Class == currentEntry.Class && skillEntries[index].SkillName == currentEntry.SkillName)
                         {
                             found = (byte)Numbers.GetConstant(20200) != 0;
                             break;
@@ -406,41 +406,41 @@ namespace StudentRecords
                     }
                     if (found)
                     {
-                        previousDocument = documents[index];
-                        if (currentDocument.Period1 == Numbers.GetConstant(20208))
+                        storedEntry = skillEntries[index];
+                        if (currentEntry.Period1 == Numbers.GetConstant(20208))
                         {
-                            previousDocument.Period1 = (short)Numbers.GetConstant(20212);
+                            storedEntry.Period1 = (short)Numbers.GetConstant(20212);
                         }
-                        if (currentDocument.Period2 == Numbers.GetConstant(20216))
+                        if (currentEntry.Period2 == Numbers.GetConstant(20216))
                         {
-                            previousDocument.Period2 = (short)Numbers.GetConstant(20220);
+                            storedEntry.Period2 = (short)Numbers.GetConstant(20220);
                         }
-                        if (currentDocument.Period3 == Numbers.GetConstant(20224))
+                        if (currentEntry.Period3 == Numbers.GetConstant(20224))
                         {
-                            previousDocument.Period3 = (short)Numbers.GetConstant(20228);
+                            storedEntry.Period3 = (short)Numbers.GetConstant(20228);
                         }
-                        if (currentDocument.Period4 == Numbers.GetConstant(20232))
+                        if (currentEntry.Period4 == Numbers.GetConstant(20232))
                         {
-                            previousDocument.Period4 = (short)Numbers.GetConstant(20236);
+                            storedEntry.Period4 = (short)Numbers.GetConstant(20236);
                         }
-                        documents[index] = previousDocument;
+                        skillEntries[index] = storedEntry;
                     }
                     else
                     {
-                        documents.Add(currentDocument);
+                        skillEntries.Add(currentEntry);
                     }
                     uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                 }
 
                 uiContext.Post(new SendOrPostCallback(SetMaximumToRecordCount), null);
-                uiContext.Post(new SendOrPostCallback(SetMaximumToDocumentCount), null);
+                uiContext.Post(new SendOrPostCallback(SetMaximumToSkillEntryCount), null);
                 uiContext.Post(new SendOrPostCallback(ResetProgress), null);
                 uiContext.Post(new SendOrPostCallback(ShowExportingSkills), null);
 
                 index = Numbers.GetConstant(20240);
-                while (index < documents.Count)
+                while (index < skillEntries.Count)
                 {
-                    accessDatabase.Cmd.CommandText = StringTable.Resolve(51419) + documents[index].Class + StringTable.Resolve(24865) + documents[index].SubjectCode + StringTable.Resolve(24865) + documents[index].Number + StringTable.Resolve(24848) + documents[index].SkillName + StringTable.Resolve(24860) + documents[index].Type + StringTable.Resolve(51476) + documents[index].Period1 + StringTable.Resolve(24865) + documents[index].Period2 + StringTable.Resolve(24865) + documents[index].Period3 + StringTable.Resolve(24865) + documents[index].Period4 + StringTable.Resolve(24865) + documents[index].Scope + StringTable.Resolve(1198);
+                    accessDatabase.Cmd.CommandText = StringTable.Resolve(51419) + skillEntries[index].Class + StringTable.Resolve(24865) + skillEntries[index].SubjectCode + StringTable.Resolve(24865) + skillEntries[index].Number + StringTable.Resolve(24848) + skillEntries[index].SkillName + StringTable.Resolve(24860) + skillEntries[index].Type + StringTable.Resolve(51476) + skillEntries[index].Period1 + StringTable.Resolve(24865) + skillEntries[index].Period2 + StringTable.Resolve(24865) + skillEntries[index].Period3 + StringTable.Resolve(24865) + skillEntries[index].Period4 + StringTable.Resolve(24865) + skillEntries[index].Scope + StringTable.Resolve(1198);
                     accessDatabase.Cmd.ExecuteNonQuery();
                     uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                     index += Numbers.GetConstant(20332);
@@ -462,7 +462,7 @@ namespace StudentRecords
                 accessDatabase.Cmd.CommandText = StringTable.Resolve(51602) + level + StringTable.Resolve(51683) + stage + StringTable.Resolve(1335);
                 accessDatabase.Cmd.ExecuteNonQuery();
 
-                if (documents.Count == 0)
+                if (skillEntries.Count == 0)
                 {
                     ItemSyncJob syncJob = new ItemSyncJob();
                     syncJob.parentBinding = maxBinding;
@@ -490,28 +490,28 @@ namespace StudentRecords
                     accessDatabase.Dr = accessDatabase.Cmd.ExecuteReader();
                     while (accessDatabase.Dr.Read())
                     {
-                        currentDocument.Reset();
-                        currentDocument.Class = accessDatabase.Dr[StringTable.Resolve(52010)].ToString();
-                        currentDocument.SubjectCode = accessDatabase.Dr[StringTable.Resolve(52021)].ToString();
-                        currentDocument.Number = Convert.ToInt16(accessDatabase.Dr[StringTable.Resolve(52034)]);
-                        currentDocument.SkillName = accessDatabase.Dr[StringTable.Resolve(52045)].ToString();
+                        currentEntry.Reset();
+                        currentEntry.Class = accessDatabase.Dr[StringTable.Resolve(52010)].ToString();
+                        currentEntry.SubjectCode = accessDatabase.Dr[StringTable.Resolve(52021)].ToString();
+                        currentEntry.Number = Convert.ToInt16(accessDatabase.Dr[StringTable.Resolve(52034)]);
+                        currentEntry.SkillName = accessDatabase.Dr[StringTable.Resolve(52045)].ToString();
                         if (accessDatabase.Dr[StringTable.Resolve(52058)].ToString() == StringTable.Resolve(9069))
                         {
-                            currentDocument.Period1 = (short)Numbers.GetConstant(20380);
+                            currentEntry.Period1 = (short)Numbers.GetConstant(20380);
                         }
                         if (accessDatabase.Dr[StringTable.Resolve(52073)].ToString() == StringTable.Resolve(9069))
                         {
-                            currentDocument.Period2 = (short)Numbers.GetConstant(20384);
+                            currentEntry.Period2 = (short)Numbers.GetConstant(20384);
                         }
                         if (accessDatabase.Dr[StringTable.Resolve(52088)].ToString() == StringTable.Resolve(9069))
                         {
-                            currentDocument.Period3 = (short)Numbers.GetConstant(20388);
+                            currentEntry.Period3 = (short)Numbers.GetConstant(20388);
                         }
                         if (accessDatabase.Dr[StringTable.Resolve(52103)].ToString() == StringTable.Resolve(9069))
                         {
-                            currentDocument.Period4 = (short)Numbers.GetConstant(20392);
+                            currentEntry.Period4 = (short)Numbers.GetConstant(20392);
                         }
-                        documents.Add(currentDocument);
+                        skillEntries.Add(currentEntry);
                         uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                     }
                     accessDatabase.Dr.Close();
@@ -531,21 +531,21 @@ namespace StudentRecords
                     int skillNumber = skillResult.SkillNumber;
                     string resultText = skillResult.Result == 0 ? StringTable.Resolve(53896) : StringTable.Resolve(9069);
                     index = Numbers.GetConstant(20404);
-                    while (index < documents.Count)
+                    while (index < skillEntries.Count)
                     {
-                        if (documents[index].Class == classText && documents[index].SubjectCode == itemValue && documents[index].SkillName == skillName && documents[index].Number == skillNumber)
+                        if (skillEntries[index].Class == classText && skillEntries[index].SubjectCode == itemValue && skillEntries[index].SkillName == skillName && skillEntries[index].Number == skillNumber)
                         {
                             break;
                         }
                         index += Numbers.GetConstant(20408);
                     }
-                    if (index >= documents.Count)
+                    if (index >= skillEntries.Count)
                     {
                         uiContext.Post(new SendOrPostCallback(AdvanceProgress), null);
                     }
                     else
                     {
-                        accessDatabase.Cmd.CommandText = StringTable.Resolve(53899) + skillResult.IdentificationNumber + StringTable.Resolve(24860) + itemValue + StringTable.Resolve(24865) + documents[index].Number + StringTable.Resolve(24865) + level + StringTable.Resolve(24865) + stage + StringTable.Resolve(24865) + resultText + ", ?)";
+                        accessDatabase.Cmd.CommandText = StringTable.Resolve(53899) + skillResult.IdentificationNumber + StringTable.Resolve(24860) + itemValue + StringTable.Resolve(24865) + skillEntries[index].Number + StringTable.Resolve(24865) + level + StringTable.Resolve(24865) + stage + StringTable.Resolve(24865) + resultText + ", ?)";
                         accessDatabase.Cmd.Parameters.Clear();
                         accessDatabase.Cmd.Parameters.AddWithValue(StringTable.Resolve(50026), skillResult.SkillNote ?? string.Empty);
                         try

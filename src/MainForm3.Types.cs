@@ -23,7 +23,7 @@ namespace StudentRecords
         /// One skill of a subject of a class: class, subject code, skill name, skill number, type,
         /// scope, and a flag per period (1 = taught in it).
         /// </summary>
-        private struct Document2
+        private struct SkillEntry
         {
             public string Class;
             public string SubjectCode;
@@ -38,7 +38,7 @@ namespace StudentRecords
 
             public void Reset()
             {
-                this = new Document2();
+                this = new SkillEntry();
             }
         }
 

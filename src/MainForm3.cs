@@ -14,8 +14,8 @@ namespace StudentRecords
     {
         private readonly string[] localizedStrings;
         private Record selectedRecord;
-        private Document2 currentDocument, previousDocument;
-        private readonly List<Document2> documents;
+        private SkillEntry currentEntry, storedEntry;
+        private readonly List<SkillEntry> skillEntries;
         private readonly List<Record> records;
         private AccessDataBase accessDatabase;
         private readonly OpenFileDialog openFileDialog;
@@ -70,7 +70,7 @@ namespace StudentRecords
                 StringTable.Resolve(57148)
             };
 
-            documents = new List<Document2>();
+            skillEntries = new List<SkillEntry>();
             records = new List<Record>();
             openFileDialog = new OpenFileDialog();
             InitializeComponent();
@@ -268,7 +268,7 @@ namespace StudentRecords
         private void SetMaximumToSkillCount(object state) { progressBar.Maximum = CountSchoolRows(data => data.Skills.Count()); }
         private void ShowPreparingSkills(object state) { messageLabel.Text = "جاري تجهيز المهارات..."; }
         private void SetMaximumToRecordCount(object state) { progressBar.Maximum = records.Count; }
-        private void SetMaximumToDocumentCount(object state) { progressBar.Maximum = documents.Count; }
+        private void SetMaximumToSkillEntryCount(object state) { progressBar.Maximum = skillEntries.Count; }
         private void ShowExportingSkills(object state) { messageLabel.Text = "جاري تصدير المهارات..."; }
         private void ShowReadingSkills(object state) { messageLabel.Text = "جاري قراءة المهارات من ملف الوزارة..."; }
         private void ShowExportingSkillResults(object state) { messageLabel.Text = "جاري تصدير نتائج المهارات..."; }
