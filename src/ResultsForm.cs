@@ -53,11 +53,11 @@ namespace StudentRecords
         private System.Windows.Forms.Label noteLabel;
         private System.Windows.Forms.Timer workerTimer;
         private System.Windows.Forms.CheckBox failuresFileCheckBox;
-        private System.Windows.Forms.Label captionLabel1;
-        private System.Windows.Forms.Label captionLabel2;
-        private System.Windows.Forms.Label captionLabel3;
-        private System.Windows.Forms.Label captionLabel4;
-        private System.Windows.Forms.Label captionLabel5;
+        private System.Windows.Forms.Label roomLabel;
+        private System.Windows.Forms.Label periodLabel;
+        private System.Windows.Forms.Label studentLabel;
+        private System.Windows.Forms.Label subjectLabel;
+        private System.Windows.Forms.Label classLabel;
         private System.Windows.Forms.ErrorProvider errorProvider;
 
         public ResultsForm()
@@ -446,11 +446,11 @@ namespace StudentRecords
             progressBar = new System.Windows.Forms.ProgressBar();
             classComboBox = new System.Windows.Forms.ComboBox();
             optionsGroupBox = new System.Windows.Forms.GroupBox();
-            captionLabel5 = new System.Windows.Forms.Label();
-            captionLabel4 = new System.Windows.Forms.Label();
-            captionLabel3 = new System.Windows.Forms.Label();
-            captionLabel2 = new System.Windows.Forms.Label();
-            captionLabel1 = new System.Windows.Forms.Label();
+            classLabel = new System.Windows.Forms.Label();
+            subjectLabel = new System.Windows.Forms.Label();
+            studentLabel = new System.Windows.Forms.Label();
+            periodLabel = new System.Windows.Forms.Label();
+            roomLabel = new System.Windows.Forms.Label();
             failuresFileCheckBox = new System.Windows.Forms.CheckBox();
             studentComboBox = new System.Windows.Forms.ComboBox();
             allCheckBox = new System.Windows.Forms.CheckBox();
@@ -516,11 +516,11 @@ namespace StudentRecords
             // 
             // optionsGroupBox
             // 
-            optionsGroupBox.Controls.Add(captionLabel5);
-            optionsGroupBox.Controls.Add(captionLabel4);
-            optionsGroupBox.Controls.Add(captionLabel3);
-            optionsGroupBox.Controls.Add(captionLabel2);
-            optionsGroupBox.Controls.Add(captionLabel1);
+            optionsGroupBox.Controls.Add(classLabel);
+            optionsGroupBox.Controls.Add(subjectLabel);
+            optionsGroupBox.Controls.Add(studentLabel);
+            optionsGroupBox.Controls.Add(periodLabel);
+            optionsGroupBox.Controls.Add(roomLabel);
             optionsGroupBox.Controls.Add(failuresFileCheckBox);
             optionsGroupBox.Controls.Add(studentComboBox);
             optionsGroupBox.Controls.Add(allCheckBox);
@@ -535,55 +535,55 @@ namespace StudentRecords
             optionsGroupBox.TabIndex = Numbers.GetConstant(36921);
             optionsGroupBox.TabStop = Numbers.GetConstant(36925) != 0;
             // 
-            // captionLabel5
+            // classLabel
             // 
-            captionLabel5.BackColor = System.Drawing.Color.Transparent;
-            captionLabel5.Location = new System.Drawing.Point(Numbers.GetConstant(36929), Numbers.GetConstant(36933));
-            captionLabel5.Name = StringTable.Resolve(32509);
-            captionLabel5.Size = new System.Drawing.Size(Numbers.GetConstant(36937), Numbers.GetConstant(36941));
-            captionLabel5.TabIndex = Numbers.GetConstant(36945);
-            captionLabel5.Text = StringTable.Resolve(37555);
-            captionLabel5.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(36949);
+            classLabel.BackColor = System.Drawing.Color.Transparent;
+            classLabel.Location = new System.Drawing.Point(Numbers.GetConstant(36929), Numbers.GetConstant(36933));
+            classLabel.Name = StringTable.Resolve(32509);
+            classLabel.Size = new System.Drawing.Size(Numbers.GetConstant(36937), Numbers.GetConstant(36941));
+            classLabel.TabIndex = Numbers.GetConstant(36945);
+            classLabel.Text = StringTable.Resolve(37555);
+            classLabel.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(36949);
             // 
-            // captionLabel4
+            // subjectLabel
             // 
-            captionLabel4.BackColor = System.Drawing.Color.Transparent;
-            captionLabel4.Location = new System.Drawing.Point(Numbers.GetConstant(36953), Numbers.GetConstant(36957));
-            captionLabel4.Name = StringTable.Resolve(32483);
-            captionLabel4.Size = new System.Drawing.Size(Numbers.GetConstant(36961), Numbers.GetConstant(36965));
-            captionLabel4.TabIndex = Numbers.GetConstant(36969);
-            captionLabel4.Text = StringTable.Resolve(37605);
-            captionLabel4.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(36973);
+            subjectLabel.BackColor = System.Drawing.Color.Transparent;
+            subjectLabel.Location = new System.Drawing.Point(Numbers.GetConstant(36953), Numbers.GetConstant(36957));
+            subjectLabel.Name = StringTable.Resolve(32483);
+            subjectLabel.Size = new System.Drawing.Size(Numbers.GetConstant(36961), Numbers.GetConstant(36965));
+            subjectLabel.TabIndex = Numbers.GetConstant(36969);
+            subjectLabel.Text = StringTable.Resolve(37605);
+            subjectLabel.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(36973);
             // 
-            // captionLabel3
+            // studentLabel
             // 
-            captionLabel3.BackColor = System.Drawing.Color.Transparent;
-            captionLabel3.Location = new System.Drawing.Point(Numbers.GetConstant(36977), Numbers.GetConstant(36981));
-            captionLabel3.Name = StringTable.Resolve(32496);
-            captionLabel3.Size = new System.Drawing.Size(Numbers.GetConstant(36985), Numbers.GetConstant(36989));
-            captionLabel3.TabIndex = Numbers.GetConstant(36993);
-            captionLabel3.Text = StringTable.Resolve(37630);
-            captionLabel3.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(36997);
+            studentLabel.BackColor = System.Drawing.Color.Transparent;
+            studentLabel.Location = new System.Drawing.Point(Numbers.GetConstant(36977), Numbers.GetConstant(36981));
+            studentLabel.Name = StringTable.Resolve(32496);
+            studentLabel.Size = new System.Drawing.Size(Numbers.GetConstant(36985), Numbers.GetConstant(36989));
+            studentLabel.TabIndex = Numbers.GetConstant(36993);
+            studentLabel.Text = StringTable.Resolve(37630);
+            studentLabel.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(36997);
             // 
-            // captionLabel2
+            // periodLabel
             // 
-            captionLabel2.BackColor = System.Drawing.Color.Transparent;
-            captionLabel2.Location = new System.Drawing.Point(Numbers.GetConstant(37001), Numbers.GetConstant(37005));
-            captionLabel2.Name = StringTable.Resolve(14665);
-            captionLabel2.Size = new System.Drawing.Size(Numbers.GetConstant(37009), Numbers.GetConstant(37013));
-            captionLabel2.TabIndex = Numbers.GetConstant(37017);
-            captionLabel2.Text = StringTable.Resolve(37653);
-            captionLabel2.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(37021);
+            periodLabel.BackColor = System.Drawing.Color.Transparent;
+            periodLabel.Location = new System.Drawing.Point(Numbers.GetConstant(37001), Numbers.GetConstant(37005));
+            periodLabel.Name = StringTable.Resolve(14665);
+            periodLabel.Size = new System.Drawing.Size(Numbers.GetConstant(37009), Numbers.GetConstant(37013));
+            periodLabel.TabIndex = Numbers.GetConstant(37017);
+            periodLabel.Text = StringTable.Resolve(37653);
+            periodLabel.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(37021);
             // 
-            // captionLabel1
+            // roomLabel
             // 
-            captionLabel1.BackColor = System.Drawing.Color.Transparent;
-            captionLabel1.Location = new System.Drawing.Point(Numbers.GetConstant(37025), Numbers.GetConstant(37029));
-            captionLabel1.Name = StringTable.Resolve(14705);
-            captionLabel1.Size = new System.Drawing.Size(Numbers.GetConstant(37033), Numbers.GetConstant(37037));
-            captionLabel1.TabIndex = Numbers.GetConstant(37041);
-            captionLabel1.Text = StringTable.Resolve(37580);
-            captionLabel1.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(37045);
+            roomLabel.BackColor = System.Drawing.Color.Transparent;
+            roomLabel.Location = new System.Drawing.Point(Numbers.GetConstant(37025), Numbers.GetConstant(37029));
+            roomLabel.Name = StringTable.Resolve(14705);
+            roomLabel.Size = new System.Drawing.Size(Numbers.GetConstant(37033), Numbers.GetConstant(37037));
+            roomLabel.TabIndex = Numbers.GetConstant(37041);
+            roomLabel.Text = StringTable.Resolve(37580);
+            roomLabel.TextAlign = (System.Drawing.ContentAlignment)Numbers.GetConstant(37045);
             // 
             // failuresFileCheckBox
             // 
