@@ -39,22 +39,22 @@ namespace StudentRecords
 
 		private static string GetFreeDatabaseName()
 		{
-			int num = ValueLookup.GetConstant(21829);
-			while (System.IO.File.Exists(string.Concat(StringTable.Resolve(14019), num, StringTable.Resolve(14028))))
+			int fileNumber = ValueLookup.GetConstant(21829);
+			while (System.IO.File.Exists(string.Concat(StringTable.Resolve(14019), fileNumber, StringTable.Resolve(14028))))
 			{
-				num += ValueLookup.GetConstant(21833);
+				fileNumber += ValueLookup.GetConstant(21833);
 			}
-			return string.Concat(StringTable.Resolve(14019), num, StringTable.Resolve(14028));
+			return string.Concat(StringTable.Resolve(14019), fileNumber, StringTable.Resolve(14028));
 		}
 
 		private void OnFormLoad(object sender, EventArgs e)
 		{
 			schoolLogins = new Dictionary<string, string>();
-			int num = ValueLookup.GetConstant(21837);
-			while (num < Functions.MainFunctions.LoginDetails.Count)
+			int i = ValueLookup.GetConstant(21837);
+			while (i < Functions.MainFunctions.LoginDetails.Count)
 			{
-				existingListBox.Items.Add(Functions.MainFunctions.LoginDetails[num].SchoolLogin);
-				num += ValueLookup.GetConstant(21841);
+				existingListBox.Items.Add(Functions.MainFunctions.LoginDetails[i].SchoolLogin);
+				i += ValueLookup.GetConstant(21841);
 			}
 		}
 
@@ -76,20 +76,20 @@ namespace StudentRecords
 			pollTimer.Enabled = ValueLookup.GetConstant(21853) != 0;
 			if (session.ErrorTypes == Functions.MainFunctions.ErrorsTypes.NoError)
 			{
-				int num = ValueLookup.GetConstant(21857);
-				while (num < existingListBox.Items.Count)
+				int existingIndex = ValueLookup.GetConstant(21857);
+				while (existingIndex < existingListBox.Items.Count)
 				{
-					schoolLogins.Remove(existingListBox.Items[num].ToString());
-					num += ValueLookup.GetConstant(21861);
+					schoolLogins.Remove(existingListBox.Items[existingIndex].ToString());
+					existingIndex += ValueLookup.GetConstant(21861);
 				}
 				if (schoolLogins.Count > ValueLookup.GetConstant(21865))
 				{
 					availableListBox.Items.Clear();
-					int num2 = ValueLookup.GetConstant(21869);
-					while (num2 < schoolLogins.Count)
+					int availableIndex = ValueLookup.GetConstant(21869);
+					while (availableIndex < schoolLogins.Count)
 					{
-						availableListBox.Items.Add(System.Linq.Enumerable.ToArray(schoolLogins.Keys)[num2]);
-						num2 += ValueLookup.GetConstant(21873);
+						availableListBox.Items.Add(System.Linq.Enumerable.ToArray(schoolLogins.Keys)[availableIndex]);
+						availableIndex += ValueLookup.GetConstant(21873);
 					}
 				}
 				else
@@ -113,24 +113,24 @@ namespace StudentRecords
 				return;
 			}
 			int selectedIndex = availableListBox.SelectedIndex;
-			string text = GetFreeDatabaseName();
-			string text2 = availableListBox.Items[selectedIndex].ToString();
-			string text3 = schoolLogins[text2];
-			Functions.MainFunctions.LoginDetail.SchoolLogin = text2;
+			string databaseName = GetFreeDatabaseName();
+			string schoolLogin = availableListBox.Items[selectedIndex].ToString();
+			string text3 = schoolLogins[schoolLogin];
+			Functions.MainFunctions.LoginDetail.SchoolLogin = schoolLogin;
 			Functions.MainFunctions.LoginDetail.Navigate = text3;
-			Functions.MainFunctions.LoginDetail.DataBaseName = text;
+			Functions.MainFunctions.LoginDetail.DataBaseName = databaseName;
 			AppDatabase.Startup.Query.Cmd.Parameters.Clear();
 			AppDatabase.Startup.Query.Cmd.CommandText = StringTable.Resolve(13915) + StringTable.Resolve(13972);
 			AppDatabase.Startup.Query.Cmd.Parameters.AddWithValue(StringTable.Resolve(14004), AppDatabase.Hashing.EncryptToBytes(text3));
-			AppDatabase.Startup.Query.Cmd.Parameters.AddWithValue("SchoolLogin", text2);
-			AppDatabase.Startup.Query.Cmd.Parameters.AddWithValue("DataBaseName", text);
+			AppDatabase.Startup.Query.Cmd.Parameters.AddWithValue("SchoolLogin", schoolLogin);
+			AppDatabase.Startup.Query.Cmd.Parameters.AddWithValue("DataBaseName", databaseName);
 			try
 			{
 				AppDatabase.Startup.Query.Cmd.ExecuteNonQuery();
 				Functions.MainFunctions.LoginDetails.Add(Functions.MainFunctions.LoginDetail);
-				System.IO.File.Copy(StringTable.Resolve(210), text);
+				System.IO.File.Copy(StringTable.Resolve(210), databaseName);
 				availableListBox.Items.RemoveAt(selectedIndex);
-				schoolLogins.Remove(text2);
+				schoolLogins.Remove(schoolLogin);
 				AppDatabase.Startup.ShowSuccess();
 			}
 			catch (Exception exception)
