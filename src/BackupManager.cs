@@ -78,21 +78,21 @@ namespace StudentRecords
                     ((IDisposable)binaryReader).Dispose();
                 }
             }
-            List<string> list = Directory.GetFiles(StringTable.Resolve(24), StringTable.Resolve(37)).ToList<string>();
-            int num = 0;
+            List<string> backupFiles = Directory.GetFiles(StringTable.Resolve(24), StringTable.Resolve(37)).ToList<string>();
+            int index = 0;
             // The index only advances when nothing is removed, because RemoveAt shifts the next
             // entry into the current slot.
-            while (num < BackupManager.backupEntries.Count)
+            while (index < BackupManager.backupEntries.Count)
             {
                 // Entries whose file is no longer in the backup folder are dropped, so the index
                 // never lists a missing file after a save.
-                if (!list.Contains(BackupManager.backupEntries[num].FileName))
+                if (!backupFiles.Contains(BackupManager.backupEntries[index].FileName))
                 {
-                    BackupManager.backupEntries.RemoveAt(num);
+                    BackupManager.backupEntries.RemoveAt(index);
                 }
                 else
                 {
-                    num += 1;
+                    index += 1;
                 }
             }
             // The new backup is appended only after pruning, so its own file must already exist in
@@ -130,17 +130,17 @@ namespace StudentRecords
         /// </summary>
         public static bool CreateBackup(bool reopenDatabase = false, string backupFileName = null)
         {
-            string text;
-            string text2 = null;
+            string fileName;
+            string backupFolder = null;
             BackupManager.BackupFilePath = null;
             if (string.IsNullOrEmpty(backupFileName))
             {
-                text2 = StringTable.Resolve(24);
-                string text3 = DateTime.Now.ToString(StringTable.Resolve(48), CultureInfo.CreateSpecificCulture(StringTable.Resolve(77)));
-                text = StringTable.Resolve(82) + text3 + StringTable.Resolve(97);
+                backupFolder = StringTable.Resolve(24);
+                string timeStamp = DateTime.Now.ToString(StringTable.Resolve(48), CultureInfo.CreateSpecificCulture(StringTable.Resolve(77)));
+                fileName = StringTable.Resolve(82) + timeStamp + StringTable.Resolve(97);
                 try
                 {
-                    BackupManager.BackupFilePath = text;
+                    BackupManager.BackupFilePath = fileName;
                     // The counts are taken while the context is still open; if counting fails,
                     // BackupFilePath is cleared so that no index entry is written for this backup.
                     BackupManager.StudentCount = AppDatabase.Context.StudentsInfos.Count();
@@ -155,13 +155,13 @@ namespace StudentRecords
             {
                 // A caller-supplied file name leaves BackupFilePath null, so such backups are
                 // never added to the index.
-                text = backupFileName;
+                fileName = backupFileName;
             }
             // The database connections are closed before the dialog copies the database files, and
             // they are reopened only when reopenDatabase is set.
             AppDatabase.Startup.DisposeMainContext();
             AppDatabase.Startup.CloseDatabase();
-            List<string> list = new List<string>();
+            List<string> databaseFiles = new List<string>();
             for (int i = 0; i < Functions.MainFunctions.LoginDetails.Count; i++)
             {
                 Functions.MainFunctions.LoginDetailStruct loginDetailStruct = Functions.MainFunctions.LoginDetails[i];
@@ -169,13 +169,13 @@ namespace StudentRecords
                 // path is always appended after them.
                 if (File.Exists(loginDetailStruct.DataBaseName))
                 {
-                    List<string> list2 = list;
+                    List<string> list2 = databaseFiles;
                     Functions.MainFunctions.LoginDetailStruct loginDetailStruct2 = Functions.MainFunctions.LoginDetails[i];
                     list2.Add(loginDetailStruct2.DataBaseName);
                 }
             }
-            list.Add(StringTable.Resolve(106));
-            BackupForm backupForm = new BackupForm(text, list, (int)Functions.MainFunctions.CountBackup, text2);
+            databaseFiles.Add(StringTable.Resolve(106));
+            BackupForm backupForm = new BackupForm(fileName, databaseFiles, (int)Functions.MainFunctions.CountBackup, backupFolder);
             try
             {
                 backupForm.ShowDialog();
