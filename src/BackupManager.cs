@@ -169,9 +169,7 @@ namespace StudentRecords
                 // path is always appended after them.
                 if (File.Exists(loginDetailStruct.DataBaseName))
                 {
-                    List<string> list2 = databaseFiles;
-                    Functions.MainFunctions.LoginDetailStruct loginDetailStruct2 = Functions.MainFunctions.LoginDetails[i];
-                    list2.Add(loginDetailStruct2.DataBaseName);
+                    databaseFiles.Add(loginDetailStruct.DataBaseName);
                 }
             }
             databaseFiles.Add(StringTable.Resolve(106));
@@ -210,8 +208,7 @@ namespace StudentRecords
                 string[] files = Directory.GetFiles(StringTable.Resolve(24), StringTable.Resolve(37));
                 for (int i = 0; i < files.Length; i += 1)
                 {
-                    string text = files[i];
-                    Functions.MainFunctions.TryToDeleteFile(text);
+                    Functions.MainFunctions.TryToDeleteFile(files[i]);
                 }
             }
             catch
