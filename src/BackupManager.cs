@@ -75,7 +75,7 @@ namespace StudentRecords
             {
                 if (binaryReader != null)
                 {
-                    ((IDisposable)binaryReader).Dispose();
+                    binaryReader.Dispose();
                 }
             }
             List<string> backupFiles = Directory.GetFiles(StringTable.Resolve(24), StringTable.Resolve(37)).ToList<string>();
@@ -119,7 +119,7 @@ namespace StudentRecords
             {
                 if (binaryWriter != null)
                 {
-                    ((IDisposable)binaryWriter).Dispose();
+                    binaryWriter.Dispose();
                 }
             }
         }
@@ -173,7 +173,7 @@ namespace StudentRecords
                 }
             }
             databaseFiles.Add(StringTable.Resolve(106));
-            BackupForm backupForm = new BackupForm(fileName, databaseFiles, (int)Functions.MainFunctions.CountBackup, backupFolder);
+            BackupForm backupForm = new BackupForm(fileName, databaseFiles, Functions.MainFunctions.CountBackup, backupFolder);
             try
             {
                 backupForm.ShowDialog();
@@ -182,7 +182,7 @@ namespace StudentRecords
             {
                 if (backupForm != null)
                 {
-                    ((IDisposable)backupForm).Dispose();
+                    backupForm.Dispose();
                 }
             }
             if (reopenDatabase)
