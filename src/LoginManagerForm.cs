@@ -21,7 +21,7 @@ namespace StudentRecords
         private System.ComponentModel.IContainer components;
 	    private System.Windows.Forms.ListBox lstUsers;
 
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label lblDeleteAccount;
         private System.Windows.Forms.GroupBox BlockMain;
 	  
         private System.Windows.Forms.Button cmdDelete;
@@ -99,7 +99,7 @@ namespace StudentRecords
 		private void InitializeComponent()
 		{
             this.lstUsers = new System.Windows.Forms.ListBox();
-            this.label2 = new System.Windows.Forms.Label();
+            this.lblDeleteAccount = new System.Windows.Forms.Label();
             this.BlockMain = new System.Windows.Forms.GroupBox();
             this.cmdDelete = new System.Windows.Forms.Button();
             this.BlockMain.SuspendLayout();
@@ -114,21 +114,21 @@ namespace StudentRecords
             this.lstUsers.Size = new System.Drawing.Size(327, 193);
             this.lstUsers.TabIndex = 0;
             //
-            //Label2
+            //lblDeleteAccount
             //
-            this.label2.Font = new System.Drawing.Font("Tahoma", 9.75f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(178)));
-            this.label2.Location = new System.Drawing.Point(7, 217);
-            this.label2.Name = "Label2";
-            this.label2.Size = new System.Drawing.Size(327, 23);
-            this.label2.TabIndex = 2;
-            this.label2.Text = "حذف حساب مستخدم النظام";
-            this.label2.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.lblDeleteAccount.Font = new System.Drawing.Font("Tahoma", 9.75f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(178)));
+            this.lblDeleteAccount.Location = new System.Drawing.Point(7, 217);
+            this.lblDeleteAccount.Name = "Label2";
+            this.lblDeleteAccount.Size = new System.Drawing.Size(327, 23);
+            this.lblDeleteAccount.TabIndex = 2;
+            this.lblDeleteAccount.Text = "حذف حساب مستخدم النظام";
+            this.lblDeleteAccount.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             //
             //BlockMain
             //
             this.BlockMain.Controls.Add(this.cmdDelete);
             this.BlockMain.Controls.Add(this.lstUsers);
-            this.BlockMain.Controls.Add(this.label2);
+            this.BlockMain.Controls.Add(this.lblDeleteAccount);
             this.BlockMain.Location = new System.Drawing.Point(8, 9);
             this.BlockMain.Name = "BlockMain";
             this.BlockMain.Size = new System.Drawing.Size(341, 278);
