@@ -39,7 +39,7 @@ namespace StudentRecords
             this.notMasteredCheckBox = new System.Windows.Forms.CheckBox();
             this.checkBox2 = new System.Windows.Forms.CheckBox();
             this.checkBox4 = new System.Windows.Forms.CheckBox();
-            this.checkBox1 = new System.Windows.Forms.CheckBox();
+            this.perStudentCheckBox = new System.Windows.Forms.CheckBox();
             this.studentComboBox = new System.Windows.Forms.ComboBox();
             this.checkBox10 = new System.Windows.Forms.CheckBox();
             this.btn_close = new System.Windows.Forms.Button();
@@ -66,7 +66,7 @@ namespace StudentRecords
             this.groupBox1.Controls.Add(this.notMasteredCheckBox);
             this.groupBox1.Controls.Add(this.checkBox2);
             this.groupBox1.Controls.Add(this.checkBox4);
-            this.groupBox1.Controls.Add(this.checkBox1);
+            this.groupBox1.Controls.Add(this.perStudentCheckBox);
             this.groupBox1.Controls.Add(this.studentComboBox);
             this.groupBox1.Controls.Add(this.checkBox10);
             this.groupBox1.Controls.Add(this.btn_close);
@@ -161,14 +161,14 @@ namespace StudentRecords
             this.checkBox4.Text = StringTable.Resolve(37815);
             this.checkBox4.UseVisualStyleBackColor = Numbers.GetConstant(14360) != 0;
             // 
-            // checkBox1
+            // perStudentCheckBox
             // 
-            this.checkBox1.Location = new System.Drawing.Point(Numbers.GetConstant(14364), Numbers.GetConstant(14368));
-            this.checkBox1.Name = StringTable.Resolve(14813);
-            this.checkBox1.Size = new System.Drawing.Size(Numbers.GetConstant(14372), Numbers.GetConstant(14376));
-            this.checkBox1.TabIndex = Numbers.GetConstant(14380);
-            this.checkBox1.Text = StringTable.Resolve(37876);
-            this.checkBox1.UseVisualStyleBackColor = Numbers.GetConstant(14384) != 0;
+            this.perStudentCheckBox.Location = new System.Drawing.Point(Numbers.GetConstant(14364), Numbers.GetConstant(14368));
+            this.perStudentCheckBox.Name = StringTable.Resolve(14813);
+            this.perStudentCheckBox.Size = new System.Drawing.Size(Numbers.GetConstant(14372), Numbers.GetConstant(14376));
+            this.perStudentCheckBox.TabIndex = Numbers.GetConstant(14380);
+            this.perStudentCheckBox.Text = StringTable.Resolve(37876);
+            this.perStudentCheckBox.UseVisualStyleBackColor = Numbers.GetConstant(14384) != 0;
             // 
             // studentComboBox
             // 
@@ -302,7 +302,7 @@ namespace StudentRecords
         private Button btn_close;
         private Button btn_print;
         private ComboBox classComboBox;
-        private CheckBox checkBox1;
+        private CheckBox perStudentCheckBox;
         private ComboBox periodComboBox;
         private ComboBox subjectComboBox;
         private PrintDocument printDocument1;

@@ -36,7 +36,7 @@ namespace StudentRecords
         public PrintForm()
         {
             InitializeComponent();
-            checkBox1.Text = MainFunctions.Labels[StringTable.Resolve(37876)];
+            perStudentCheckBox.Text = MainFunctions.Labels[StringTable.Resolve(37876)];
             checkBox10.Text = MainFunctions.Labels[StringTable.Resolve(37935)];
             Text = MainFunctions.Labels[StringTable.Resolve(38286)];
         }
@@ -74,7 +74,7 @@ namespace StudentRecords
             e.Graphics.TranslateTransform(left, top);
             e.Graphics.TextRenderingHint = (TextRenderingHint)Numbers.GetConstant(13568);
             // The title block is drawn only while headerPrinted is false: once for the whole
-            // report, or once per student when checkBox1 is set.
+            // report, or once per student when perStudentCheckBox is set.
             if (!headerPrinted)
             {
                 textFormat.Alignment = (StringAlignment)Numbers.GetConstant(13572);
@@ -90,7 +90,7 @@ namespace StudentRecords
                 using (Image logo = Image.FromFile(StringTable.Resolve(3232)))
                     e.Graphics.DrawImage(logo, columnWidth - Numbers.GetConstant(13660), Numbers.GetConstant(13664), Numbers.GetConstant(13668), Numbers.GetConstant(13672));
                 SetCellBounds(Numbers.GetConstant(13676), Numbers.GetConstant(13680), pageWidth, Numbers.GetConstant(13684));
-                if (!checkBox1.Checked) { e.Graphics.DrawString(reportTitle, headerFont, Brushes.Black, cellBounds, textFormat); }
+                if (!perStudentCheckBox.Checked) { e.Graphics.DrawString(reportTitle, headerFont, Brushes.Black, cellBounds, textFormat); }
                 else { e.Graphics.DrawString(MainFunctions.Labels[StringTable.Resolve(37290)] + printRecords[recordIndex].StudentName + StringTable.Resolve(37339) + periodComboBox.SelectedItem, headerFont, Brushes.Black, cellBounds, textFormat); }
                 e.Graphics.DrawRectangle(Pens.Black, Numbers.GetConstant(13708), Numbers.GetConstant(13712), pageWidth, Numbers.GetConstant(13716));
                 currentY += Numbers.GetConstant(13720);
@@ -119,7 +119,7 @@ namespace StudentRecords
                     // In per-student mode each new group after the first one ends the page, and
                     // clearing headerPrinted makes the next page draw the title block again with
                     // that student's name.
-                    if (checkBox1.Checked && recordIndex != 0)
+                    if (perStudentCheckBox.Checked && recordIndex != 0)
                     {
                         headerPrinted = Numbers.GetConstant(13736) != 0;
                         break;

@@ -289,10 +289,10 @@ namespace StudentRecords.Tests
                     combo("classComboBox").SelectedItem = "الصف الأول";
                     combo("roomComboBox").SelectedItem = 1;
                     combo("periodComboBox").SelectedIndex = 1;
-                    check("checkBox1").Checked = true;
+                    check("perStudentCheckBox").Checked = true;
                     preview();
                     combo("periodComboBox").SelectedIndex = 0;
-                    check("checkBox1").Checked = false;
+                    check("perStudentCheckBox").Checked = false;
                     check("checkBox10").Checked = true;
                     check("notMasteredCheckBox").Checked = true;
                     preview();
