@@ -37,7 +37,7 @@ namespace StudentRecords
             this.studentLabel = new System.Windows.Forms.Label();
             this.periodLabel = new System.Windows.Forms.Label();
             this.notMasteredCheckBox = new System.Windows.Forms.CheckBox();
-            this.checkBox2 = new System.Windows.Forms.CheckBox();
+            this.showPeriodCheckBox = new System.Windows.Forms.CheckBox();
             this.checkBox4 = new System.Windows.Forms.CheckBox();
             this.perStudentCheckBox = new System.Windows.Forms.CheckBox();
             this.studentComboBox = new System.Windows.Forms.ComboBox();
@@ -64,7 +64,7 @@ namespace StudentRecords
             this.groupBox1.Controls.Add(this.studentLabel);
             this.groupBox1.Controls.Add(this.periodLabel);
             this.groupBox1.Controls.Add(this.notMasteredCheckBox);
-            this.groupBox1.Controls.Add(this.checkBox2);
+            this.groupBox1.Controls.Add(this.showPeriodCheckBox);
             this.groupBox1.Controls.Add(this.checkBox4);
             this.groupBox1.Controls.Add(this.perStudentCheckBox);
             this.groupBox1.Controls.Add(this.studentComboBox);
@@ -141,16 +141,16 @@ namespace StudentRecords
             this.notMasteredCheckBox.Text = StringTable.Resolve(37693);
             this.notMasteredCheckBox.UseVisualStyleBackColor = Numbers.GetConstant(14304) != 0;
             // 
-            // checkBox2
+            // showPeriodCheckBox
             // 
-            this.checkBox2.Checked = Numbers.GetConstant(14308) != 0;
-            this.checkBox2.CheckState = (System.Windows.Forms.CheckState)Numbers.GetConstant(14312);
-            this.checkBox2.Location = new System.Drawing.Point(Numbers.GetConstant(14316), Numbers.GetConstant(14320));
-            this.checkBox2.Name = StringTable.Resolve(37734);
-            this.checkBox2.Size = new System.Drawing.Size(Numbers.GetConstant(14324), Numbers.GetConstant(14328));
-            this.checkBox2.TabIndex = Numbers.GetConstant(14332);
-            this.checkBox2.Text = StringTable.Resolve(37753);
-            this.checkBox2.UseVisualStyleBackColor = Numbers.GetConstant(14336) != 0;
+            this.showPeriodCheckBox.Checked = Numbers.GetConstant(14308) != 0;
+            this.showPeriodCheckBox.CheckState = (System.Windows.Forms.CheckState)Numbers.GetConstant(14312);
+            this.showPeriodCheckBox.Location = new System.Drawing.Point(Numbers.GetConstant(14316), Numbers.GetConstant(14320));
+            this.showPeriodCheckBox.Name = StringTable.Resolve(37734);
+            this.showPeriodCheckBox.Size = new System.Drawing.Size(Numbers.GetConstant(14324), Numbers.GetConstant(14328));
+            this.showPeriodCheckBox.TabIndex = Numbers.GetConstant(14332);
+            this.showPeriodCheckBox.Text = StringTable.Resolve(37753);
+            this.showPeriodCheckBox.UseVisualStyleBackColor = Numbers.GetConstant(14336) != 0;
             // 
             // checkBox4
             // 
@@ -311,7 +311,7 @@ namespace StudentRecords
         private CheckBox checkBox10;
         private ComboBox studentComboBox;
         private PrintDialog printDialog1;
-        private CheckBox checkBox2;
+        private CheckBox showPeriodCheckBox;
         private CheckBox checkBox4;
         private Label studentLabel;
         private Label subjectLabel;

@@ -126,13 +126,13 @@ namespace StudentRecords
                     }
                 }
                 String text;
-                if (!checkBox2.Checked)
+                if (!showPeriodCheckBox.Checked)
                 {
                     text = printRecords[recordIndex].DisplayText;
                 }
                 else
                 {
-                    // With checkBox2 set, a separator and the suffix from suffixTexts are
+                    // With showPeriodCheckBox set, a separator and the suffix from suffixTexts are
                     // appended; a SuffixIndex outside the array's range throws.
                     text = printRecords[recordIndex].DisplayText + StringTable.Resolve(37370) + suffixTexts[printRecords[recordIndex].SuffixIndex];
                 }
