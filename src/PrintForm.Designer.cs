@@ -38,7 +38,7 @@ namespace StudentRecords
             this.periodLabel = new System.Windows.Forms.Label();
             this.notMasteredCheckBox = new System.Windows.Forms.CheckBox();
             this.showPeriodCheckBox = new System.Windows.Forms.CheckBox();
-            this.checkBox4 = new System.Windows.Forms.CheckBox();
+            this.printDirectCheckBox = new System.Windows.Forms.CheckBox();
             this.perStudentCheckBox = new System.Windows.Forms.CheckBox();
             this.studentComboBox = new System.Windows.Forms.ComboBox();
             this.checkBox10 = new System.Windows.Forms.CheckBox();
@@ -65,7 +65,7 @@ namespace StudentRecords
             this.groupBox1.Controls.Add(this.periodLabel);
             this.groupBox1.Controls.Add(this.notMasteredCheckBox);
             this.groupBox1.Controls.Add(this.showPeriodCheckBox);
-            this.groupBox1.Controls.Add(this.checkBox4);
+            this.groupBox1.Controls.Add(this.printDirectCheckBox);
             this.groupBox1.Controls.Add(this.perStudentCheckBox);
             this.groupBox1.Controls.Add(this.studentComboBox);
             this.groupBox1.Controls.Add(this.checkBox10);
@@ -152,14 +152,14 @@ namespace StudentRecords
             this.showPeriodCheckBox.Text = StringTable.Resolve(37753);
             this.showPeriodCheckBox.UseVisualStyleBackColor = Numbers.GetConstant(14336) != 0;
             // 
-            // checkBox4
+            // printDirectCheckBox
             // 
-            this.checkBox4.Location = new System.Drawing.Point(Numbers.GetConstant(14340), Numbers.GetConstant(14344));
-            this.checkBox4.Name = StringTable.Resolve(37796);
-            this.checkBox4.Size = new System.Drawing.Size(Numbers.GetConstant(14348), Numbers.GetConstant(14352));
-            this.checkBox4.TabIndex = Numbers.GetConstant(14356);
-            this.checkBox4.Text = StringTable.Resolve(37815);
-            this.checkBox4.UseVisualStyleBackColor = Numbers.GetConstant(14360) != 0;
+            this.printDirectCheckBox.Location = new System.Drawing.Point(Numbers.GetConstant(14340), Numbers.GetConstant(14344));
+            this.printDirectCheckBox.Name = StringTable.Resolve(37796);
+            this.printDirectCheckBox.Size = new System.Drawing.Size(Numbers.GetConstant(14348), Numbers.GetConstant(14352));
+            this.printDirectCheckBox.TabIndex = Numbers.GetConstant(14356);
+            this.printDirectCheckBox.Text = StringTable.Resolve(37815);
+            this.printDirectCheckBox.UseVisualStyleBackColor = Numbers.GetConstant(14360) != 0;
             // 
             // perStudentCheckBox
             // 
@@ -312,7 +312,7 @@ namespace StudentRecords
         private ComboBox studentComboBox;
         private PrintDialog printDialog1;
         private CheckBox showPeriodCheckBox;
-        private CheckBox checkBox4;
+        private CheckBox printDirectCheckBox;
         private Label studentLabel;
         private Label subjectLabel;
         private Label periodLabel;

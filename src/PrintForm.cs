@@ -507,7 +507,7 @@ namespace StudentRecords
         /// <summary>
         /// Reads the skill results of the chosen period (all periods at index 0), keeps those the
         /// choices ask for (checkBox10 every student, notMasteredCheckBox only the skills not mastered) in the
-        /// order of the sheets, and shows them in the print preview, or prints them (checkBox4).
+        /// order of the sheets, and shows them in the print preview, or prints them (printDirectCheckBox).
         /// </summary>
         private void Btn_printClick(object sender, EventArgs e)
         {
@@ -548,7 +548,7 @@ namespace StudentRecords
             reportTitle = "تقرير متابعة المهارات" + (checkBox10.Checked ? string.Empty : " - " + classComboBox.SelectedItem) + " - " + periodComboBox.SelectedItem;
             printPreviewDialog1.Document = printDocument1;
             printDialog1.Document = printDocument1;
-            if (!checkBox4.Checked)
+            if (!printDirectCheckBox.Checked)
             {
                 printPreviewDialog1.ShowDialog();
             }

@@ -274,7 +274,7 @@ namespace StudentRecords.Tests
                     Button print = Dialogs.Field<Button>(form, "btn_print");
                     // Printed without the preview, which needs a printer here: the print dialog is
                     // cancelled, and the pages are those the preview would show.
-                    check("checkBox4").Checked = true;
+                    check("printDirectCheckBox").Checked = true;
                     Action preview = () =>
                     {
                         Dialogs.WhenShown<Form>(dialog => dialog.CancelButton.PerformClick(), dialog => dialog.Text == "Print");
