@@ -41,7 +41,7 @@ namespace StudentRecords
             this.printDirectCheckBox = new System.Windows.Forms.CheckBox();
             this.perStudentCheckBox = new System.Windows.Forms.CheckBox();
             this.studentComboBox = new System.Windows.Forms.ComboBox();
-            this.checkBox10 = new System.Windows.Forms.CheckBox();
+            this.allStudentsCheckBox = new System.Windows.Forms.CheckBox();
             this.btn_close = new System.Windows.Forms.Button();
             this.btn_print = new System.Windows.Forms.Button();
             this.classComboBox = new System.Windows.Forms.ComboBox();
@@ -68,7 +68,7 @@ namespace StudentRecords
             this.groupBox1.Controls.Add(this.printDirectCheckBox);
             this.groupBox1.Controls.Add(this.perStudentCheckBox);
             this.groupBox1.Controls.Add(this.studentComboBox);
-            this.groupBox1.Controls.Add(this.checkBox10);
+            this.groupBox1.Controls.Add(this.allStudentsCheckBox);
             this.groupBox1.Controls.Add(this.btn_close);
             this.groupBox1.Controls.Add(this.btn_print);
             this.groupBox1.Controls.Add(this.classComboBox);
@@ -179,15 +179,15 @@ namespace StudentRecords
             this.studentComboBox.Size = new System.Drawing.Size(Numbers.GetConstant(14404), Numbers.GetConstant(14408));
             this.studentComboBox.TabIndex = Numbers.GetConstant(14412);
             // 
-            // checkBox10
+            // allStudentsCheckBox
             // 
-            this.checkBox10.Location = new System.Drawing.Point(Numbers.GetConstant(14416), Numbers.GetConstant(14420));
-            this.checkBox10.Name = StringTable.Resolve(14587);
-            this.checkBox10.Size = new System.Drawing.Size(Numbers.GetConstant(14424), Numbers.GetConstant(14428));
-            this.checkBox10.TabIndex = Numbers.GetConstant(14432);
-            this.checkBox10.Text = StringTable.Resolve(37935);
-            this.checkBox10.UseVisualStyleBackColor = Numbers.GetConstant(14436) != 0;
-            this.checkBox10.CheckedChanged += new System.EventHandler(this.CheckBox10CheckedChanged);
+            this.allStudentsCheckBox.Location = new System.Drawing.Point(Numbers.GetConstant(14416), Numbers.GetConstant(14420));
+            this.allStudentsCheckBox.Name = StringTable.Resolve(14587);
+            this.allStudentsCheckBox.Size = new System.Drawing.Size(Numbers.GetConstant(14424), Numbers.GetConstant(14428));
+            this.allStudentsCheckBox.TabIndex = Numbers.GetConstant(14432);
+            this.allStudentsCheckBox.Text = StringTable.Resolve(37935);
+            this.allStudentsCheckBox.UseVisualStyleBackColor = Numbers.GetConstant(14436) != 0;
+            this.allStudentsCheckBox.CheckedChanged += new System.EventHandler(this.AllStudentsCheckBoxCheckedChanged);
             // 
             // btn_close
             // 
@@ -308,7 +308,7 @@ namespace StudentRecords
         private PrintDocument printDocument1;
         private PrintPreviewDialog printPreviewDialog1;
         private ComboBox roomComboBox;
-        private CheckBox checkBox10;
+        private CheckBox allStudentsCheckBox;
         private ComboBox studentComboBox;
         private PrintDialog printDialog1;
         private CheckBox showPeriodCheckBox;

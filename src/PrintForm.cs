@@ -37,7 +37,7 @@ namespace StudentRecords
         {
             InitializeComponent();
             perStudentCheckBox.Text = MainFunctions.Labels[StringTable.Resolve(37876)];
-            checkBox10.Text = MainFunctions.Labels[StringTable.Resolve(37935)];
+            allStudentsCheckBox.Text = MainFunctions.Labels[StringTable.Resolve(37935)];
             Text = MainFunctions.Labels[StringTable.Resolve(38286)];
         }
 
@@ -285,15 +285,15 @@ namespace StudentRecords
         }
 
         /// <summary>
-        /// All four selection lists are enabled or disabled together, by comparing checkBox10 with
+        /// All four selection lists are enabled or disabled together, by comparing allStudentsCheckBox with
         /// a fixed flag each time.
         /// </summary>
-        private void CheckBox10CheckedChanged(Object sender, EventArgs e)
+        private void AllStudentsCheckBoxCheckedChanged(Object sender, EventArgs e)
         {
-            classComboBox.Enabled = checkBox10.Checked == (Numbers.GetConstant(14124) != 0);
-            roomComboBox.Enabled = checkBox10.Checked == (Numbers.GetConstant(14128) != 0);
-            subjectComboBox.Enabled = checkBox10.Checked == (Numbers.GetConstant(14132) != 0);
-            studentComboBox.Enabled = checkBox10.Checked == (Numbers.GetConstant(14136) != 0);
+            classComboBox.Enabled = allStudentsCheckBox.Checked == (Numbers.GetConstant(14124) != 0);
+            roomComboBox.Enabled = allStudentsCheckBox.Checked == (Numbers.GetConstant(14128) != 0);
+            subjectComboBox.Enabled = allStudentsCheckBox.Checked == (Numbers.GetConstant(14132) != 0);
+            studentComboBox.Enabled = allStudentsCheckBox.Checked == (Numbers.GetConstant(14136) != 0);
         }
 
         /// <summary>
@@ -506,13 +506,13 @@ namespace StudentRecords
 
         /// <summary>
         /// Reads the skill results of the chosen period (all periods at index 0), keeps those the
-        /// choices ask for (checkBox10 every student, notMasteredCheckBox only the skills not mastered) in the
+        /// choices ask for (allStudentsCheckBox every student, notMasteredCheckBox only the skills not mastered) in the
         /// order of the sheets, and shows them in the print preview, or prints them (printDirectCheckBox).
         /// </summary>
         private void Btn_printClick(object sender, EventArgs e)
         {
             errorProvider1.Clear();
-            if (!checkBox10.Checked && classComboBox.SelectedIndex < 1)
+            if (!allStudentsCheckBox.Checked && classComboBox.SelectedIndex < 1)
             {
                 errorProvider1.SetError(classComboBox, "يرجى اختيار الصف.");
                 return;
@@ -528,7 +528,7 @@ namespace StudentRecords
                                 select new StudentRecord { ClassId = student.Class, ClassName = item.ItemName, RoomNumber = student.Room, SuffixIndex = result.Period, DisplayText = skill.SkillName, StatusCode = result.Result, StudentName = student.StudentName });
             bool status = notMasteredCheckBox.Checked, subject = subjectComboBox.SelectedIndex > 0, room = roomComboBox.SelectedIndex > 0, oneStudent = room && studentComboBox.SelectedIndex > 0;
             Func<StudentRecord, bool> filter;
-            if (checkBox10.Checked)
+            if (allStudentsCheckBox.Checked)
                 filter = status ? HasMarkedStatus : new Func<StudentRecord, bool>(record => true);
             else if (oneStudent)
                 filter = subject ? (status ? IsSelectedStudentInSubjectWithStatus : new Func<StudentRecord, bool>(IsSelectedStudentInSubject))
@@ -545,7 +545,7 @@ namespace StudentRecords
                 errorProvider1.SetError(btn_print, "لا توجد نتائج مرصودة لهذه الاختيارات.");
                 return;
             }
-            reportTitle = "تقرير متابعة المهارات" + (checkBox10.Checked ? string.Empty : " - " + classComboBox.SelectedItem) + " - " + periodComboBox.SelectedItem;
+            reportTitle = "تقرير متابعة المهارات" + (allStudentsCheckBox.Checked ? string.Empty : " - " + classComboBox.SelectedItem) + " - " + periodComboBox.SelectedItem;
             printPreviewDialog1.Document = printDocument1;
             printDialog1.Document = printDocument1;
             if (!printDirectCheckBox.Checked)

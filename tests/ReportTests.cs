@@ -293,7 +293,7 @@ namespace StudentRecords.Tests
                     preview();
                     combo("periodComboBox").SelectedIndex = 0;
                     check("perStudentCheckBox").Checked = false;
-                    check("checkBox10").Checked = true;
+                    check("allStudentsCheckBox").Checked = true;
                     check("notMasteredCheckBox").Checked = true;
                     preview();
                     form.Close();
